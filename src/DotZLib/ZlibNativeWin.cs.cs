@@ -1,0 +1,149 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace DotZLib {
+
+    /// <summary>
+    /// Same bindings as the iOS class, but loaded at run time from zlib1.dll, which must be found
+    /// on the DLL search path.
+    /// </summary>
+    public class ZlibNativeWin : IZlibNative {
+
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern uint zlibCompileFlags();
+
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern IntPtr zlibVersion();
+
+        // GZip routines
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
+        static extern IntPtr gzopen(string name, string mode);
+
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern int gzclose(IntPtr gzFile);
+
+        /// <summary>
+        /// As on iOS, data is a raw address passed as an int and must point to pinned memory of at
+        /// least length bytes.
+        /// </summary>
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern int gzwrite(IntPtr gzFile, int data, int length);
+
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern int gzread(IntPtr gzFile, int data, int length);
+
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern int gzgetc(IntPtr gzFile);
+
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern int gzputc(IntPtr gzFile, int c);
+
+        // Inflate
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
+        static extern int inflateInit_(ref ZStream sz, string vs, int size);
+
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
+        static extern int inflateInit2_(ref ZStream sz, int winBits, string vs, int size);
+
+        /// <summary>
+        /// The stream is passed by ref so the buffer positions and counts zlib moves are copied
+        /// back after each call.
+        /// </summary>
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern int inflate(ref ZStream sz, int flush);
+
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern int inflateReset(ref ZStream sz);
+
+        /// <summary>
+        /// Call once for every successful init so the DLL frees its internal state.
+        /// </summary>
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern int inflateEnd(ref ZStream sz);
+
+        // Deflate
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
+        static extern int deflateInit_(ref ZStream sz, int level, string vs, int size);
+
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern int deflate(ref ZStream sz, int flush);
+
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern int deflateReset(ref ZStream sz);
+
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern int deflateEnd(ref ZStream sz);
+
+        // CRC
+
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern UInt32 crc32(UInt32 crc, int data, UInt32 length);
+
+        // adler32
+        [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern UInt32 adler32(UInt32 adler, int data, UInt32 length);
+
+
+        public uint Native_zlibCompileFlags() {
+            return zlibCompileFlags();
+        }
+        public IntPtr Native_zlibVersion() {
+            return zlibVersion();
+        }
+
+        public IntPtr Native_gzopen(string name, string mode) {
+            return gzopen(name, mode);
+        }
+        public int Native_gzclose(IntPtr gzFile) {
+            return gzclose(gzFile);
+        }
+        public int Native_gzwrite(IntPtr gzFile, int data, int length) {
+            return gzwrite(gzFile, data, length);
+        }
+        public int Native_gzread(IntPtr gzFile, int data, int length) {
+            return gzread(gzFile, data, length);
+        }
+        public int Native_gzgetc(IntPtr gzFile) {
+            return gzgetc(gzFile);
+        }
+        public int Native_gzputc(IntPtr gzFile, int c) {
+            return gzputc(gzFile, c);
+        }
+
+        public int Native_inflateInit_(ref ZStream sz, string vs, int size) {
+            return inflateInit_(ref sz, vs, size);
+        }
+        public int Native_inflateInit2_(ref ZStream sz, int winBits, string vs, int size) {
+            return inflateInit2_(ref sz, winBits, vs, size);
+        }
+        public int Native_inflate(ref ZStream sz, int flush) {
+            return inflate(ref sz, flush);
+        }
+        public int Native_inflateReset(ref ZStream sz) {
+            return inflateReset(ref sz);
+        }
+        public int Native_inflateEnd(ref ZStream sz) {
+            return inflateEnd(ref sz);
+        }
+
+        public int Native_deflateInit_(ref ZStream sz, int level, string vs, int size) {
+            return deflateInit_(ref sz, level, vs, size);
+        }
+        public int Native_deflate(ref ZStream sz, int flush) {
+            return deflate(ref sz, flush);
+        }
+        public int Native_deflateReset(ref ZStream sz) {
+            return deflateReset(ref sz);
+        }
+        public int Native_deflateEnd(ref ZStream sz) {
+            return deflateEnd(ref sz);
+        }
+
+        public uint Native_crc32(uint crc, int data, uint length) {
+            return crc32(crc, data, length);
+        }
+        public uint Native_adler32(uint adler, int data, uint length) {
+            return adler32(adler, data, length);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+public enum EQuickPassType
+{
+  /// <summary>
+  /// Out shares First's 0, giving Slant 1, Screen 2 and Max 3 types.
+  /// </summary>
+  First = 0,
+  Out = First,
+  Slant,
+  Screen,
+  Max
+};

@@ -1,0 +1,97 @@
+using UnityEngine;
+using Zenmetor.Localization;
+using ZenmetorMD;
+
+/// <summary>
+/// Shows a player pack. For each slot, an owned player is shown as his replacement, or as a draft
+/// pick when the replacement is missing or also owned.
+/// </summary>
+public class PlayerPackItem : MonoBehaviour
+{
+	public UILabel 			NameLabel;
+	public UILabel 			PriceHCLabel;
+    public PlayerItem[]     PlayerItems;
+    public DraftPickNewItem[]   DraftPickItems;
+    public UILabel[] ReplaceDescriptionLabel;
+
+	public void Set(PlayerPack playerPack)
+	{
+        Configuration config = AppManager.Instance.Configuration;
+        UserData userData = AppManager.Instance.UserData;
+
+        // Extra players in the pack or extra UI rows are ignored. DraftPickItems and
+        // ReplaceDescriptionLabel must be at least as long as this count.
+        int count = Mathf.Min( PlayerItems.Length, playerPack.Players.Length );
+
+        for (int i = 0; i < count; ++i)
+        {
+            if (userData.IsPlayerOwned(playerPack.Players[i].PlayerID, false))
+            {
+                // When the replacement is absent or also owned, the slot falls back to the pack's
+                // draft pick.
+                if (string.IsNullOrEmpty(playerPack.Players[i].ReplacementPlayerID) || userData.IsPlayerOwned(playerPack.Players[i].ReplacementPlayerID, false))
+                {
+                    if (PlayerItems[i] != null)
+                    {
+                        PlayerItems[i].gameObject.SetActive(false);
+                    }
+                    if (DraftPickItems[i] != null)
+                    {
+                        DraftPickItems[i].gameObject.SetActive(true);
+                        // DraftPickNewItem.Set reads the user's owned count, so the slot can show
+                        // "Open" if the user already holds that pick.
+                        DraftPickItems[i].Set(config.GetDraftPick(playerPack.Players[i].DraftPickID));
+                        if (ReplaceDescriptionLabel[i] != null)
+                        {
+                            PlayerData pd = AppManager.Instance.PlayerDataList.getByID(playerPack.Players[i].PlayerID);
+                            if (pd != null)
+                            {
+                                // The label names the originally listed player, not the
+                                // replacement.
+                                ReplaceDescriptionLabel[i].enabled = true;
+                                ReplaceDescriptionLabel[i].text = string.Format(Strings.GetString("You already have {0}. Replaced with Draft Pick."), pd.Lastname);
+                            }
+                            else
+                            {
+                                ReplaceDescriptionLabel[i].enabled = false;
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    if (PlayerItems[i] != null)
+                    {
+                        PlayerItems[i].gameObject.SetActive(true);
+                        PlayerItems[i].Set(playerPack.Players[i].ReplacementPlayerID, EPlayerPosition.None);
+                    }
+                    if (DraftPickItems[i] != null)
+                    {
+                        DraftPickItems[i].gameObject.SetActive(false);
+                    }
+                }
+            }
+            else
+            {
+                if (PlayerItems[i] != null)
+                {
+                    PlayerItems[i].gameObject.SetActive(true);
+                    PlayerItems[i].Set(playerPack.Players[i].PlayerID, EPlayerPosition.None);
+                }
+                if (DraftPickItems[i] != null)
+                {
+                    DraftPickItems[i].gameObject.SetActive(false);
+                }
+            }
+        }
+
+		if(NameLabel != null)
+		{
+			NameLabel.text = Strings.GetString(playerPack.Name);
+		}
+		if(PriceHCLabel != null)
+		{
+			PriceHCLabel.text = playerPack.GetHardCurrencyPriceForUser().ToString();
+		}
+	}
+}
