@@ -4,11 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using MiscUtils;
 
-public enum EPlayState
-{
-	None, QBTryingToHandoff, QBInPassingMotion, PitchInAir, PassInAir, HandoffInProgress, AfterPitch
-};
-
 public partial class GameplayManager : MonoBehaviour
 {
 	public float LIVE_UPDATE_REFRESH = 10;

@@ -1,0 +1,27 @@
+// Stand-in for the Unity engine's Application: level loading goes through the scene builders that
+// the host registers with EngineHost.
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static bool isPlaying { get { return true; } }
+
+        public static string loadedLevelName { get; internal set; } = "";
+
+        /// <summary>Loads the level at the end of the current frame.</summary>
+        public static void LoadLevel(string name)
+        {
+            Engine.QueueLevelLoad(name, null);
+        }
+
+        /// <summary>Loads the level at the end of the current frame; the operation is done once it has.</summary>
+        public static AsyncOperation LoadLevelAsync(string levelName)
+        {
+            AsyncOperation operation = new AsyncOperation();
+            Engine.QueueLevelLoad(levelName, operation);
+            return operation;
+        }
+
+        public static void Quit() { EngineHost.QuitRequested = true; }
+    }
+}

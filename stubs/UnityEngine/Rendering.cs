@@ -1,0 +1,162 @@
+// Stand-in for the Unity engine's rendering types: they keep the state that scripts set and read,
+// and draw nothing. Cameras project with the engine's perspective math.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public struct Bounds
+    {
+        public Vector3 center;
+        public Vector3 size;
+
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+
+        public Vector3 extents { get { return size * 0.5f; } }
+        public Vector3 min { get { return center - extents; } }
+        public Vector3 max { get { return center + extents; } }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1280;
+        public static int height { get; set; } = 720;
+    }
+
+    public enum RenderTextureFormat
+    {
+        ARGB32 = 0,
+        Default = 7
+    }
+
+    public struct RenderBuffer
+    {
+    }
+
+    public class Texture : Object
+    {
+    }
+
+    public class Texture2D : Texture
+    {
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+
+        public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
+
+        public Texture GetTexture(string propertyName) { Texture t; return textures.TryGetValue(propertyName, out t) ? t : null; }
+
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+
+        public Vector2 mainTextureOffset { get; set; }
+
+        internal override Object CloneObject()
+        {
+            Material copy = new Material { mainTextureOffset = mainTextureOffset };
+            foreach (KeyValuePair<string, Texture> pair in textures)
+                copy.textures[pair.Key] = pair.Value;
+            return copy;
+        }
+    }
+
+    public class Mesh : Object
+    {
+        public Vector3[] vertices { get; set; }
+        public Vector2[] uv { get; set; }
+        public int[] triangles { get; set; }
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh mesh { get; set; }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled { get; set; } = true;
+
+        public Material sharedMaterial { get; set; }
+
+        /// <summary>The renderer's own material: the shared one is copied on first use, as in the engine.</summary>
+        public Material material
+        {
+            get
+            {
+                if (sharedMaterial != null && !ownMaterial)
+                {
+                    sharedMaterial = (Material)Instantiate(sharedMaterial);
+                    ownMaterial = true;
+                }
+                return sharedMaterial;
+            }
+            set
+            {
+                sharedMaterial = value;
+                ownMaterial = false;
+            }
+        }
+
+        bool ownMaterial;
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class SkinnedMeshRenderer : Renderer
+    {
+    }
+
+    public class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+        /// <summary>x and y from 0 to 1 across the view, z the distance in front of the camera.</summary>
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float halfHeight = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * local.z;
+            if (halfHeight == 0f)
+                return new Vector3(0.5f, 0.5f, local.z);
+            return new Vector3(0.5f + local.x / (halfHeight * aspect) * 0.5f, 0.5f + local.y / halfHeight * 0.5f, local.z);
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        public string currentState { get; private set; }
+
+        public void Play(string stateName) { currentState = stateName; }
+    }
+
+    public enum TouchPhase
+    {
+        Began = 0,
+        Moved = 1,
+        Stationary = 2,
+        Ended = 3,
+        Canceled = 4
+    }
+
+    public struct Touch
+    {
+        public Vector2 position { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    /// <summary>Touches that the host feeds in; none unless it does.</summary>
+    public static class Input
+    {
+        public static readonly List<Touch> touches = new List<Touch>();
+
+        public static int touchCount { get { return touches.Count; } }
+
+        public static Touch GetTouch(int index) { return touches[index]; }
+    }
+}

@@ -1,0 +1,82 @@
+// Stand-in for the Unity engine's Resources: a data file under the resource folders (src/Resources,
+// copied next to the program) loads as a TextAsset; art that is not there loads as a blank
+// placeholder of the type asked for.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+
+        public TextAsset(string name, byte[] data)
+        {
+            this.name = name;
+            this.data = data;
+        }
+
+        public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
+
+        public byte[] bytes { get { return data; } }
+    }
+
+    public static class Resources
+    {
+        static readonly string[] textExtensions = { ".xml", ".txt", ".json", ".bytes", ".csv", ".htm", ".html", ".yaml" };
+        static readonly Dictionary<string, TextAsset> loaded = new Dictionary<string, TextAsset>();
+
+        internal static void Reset() { loaded.Clear(); }
+
+        /// <summary>The text asset at path (no extension), or null when there is none.</summary>
+        public static Object Load(string path)
+        {
+            TextAsset asset;
+            if (loaded.TryGetValue(path, out asset))
+                return asset;
+            foreach (string root in EngineHost.ResourceFolders)
+                foreach (string extension in textExtensions)
+                {
+                    string file = Path.Combine(root, path + extension);
+                    if (File.Exists(file))
+                    {
+                        asset = new TextAsset(Path.GetFileName(path), File.ReadAllBytes(file));
+                        loaded[path] = asset;
+                        return asset;
+                    }
+                }
+            return null;
+        }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            Object found = Load(path);
+            if (found != null && systemTypeInstance.IsInstanceOfType(found))
+                return found;
+            return Placeholder(path, systemTypeInstance);
+        }
+
+        public static T Load<T>(string path) where T : Object
+        {
+            return (T)Load(path, typeof(T));
+        }
+
+        static Object Placeholder(string path, Type type)
+        {
+            string name = Path.GetFileName(path);
+            if (type == typeof(GameObject) || type == typeof(Object))
+                return EngineHost.CreatePrefab(name);
+            if (type == typeof(TextAsset) || !typeof(Object).IsAssignableFrom(type) || type.IsAbstract)
+                return null;
+            Object placeholder = (Object)Activator.CreateInstance(type, true);
+            placeholder.name = name;
+            return placeholder;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            return new AsyncOperation { isDone = true };
+        }
+    }
+}

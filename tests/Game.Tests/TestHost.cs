@@ -1,0 +1,30 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one process-wide world, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// What the test host does at start: the zlib bindings name the Windows and iOS libraries, so their
+/// names are mapped to this machine's zlib.
+/// </summary>
+static class TestHost
+{
+    [ModuleInitializer]
+    internal static void Start()
+    {
+        NativeLibrary.SetDllImportResolver(typeof(DotZLib.ZlibNativeWin).Assembly, (name, assembly, path) =>
+            name == "zlib1.dll" || name == "__Internal" ? NativeLibrary.Load("libz.so.1") : IntPtr.Zero);
+    }
+}
+
+/// <summary>Each test starts on an empty engine.</summary>
+public abstract class EngineTest : IDisposable
+{
+    protected EngineTest() { EngineHost.Reset(); }
+
+    public void Dispose() { EngineHost.Reset(); }
+}
