@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Zenmetor.Commerce;
 using Zenmetor.Localization;
 using Persistence.Utils;
 /// <summary>
@@ -70,7 +69,7 @@ public class DialogStartNewGame : UIDialog
 		}
 		// Email sessions never get the Facebook row; device and Facebook sessions do, and
 		// StartGameWithFacebook branches on the same session type.
-		if(Session.GetSessionType() != Zenmetor.Plugins.AGameServerProxy.GameServer.SessionType.EMAIL)
+		if(Session.GetSessionType() != GameServer.SessionType.EMAIL)
 		{
 			Table.AddItem(FacebookButton, null);
 			SetForwardEventsTarget(FacebookButton, Table.gameObject);
@@ -302,7 +301,7 @@ public class DialogStartNewGame : UIDialog
 		if (!ShellManager.Instance.ProposeClick(gameObject.GetComponent<Collider>(), 1))
 			return;
 		
-		if (Session.GetSessionType() != Zenmetor.Plugins.AGameServerProxy.GameServer.SessionType.DEVICE &&
+		if (Session.GetSessionType() != GameServer.SessionType.DEVICE &&
 			string.IsNullOrEmpty(email))
 		{
 			return;
@@ -310,7 +309,7 @@ public class DialogStartNewGame : UIDialog
 		
 		Close();
 		
-        if (Session.GetSessionType() == Zenmetor.Plugins.AGameServerProxy.GameServer.SessionType.DEVICE)
+        if (Session.GetSessionType() == GameServer.SessionType.DEVICE)
 		{
 			ShellManager.Instance.ShowEmailRegistrationDialog();
 		}
@@ -378,7 +377,7 @@ public class DialogStartNewGame : UIDialog
 			
 			bool bDisableInfoButton = false;
 			if(bNickname == false &&
-			   Session.GetSessionType() == Zenmetor.Plugins.AGameServerProxy.GameServer.SessionType.DEVICE)
+			   Session.GetSessionType() == GameServer.SessionType.DEVICE)
 			{
 				bDisableInfoButton = true;
 			}
@@ -435,15 +434,15 @@ public class DialogStartNewGame : UIDialog
 		if (!ShellManager.Instance.ProposeClick(gameObject.GetComponent<Collider>(), 1))
 			return;
 		
-		if(Session.GetSessionType() == Zenmetor.Plugins.AGameServerProxy.GameServer.SessionType.DEVICE)
+		if(Session.GetSessionType() == GameServer.SessionType.DEVICE)
 		{
 			GameActions.FacebookActions.FacebookConnectAccount(null);
 		}
-		else if(Session.GetSessionType() == Zenmetor.Plugins.AGameServerProxy.GameServer.SessionType.FACEBOOK)
+		else if(Session.GetSessionType() == GameServer.SessionType.FACEBOOK)
 		{
         	GameActions.FacebookActions.StartGameWithFriend();
 		}
-		else if(Session.GetSessionType() == Zenmetor.Plugins.AGameServerProxy.GameServer.SessionType.EMAIL)
+		else if(Session.GetSessionType() == GameServer.SessionType.EMAIL)
 		{
 			Debug.LogError("Not supported");
 		}
@@ -536,15 +535,15 @@ public class DialogStartNewGame : UIDialog
 		
 		switch(Session.GetSessionType())
 		{
-			case Zenmetor.Plugins.AGameServerProxy.GameServer.SessionType.DEVICE:
+			case GameServer.SessionType.DEVICE:
 				NetworkPopupsManager.Instance.ShowNetworkProgress();
 				ASocial_Wrapper.Instance.AndroidGameServices.SignIn();
 				break;
-			case Zenmetor.Plugins.AGameServerProxy.GameServer.SessionType.EMAIL:
+			case GameServer.SessionType.EMAIL:
 				NetworkPopupsManager.Instance.ShowNetworkProgress();
 				Zenmetor.Plugins.ASocial.PlayGameServices.LoadFriends();
 				break;
-			case Zenmetor.Plugins.AGameServerProxy.GameServer.SessionType.FACEBOOK:
+			case GameServer.SessionType.FACEBOOK:
 			default:
 				ADebug.LogError("Not supported");
 				break;

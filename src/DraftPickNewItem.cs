@@ -1,6 +1,5 @@
 using UnityEngine;
 using Zenmetor.Localization;
-using ZenmetorMD;
 
 /// <summary>
 /// Store row for one draft pick. It shows a buy offer while the user owns none of this pick, and an

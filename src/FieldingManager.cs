@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Diagnostics;
 using System.Collections.Generic;
 using Debug = UnityEngine.Debug;
-using SoundManagerNamespace;
 
 public partial class FieldingManager : MonoBehaviour
 {

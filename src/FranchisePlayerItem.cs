@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZenmetorMD;
 using Zenmetor.Localization;
 /// <summary>
 /// Row for a franchise player, either already on the roster or offered in the store. The price is

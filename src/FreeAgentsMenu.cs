@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ZenmetorMD;
-using Zenmetor;
-using Zenmetor.Plugins.AStore;
 
 /// <summary>
 /// Menu listing free agents in one table column.

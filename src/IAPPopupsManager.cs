@@ -3,7 +3,6 @@ using UnityEngine;
 
 using Zenmetor.Localization;
 
-using Zenmetor.Plugins.AMiniJSON;
 
 /// <summary>
 /// Static façade over one scene instance: every public Show/Hide call is dropped without error

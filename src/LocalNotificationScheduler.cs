@@ -13,6 +13,8 @@ using Zenmetor.PushNotifications;
 [Serializable]
 [XmlType("LocalNotificationScheduler")]
 public class LocalNotificationScheduler : Serializable<LocalNotificationScheduler> {
+	/// <summary>The framework's local notifications, named here over the game's PushNotifications MonoBehaviour.</summary>
+	private class PushNotifications : Zenmetor.PushNotifications.PushNotifications { }
 
 	/// <summary>
 	/// The notification type is stored under this key in userInfo so that scheduled notifications
@@ -133,7 +135,7 @@ public class LocalNotificationScheduler : Serializable<LocalNotificationSchedule
 	public void CancelAllScheduledLocalNotificationsOfType(LocalNotificationCreationData.LocalNotificationType type) {
 		PushNotifications.ILocalNotification[] scheduledLocalNotificationsThatMatchType = GetScheduledLocalNotificationsThatMatchType(type);
 		if (scheduledLocalNotificationsThatMatchType != null) {
-			PushNotifications pushNotifications = PushNotifications.GetInstance();
+			Zenmetor.PushNotifications.PushNotifications pushNotifications = PushNotifications.GetInstance();
 			if (pushNotifications != null) {
 				foreach (PushNotifications.ILocalNotification localNotification in scheduledLocalNotificationsThatMatchType) {
 					pushNotifications.CancelLocalNotification(localNotification);

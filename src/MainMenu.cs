@@ -5,7 +5,6 @@ using System.Text;
 using System.Collections;
 using UnityEngine;
 using Zenmetor.Localization;
-using Facebook.MiniJSON;
 using GameServer;
 using Zenmetor.Plugins.AInAppPurchase;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Zenmetor.Localization;
 using System.Linq;
-using ZenmetorMD;
 
 /// <summary>
 /// Store row for a multi-draft bundle. Buying it opens every pick in the bundle at once and saves

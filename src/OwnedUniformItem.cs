@@ -1,4 +1,3 @@
-using ZenmetorMD;
 using UnityEngine;
 using Zenmetor.Localization;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Zenmetor.Localization;
-using ZenmetorMD;
 
 /// <summary>
 /// Shows a player pack. For each slot, an owned player is shown as his replacement, or as a draft

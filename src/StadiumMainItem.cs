@@ -1,6 +1,5 @@
 using UnityEngine;
 using Zenmetor.Localization;
-using Zenmetor.IAP; 
 
 /// <summary>
 /// Switches between the buy view and the owned view of the stadium.

@@ -3,7 +3,6 @@ using UnityEngine;
 
 using Zenmetor.Localization;
 
-using Zenmetor.Collections;
 
 public class TeamStatusMenu : ShellMenu {
 

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
-using Zenmetor.Plugins.AConsole;
 using UnityEngine.SocialPlatforms;
 using SportsNetwork;
-using FacebookPluginUnity;
 using Helpers;
 using System.Timers;
 using Kingdoms;

@@ -1,8 +1,6 @@
 using UnityEngine;
-using Zenmetor.Plugins.AConsole;
 using UnityEngine.SocialPlatforms;
 using SportsNetwork;
-using FacebookPluginUnity;
 using Helpers;
 using System.Timers;
 using Kingdoms;

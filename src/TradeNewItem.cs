@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using Zenmetor.Plugins.AConsole;
 using SportsNetwork;
-using FacebookPluginUnity;
 using Zenmetor.Localization;
 
 /// <summary>

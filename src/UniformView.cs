@@ -1,6 +1,5 @@
 using UnityEngine;
 using SportsNetwork;
-using FacebookPluginUnity;
 using Zenmetor.Localization;
 
 /// <summary>

@@ -6,7 +6,6 @@ using UnityEngine;
 using GameServer;
 using System.Collections.Generic;
 using System.Linq;
-using SoundManager;
 using Persistence.Attributes;
 using Persistence.Utils;
 using Extensions;

@@ -40,3 +40,31 @@ namespace UnityTest
     {
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>Limits a number field to a range in the editor.</summary>
+    [System.AttributeUsage(System.AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public sealed class RangeAttribute : PropertyAttribute
+    {
+        public readonly float min;
+        public readonly float max;
+
+        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+    }
+
+    [System.AttributeUsage(System.AttributeTargets.Field)]
+    public sealed class HideInInspector : System.Attribute
+    {
+    }
+}
+
+namespace AOT
+{
+    /// <summary>Marks a static method that native code calls back, for the ahead-of-time compiler.</summary>
+    [System.AttributeUsage(System.AttributeTargets.Method)]
+    public sealed class MonoPInvokeCallbackAttribute : System.Attribute
+    {
+        public MonoPInvokeCallbackAttribute(System.Type type) { }
+    }
+}

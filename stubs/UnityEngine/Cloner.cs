@@ -32,7 +32,7 @@ namespace UnityEngine
             }
         }
 
-        static bool IsSerialized(FieldInfo field)
+        internal static bool IsSerialized(FieldInfo field)
         {
             return !field.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(field.FieldType)
                 && (field.IsPublic || field.IsDefined(typeof(SerializeField), true));

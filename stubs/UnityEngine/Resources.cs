@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Resources: a data file under the resource folders (src/Resources,
-// copied next to the program) loads as a TextAsset; art that is not there loads as a blank
-// placeholder of the type asked for.
+// copied next to the program) loads as a TextAsset, or as the asset asked for when it is the JSON
+// data of one (see Assets); art that is not there loads as a blank placeholder of the type asked
+// for. Each asset loads once.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,8 +27,9 @@ namespace UnityEngine
     {
         static readonly string[] textExtensions = { ".xml", ".txt", ".json", ".bytes", ".csv", ".htm", ".html", ".yaml" };
         static readonly Dictionary<string, TextAsset> loaded = new Dictionary<string, TextAsset>();
+        static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
-        internal static void Reset() { loaded.Clear(); }
+        internal static void Reset() { loaded.Clear(); assets.Clear(); }
 
         /// <summary>The text asset at path (no extension), or null when there is none.</summary>
         public static Object Load(string path)
@@ -54,7 +56,16 @@ namespace UnityEngine
             Object found = Load(path);
             if (found != null && systemTypeInstance.IsInstanceOfType(found))
                 return found;
-            return Placeholder(path, systemTypeInstance);
+            string key = path + ":" + systemTypeInstance.FullName;
+            Object asset;
+            if (!assets.TryGetValue(key, out asset))
+            {
+                TextAsset data = found as TextAsset;
+                bool json = data != null && data.text.TrimStart().StartsWith("{") && systemTypeInstance != typeof(GameObject);
+                asset = json ? Assets.FromJson(path, data.text, systemTypeInstance) : Placeholder(path, systemTypeInstance);
+                assets[key] = asset;
+            }
+            return asset;
         }
 
         public static T Load<T>(string path) where T : Object
@@ -71,6 +82,8 @@ namespace UnityEngine
                 return null;
             Object placeholder = (Object)Activator.CreateInstance(type, true);
             placeholder.name = name;
+            if (placeholder is ScriptableObject)
+                Assets.Ready(placeholder);
             return placeholder;
         }
 
