@@ -40,3 +40,22 @@ namespace UnityTest
     {
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>Makes a script's messages run in the editor as well; no editor here.</summary>
+    [System.AttributeUsage(System.AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : System.Attribute
+    {
+    }
+
+    /// <summary>Shows a number field as a slider between min and max in the editor.</summary>
+    [System.AttributeUsage(System.AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public sealed class RangeAttribute : PropertyAttribute
+    {
+        public readonly float min;
+        public readonly float max;
+
+        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+    }
+}

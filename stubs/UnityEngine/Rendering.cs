@@ -40,6 +40,11 @@ namespace UnityEngine
     {
     }
 
+    /// <summary>A texture that cameras render into.</summary>
+    public class RenderTexture : Texture
+    {
+    }
+
     public class Material : Object
     {
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
@@ -116,6 +121,12 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+        /// <summary>Where Render draws; null for the screen.</summary>
+        public RenderTexture targetTexture { get; set; }
+
+        /// <summary>Renders the camera's view into its target now; the stand-in draws nothing.</summary>
+        public void Render() { }
 
         /// <summary>x and y from 0 to 1 across the view, z the distance in front of the camera.</summary>
         public Vector3 WorldToViewportPoint(Vector3 position)

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine's Gizmos: the editor's scene-view drawing; there is no editor
+// here, so nothing is drawn.
+namespace UnityEngine
+{
+    public static class Gizmos
+    {
+        /// <summary>Draws an icon at the position in the editor's scene view.</summary>
+        public static void DrawIcon(Vector3 center, string name) { }
+    }
+}

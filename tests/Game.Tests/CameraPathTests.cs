@@ -1,0 +1,135 @@
+using UnityEngine;
+using Xunit;
+
+public class CameraPathTests : EngineTest
+{
+    static Transform Child(Transform parent, string name, Vector3 position)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent;
+        go.transform.position = position;
+        return go.transform;
+    }
+
+    /// <summary>A path prefab: from (0,0,0) to (10,0,0), bulging up through control points at height 10.</summary>
+    static GameObject PathPrefab()
+    {
+        GameObject prefab = EngineHost.CreatePrefab("Path");
+        HdCameraPath cameraPath = prefab.AddComponent<HdCameraPath>();
+        cameraPath.Time = 1f;
+        cameraPath.StartFoV = 40f;
+        cameraPath.EndFoV = 60f;
+        Transform path = Child(prefab.transform, "Points", Vector3.zero);
+        foreach (Vector3 at in new[] { Vector3.zero, new Vector3(10, 0, 0) })
+        {
+            Transform point = Child(path, "Point", at);
+            point.gameObject.AddComponent<HdPathPoint>();
+            Child(point, "Prev", at + new Vector3(0, 10, 0)).gameObject.AddComponent<HdControlPoint>();
+            Child(point, "Next", at + new Vector3(0, 10, 0)).gameObject.AddComponent<HdControlPoint>();
+        }
+        cameraPath.SetPath(path.gameObject.AddComponent<HdPath>());
+        cameraPath.SetLookAt(Child(prefab.transform, "LookAt", new Vector3(5, -20, 0)));
+        return prefab;
+    }
+
+    [Fact]
+    public void CameraPathBehaviourFliesTheCameraAlongTheCurveThenDropsThePath()
+    {
+        Camera camera = new GameObject("Camera").AddComponent<Camera>();
+        bool finished = false;
+        CameraPathBehaviour behaviour = new CameraPathBehaviour();
+        behaviour.Init(camera, Vector3.zero, false, null, PathPrefab(), () => finished = true);
+        HdCameraPath path = Object.FindObjectOfType<HdCameraPath>();
+        Assert.Equal(new Vector3(5, 7.5f, 0), path.GetPointAt(0.5f));
+
+        behaviour.Apply();
+        for (int frame = 0; frame < 2; frame++)
+        {
+            EngineHost.Step(0.25f);
+            behaviour.Update();
+        }
+        Assert.Equal(50f, camera.fieldOfView);
+        Assert.Equal(new Vector3(2.5f, 3.75f, 0), camera.transform.position);
+        for (int frame = 0; frame < 2; frame++)
+        {
+            EngineHost.Step(0.25f);
+            behaviour.Update();
+        }
+        EngineHost.Step();
+
+        Assert.True(finished);
+        Assert.Equal(new Vector3(10, 0, 0), camera.transform.position);
+        Assert.Equal(60f, camera.fieldOfView);
+        Assert.True(path == null);
+    }
+
+    [Fact]
+    public void MovingAControlPointMirrorsTheOtherOneAcrossItsPathPoint()
+    {
+        GameObject path = (GameObject)Object.Instantiate(PathPrefab());
+        Transform point = path.transform.Find("Points/Point");
+        point.Find("Prev").position = new Vector3(-3, 4, 0);
+
+        point.Find("Prev").gameObject.SendMessage("OnDrawGizmosSelected");
+
+        Assert.Equal(new Vector3(3, -4, 0), point.Find("Next").position);
+    }
+
+    [Fact]
+    public void CameraTransitionMovesTheCameraToTheViewWithinOneSecondAndSnapsToItWhenDone()
+    {
+        Camera camera = new GameObject("Camera").AddComponent<Camera>();
+        CameraEffect transition = new CameraTransition(camera)
+        {
+            TargetView = new CameraView { ID = "VIEW", PositionValue = new Vector3(0, 10, -20), RotationValue = new Vector3(30, 0, 0), FovValue = 30 }
+        };
+
+        transition.Apply();
+        EngineHost.Step(0.5f);
+        transition.Update();
+        Assert.Equal(new Vector3(0, 5, -10), camera.transform.position);
+        Assert.Equal(45f, camera.fieldOfView);
+        EngineHost.Step(1.6f);
+        transition.Update();
+
+        Assert.False(((CameraTransition)transition).IsActive());
+        Assert.Equal(new Vector3(0, 10, -20), camera.transform.position);
+        Assert.Equal(Quaternion.Euler(30, 0, 0), camera.transform.rotation);
+    }
+
+    [Fact]
+    public void CameraShakeSwingsTheCameraAndPutsItsRotationBack()
+    {
+        Camera camera = new GameObject("Camera").AddComponent<Camera>();
+        camera.transform.rotation = Quaternion.Euler(35, 0, 0);
+        CameraShake shake = new CameraShake(camera) { ShakeTime = 0.3f, ShakeFreq = 50f, ShakeAmpl = 2f };
+
+        shake.Apply();
+        EngineHost.Step(0.1f);
+        shake.Update();
+        Assert.NotEqual(Quaternion.Euler(35, 0, 0), camera.transform.rotation);
+        EngineHost.Step(0.3f);
+        shake.Update();
+
+        Assert.False(shake.IsActive());
+        Assert.Equal(Quaternion.Euler(35, 0, 0), camera.transform.rotation);
+    }
+
+    [Fact]
+    public void PostEffectSettingsBlendIntoTheirOwnValuesAndStayOnWhileEitherEndIsOn()
+    {
+        GameObject config = new GameObject("PostProcess");
+        VignettingPostEffectSettings current = config.AddComponent<VignettingPostEffectSettings>();
+        VignettingPostEffectSettings from = new GameObject("From").AddComponent<VignettingPostEffectSettings>();
+        VignettingPostEffectSettings to = new GameObject("To").AddComponent<VignettingPostEffectSettings>();
+        to.vignetteColor = Color.white;
+        from.enabled = false;
+        current.enabled = false;
+
+        current.Blend(from, to, 0.5f);
+
+        Assert.NotNull(config.GetComponent<PostProcessConfiguration>());
+        Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1f), current.vignetteColor);
+        Assert.True(current.enabled);
+    }
+}
