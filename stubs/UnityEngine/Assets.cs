@@ -50,19 +50,20 @@ namespace UnityEngine
             throw new TypeLoadException("No script " + name + " for an asset of type " + expected.Name);
         }
 
-        /// <summary>Fills the null serialized fields, then runs the asset's OnEnable.</summary>
+        /// <summary>Fills the null serialized fields, then sends the asset Awake and OnEnable.</summary>
         internal static void Ready(Object asset)
         {
             Fill(asset, 0);
-            for (Type t = asset.GetType(); t != typeof(Object); t = t.BaseType)
-            {
-                MethodInfo onEnable = t.GetMethod("OnEnable", Fields, null, Type.EmptyTypes, null);
-                if (onEnable != null)
+            foreach (string message in new[] { "Awake", "OnEnable" })
+                for (Type t = asset.GetType(); t != typeof(Object); t = t.BaseType)
                 {
-                    onEnable.Invoke(asset, null);
-                    return;
+                    MethodInfo method = t.GetMethod(message, Fields, null, Type.EmptyTypes, null);
+                    if (method != null)
+                    {
+                        method.Invoke(asset, null);
+                        break;
+                    }
                 }
-            }
         }
 
         static void Fill(object target, int depth)

@@ -43,7 +43,13 @@ namespace UnityTest
 
 namespace UnityEngine
 {
-    /// <summary>Limits a number field to a range in the editor.</summary>
+    /// <summary>Makes a script's messages run in the editor as well; no editor here.</summary>
+    [System.AttributeUsage(System.AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : System.Attribute
+    {
+    }
+
+    /// <summary>Shows a number field as a slider between min and max in the editor.</summary>
     [System.AttributeUsage(System.AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public sealed class RangeAttribute : PropertyAttribute
     {

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's ScriptableObject: a data asset, made with CreateInstance or
-// loaded with Resources (see Assets). As in the engine, OnEnable runs once it is made or loaded.
+// loaded with Resources (see Assets). As in the engine, Awake and OnEnable run once it is made or loaded.
 using System;
 
 namespace UnityEngine
