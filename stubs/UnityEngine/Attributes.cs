@@ -31,6 +31,12 @@ namespace UnityEngine
     {
         public AddComponentMenu(string menuName) { }
     }
+
+    /// <summary>Lets a script also run in the editor; there is no editor here.</summary>
+    [System.AttributeUsage(System.AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : System.Attribute
+    {
+    }
 }
 
 namespace UnityTest

@@ -114,5 +114,15 @@ namespace UnityEngine
         {
             return (T)FindObjectOfType(typeof(T));
         }
+
+        /// <summary>Every live object or component of type T on an active GameObject.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> found = new List<T>();
+            foreach (GameObject go in Engine.LiveObjects())
+                if (go.activeInHierarchy)
+                    found.AddRange(go is T ? new[] { (T)(Object)go } : go.GetComponents<T>());
+            return found.ToArray();
+        }
     }
 }

@@ -79,6 +79,9 @@ namespace UnityEngine
 
         public Material sharedMaterial { get; set; }
 
+        /// <summary>Draw order among renderers of the same layer; higher draws on top.</summary>
+        public int sortingOrder { get; set; }
+
         /// <summary>The renderer's own material: the shared one is copied on first use, as in the engine.</summary>
         public Material material
         {
@@ -115,6 +118,8 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
+        /// <summary>The layers the camera draws, one bit each.</summary>
+        public int cullingMask { get; set; } = -1;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         /// <summary>x and y from 0 to 1 across the view, z the distance in front of the camera.</summary>
