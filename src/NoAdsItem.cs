@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZenmetorMD;
 using Zenmetor.Localization;
 
 /// <summary>
