@@ -1,7 +1,6 @@
 // Stand-in for NGUI 2.x's IgnoreTimeScale and tweens (UITweener, TweenPosition, TweenAlpha): a
-// tween runs over the frames the engine drives, in real time unless told to follow Time.timeScale,
-// then disables itself and reports that it finished.
-using AnimationOrTween;
+// tween runs in real time over the frames the engine drives, then disables itself and sends
+// callWhenFinished to its eventReceiver.
 using UnityEngine;
 
 /// <summary>Base of scripts that animate in real time, so they go on while the game is paused.</summary>
@@ -33,22 +32,16 @@ public abstract class UITweener : IgnoreTimeScale
         EaseOut
     }
 
-    public delegate void OnFinished(UITweener tween);
-
     public Method method = Method.Linear;
-    public float delay;
     public float duration = 1f;
-    public bool ignoreTimeScale = true;
     public int tweenGroup;
 
     /// <summary>Receives callWhenFinished (by SendMessage) when the tween ends.</summary>
     public GameObject eventReceiver;
     public string callWhenFinished;
-    public OnFinished onFinished;
 
     float factor;
     float sign = 1f;
-    float waited;
 
     /// <summary>How far the tween has run, from 0 (start) to 1 (end).</summary>
     public float tweenFactor
@@ -57,18 +50,9 @@ public abstract class UITweener : IgnoreTimeScale
         set { factor = Mathf.Clamp01(value); }
     }
 
-    public Direction direction { get { return sign < 0f ? Direction.Reverse : Direction.Forward; } }
-
     void Update()
     {
-        float delta = ignoreTimeScale ? UpdateRealTimeDelta() : Time.deltaTime;
-        if (waited < delay)
-        {
-            waited += delta;
-            if (waited < delay)
-                return;
-            delta = waited - delay;
-        }
+        float delta = UpdateRealTimeDelta();
         factor += (duration > 0f ? delta / duration : 1f) * sign;
         bool finished = sign > 0f ? factor >= 1f : factor <= 0f;
         factor = Mathf.Clamp01(factor);
@@ -76,8 +60,6 @@ public abstract class UITweener : IgnoreTimeScale
         if (!finished)
             return;
         enabled = false;
-        if (onFinished != null)
-            onFinished(this);
         if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
             eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
     }
@@ -97,14 +79,12 @@ public abstract class UITweener : IgnoreTimeScale
     public void Play(bool forward)
     {
         sign = forward ? 1f : -1f;
-        waited = 0f;
         enabled = true;
     }
 
     /// <summary>Puts the tween back at the start of its current direction, without running it.</summary>
     public void Reset()
     {
-        waited = 0f;
         factor = sign < 0f ? 1f : 0f;
         Sample(factor, false);
     }
@@ -118,10 +98,6 @@ public abstract class UITweener : IgnoreTimeScale
         tween.duration = duration;
         tween.sign = 1f;
         tween.factor = 0f;
-        tween.waited = 0f;
-        tween.eventReceiver = null;
-        tween.callWhenFinished = null;
-        tween.onFinished = null;
         tween.enabled = true;
         return tween;
     }
