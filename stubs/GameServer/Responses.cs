@@ -1,0 +1,88 @@
+// Stand-in for the game server's reply and record types: what GameServerManager hands to the
+// callbacks, filled from the stand-in's in-memory store.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public class Response
+    {
+        public ResponseStatus ResponseStatus { get; set; }
+        public string Description { get; set; }
+    }
+
+    public class GameResponse : Response
+    {
+        public Game Game { get; set; }
+    }
+
+    public class GameAttributesResponse : Response
+    {
+        public List<GameAttribute> GameAttributes { get; set; }
+    }
+
+    public class GameAndAttributesResponse : GameResponse
+    {
+        public List<GameAttribute> GameAttributes { get; set; }
+    }
+
+    public class GameAndAttributesAndCurrencyResponse : GameAndAttributesResponse
+    {
+        /// <summary>The user's balances after the call, by currency name.</summary>
+        public Dictionary<string, long> Currencies { get; set; }
+    }
+
+    public class CurrenciesResponse : Response
+    {
+        public Dictionary<string, long> Currencies { get; set; }
+    }
+
+    public class UserGamesResponse : Response
+    {
+        public List<Game> Games { get; set; }
+        public List<UnreadMessageCount> UnreadMessageCounts { get; set; }
+    }
+
+    public class LeaderboardDataResponse : Response
+    {
+        public LeaderboardEntry Me { get; set; }
+        public List<LeaderboardEntry> Top { get; set; }
+        public List<LeaderboardEntry> AroundMe { get; set; }
+    }
+
+    /// <summary>A game as the server lists it; times are unix seconds, 0 when not set.</summary>
+    public class Game
+    {
+        public string GameId { get; set; }
+        public string MetaData { get; set; }
+        public long CreatedAt { get; set; }
+        public long UpdatedAt { get; set; }
+        public long LastNudgeTime { get; set; }
+        public long LiveGameExpireTime { get; set; }
+    }
+
+    public class GameAttribute
+    {
+        public string AttributeName { get; set; }
+        public string AttributeValue { get; set; }
+    }
+
+    public class UserAttribute
+    {
+        public string AttributeName { get; set; }
+        public string AttributeValue { get; set; }
+    }
+
+    public class UnreadMessageCount
+    {
+        public string Id { get; set; }
+        public long Value { get; set; }
+    }
+
+    public class LeaderboardEntry
+    {
+        public long Position { get; set; }
+        public string UserId { get; set; }
+        public string Nickname { get; set; }
+        public long Points { get; set; }
+    }
+}
