@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using EnjoyUI.Store;
 
 public class ABTestManager
 {

@@ -154,7 +154,7 @@ public class ConsumableItem : MonoBehaviour
 
             // Only one of the hard or soft buttons for a slot is shown; any currency other than
             // Hard uses the soft button.
-            if (item.PriceCurrencyType == Currency.Hard)
+            if (item.PriceCurrencyType == ECurrencyType.HARD)
             {
                 if( SoftCurrencyButton1 != null )
                 {
@@ -196,7 +196,7 @@ public class ConsumableItem : MonoBehaviour
             {
                 namePack2Label.text = Strings.GetString(item.Name);
             }
-            if( item.PriceCurrencyType == Currency.Hard )
+            if( item.PriceCurrencyType == ECurrencyType.HARD )
             {
                 if( SoftCurrencyButton2 != null )
                 {
@@ -235,7 +235,7 @@ public class ConsumableItem : MonoBehaviour
             {
                 namePack3Label.text = Strings.GetString(item.Name);
             }
-            if( item.PriceCurrencyType == Currency.Hard )
+            if( item.PriceCurrencyType == ECurrencyType.HARD )
             {
                 if( SoftCurrencyButton3 != null )
                 {

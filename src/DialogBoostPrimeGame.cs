@@ -287,7 +287,7 @@ public class DialogBoostPrimeGame : UIDialog
 			}
 			
 			// Price
-			if ( primeBoost.CurrencyType == CurrencyType.Hardcurrency )
+			if ( primeBoost.CurrencyType == ECurrencyType.HARD )
 			{
 				// Show HC Button
 				if ( HCButton1 != null )
@@ -427,7 +427,7 @@ public class DialogBoostPrimeGame : UIDialog
 			}
 			
 			// Price
-			if ( primeBoost.CurrencyType == CurrencyType.Hardcurrency )
+			if ( primeBoost.CurrencyType == ECurrencyType.HARD )
 			{
 				// Show HC Button
 				if ( HCButton2 != null )
@@ -565,7 +565,7 @@ public class DialogBoostPrimeGame : UIDialog
 			}
 			
 			// Price
-			if ( primeBoost.CurrencyType == CurrencyType.Hardcurrency )
+			if ( primeBoost.CurrencyType == ECurrencyType.HARD )
 			{
 				// Show HC Button
 				if ( HCButton3 != null )

@@ -177,7 +177,7 @@ public class DraftPick : Serializable<DraftPick>
         int price = PriceCurrency;
 
         var activeItemSale = AppManager.Instance.Configuration.ItemSales.GetActiveForRightNow();
-        if (activeItemSale != null && activeItemSale.DraftPick && (PriceCurrencyType == ECurrencyType.HardCurrency) &&
+        if (activeItemSale != null && activeItemSale.DraftPick && (PriceCurrencyType == ECurrencyType.HARD) &&
             SalePriceHardCurrency != 0 && SalePriceHardCurrency != PriceCurrency)
         {
             price = SalePriceHardCurrency;

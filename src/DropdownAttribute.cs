@@ -36,7 +36,7 @@ using System.IO;
 			{
 				case Type.GameStates:
 					Entries = new List<string>();
-					string[] gameStates = EnumUtil.Names<EGameState>();
+					string[] gameStates = EnumUtils.Names<EGameState>();
 					foreach(string item in gameStates)
 					{
 						Entries.Add(item);
@@ -44,7 +44,7 @@ using System.IO;
 					break;
 				case Type.PlayStates:
 					Entries = new List<string>();
-					string[] playStates = EnumUtil.Names<EPlayState>();
+					string[] playStates = EnumUtils.Names<EPlayState>();
 					foreach(string item in playStates)
 					{
 						Entries.Add(item);
@@ -52,7 +52,7 @@ using System.IO;
 					break;
 				case Type.CameraStates:
 					Entries = new List<string>();
-					string[] cameraStates = EnumUtil.Names<CameraManager.State>();
+					string[] cameraStates = EnumUtils.Names<CameraManager.State>();
 					foreach(string item in cameraStates)
 					{
 						Entries.Add(item);

@@ -8,7 +8,7 @@ public class GameConnectToFacebookItem : MonoBehaviour
 		{
 			return;
 		}
-		if (Persistence.Utils.Session.GetSessionType() == GameServer.SessionType.NONE)
+		if (Persistence.Utils.Session.GetSessionType() == GameServer.SessionType.DEVICE)
 		{
 			GameActions.FacebookActions.FacebookConnectAccount(null);
 		}

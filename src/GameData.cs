@@ -598,7 +598,7 @@ public class GameData : Serializable<GameData>
 	
 	public bool IsRematchAllowed()
 	{
-		if (this.Matchup == MatchType.OnlineMultiplayerFriend || this.Matchup == MatchType.RandomOpponent || this.Matchup == MatchType.Rematch)
+		if (this.Matchup == MatchType.Friend || this.Matchup == MatchType.RandomOpponent || this.Matchup == MatchType.Rematch)
 			return true;
 		else
 			return false;

@@ -436,7 +436,7 @@ public partial class GameplayManager : MonoBehaviour
 			
 			if(bFirstTurnOfGameForThisUser)
 			{
-				if (activeGame.Matchup == MatchType.UserOverUser && activeGame.IsFacebookFriend &&
+				if (activeGame.Matchup == MatchType.Friend && activeGame.IsFacebookFriend &&
 				   string.IsNullOrEmpty(activeGame.UserFacebookName))
 				{
 					GameActions.FacebookActions.UpdateGameWithMyFacebookName(activeGame);

@@ -1041,51 +1041,51 @@ public class MainMenu : ShellMenu
                                         if (bShowUpgrade == false)
                                         {
                                             //// UPGRADE
-                                            upgradeCategoryToDisplay = EUpgradeCategory.AssistantCoach;
-                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.AssistantCoach);
+                                            upgradeCategoryToDisplay = EUpgradeCategory.QBCoach;
+                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.QBCoach);
                                         }
                                         if (bShowUpgrade == false)
                                         {
                                             //// UPGRADE
-                                            upgradeCategoryToDisplay = EUpgradeCategory.HoralSheet;
-                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.HoralSheet);
+                                            upgradeCategoryToDisplay = EUpgradeCategory.RBCoach;
+                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.RBCoach);
                                         }
                                         if (bShowUpgrade == false)
                                         {
                                             //// UPGRADE
-                                            upgradeCategoryToDisplay = EUpgradeCategory.FreeAgentAgent;
-                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.FreeAgentAgent);
+                                            upgradeCategoryToDisplay = EUpgradeCategory.WRCoach;
+                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.WRCoach);
                                         }
                                         if (bShowUpgrade == false)
                                         {
                                             //// UPGRADE
-                                            upgradeCategoryToDisplay = EUpgradeCategory.PractiseSquad;
-                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.PractiseSquad);
+                                            upgradeCategoryToDisplay = EUpgradeCategory.OLCoach;
+                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.OLCoach);
                                         }
                                         if (bShowUpgrade == false)
                                         {
                                             //// UPGRADE
-                                            upgradeCategoryToDisplay = EUpgradeCategory.WeightRoom;
-                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.WeightRoom);
+                                            upgradeCategoryToDisplay = EUpgradeCategory.DLCoach;
+                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.DLCoach);
                                         }
 
                                         if (bShowUpgrade == false)
                                         {
                                             //// UPGRADE
-                                            upgradeCategoryToDisplay = EUpgradeCategory.StateOfTheArtWeights;
-                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.StateOfTheArtWeights);
+                                            upgradeCategoryToDisplay = EUpgradeCategory.LBCoach;
+                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.LBCoach);
                                         }
                                         if (bShowUpgrade == false)
                                         {
                                             //// UPGRADE
-                                            upgradeCategoryToDisplay = EUpgradeCategory.TorturedMercenaries;
-                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.TorturedMercenaries);
+                                            upgradeCategoryToDisplay = EUpgradeCategory.DBCoach;
+                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.DBCoach);
                                         }
                                         if (bShowUpgrade == false)
                                         {
                                             //// UPGRADE
-                                            upgradeCategoryToDisplay = EUpgradeCategory.FilmRoom;
-                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.FilmRoom);
+                                            upgradeCategoryToDisplay = EUpgradeCategory.SpecialTeamsCoach;
+                                            bShowUpgrade = IsEnoughSCForUpgrade(EUpgradeCategory.SpecialTeamsCoach);
                                         }
                                     }
 
@@ -1855,7 +1855,7 @@ public class MainMenu : ShellMenu
             int iModNumber;
             if (userData.MiscUserData.HasTriedTutorial)
             {
-                if (Persistence.Utils.Session.GetSessionType() == SessionType.ANONYMOUS)
+                if (Persistence.Utils.Session.GetSessionType() == SessionType.DEVICE)
                 {
                     // Anonymous players see the Facebook connect prompt for 3 games out of every
                     // 10 played. For example, 20, 21 or 22 total games shows it, and 23 hides it.
@@ -2698,7 +2698,7 @@ public class MainMenu : ShellMenu
             return;
         }
         
-        if (Persistence.Utils.Session.GetSessionType() == SessionType.ANONYMOUS)
+        if (Persistence.Utils.Session.GetSessionType() == SessionType.DEVICE)
         {
             GameActions.FacebookActions.FacebookConnectAccount(null);
         }

@@ -258,7 +258,7 @@ public class PostGameLeaders1vs1 : UnityEngine.MonoBehaviour
 		int compareValue = 0;
 		ERosterPositionType roster = ERosterPositionType.First;
 		
-		for (ERosterPositionType i = ERosterPositionType.First; i < ERosterPositionType.TOTAL; i++)
+		for (ERosterPositionType i = ERosterPositionType.First; i < ERosterPositionType.Count; i++)
 		{
 			playerID = team.RosterData.GetID(i);
 			if (playerID != null)

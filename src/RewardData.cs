@@ -3,7 +3,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Text;
 using UnityEngine;
-using Zenmetor.Plugins.AScheduler;
 using Network.Commands;
 
 /// <summary>

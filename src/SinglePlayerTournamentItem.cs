@@ -46,7 +46,7 @@ public class SinglePlayerTournamentItem : MonoBehaviour
 		}
 
 		// The fee currency picks which join button is visible; the other is hidden.
-		if(tournament.EntryFeeCurrencyType == Currency.EType.HARD_CURRENCY) {
+		if(tournament.EntryFeeCurrencyType == ECurrencyType.HARD) {
 			if(HardCurrencyJoinButton != null)
 			{
 				SoftCurrencyJoinButton.SetActive(false);

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Midato;
 
 /// <summary>
 /// Class that stores extra data that is sent to the server with the UserData.

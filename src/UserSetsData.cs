@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System;
 using DataContracts;
-using Midato;
 using GameServer;
 using UnityEngine;
 

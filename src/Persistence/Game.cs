@@ -259,7 +259,7 @@ namespace Persistence
 
                         foreach (GameServer.Game inGame in response.Games)
                         {
-                            GameMetaData gameData = Persistence.Serializable<GameMetaData>.FromXML(inGame.MetaData);
+                            GameMetaData gameData = Serializable<GameMetaData>.FromXML(inGame.MetaData);
                             gameData.ID = inGame.GameId;
                             gameData.OpponentNudgeTime = DateUtils.FromUnixTimestamp(inGame.LastNudgeTime);
                             gameData.CreatedAt = DateUtils.FromUnixTimestamp(inGame.CreatedAt);

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using SoundManager;
 using Persistence.Attributes;
 using Persistence.Utils;
-using Configuration;
 
 namespace Persistence
 {

@@ -1,0 +1,48 @@
+/// <summary>
+/// The stat each achievement counts: "InAGame" kinds read the current game's stats, "Total" kinds
+/// the user's career totals.
+/// </summary>
+public enum EAchievements
+{
+    TotalUserWins,
+    TotalUserTeamGamesPlayed,
+    LongestUserWinStreak,
+    TeamRushingYardsInAGame,
+    TeamPassingYardsInAGame,
+    TeamRushingTDsInAGame,
+    TeamPassingTDsInAGame,
+    TeamFieldGoalsInAGame,
+    TeamFirstDownsInAGame,
+    TeamTakeawaysInAGame,
+    Team3rdDownConversionsInAGame,
+    Team4thDownConversionsInAGame,
+    TeamPointsScoredInAGame,
+    RushingTDsByOnePlayerInAGame,
+    ReceivingTDsByOnePlayerInAGame,
+    PassingTDsByOnePlayerInAGame,
+    RushingYardsByOnePlayerInAGame,
+    ReceivingYardsByOnePlayerInAGame,
+    PassingYardsByOnePlayerInAGame,
+    TotalRushingTDsTeam,
+    TotalPassingTDsTeam,
+    TotalFirstDowns,
+    TotalPoints,
+    TotalTeamDefensiveSacks,
+    TotalPassCompletions,
+    TotalRushingYards,
+    TotalPassingYards,
+    TotalTeamFieldGoals,
+    TotalTeam50PlusFieldGoals,
+    TotalTeamPuntsInsideThe20,
+    TotalTeam2PointConversions,
+    TotalTeam4thDownConversions,
+    TotalRushesOf20OrMoreYards,
+    TotalRushingTDsByOnePlayer,
+    TotalReceivingTDsByOnePlayer,
+    TotalPassingTDsByOnePlayer,
+    TotalDefensiveTDsByOnePlayer,
+    TotalTacklesByOnePlayer,
+    TotalSacksByOnePlayer,
+    TotalForcedFumblesByOnePlayer,
+    TotalInterceptionsByOnePlayer
+}

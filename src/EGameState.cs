@@ -1,0 +1,52 @@
+/// <summary>
+/// The states of a game turn that GameplayManager steps through, roughly in the order a turn meets
+/// them. Saved games store the state to resume to by name, so renaming a member breaks old saves;
+/// None is 0.
+/// </summary>
+public enum EGameState
+{
+    None,
+    DebugState,
+    PreGameMatchup,
+    StartOfUserTurn,
+    BeginAutoplayTurn,
+    NotYourTurn,
+    OpponentTurnDuringCollegeOTGame,
+    TutorialStepIntro,
+    TutorialPrePlay,
+    TutorialRetry,
+    DoesUserNeedToSeeFatigueDialog,
+    SelectingKickoff,
+    ShowKickoffResultsStartOfDrive,
+    PostShowKickoffResultsStartOfDrive,
+    ShowOnsideKickResults,
+    PostShowOnsideKickResults,
+    SelectingOffensiveStrategy,
+    SelectingDefensiveStrategy,
+    ShowAudibleScreen,
+    SelectingFourthDownPlay,
+    PrePlay,
+    Play,
+    PostPlay,
+    PostPlaySaveResume,
+    SelectingConversion,
+    ShowFGResults,
+    PostShowFGResults,
+    ShowPuntResults,
+    PostShowPuntResults,
+    ShowKickoffResultsEndOfDrive,
+    PostShowKickoffResultsEndOfDrive,
+    EndAutoplayTurn,
+    EndOfUserTurn,
+    ShowEndOfGame,
+    UpdateStatsForUserTeamAndPlayers,
+    UpdateUserRewards,
+    UpdateProgressionDataForUser,
+    DetermineAndSaveProgressionChampionshipRewards,
+    ShowProgressionChampionshipAndRewards,
+    ShowRewardsAndProgressionStatus,
+    PostGameMatchup,
+    ShowRateDialog,
+    ShowDoYouWantARematch,
+    ShowDoYouWantToBuyAnotherChanceInTournamentGame
+}

@@ -1,0 +1,140 @@
+using System;
+using System.Globalization;
+using System.Xml.Serialization;
+
+/// <summary>
+/// A user of the game: name, currencies and everything saved with them as user attributes
+/// (roster, inactive and franchise players, upgrades, consumables, draft picks, gameplan, uniform,
+/// progression, stats, achievements, test groups), plus the list of their games. The computer
+/// teams of the configuration are UserData too.
+/// </summary>
+[Serializable]
+[XmlType("UserData")]
+public class UserData : Serializable<UserData>
+{
+    [XmlAttribute("ID")] public string ID { get; set; }
+    [XmlAttribute("Name")] public string Name { get; set; }
+    [XmlAttribute("Email")] public string Email { get; set; }
+    [XmlAttribute("HardCurrency")] public int HardCurrency { get; set; }
+    [XmlAttribute("SoftCurrency")] public int SoftCurrency { get; set; }
+
+    /// <summary>
+    /// How many purchases the user has made with real money.
+    /// </summary>
+    [XmlAttribute("HasMonetizedCount")] public int HasMonetizedCount { get; set; }
+
+    [XmlAttribute("ActiveUniformID")] public string ActiveUniformID { get; set; }
+
+    [XmlElement("RosterData")] public RosterData RosterData = new RosterData();
+    [XmlElement("InactivePlayers")] public InactivePlayers InactivePlayers = new InactivePlayers();
+    [XmlElement("FranchiseRosterData")] public FranchiseRosterData FranchiseRosterData = new FranchiseRosterData();
+    [XmlElement("UpgradesOwned")] public UpgradesOwned UpgradesOwned = new UpgradesOwned();
+    [XmlElement("ConsumablesOwned")] public ConsumablesOwned ConsumablesOwned = new ConsumablesOwned();
+    [XmlElement("DraftPicksOwned")] public DraftPicksOwned DraftPicksOwned = new DraftPicksOwned();
+    [XmlElement("Gameplan")] public Gameplan Gameplan = new Gameplan();
+    [XmlElement("UserProgressionData")] public UserProgressionData UserProgressionData = new UserProgressionData();
+    [XmlElement("UserStatData")] public UserStatData UserStatData = new UserStatData();
+    [XmlElement("MiscUserData")] public MiscUserData MiscUserData = new MiscUserData();
+    [XmlElement("UserAchievementData")] public UserAchievementData UserAchievementData = new UserAchievementData();
+    [XmlElement("UserABTestGroups")] public UserABTestGroups UserABTestGroups = new UserABTestGroups();
+    [XmlElement("LeaderboardRewardsClaimed")] public LeaderboardRewardsClaimed LeaderboardRewardsClaimed = new LeaderboardRewardsClaimed();
+
+    /// <summary>
+    /// The user's career stats for their team and for each of their players.
+    /// </summary>
+    [XmlElement("ForTeamStats")] public Stats ForTeamStats = new Stats();
+    [XmlElement("PlayerStats")] public DictionaryOfStats PlayerStats = new DictionaryOfStats();
+
+    /// <summary>
+    /// The user's games as last listed by the server; not part of the saved user.
+    /// </summary>
+    [XmlIgnore] public GameList GameList = new GameList();
+
+    /// <summary>
+    /// The configured uniform named by ActiveUniformID (null if none is); setting it stores its ID.
+    /// </summary>
+    [XmlIgnore]
+    public Uniform ActiveUniform
+    {
+        get { return AppManager.Instance.Configuration.Uniforms.GetByID(ActiveUniformID); }
+        set { ActiveUniformID = value == null ? null : value.ID; }
+    }
+
+    /// <summary>
+    /// Whether the user has at least that much of the currency.
+    /// </summary>
+    public bool IsEnoughCurrency(ECurrencyType currencyType, int amount)
+    {
+        if (currencyType == ECurrencyType.HARD)
+        {
+            return HardCurrency >= amount;
+        }
+        return SoftCurrency >= amount;
+    }
+
+    /// <summary>
+    /// The gold balance as shown, with thousands separators ("12,500").
+    /// </summary>
+    public string HardCurrencyForDisplay()
+    {
+        return HardCurrency.ToString("N0", CultureInfo.InvariantCulture);
+    }
+
+    public string SoftCurrencyForDisplay()
+    {
+        return SoftCurrency.ToString("N0", CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// The player is on the user's roster or bench. With excludeFranchisePlayers, the configured
+    /// franchise players also count as owned, so they are never handed out as rewards.
+    /// </summary>
+    public bool IsPlayerOwned(string playerID, bool excludeFranchisePlayers = false)
+    {
+        if (string.IsNullOrEmpty(playerID))
+        {
+            return false;
+        }
+        if (RosterData.Contains(playerID) || IsPlayerInactive(playerID))
+        {
+            return true;
+        }
+        return excludeFranchisePlayers && AppManager.Instance.Configuration.FranchisePlayers.GetByID(playerID) != null;
+    }
+
+    public bool IsPlayerInactive(string playerID)
+    {
+        return InactivePlayers.PlayerIds.Contains(playerID);
+    }
+
+    /// <summary>
+    /// Puts a player the user just got on the bench (if he is not there or on the roster yet), moves
+    /// him into the roster slot he improves most, cascading the players he displaces, and trims the
+    /// bench. rosterPosition is the slot he landed in, Inactive when he stays on the bench.
+    /// </summary>
+    public bool AddNewlyAcquiredPlayerToTeam(string playerID, out ERosterPositionType rosterPosition)
+    {
+        if (!RosterData.Contains(playerID) && !IsPlayerInactive(playerID))
+        {
+            InactivePlayers.PlayerIds.Add(playerID);
+        }
+        bool placed = RosterData.ReorganizeNewlyAcquiredPlayerOntoRosterAsMakesSense(playerID, out rosterPosition);
+        RosterData.EnsureNotTooManyInactives(playerID);
+        return placed;
+    }
+
+    /// <summary>
+    /// Whether the user holds any draft pick.
+    /// </summary>
+    public bool DoesUserOwnAnyDraftPicks()
+    {
+        foreach (int count in DraftPicksOwned.DraftPicksCounts.Values)
+        {
+            if (count > 0)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+}
