@@ -67,6 +67,16 @@ public class UniformData
     [XmlIgnore] public Color32 UnderSleeveColor32 { get { return StringToColor(UnderSleeveColor); } }
 
     /// <summary>
+    /// Whether the two kits would look alike on the field: both jerseys have the same colour.
+    /// </summary>
+    public bool IsUniformMatching(UniformData other)
+    {
+        Color32 mine = JerseyGeneralColor32;
+        Color32 theirs = other.JerseyGeneralColor32;
+        return mine.r == theirs.r && mine.g == theirs.g && mine.b == theirs.b;
+    }
+
+    /// <summary>
     /// Reads "0xRRGGBB", "#RRGGBB" or "RRGGBB" as an opaque colour, or eight digits with alpha
     /// last. Unset or unreadable text gives white, the blank of an unpainted kit.
     /// </summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Xml.Serialization;
 
@@ -38,12 +39,25 @@ public class UserData : Serializable<UserData>
     [XmlElement("UserAchievementData")] public UserAchievementData UserAchievementData = new UserAchievementData();
     [XmlElement("UserABTestGroups")] public UserABTestGroups UserABTestGroups = new UserABTestGroups();
     [XmlElement("LeaderboardRewardsClaimed")] public LeaderboardRewardsClaimed LeaderboardRewardsClaimed = new LeaderboardRewardsClaimed();
+    [XmlElement("UserMoneyTreeData")] public UserMoneyTreeData UserMoneyTreeData = new UserMoneyTreeData();
+    [XmlElement("PrimeEventData")] public UserPrimeEventData PrimeEventData = new UserPrimeEventData();
 
     /// <summary>
     /// The user's career stats for their team and for each of their players.
     /// </summary>
     [XmlElement("ForTeamStats")] public Stats ForTeamStats = new Stats();
     [XmlElement("PlayerStats")] public DictionaryOfStats PlayerStats = new DictionaryOfStats();
+
+    /// <summary>
+    /// The names of the user attributes loaded with the user at sign-in, one per saved part.
+    /// </summary>
+    public static readonly List<string> DefaultUserAttributes = new List<string>
+    {
+        "RosterData", "InactivePlayers", "FranchiseRosterData", "UpgradesOwned", "ConsumablesOwned",
+        "DraftPicksOwned", "Gameplan", "ActiveUniformID", "UserProgressionData", "UserStatData",
+        "MiscUserData", "UserAchievementData", "UserABTestGroups", "LeaderboardRewardsClaimed",
+        "UserMoneyTreeData", "PrimeEventData"
+    };
 
     /// <summary>
     /// The user's games as last listed by the server; not part of the saved user.
