@@ -6,7 +6,6 @@ using GameServer;
 using System.Collections.Generic;
 using Persistence.Attributes;
 using Persistence.Utils;
-using Configuration;
 
 namespace Persistence
 {
