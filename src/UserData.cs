@@ -151,4 +151,23 @@ public class UserData : Serializable<UserData>
         }
         return false;
     }
+
+    /// <summary>
+    /// The gentlest difficulty, for the tutorial and for every game while the user is still in
+    /// the first division (rank 0).
+    /// </summary>
+    public bool ShouldUseIntroDifficultyMode(GameData game)
+    {
+        return game.Matchup == MatchType.Tutorial || UserProgressionData.DivisionRank == 0;
+    }
+
+    /// <summary>
+    /// Whether the defense is eased for the user running his own offense while in one of the low
+    /// divisions above the intro one (ranks 1 to 4); rank is his division rank either way.
+    /// </summary>
+    public bool ShouldBeginningUserGetEasierThanStandardDifficulty(GameData game, out int rank)
+    {
+        rank = UserProgressionData.DivisionRank;
+        return game.Matchup != MatchType.Tutorial && rank >= 1 && rank <= 4 && game.OffenseTeam() == game.UserTeam();
+    }
 }

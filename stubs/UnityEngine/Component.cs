@@ -15,6 +15,9 @@ namespace UnityEngine
 
         public Transform transform { get { return go.transform; } }
 
+        /// <summary>The Rigidbody on the same object, or null (Unity 4's shortcut property).</summary>
+        public Rigidbody rigidbody { get { return go.GetComponent<Rigidbody>(); } }
+
         public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
 
         public string tag { get { return go.tag; } set { go.tag = value; } }

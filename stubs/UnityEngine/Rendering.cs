@@ -84,6 +84,9 @@ namespace UnityEngine
 
         public Material sharedMaterial { get; set; }
 
+        /// <summary>The materials of the renderer's slots: the stand-in's renderers have one.</summary>
+        public Material[] sharedMaterials { get { return new Material[] { sharedMaterial }; } }
+
         /// <summary>Draw order among renderers of the same layer; higher draws on top.</summary>
         public int sortingOrder { get; set; }
 
@@ -146,9 +149,44 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+
         public string currentState { get; private set; }
 
         public void Play(string stateName) { currentState = stateName; }
+
+        /// <summary>Moves to the state over the blend time; the stand-in switches at once.</summary>
+        public void CrossFade(string stateName, float transitionDuration) { currentState = stateName; }
+
+        public void SetFloat(string name, float value) { floats[name] = value; }
+
+        /// <summary>The state the layer is in; its nameHash is StringToHash of the state's full name.</summary>
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return new AnimatorStateInfo { nameHash = currentState == null ? 0 : StringToHash(currentState) };
+        }
+
+        /// <summary>A stable hash of the name (FNV-1a here), the same for the same name on every run.</summary>
+        public static int StringToHash(string name)
+        {
+            unchecked
+            {
+                int hash = (int)2166136261;
+                foreach (char c in name)
+                    hash = (hash ^ c) * 16777619;
+                return hash;
+            }
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        public int nameHash;
+    }
+
+    /// <summary>Draws a fading trail behind a moving object; the stand-in keeps its switch.</summary>
+    public class TrailRenderer : Renderer
+    {
     }
 
     public enum TouchPhase

@@ -1,0 +1,12 @@
+/// <summary>
+/// How the defense lines up. The order must match the tables FieldingManager builds in its static
+/// constructor, because InitDefenseLocations indexes them by (int)defensiveFormation.
+/// </summary>
+public enum EDefensiveFormation
+{
+    StraightUp,
+    StopRun,
+    StopQuickPass,
+    StopDownfieldPass,
+    Blitz
+}
