@@ -12,7 +12,7 @@ public partial class FieldingManager : MonoBehaviour
     {
         if (offensivePlay.offensivePlayType == EOffensivePlayType.QuickPass
         || offensivePlay.offensivePlayType == EOffensivePlayType.MediumPass
-        || offensivePlay.offensivePlayType == EOffensivePlayType.DeepPass || (offensivePlay.offensivePlayType == EOffensivePlayType.RunPlay && offensivePlay.offensivePositionRunnerOrReceiver != EOnFieldOffensivePosition.None))        
+        || offensivePlay.offensivePlayType == EOffensivePlayType.DeepPass || (offensivePlay.offensivePlayType == EOffensivePlayType.Run && offensivePlay.offensivePositionRunnerOrReceiver != EOnFieldOffensivePosition.None))        
 		{
 			Vector3 v3PassTarget = new Vector3();			
 			// The receiver lookup is used without a null check, so a play type that reaches here
@@ -36,8 +36,8 @@ public partial class FieldingManager : MonoBehaviour
         if (offensivePlay.offensivePlayType == EOffensivePlayType.QuickPass
         || offensivePlay.offensivePlayType == EOffensivePlayType.MediumPass
         || offensivePlay.offensivePlayType == EOffensivePlayType.DeepPass
-        || (offensivePlay.offensivePlayType == EOffensivePlayType.RunPlay && (offensivePlay.offensivePositionRunnerOrReceiver != EOnFieldOffensivePosition.None
-        || offensivePlay.runType != ERunType.SneakOrQBKnee)))
+        || (offensivePlay.offensivePlayType == EOffensivePlayType.Run && (offensivePlay.offensivePositionRunnerOrReceiver != EOnFieldOffensivePosition.None
+        || offensivePlay.runType != ERunType.UpMiddle)))
         {
             FootballPlayer receiver = GetOffensivePlayerForOnFieldPosition (offensivePlay.offensivePositionRunnerOrReceiver);
             HUDController.Instance.EnablePlayerTrajectory (true, receiver);
@@ -498,7 +498,7 @@ public partial class FieldingManager : MonoBehaviour
                                 if(_activeGame.Matchup == MatchType.Tutorial &&
                                     _activeGame.TutorialStep == 1 &&
                                     p.onFieldDefensivePosition >= EOnFieldDefensivePosition.LCB &&
-                                    p.onFieldDefensivePosition <= EOnFieldDefensivePosition.S)
+                                    p.onFieldDefensivePosition <= EOnFieldDefensivePosition.SS)
                                 {
                                     // allow this defender to move immediately in this special case
                                     p.OverrideAssignmentAfterDelay(EAssignmentType.BreakOnPassedBall, timeUntilPassAnimationAllowedToChangeEvasionSpot,
@@ -518,7 +518,7 @@ public partial class FieldingManager : MonoBehaviour
                             // Tutorial step 1 lets positions LCB through S break after only the
                             // animation delay; this relies on those positions being contiguous in
                             // the enum.
-                            if (_activeGame.Matchup == MatchType.Tutorial && _activeGame.TutorialStep == 1 && p.onFieldDefensivePosition >= EOnFieldDefensivePosition.LCB && p.onFieldDefensivePosition <= EOnFieldDefensivePosition.S)
+                            if (_activeGame.Matchup == MatchType.Tutorial && _activeGame.TutorialStep == 1 && p.onFieldDefensivePosition >= EOnFieldDefensivePosition.LCB && p.onFieldDefensivePosition <= EOnFieldDefensivePosition.SS)
                             {
                                 // allow this defender to move immediately in this special case
                                 p.OverrideAssignmentAfterDelay(EAssignmentType.BreakOnPassedBall, timeUntilPassAnimationAllowedToChangeEvasionSpot,
@@ -539,7 +539,7 @@ public partial class FieldingManager : MonoBehaviour
                     if (offensivePlay.offensivePlayType == EOffensivePlayType.QuickPass)
                     {
                         if (_footballSim.GetSimPlayInfo().bPrimaryReceiverExpectedToBeOpen == true
-                        && offensivePlay.quickPassType == EQuickPassType.None)
+                        && offensivePlay.quickPassType == EQuickPassType.First)
                         {
                             if ((_footballSim.GetSimPlayInfo().gainTypeExpected != EGainType.AboveAverage && p.GetCurrentAssignmentType() == EAssignmentType.CoverFieldZoneMediumPass)
                                 ||
@@ -620,7 +620,7 @@ public partial class FieldingManager : MonoBehaviour
                         if (_footballSim.GetSimPlayInfo().bPrimaryReceiverExpectedToBeOpen == true
                         && _footballSim.GetSimPlayInfo().gainTypeExpected != EGainType.AboveAverage)
                         {
-                            if (offensivePlay.mediumPassType == EMediumPassType.Out || offensivePlay.mediumPassType == EMediumPassType.None)
+                            if (offensivePlay.mediumPassType == EMediumPassType.Out || offensivePlay.mediumPassType == EMediumPassType.First)
                             {
                                 if (p.GetCurrentAssignmentType() == EAssignmentType.CoverFieldZoneDeepPass)
                                 {   
@@ -818,7 +818,7 @@ public partial class FieldingManager : MonoBehaviour
     public void TriggerDefensiveRunReactionTimes(FootballSim fbSim, GameData gameData, float fDelayDefenseReactionForQBScramble = 0f)
     {
         // fDelayDefenseReactionForQBScramble is seconds from now
-        for (EOnFieldDefensivePosition p = EOnFieldDefensivePosition.LE; p < EOnFieldDefensivePosition.K; p++)
+        for (EOnFieldDefensivePosition p = EOnFieldDefensivePosition.LE; p < EOnFieldDefensivePosition.Max; p++)
         {
             FootballPlayer defener = GetDefensivePlayerForOnFieldPosition(p);
             if (defener != null)
@@ -864,7 +864,7 @@ public partial class FieldingManager : MonoBehaviour
                 // when the primary receiver did not catch it.
                 float fDelayDefenseReactionModifierJustForQuickPass = 0.25f;
                 if (offensivePlay.offensivePlayType == EOffensivePlayType.MediumPass
-                && offensivePlay.mediumPassType == EMediumPassType.None
+                && offensivePlay.mediumPassType == EMediumPassType.First
                 && bPrimaryReceiverCaughtBall != false)
                 {
                     // slant type thing
@@ -883,7 +883,7 @@ public partial class FieldingManager : MonoBehaviour
                     fDelayDefenseReactionModifierJustForQuickPass = 0.325f;
                 }
 
-                for (EOnFieldDefensivePosition p = EOnFieldDefensivePosition.LE; p < EOnFieldDefensivePosition.K; p++)
+                for (EOnFieldDefensivePosition p = EOnFieldDefensivePosition.LE; p < EOnFieldDefensivePosition.Max; p++)
                 {
                     FootballPlayer defener = GetDefensivePlayerForOnFieldPosition(p);
                     if (defener != null)
@@ -897,7 +897,7 @@ public partial class FieldingManager : MonoBehaviour
             else
             {
                 // Without the special behavior every defender goes for the ball carrier at once.
-                for (EOnFieldDefensivePosition p = EOnFieldDefensivePosition.LE; p < EOnFieldDefensivePosition.K; p++)
+                for (EOnFieldDefensivePosition p = EOnFieldDefensivePosition.LE; p < EOnFieldDefensivePosition.Max; p++)
                 {
                     FootballPlayer defener = GetDefensivePlayerForOnFieldPosition(p);
                     if (defener != null)
@@ -909,7 +909,7 @@ public partial class FieldingManager : MonoBehaviour
         }
         else
         {
-            for (EOnFieldDefensivePosition p = EOnFieldDefensivePosition.LE; p < EOnFieldDefensivePosition.K; p++)
+            for (EOnFieldDefensivePosition p = EOnFieldDefensivePosition.LE; p < EOnFieldDefensivePosition.Max; p++)
             {
                 FootballPlayer defener = GetDefensivePlayerForOnFieldPosition(p);
                 if (defener != null)

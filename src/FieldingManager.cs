@@ -434,7 +434,7 @@ public partial class FieldingManager : MonoBehaviour
             bool useLeftTackleVersionOfOffense = false;
             bool useRightTackleVersionOfOffense = false;
 
-            if (offensivePlay.offensivePlayType == EOffensivePlayType.RunningNonRandomDirections)
+            if (offensivePlay.offensivePlayType == EOffensivePlayType.Run)
             {
                 if (offensivePlay.runType == ERunType.OffLeftTackle)
                 {
@@ -486,12 +486,12 @@ public partial class FieldingManager : MonoBehaviour
             // The name label shows for the QB on any play that is not a fixed-direction run, and
             // for the designated runner or receiver. The stamina label shows for those players
             // only when they are not Fresh.
-            if (ofp == EOnFieldOffensivePosition.QB && offensivePlay.offensivePlayType != EOffensivePlayType.RunningNonRandomDirections ||
+            if (ofp == EOnFieldOffensivePosition.QB && offensivePlay.offensivePlayType != EOffensivePlayType.Run ||
                 (ofp == offensivePlay.offensivePositionRunnerOrReceiver))
             {            
                 HUDController.Instance.EnablePlayerName(true, offensivePlayers[i]);
 
-                if (!offensivePlayers[i].staminaStatus.Equals(EStaminaStatus.Fresh))
+                if (!offensivePlayers[i].staminaStatus.Equals(EStaminaStatusType.Strong))
                 {
                     HUDController.Instance.EnableStaminaStatus(true, offensivePlayers[i]);
                 }
@@ -512,28 +512,28 @@ public partial class FieldingManager : MonoBehaviour
             {
                 if (ofp == EOnFieldOffensivePosition.LT)
                 {
-                    fdpos = EOnFieldDefensivePosition.LDE1; 
+                    fdpos = EOnFieldDefensivePosition.LE; 
                 }
                 else if (ofp == EOnFieldOffensivePosition.LG)
                 {
-                    fdpos = EOnFieldDefensivePosition.LDE2;
+                    fdpos = EOnFieldDefensivePosition.LT;
                 }
                 else if (ofp == EOnFieldOffensivePosition.RG)
                 {              
-                    fdpos = EOnFieldDefensivePosition.DT1;
+                    fdpos = EOnFieldDefensivePosition.RT;
                 }                
                 else if (ofp == EOnFieldOffensivePosition.RT)
                 {                  
-                    fdpos = EOnFieldDefensivePosition.DT2;
+                    fdpos = EOnFieldDefensivePosition.RE;
                 }
                 else
                 {
-                    fdpos = EOnFieldDefensivePosition.LDE1;
+                    fdpos = EOnFieldDefensivePosition.LE;
                 }
             }
             else if (ofp == EOnFieldOffensivePosition.C)
             {
-                fdpos = EOnFieldDefensivePosition.MLB;
+                fdpos = EOnFieldDefensivePosition.RCB;
             }
             else
             {
@@ -658,7 +658,7 @@ public partial class FieldingManager : MonoBehaviour
                     bDoesMove = true;
                     if (offFormation == EOffensiveFormation.SingleBack)
                     {
-                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.LC];
+                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.RBFlex];
                         // Offsets of 0.75 put the defender just to one side of the receiver's
                         // spot. For example, a receiver at x 14.67 puts the defender at 15.42 with
                         // + 0.75, or at 13.92 with - 0.75.
@@ -666,12 +666,12 @@ public partial class FieldingManager : MonoBehaviour
                     }
                     else if (offFormation == EOffensiveFormation.ShotgunEmpty)
                     {
-                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.RB];
+                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.RB1];
                         fXLocationToUse = receiverGuyOne.x + 0.75f;
                     }
                     else if (offFormation == EOffensiveFormation.TwoTightEnds)
                     {
-                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.LWR];
+                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.WRWideLeft];
                         receiverGuyTwo = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.LT];
                         // Against TwoTightEnds, LLB stands halfway between LWR and LT. For
                         // example, x 14 and 22 give 18.
@@ -682,7 +682,7 @@ public partial class FieldingManager : MonoBehaviour
             case EOnFieldDefensivePosition.MLB:
                 if (offFormation == EOffensiveFormation.ShotgunTrips)
                 {
-                    if (defFormation == EDefensiveFormation.Nickel || defFormation == EDefensiveFormation.StopQuickPass)
+                    if (defFormation == EDefensiveFormation.StopDownfieldPass || defFormation == EDefensiveFormation.StopQuickPass)
                     {
                         bDoesMove = true;
                         // MLB shifts 2.25 to the right of the ball, for example from 26.67 to
@@ -698,19 +698,19 @@ public partial class FieldingManager : MonoBehaviour
                     bDoesMove = true;
                     if (offFormation == EOffensiveFormation.ShotgunTrips)
                     {
-                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.RC];
+                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.TERight];
                         fXLocationToUse = receiverGuyOne.x - 0.75f;
                     }
                     else if (offFormation == EOffensiveFormation.ShotgunEmpty)
                     {
-                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.LC];
+                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.RBFlex];
                         fXLocationToUse = receiverGuyOne.x -0.75f;
                     } 
                 }             
                 break;
             case EOnFieldDefensivePosition.LCB:
                 bDoesMove = true;
-                receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.LWR];
+                receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.WRWideLeft];
                 // Against TwoTightEnds, LCB sets up 0.75 to the left of LWR. For every other
                 // formation it sets up 0.75 to the right.
                 if (offFormation == EOffensiveFormation.TwoTightEnds)
@@ -725,10 +725,603 @@ public partial class FieldingManager : MonoBehaviour
                 break;
             case EOnFieldDefensivePosition.RCB:
                 bDoesMove = true;
-                receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.RWR];
+                receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.WRWideRight];
                 fXLocationToUse = receiverGuyOne.x - 0.75f;
                 break;               
         }
         return bDoesMove;
+    }
+
+    /// <summary>
+    /// The line of scrimmage of the current play, on the ground.
+    /// </summary>
+    public Vector3 GetCurrentLineOfScrimmage()
+    {
+        return new Vector3(_fXLineOfScrimmage, 0.0f, _fZLineOfScrimmage);
+    }
+
+    /// <summary>
+    /// Puts the ball at rest on the line of scrimmage for the next snap.
+    /// </summary>
+    public void ResetBallForNewPlay(GameData gameData)
+    {
+        _fXLineOfScrimmage = gameData.Scoreboard.fXLineOfScrimmage;
+        _fZLineOfScrimmage = gameData.Scoreboard.fZLineOfScrimmage;
+        Ball.EnableBallPhysics(false);
+        Ball.InitPosition(new Vector3(_fXLineOfScrimmage, 0.0f, _fZLineOfScrimmage));
+    }
+
+    /// <summary>
+    /// The offensive player at that on-field position this play, or null.
+    /// </summary>
+    public FootballPlayer GetOffensivePlayerForOnFieldPosition(EOnFieldOffensivePosition ofp)
+    {
+        if (offensivePlayers == null || ofp == EOnFieldOffensivePosition.None)
+        {
+            return null;
+        }
+        for (int i = 0; i < offensivePlayers.Count; i++)
+        {
+            if (offensivePlayers[i] != null && offensivePlayers[i].onFieldOffensivePosition == ofp)
+            {
+                return offensivePlayers[i];
+            }
+        }
+        return null;
+    }
+
+    public FootballPlayer GetDefensivePlayerForOnFieldPosition(EOnFieldDefensivePosition fdp)
+    {
+        if (defensivePlayers == null || fdp == EOnFieldDefensivePosition.None)
+        {
+            return null;
+        }
+        for (int i = 0; i < defensivePlayers.Count; i++)
+        {
+            if (defensivePlayers[i] != null && defensivePlayers[i].onFieldDefensivePosition == fdp)
+            {
+                return defensivePlayers[i];
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The ID of the player at that on-field position this play, or null when nobody is there.
+    /// </summary>
+    public string GetOffensivePlayerIDForOnFieldPosition(EOnFieldOffensivePosition ofp)
+    {
+        FootballPlayer player = GetOffensivePlayerForOnFieldPosition(ofp);
+        if (player == null || player.Data == null)
+        {
+            return null;
+        }
+        return player.Data.ID;
+    }
+
+    /// <summary>
+    /// The three offensive line spots a play uses, left to right, as InitPlayerOnFieldPositionsAndPlayerIDs
+    /// sets them up: a run off a tackle shifts the line to that side.
+    /// </summary>
+    static EOnFieldOffensivePosition[] GetOffensiveLinePositionsForPlay(OffensivePlay offensivePlay)
+    {
+        if (offensivePlay.offensivePlayType == EOffensivePlayType.Run && offensivePlay.runType == ERunType.OffLeftTackle)
+        {
+            return new EOnFieldOffensivePosition[] { EOnFieldOffensivePosition.LT, EOnFieldOffensivePosition.LG, EOnFieldOffensivePosition.C };
+        }
+        if (offensivePlay.offensivePlayType == EOffensivePlayType.Run && offensivePlay.runType == ERunType.OffRightTackle)
+        {
+            return new EOnFieldOffensivePosition[] { EOnFieldOffensivePosition.C, EOnFieldOffensivePosition.RG, EOnFieldOffensivePosition.RT };
+        }
+        return new EOnFieldOffensivePosition[] { EOnFieldOffensivePosition.LG, EOnFieldOffensivePosition.C, EOnFieldOffensivePosition.RG };
+    }
+
+    /// <summary>
+    /// The roster player who lines up at that spot for this play. The play's three linemen, left to
+    /// right, are OL1 to OL3. I-backs and two tight ends put the fullback in the RBFlex spot, and
+    /// two tight ends put the second tight end in the WRWideLeft spot; otherwise those are the flex
+    /// and WR1.
+    /// </summary>
+    public string GetOffensivePlayerIDFromRosterGivenPlayAndOnFieldPosition(GameData gameData, OffensivePlay offensivePlay, EOnFieldOffensivePosition ofp)
+    {
+        RosterData roster = gameData.OffenseTeam().RosterData;
+        bool bFullbackSet = offensivePlay.offensiveFormation == EOffensiveFormation.IBacks || offensivePlay.offensiveFormation == EOffensiveFormation.TwoTightEnds;
+        switch (ofp)
+        {
+            case EOnFieldOffensivePosition.QB:
+                return roster.GetID(ERosterPositionType.QB);
+            case EOnFieldOffensivePosition.RB1:
+                return roster.GetID(ERosterPositionType.RB);
+            case EOnFieldOffensivePosition.RBFlex:
+                return roster.GetID(bFullbackSet ? ERosterPositionType.FB : ERosterPositionType.Flex);
+            case EOnFieldOffensivePosition.WRWideLeft:
+                return roster.GetID(offensivePlay.offensiveFormation == EOffensiveFormation.TwoTightEnds ? ERosterPositionType.TE2 : ERosterPositionType.WR1);
+            case EOnFieldOffensivePosition.WRWideRight:
+                return roster.GetID(ERosterPositionType.WR2);
+            case EOnFieldOffensivePosition.TERight:
+                return roster.GetID(ERosterPositionType.TE1);
+        }
+        int iLineSpot = Array.IndexOf(GetOffensiveLinePositionsForPlay(offensivePlay), ofp);
+        if (iLineSpot < 0)
+        {
+            return null;
+        }
+        return roster.GetID(ERosterPositionType.OL1 + iLineSpot);
+    }
+
+    /// <summary>
+    /// The roster player who lines up at that defensive spot. The two linemen face the play's two
+    /// outer offensive linemen (LT to LE, LG to LT, RG to RT, RT to RE) and are DL1 and DL2 from
+    /// left to right; linebackers are LB1 to LB3 and the backs DB1 to DB4, left to right.
+    /// </summary>
+    public string GetDefensivePlayerIDFromRosterGivenOffensivePlayAndOnFieldPosition(GameData gameData, OffensivePlay offensivePlay, EOnFieldDefensivePosition fdp)
+    {
+        RosterData roster = gameData.DefenseTeam().RosterData;
+        switch (fdp)
+        {
+            case EOnFieldDefensivePosition.LLB:
+                return roster.GetID(ERosterPositionType.LB1);
+            case EOnFieldDefensivePosition.MLB:
+                return roster.GetID(ERosterPositionType.LB2);
+            case EOnFieldDefensivePosition.RLB:
+                return roster.GetID(ERosterPositionType.LB3);
+            case EOnFieldDefensivePosition.LCB:
+                return roster.GetID(ERosterPositionType.DB1);
+            case EOnFieldDefensivePosition.FS:
+                return roster.GetID(ERosterPositionType.DB2);
+            case EOnFieldDefensivePosition.SS:
+                return roster.GetID(ERosterPositionType.DB3);
+            case EOnFieldDefensivePosition.RCB:
+                return roster.GetID(ERosterPositionType.DB4);
+        }
+
+        int iLineman = 0;
+        EOnFieldOffensivePosition[] line = GetOffensiveLinePositionsForPlay(offensivePlay);
+        for (int i = 0; i < line.Length; i++)
+        {
+            if (line[i] == EOnFieldOffensivePosition.C)
+            {
+                continue;
+            }
+            EOnFieldDefensivePosition facing = EOnFieldDefensivePosition.First + ((int)line[i] - (int)EOnFieldOffensivePosition.LT);
+            if (line[i] > EOnFieldOffensivePosition.C)
+            {
+                facing = facing - 1;
+            }
+            if (facing == fdp)
+            {
+                return roster.GetID(iLineman == 0 ? ERosterPositionType.DL1 : ERosterPositionType.DL2);
+            }
+            iLineman++;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The player's stamina band this game: the lower of his stamina for the game and for the half,
+    /// compared with the thresholds above (above 0 Strong, above -10 Tiring, above -20 Gassed, else
+    /// Exhausted). Max when he is on neither roster.
+    /// </summary>
+    public EStaminaStatusType GetStaminaStatusForPlayerID(GameData gameData, string strPlayerID)
+    {
+        TeamData team = null;
+        if (!String.IsNullOrEmpty(strPlayerID))
+        {
+            if (gameData.UserTeam().RosterData.Contains(strPlayerID))
+            {
+                team = gameData.UserTeam();
+            }
+            else if (gameData.OpponentTeam().RosterData.Contains(strPlayerID))
+            {
+                team = gameData.OpponentTeam();
+            }
+        }
+        if (team == null)
+        {
+            return EStaminaStatusType.Max;
+        }
+
+        int iStamina = Mathf.Min(team.TeamStatusFatigueInGame.StatusOfPlayers.Get(strPlayerID, EPlayerStatus.StaminaRemaining),
+                                 team.TeamStatusFatigueInGame.StatusOfPlayers.Get(strPlayerID, EPlayerStatus.StaminaRemainingThisHalf));
+        if (iStamina > iStaminaTiringUpperThreshold)
+        {
+            return EStaminaStatusType.Strong;
+        }
+        if (iStamina > iStaminaGassedUpperThreshold)
+        {
+            return EStaminaStatusType.Tiring;
+        }
+        if (iStamina > iStaminaExhaustedUpperThreshold)
+        {
+            return EStaminaStatusType.Gassed;
+        }
+        return EStaminaStatusType.Exhausted;
+    }
+
+    /// <summary>
+    /// Sets the player's stamina band for the play, which his speed and the HUD label follow; a
+    /// player on neither roster counts as Strong.
+    /// </summary>
+    public void SetCurrentStaminaStatusForVisualLabel(GameData gameData, FootballPlayer footballPlayer)
+    {
+        EStaminaStatusType status = GetStaminaStatusForPlayerID(gameData, footballPlayer.Data != null ? footballPlayer.Data.ID : null);
+        footballPlayer.staminaStatus = (status == EStaminaStatusType.Max) ? EStaminaStatusType.Strong : status;
+    }
+
+    static bool IsShotgunFormation(EOffensiveFormation formation)
+    {
+        return formation == EOffensiveFormation.ShotgunTrips || formation == EOffensiveFormation.ShotgunEmpty;
+    }
+
+    /// <summary>
+    /// The stance the player takes before the snap: the QB under center or in the shotgun, linemen
+    /// down, receivers split out (a back lined up on the line counts as one) and everyone else ready.
+    /// </summary>
+    public EStanceType GetStartOfPlayStance(OffensivePlay offensivePlay, EOnFieldOffensivePosition ofp)
+    {
+        if (ofp == EOnFieldOffensivePosition.QB)
+        {
+            return IsShotgunFormation(offensivePlay.offensiveFormation) ? EStanceType.QBShotgun : EStanceType.QBUnderCenter;
+        }
+        if (ofp >= EOnFieldOffensivePosition.FirstInteriorLineman)
+        {
+            return EStanceType.Lineman;
+        }
+        if (ofp == EOnFieldOffensivePosition.WRWideLeft || ofp == EOnFieldOffensivePosition.WRWideRight)
+        {
+            return EStanceType.WideReceiverReady;
+        }
+        if (ofp == EOnFieldOffensivePosition.RB1 || ofp == EOnFieldOffensivePosition.RBFlex)
+        {
+            Vector3 offset = OffensiveLineUpOffsetsFromBall[(int)offensivePlay.offensiveFormation][(int)ofp];
+            if (offset.z > -2.5f && Mathf.Abs(offset.x) > 4.0f)
+            {
+                return EStanceType.WideReceiverReady;
+            }
+        }
+        return EStanceType.GeneralReady;
+    }
+
+    public EStanceType GetStartOfPlayStance(OffensivePlay offensivePlay, EOnFieldDefensivePosition fdp)
+    {
+        if (fdp < EOnFieldDefensivePosition.FirstNonLineman)
+        {
+            return EStanceType.Lineman;
+        }
+        return EStanceType.GeneralReady;
+    }
+
+    /// <summary>
+    /// True when the play goes to the offense's left: a run off the left tackle, or a play whose
+    /// runner or receiver lines up left of the ball.
+    /// </summary>
+    public bool IsLeftSidePlay(OffensivePlay offensivePlay)
+    {
+        if (offensivePlay.offensivePlayType == EOffensivePlayType.Run)
+        {
+            if (offensivePlay.runType == ERunType.OffLeftTackle)
+            {
+                return true;
+            }
+            if (offensivePlay.runType == ERunType.OffRightTackle)
+            {
+                return false;
+            }
+        }
+        if (offensivePlay.offensivePositionRunnerOrReceiver == EOnFieldOffensivePosition.None || offensivePlay.offensiveFormation == EOffensiveFormation.None)
+        {
+            return false;
+        }
+        return OffensiveLineUpOffsetsFromBall[(int)offensivePlay.offensiveFormation][(int)offensivePlay.offensivePositionRunnerOrReceiver].x < 0.0f;
+    }
+
+    /// <summary>
+    /// The cut that takes the runner away from the nearest opponent ahead of him within 12 units:
+    /// to his left when that man is on his right and the other way round, straight on when nobody
+    /// is near, and never into a sideline.
+    /// </summary>
+    public EAssignmentType GetBestCutAssignmentForRunner(FootballPlayer runner)
+    {
+        bool bRunnerIsDefender = runner.onFieldDefensivePosition != EOnFieldDefensivePosition.None;
+        float fForward = bRunnerIsDefender ? -1.0f : 1.0f;
+        List<FootballPlayer> opponents = bRunnerIsDefender ? offensivePlayers : defensivePlayers;
+        Vector3 pos = runner.GetWorldLocation();
+
+        FootballPlayer nearest = null;
+        float fNearestSqr = 12.0f * 12.0f;
+        for (int i = 0; i < opponents.Count; i++)
+        {
+            FootballPlayer p = opponents[i];
+            if (p == null || p.IsDown() || p.IsFalling())
+            {
+                continue;
+            }
+            Vector3 delta = p.GetWorldLocation() - pos;
+            if (delta.z * fForward < -1.0f)
+            {
+                continue;
+            }
+            delta.y = 0.0f;
+            if (delta.sqrMagnitude < fNearestSqr)
+            {
+                fNearestSqr = delta.sqrMagnitude;
+                nearest = p;
+            }
+        }
+        if (nearest == null)
+        {
+            return EAssignmentType.RunTowardGoalAtStraightAngle;
+        }
+
+        // Going up the field the runner's left is toward lower x; coming back it is toward higher x.
+        bool bThreatOnRight = (nearest.GetWorldLocation().x - pos.x) * fForward > 0.0f;
+        EAssignmentType cut = bThreatOnRight ? EAssignmentType.RunTowardGoalAtLeftAngle : EAssignmentType.RunTowardGoalAtRightAngle;
+        float fSideways = (cut == EAssignmentType.RunTowardGoalAtLeftAngle ? -fForward : fForward) * 6.0f;
+        if (pos.x + fSideways < 2.0f || pos.x + fSideways > 51.333332f)
+        {
+            return EAssignmentType.RunTowardGoalAtStraightAngle;
+        }
+        return cut;
+    }
+
+    /// <summary>
+    /// The target's route for the play's pass type, from his spot, as steps with x toward his
+    /// sideline and z downfield.
+    /// </summary>
+    static Vector2[] GetPrimaryRouteSteps(OffensivePlay offensivePlay)
+    {
+        switch (offensivePlay.offensivePlayType)
+        {
+            case EOffensivePlayType.QuickPass:
+                if (offensivePlay.quickPassType == EQuickPassType.Slant)
+                {
+                    return new Vector2[] { new Vector2(0.0f, 1.5f), new Vector2(-5.0f, 6.0f) };
+                }
+                if (offensivePlay.quickPassType == EQuickPassType.Screen)
+                {
+                    return new Vector2[] { new Vector2(1.5f, -1.0f), new Vector2(3.0f, -1.5f) };
+                }
+                return new Vector2[] { new Vector2(0.0f, 3.0f), new Vector2(4.0f, 4.0f) };
+            case EOffensivePlayType.MediumPass:
+                if (offensivePlay.mediumPassType == EMediumPassType.Out)
+                {
+                    return new Vector2[] { new Vector2(0.0f, 10.0f), new Vector2(6.0f, 11.0f) };
+                }
+                if (offensivePlay.mediumPassType == EMediumPassType.Wheel)
+                {
+                    return new Vector2[] { new Vector2(4.0f, 0.0f), new Vector2(7.0f, 5.0f), new Vector2(7.0f, 14.0f) };
+                }
+                return new Vector2[] { new Vector2(0.0f, 6.0f), new Vector2(-6.0f, 11.0f) };
+            default:
+                if (offensivePlay.deepPassType == EDeepPassType.Corner)
+                {
+                    return new Vector2[] { new Vector2(0.0f, 12.0f), new Vector2(8.0f, 22.0f) };
+                }
+                return new Vector2[] { new Vector2(0.0f, 10.0f), new Vector2(-2.0f, 15.0f), new Vector2(6.0f, 24.0f) };
+        }
+    }
+
+    /// <summary>
+    /// The zone depth a pass of this type is caught in.
+    /// </summary>
+    static EAssignmentType GetZoneTypeForPass(EOffensivePlayType offensivePlayType)
+    {
+        if (offensivePlayType == EOffensivePlayType.QuickPass)
+        {
+            return EAssignmentType.CoverFieldZoneRun;
+        }
+        if (offensivePlayType == EOffensivePlayType.MediumPass)
+        {
+            return EAssignmentType.CoverFieldZoneMediumPass;
+        }
+        return EAssignmentType.CoverFieldZoneDeepPass;
+    }
+
+    static Vector3 ClampToField(Vector3 spot)
+    {
+        spot.x = Mathf.Clamp(spot.x, 1.0f, 52.333332f);
+        spot.z = Mathf.Min(spot.z, 108.0f);
+        spot.y = 0.0f;
+        return spot;
+    }
+
+    /// <summary>
+    /// Queues what each offensive player does after the snap. Linemen drive forward to the run's
+    /// side or drop to protect; the QB hands off (up the middle), pitches (off a tackle), keeps it
+    /// (his own run) or drops back (a pass, deeper for longer passes, less from the shotgun); the
+    /// runner takes the ball and heads for the hole; the target runs his route, ending in the zone
+    /// the sim expects open when it expects him open, and waves; other receivers run routes (or
+    /// block on runs) and backs stay in to protect against blitzes.
+    /// </summary>
+    public void SetOffensivePlayPlayerAssignments(OffensivePlay offensivePlay, FieldZoneAssignments fieldZoneAssignments, ScoreboardData scoreboard,
+                                                  SimPlayInfo simPlayInfo, GameData activeGame, DefensivePlay defensivePlay)
+    {
+        float fXLos = scoreboard.fXLineOfScrimmage;
+        bool bRun = offensivePlay.offensivePlayType == EOffensivePlayType.Run;
+        bool bShotgun = IsShotgunFormation(offensivePlay.offensiveFormation);
+        float fRunSide = 0.0f;
+        if (bRun && offensivePlay.runType == ERunType.OffLeftTackle)
+        {
+            fRunSide = -1.0f;
+        }
+        else if (bRun && offensivePlay.runType == ERunType.OffRightTackle)
+        {
+            fRunSide = 1.0f;
+        }
+        bool bBlitz = defensivePlay.defensivePlayType == EDefensivePlayType.StopMediumPassBlitz || defensivePlay.defensivePlayType == EDefensivePlayType.StopDeepPassBlitz
+                   || defensivePlay.defensiveFormation == EDefensiveFormation.Blitz;
+
+        FootballPlayer qb = GetOffensivePlayerForOnFieldPosition(EOnFieldOffensivePosition.QB);
+        FootballPlayer runner = bRun ? GetOffensivePlayerForOnFieldPosition(offensivePlay.offensivePositionRunnerOrReceiver) : null;
+        Vector3 qbPos = qb.GetWorldLocation();
+        float fHandoffSide = (runner != null && runner.GetWorldLocation().x < qbPos.x) ? -1.0f : 1.0f;
+        Vector3 handoffSpot = qbPos + new Vector3(fHandoffSide * (bShotgun ? 1.0f : 0.75f), 0.0f, bShotgun ? 0.0f : -1.5f);
+
+        for (int i = 0; i < offensivePlayers.Count; i++)
+        {
+            FootballPlayer p = offensivePlayers[i];
+            EOnFieldOffensivePosition ofp = p.onFieldOffensivePosition;
+            Vector3 pos = p.GetWorldLocation();
+            p.ClearFutureAssignmentsQueue();
+
+            if (ofp == EOnFieldOffensivePosition.QB)
+            {
+                if (bRun && p == runner)
+                {
+                    if (offensivePlay.bQBTakingAKnee)
+                    {
+                        p.QueueAssignment(new Assignment(EAssignmentType.RunToLocationAndStop, pos.x, pos.z, EOnFieldOffensivePosition.None));
+                    }
+                    else
+                    {
+                        p.QueueAssignment(new Assignment(EAssignmentType.Delay, 0.3f, EOnFieldOffensivePosition.None));
+                        p.QueueAssignment(EAssignmentType.QBRunWithBall);
+                    }
+                }
+                else if (bRun && offensivePlay.runType == ERunType.UpMiddle)
+                {
+                    p.QueueAssignment(new Assignment(EAssignmentType.RunToLocationAndStop, handoffSpot.x, handoffSpot.z, EOnFieldOffensivePosition.None));
+                }
+                else if (bRun)
+                {
+                    p.QueueAssignment(new Assignment(EAssignmentType.PitchBallToRunner, 0.0f, offensivePlay.offensivePositionRunnerOrReceiver));
+                }
+                else
+                {
+                    float fDrop = offensivePlay.offensivePlayType == EOffensivePlayType.QuickPass ? 2.0f : (offensivePlay.offensivePlayType == EOffensivePlayType.MediumPass ? 4.0f : 6.0f);
+                    if (bShotgun)
+                    {
+                        fDrop = Mathf.Max(fDrop - 2.0f, 1.0f);
+                    }
+                    p.QueueAssignment(new Assignment(EAssignmentType.RunToLocationAndStop, pos.x, pos.z - fDrop, EOnFieldOffensivePosition.None));
+                }
+            }
+            else if (ofp >= EOnFieldOffensivePosition.FirstInteriorLineman)
+            {
+                Vector3 spot = bRun ? pos + new Vector3(fRunSide, 0.0f, 2.0f) : pos + new Vector3(0.0f, 0.0f, -1.5f);
+                p.QueueAssignment(new Assignment(EAssignmentType.RunToLocationAndStop, spot.x, spot.z, EOnFieldOffensivePosition.None));
+            }
+            else if (bRun && p == runner)
+            {
+                if (offensivePlay.runType == ERunType.UpMiddle)
+                {
+                    p.QueueAssignment(new Assignment(EAssignmentType.Delay, bShotgun ? 0.05f : 0.15f, EOnFieldOffensivePosition.None));
+                    p.QueueAssignment(new Assignment(EAssignmentType.RunToLocation, handoffSpot.x, handoffSpot.z + 0.5f, EOnFieldOffensivePosition.None));
+                    p.QueueAssignment(EAssignmentType.RunTowardGoalAtStraightAngle);
+                }
+                else
+                {
+                    Vector3 spot = ClampToField(pos + new Vector3(fRunSide * 5.0f, 0.0f, 0.5f));
+                    p.QueueAssignment(new Assignment(EAssignmentType.RunToLocation, spot.x, spot.z, EOnFieldOffensivePosition.None));
+                    p.QueueAssignment(fRunSide < 0.0f ? EAssignmentType.RunTowardGoalAtLeftAngle : EAssignmentType.RunTowardGoalAtRightAngle);
+                }
+            }
+            else if (bRun)
+            {
+                // Everyone else blocks downfield; a back in the backfield leads through the hole.
+                Vector3 spot = (pos.z < scoreboard.fZLineOfScrimmage - 2.5f) ? handoffSpot + new Vector3(fRunSide * 2.0f, 0.0f, 4.0f) : pos + new Vector3(0.0f, 0.0f, 4.0f);
+                spot = ClampToField(spot);
+                p.QueueAssignment(new Assignment(EAssignmentType.RunToLocationAndStop, spot.x, spot.z, EOnFieldOffensivePosition.None));
+            }
+            else if (ofp == offensivePlay.offensivePositionRunnerOrReceiver)
+            {
+                float fOutward = (pos.x < fXLos || (pos.x == fXLos && IsLeftSidePlay(offensivePlay))) ? -1.0f : 1.0f;
+                Vector2[] steps = GetPrimaryRouteSteps(offensivePlay);
+                List<Vector3> spots = new List<Vector3>();
+                for (int s = 0; s < steps.Length; s++)
+                {
+                    spots.Add(ClampToField(pos + new Vector3(steps[s].x * fOutward, 0.0f, steps[s].y)));
+                }
+
+                // Where the sim expects him open, he finishes in an uncovered column if one is next
+                // to his spot.
+                Vector3 last = spots[spots.Count - 1];
+                EAssignmentType zoneType = GetZoneTypeForPass(offensivePlay.offensivePlayType);
+                if (simPlayInfo.bPrimaryReceiverExpectedToBeOpen
+                    && fieldZoneAssignments.GetNumberOfDefendersInZone(zoneType, FieldZoneAssignments.GetColumnForX(last.x, fXLos)) > 0)
+                {
+                    float[] shifts = { FieldZoneAssignments.fColumnSpacing * 0.5f * fOutward, -FieldZoneAssignments.fColumnSpacing * 0.5f * fOutward };
+                    for (int s = 0; s < shifts.Length; s++)
+                    {
+                        Vector3 shifted = ClampToField(last + new Vector3(shifts[s], 0.0f, 0.0f));
+                        if (fieldZoneAssignments.GetNumberOfDefendersInZone(zoneType, FieldZoneAssignments.GetColumnForX(shifted.x, fXLos)) == 0)
+                        {
+                            spots[spots.Count - 1] = shifted;
+                            break;
+                        }
+                    }
+                }
+
+                for (int s = 0; s < spots.Count; s++)
+                {
+                    EAssignmentType type = (s == spots.Count - 1) ? EAssignmentType.RunToLocationAndStop : EAssignmentType.RunToLocation;
+                    p.QueueAssignment(new Assignment(type, spots[s].x, spots[s].z, EOnFieldOffensivePosition.None));
+                }
+                p.QueueAssignment(EAssignmentType.WavingImOpen);
+            }
+            else if (bBlitz && pos.z < scoreboard.fZLineOfScrimmage - 2.5f)
+            {
+                Vector3 spot = qbPos + new Vector3((pos.x < qbPos.x ? -1.5f : 1.5f), 0.0f, -1.0f);
+                p.QueueAssignment(new Assignment(EAssignmentType.RunToLocationAndStop, spot.x, spot.z, EOnFieldOffensivePosition.None));
+            }
+            else
+            {
+                List<Vector3> route = randomPassRoutes.GetRandomRoute(pos, pos.x < fXLos);
+                for (int s = 0; s < route.Count; s++)
+                {
+                    EAssignmentType type = (s == route.Count - 1) ? EAssignmentType.RunToLocationAndStop : EAssignmentType.RunToLocation;
+                    p.QueueAssignment(new Assignment(type, route[s].x, route[s].z, EOnFieldOffensivePosition.None));
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Queues what each defender does after the snap. Linemen, and anyone the sim gave no zone,
+    /// rush the ball carrier; the others cover their zone from the sim. Corners play the receiver
+    /// on their side man to man against quick and medium calls, blitzes and the goal line. On a run
+    /// the run-zone defenders come up to tackle after a reaction time, quickly when the sim says the
+    /// defense reads the run.
+    /// </summary>
+    public void SetDefensivePlayPlayerAssignments(OffensivePlay offensivePlay, DefensivePlay defensivePlay, FieldZoneAssignments fieldZoneAssignments,
+                                                  ScoreboardData scoreboard, SimPlayInfo simPlayInfo)
+    {
+        EDefensivePlayType call = defensivePlay.defensivePlayType;
+        bool bManCorners = call == EDefensivePlayType.StopQuickPass || call == EDefensivePlayType.StopMediumPass || call == EDefensivePlayType.StopMediumPassBlitz
+                        || call == EDefensivePlayType.StopDeepPassBlitz || call == EDefensivePlayType.GoalLine;
+        bool bRun = offensivePlay.offensivePlayType == EOffensivePlayType.Run;
+
+        for (int i = 0; i < defensivePlayers.Count; i++)
+        {
+            FootballPlayer p = defensivePlayers[i];
+            EOnFieldDefensivePosition fdp = p.onFieldDefensivePosition;
+            p.ClearFutureAssignmentsQueue();
+
+            EAssignmentType zoneType;
+            int iColumn;
+            if (fdp < EOnFieldDefensivePosition.FirstNonLineman || !fieldZoneAssignments.GetZoneForDefender(fdp, out zoneType, out iColumn))
+            {
+                p.QueueAssignment(EAssignmentType.TackleBallCarrier);
+                continue;
+            }
+
+            EOnFieldOffensivePosition man = EOnFieldOffensivePosition.None;
+            if (bManCorners && fdp == EOnFieldDefensivePosition.LCB)
+            {
+                man = EOnFieldOffensivePosition.WRWideLeft;
+            }
+            else if (bManCorners && fdp == EOnFieldDefensivePosition.RCB)
+            {
+                man = EOnFieldOffensivePosition.WRWideRight;
+            }
+            Vector3 center = FieldZoneAssignments.GetZoneCenter(zoneType, iColumn, scoreboard.fXLineOfScrimmage, scoreboard.fZLineOfScrimmage);
+            p.QueueAssignment(new Assignment(zoneType, center.x, center.z, man));
+
+            if (bRun && zoneType == EAssignmentType.CoverFieldZoneRun)
+            {
+                float fReaction = simPlayInfo.bDefenseShouldBeGreatAgainstRunNoMatterWhat ? UnityEngine.Random.Range(0.1f, 0.3f) : UnityEngine.Random.Range(0.6f, 1.2f);
+                p.OverrideAssignmentAfterDelay(EAssignmentType.TackleBallCarrier, fReaction);
+            }
+        }
     }
 }

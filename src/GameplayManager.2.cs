@@ -1867,7 +1867,7 @@ public partial class GameplayManager : MonoBehaviour
                         case 1:
                             // Clicking OL1 is treated as having used the outlet pass, so the hint
                             // differs from a missed downfield throw.
-                            if (playState == EPlayState.PassIncomplete && activePlayMiscData.offPosPassClick != EOffensivePlayer.OL1)
+                            if (playState == EPlayState.PassIncomplete && activePlayMiscData.offPosPassClick != EOnFieldOffensivePosition.None)
                             {
                                 sBody1Text = Strings.GetString("Look for Someone Open, Then Tap!");
                             }
@@ -1899,7 +1899,7 @@ public partial class GameplayManager : MonoBehaviour
                             }
                             else if (playState == EPlayState.PassIncomplete)
                             {
-                                if (activePlayMiscData.offPosPassClick != EOffensivePlayer.OL1)
+                                if (activePlayMiscData.offPosPassClick != EOnFieldOffensivePosition.None)
                                 {
                                     sBody1Text = Strings.GetString("Tap to Pass Downfield!");
                                 }
