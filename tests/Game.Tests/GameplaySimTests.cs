@@ -226,6 +226,46 @@ public class GameplaySimTests : EngineTest
     }
 
     [Fact]
+    public void ARunnerCutsAwayFromTheNearestDefenderAheadButNeverIntoTheSideline()
+    {
+        UnityEngine.Random.seed = 9;
+        GameData game = StartGame();
+        FieldingManager field = NewField(game);
+        OffensivePlay play = new OffensivePlay { offensivePlayType = EOffensivePlayType.Run, runType = ERunType.UpMiddle,
+                                                 offensiveFormation = EOffensiveFormation.SingleBack, offensivePositionRunnerOrReceiver = EOnFieldOffensivePosition.RB1 };
+        SetUpPlay(game, field, play, StopMediumPass(), new ActivePlayMiscData());
+        FootballPlayer runner = field.GetOffensivePlayerForOnFieldPosition(EOnFieldOffensivePosition.RB1);
+        foreach (FootballPlayer defender in field.DefensivePlayers)
+        {
+            defender.InitPosition(new Vector3(26f, 0f, 105f));
+        }
+        FootballPlayer tackler = field.GetDefensivePlayerForOnFieldPosition(EOnFieldDefensivePosition.MLB);
+        field.Ball.Catch(runner.transform, runner);
+
+        runner.InitPosition(new Vector3(26f, 0f, 40f));
+        tackler.InitPosition(new Vector3(29f, 0f, 45f));
+        runner.OverrideAssignmentAfterDelay(EAssignmentType.RunTowardGoalAtStraightAngle, 0f);
+        Assert.True(field.DoRunnerCutAndSpeedBurst());
+        Assert.Equal(EAssignmentType.RunTowardGoalAtLeftAngle, runner.GetCurrentAssignmentType());
+        Assert.Equal(2.5f, runner.GetCurrentSpeed());
+
+        tackler.InitPosition(new Vector3(23f, 0f, 45f));
+        field.DoRunnerCutAndSpeedBurst();
+        Assert.Equal(EAssignmentType.RunTowardGoalAtRightAngle, runner.GetCurrentAssignmentType());
+
+        runner.InitPosition(new Vector3(4f, 0f, 40f));
+        tackler.InitPosition(new Vector3(7f, 0f, 45f));
+        field.DoRunnerCutAndSpeedBurst();
+        Assert.Equal(EAssignmentType.RunTowardGoalAtStraightAngle, runner.GetCurrentAssignmentType());
+
+        tackler.InitPosition(new Vector3(26f, 0f, 30f));
+        field.DoRunnerCutAndSpeedBurst();
+        Assert.Equal(EAssignmentType.RunTowardGoalAtStraightAngle, runner.GetCurrentAssignmentType());
+        runner.OverrideAssignmentAfterDelay(EAssignmentType.WavingImOpen, 0f);
+        Assert.False(field.DoRunnerCutAndSpeedBurst());
+    }
+
+    [Fact]
     public void AFootballPlayerRunsHisQueuedAssignmentsTowardTheirTargetsOverFrames()
     {
         FootballPlayer player = NewPlayer("Receiver");
