@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GameData;
 using Helpers;
 
 public class HUDController : MonoBehaviour 
@@ -148,7 +147,7 @@ public class HUDController : MonoBehaviour
         BackKeyManager.Instance.SetUIReferenceCamera( transform.GetChild(0).gameObject );
 
     }
-    public void Init( GameData.GameData activeGame )
+    public void Init( GameData activeGame )
     {
         if(Scoreboard != null)
         {
@@ -565,7 +564,7 @@ public class HUDController : MonoBehaviour
     
     private PassTarget _passTarget;
     
-    public void EnablePrePlayText(GameData.GameData activeGame, EOffensivePlayType playType, PlayerData playerData, bool bIsUserAllowedToAudible, System.Action handleAudible)
+    public void EnablePrePlayText(GameData activeGame, EOffensivePlayType playType, PlayerData playerData, bool bIsUserAllowedToAudible, System.Action handleAudible)
     {
         string downAndDistance = Helpers.StringUtils.GetDownAndDistanceString( activeGame.Scoreboard );
         string playAndRunner = string.Empty;
@@ -663,7 +662,7 @@ public class HUDController : MonoBehaviour
         }
     }
     
-    public void ShowChooseOffensiveStrategyDialog( GameData.GameData activeGame, string str1, string str2, string str3, Action<EOffensiveStrategy> strategyCallback )
+    public void ShowChooseOffensiveStrategyDialog( GameData activeGame, string str1, string str2, string str3, Action<EOffensiveStrategy> strategyCallback )
     {
         GameObject popupObject = (GameObject)Instantiate(DialogChooseOffensiveStrategyPrefab);
         popupObject.transform.parent = popupsRoot;
@@ -680,7 +679,7 @@ public class HUDController : MonoBehaviour
         }
     }
     
-    public void ShowChooseDefensiveStrategyDialog( GameData.GameData activeGame, string str1, string str2, string str3, Action<EDefensiveStrategy> strategyCallback )
+    public void ShowChooseDefensiveStrategyDialog( GameData activeGame, string str1, string str2, string str3, Action<EDefensiveStrategy> strategyCallback )
     {
         GameObject popupObject = (GameObject)Instantiate(DialogChooseDefensiveStrategyPrefab);
         popupObject.transform.parent = popupsRoot;
@@ -695,7 +694,7 @@ public class HUDController : MonoBehaviour
         }
     }
     
-    public void ShowChooseFourthDownPlayDialog(GameData.GameData activeGame, 
+    public void ShowChooseFourthDownPlayDialog(GameData activeGame, 
                                                bool bPuntAllowed,
                                                bool bGoForItAllowed,
                                                bool bRegularPlayAllowed,
@@ -734,7 +733,7 @@ public class HUDController : MonoBehaviour
         }
     }
     
-    public void ShowChooseKickoffDialog( GameData.GameData activeGame, Action<bool> kickoffSelectedCallback )
+    public void ShowChooseKickoffDialog( GameData activeGame, Action<bool> kickoffSelectedCallback )
     {
         GameObject popupObject = (GameObject)Instantiate(DialogChooseKickoffPrefab);
         popupObject.transform.parent = popupsRoot;
@@ -749,7 +748,7 @@ public class HUDController : MonoBehaviour
         }
     }
     
-    public void ShowChooseConversionDialog( GameData.GameData activeGame, Action<bool> conversionSelectedCallback )
+    public void ShowChooseConversionDialog( GameData activeGame, Action<bool> conversionSelectedCallback )
     {
         GameObject popupObject = (GameObject)Instantiate(DialogChooseConversionPrefab);
         popupObject.transform.parent = popupsRoot;
@@ -786,7 +785,7 @@ public class HUDController : MonoBehaviour
 
     private DialogOpponentTurnLiveGame liveDialog = null;
     
-    public void ShowLiveGameOpponentTurnDialog( GameData.GameData activeGame )
+    public void ShowLiveGameOpponentTurnDialog( GameData activeGame )
     {
         GameObject popupObject = (GameObject)Instantiate(DialogOpponentTurnLiveGamePrefab);
         popupObject.transform.parent = popupsRoot;
@@ -803,7 +802,7 @@ public class HUDController : MonoBehaviour
     /// <summary>
     /// This updates only the most recently shown live dialog, and does nothing if none was found.
     /// </summary>
-    public void UpdateLiveGameOpponentTurnDialog( GameData.GameData activeGame )
+    public void UpdateLiveGameOpponentTurnDialog( GameData activeGame )
     {
         if ( liveDialog != null )
         {
@@ -826,7 +825,7 @@ public class HUDController : MonoBehaviour
         }
     }
 
-    public void ShowStartOfTurnDialog( GameData.GameData activeGame,
+    public void ShowStartOfTurnDialog( GameData activeGame,
                                        Action onPlay,
                                        Action onAutoplay,
                                        Action onAutoplayWholeGame
@@ -873,7 +872,7 @@ public class HUDController : MonoBehaviour
         }
     }
     
-    public void ShowEndOfTurnDialog( GameData.GameData activeGame,
+    public void ShowEndOfTurnDialog( GameData activeGame,
                                      Action onDismiss, 
                                      bool bNotYourTurn,
                                      int softCurrencyEarned,
@@ -924,7 +923,7 @@ public class HUDController : MonoBehaviour
         }
     }
     
-    public void ShowPostGameMatchupDialog( GameData.GameData activeGame, Action onPlay )
+    public void ShowPostGameMatchupDialog( GameData activeGame, Action onPlay )
     {
         GameObject popupObject = (GameObject)Instantiate(DialogPostGameMatchupPrefab);
         popupObject.transform.parent = popupsRoot;
@@ -944,7 +943,7 @@ public class HUDController : MonoBehaviour
         GameplayManager.Instance.ExitToMainMenu();
     }
 
-    public void ShowKickoffResultsDialog( GameData.GameData activeGame,
+    public void ShowKickoffResultsDialog( GameData activeGame,
                                           KickoffAndReturnInfo kickoffInfo,
                                           System.Action dismissCallback )
     {
@@ -963,7 +962,7 @@ public class HUDController : MonoBehaviour
         }
     }
 
-    public void ShowPuntResultsDialog( GameData.GameData activeGame,
+    public void ShowPuntResultsDialog( GameData activeGame,
                                           PuntAndReturnInfo puntInfo,
                                           System.Action dismissCallback )
     {
@@ -982,7 +981,7 @@ public class HUDController : MonoBehaviour
         }
     }
 
-    public void ShowFieldGoalResultsDialog( GameData.GameData activeGame,
+    public void ShowFieldGoalResultsDialog( GameData activeGame,
                                           FieldGoalInfo fgInfo,
                                           System.Action dismissCallback )
     {
@@ -1001,7 +1000,7 @@ public class HUDController : MonoBehaviour
         }
     }
 
-    public void ShowOnsideKickResultsDialog( GameData.GameData activeGame,
+    public void ShowOnsideKickResultsDialog( GameData activeGame,
                                           OnsideKickInfo okInfo,
                                           System.Action dismissCallback )
     {
@@ -1174,7 +1173,7 @@ public class HUDController : MonoBehaviour
     public UILabel onFieldDownText;
     public UILabel onFieldTimerText;
     
-    public void ShowLastDriveLog( GameData.GameData activeGame )
+    public void ShowLastDriveLog( GameData activeGame )
     {
         // The progress indicator is shown and hidden within this one call.
         NetworkPopupsManager.Instance.ShowNetworkProgress();
@@ -1194,7 +1193,7 @@ public class HUDController : MonoBehaviour
         NetworkPopupsManager.Instance.HideNetworkProgress();
     }
     
-    public void ShowStats( GameData.GameData activeGame )
+    public void ShowStats( GameData activeGame )
     {
         GameObject popupObject = (GameObject)Instantiate(dialogInGameStats);
         popupObject.transform.parent = popupsRoot;
@@ -1261,7 +1260,7 @@ public class HUDController : MonoBehaviour
         }
     }
 
-    public void ShowTeamsComparisonDialog(GameData.GameData activeGame, Action onDismiss)
+    public void ShowTeamsComparisonDialog(GameData activeGame, Action onDismiss)
     {
         GameObject popupObject = (GameObject)Instantiate(dialogFirstTurnPrefab);
         popupObject.transform.parent = popupsRoot;
@@ -1282,7 +1281,7 @@ public class HUDController : MonoBehaviour
         }
     }
     
-    public void ShowChatDialog(GameData.GameData activeGame, Action onDismiss)
+    public void ShowChatDialog(GameData activeGame, Action onDismiss)
 	{
         GameObject popupObject = (GameObject)Instantiate(dialogChat);
         popupObject.transform.parent = popupsRoot;
@@ -1305,7 +1304,7 @@ public class HUDController : MonoBehaviour
     public void ShowPurchaseCurrencyDialog(Action<bool> callback)
     {
     }    
-    public void ShowEndOfInningPopup(GameData.GameData activeGame, Action onDismiss)
+    public void ShowEndOfInningPopup(GameData activeGame, Action onDismiss)
     {
     }
     
@@ -1391,11 +1390,11 @@ public class HUDController : MonoBehaviour
         }
     }
 
-    public void ShowMatchupPopup(GameData.GameData activeGame, Action onDone, bool bShowFranchisePlayersPreGame = false, bool enableOpaqueBG = false)
+    public void ShowMatchupPopup(GameData activeGame, Action onDone, bool bShowFranchisePlayersPreGame = false, bool enableOpaqueBG = false)
     {
         // College OT games are routed to the blitz matchup popup, and the rest of this method is
         // skipped.
-        if (activeGame.Matchup == GameData.MatchType.CollegeOT)
+        if (activeGame.Matchup == MatchType.CollegeOT)
         {
             ShowBlitzMatchupPopup(activeGame, onDone);
             return;
@@ -1408,8 +1407,8 @@ public class HUDController : MonoBehaviour
         popupObject.transform.localScale = Vector3.one;
         DialogMatchUp popup = popupObject.GetComponent<DialogMatchUp>();
 
-        GameData.PlayerData playerDataVisiting = null;
-        GameData.PlayerData playerDataHome = null;
+        PlayerData playerDataVisiting = null;
+        PlayerData playerDataHome = null;
         if (popup != null)
         {
             popup.OpaqueBG.SetActive(enableOpaqueBG);
@@ -1509,7 +1508,7 @@ public class HUDController : MonoBehaviour
         }
     }
 
-    public void ShowBlitzMatchupPopup( GameData.GameData activeGame, Action onDone)
+    public void ShowBlitzMatchupPopup( GameData activeGame, Action onDone)
     {
         GameObject popupObject = (GameObject)Instantiate(dialogBlitzMatchupPrefab);
         popupObject.transform.parent = popupsRoot;
@@ -1594,7 +1593,7 @@ public class HUDController : MonoBehaviour
         }
     }
     
-    public void ShowPostGamePrizePopup( GameData.GameData activeGame,
+    public void ShowPostGamePrizePopup( GameData activeGame,
                                         UserPrimeEventData uped,
                                         string overallTitle, 
                                         string prizeTitle, 
@@ -1619,7 +1618,7 @@ public class HUDController : MonoBehaviour
     
 
     
-    public void ShowEndOfGameDialog(GameData.GameData activeGame, Action onDismiss)
+    public void ShowEndOfGameDialog(GameData activeGame, Action onDismiss)
     {
         GameObject popupObject = (GameObject)Instantiate(dialogEndOfGamePrefab);
         popupObject.transform.parent = popupsRoot;
@@ -1718,7 +1717,7 @@ public class HUDController : MonoBehaviour
         }
     }
     
-    public void ShowResignGameConfirmation(GameData.GameData activeGame)
+    public void ShowResignGameConfirmation(GameData activeGame)
     {
         GameObject popupObject = (GameObject)Instantiate( dialogResignationConfirmationPrefab );
         popupObject.transform.parent = popupsRoot;
@@ -1733,7 +1732,7 @@ public class HUDController : MonoBehaviour
         }
     }
 
-    public void ResignFromGame( GameData.GameData activeGame, Action<GameServer.ResponseStatus> resignCallback )
+    public void ResignFromGame( GameData activeGame, Action<GameServer.ResponseStatus> resignCallback )
     {
         // The game's own resigned state is decided first. Stats, attributes and achievements are
         // pushed only when that succeeds. The competition bookkeeping below runs either way.
@@ -1759,15 +1758,15 @@ public class HUDController : MonoBehaviour
         
         // Only one branch applies, and a match type that is none of the three simulation types
         // falls back to ordinary progression.
-        if (activeGame.Matchup == GameData.MatchType.TournamentSimulation)
+        if (activeGame.Matchup == MatchType.TournamentSimulation)
         {
             bChangesToSave = GameManager.UpdateBracketTournamentInfoForLocalUser(activeGame);
         }
-        else if (activeGame.Matchup == GameData.MatchType.LeagueSimulation)
+        else if (activeGame.Matchup == MatchType.LeagueSimulation)
         {
             bChangesToSave = GameManager.UpdateLeagueInfoAfterHomeGameCompletedByLocalUser(activeGame, true);
         }
-        else if (activeGame.Matchup == GameData.MatchType.PrimeEventSimulation)
+        else if (activeGame.Matchup == MatchType.PrimeEventSimulation)
         {
             bChangesToSave = GameManager.UpdatePrimeEventInfoAfterGameCompleted(activeGame, true);
         }
@@ -1781,13 +1780,13 @@ public class HUDController : MonoBehaviour
             // For tournaments and leagues the game save is chained behind the competition save.
             // resignCallback is stored and invoked only after the game attributes are saved. These
             // branches return early so the game is not saved twice.
-            if (activeGame.Matchup == GameData.MatchType.TournamentSimulation)
+            if (activeGame.Matchup == MatchType.TournamentSimulation)
             {
                 _resignCallbackForTourneyOrLeague = resignCallback;
                 SaveBracketTournamentData();
                 return;
             }
-            else if (activeGame.Matchup == GameData.MatchType.LeagueSimulation)
+            else if (activeGame.Matchup == MatchType.LeagueSimulation)
             {
                 _resignCallbackForTourneyOrLeague = resignCallback;
                 SaveLeagueInfoForLeagueDataForLocalUser(activeGame.CompetitionID);
@@ -1807,7 +1806,7 @@ public class HUDController : MonoBehaviour
 
         // This direct save is reached when no competition changes are pending, or for
         // non-tournament and non-league types. The trailing -1L is passed as given.
-        Persistence.Game.SaveGameAttributes(activeGame, GameData.GameData.AllSavableGameAttributes, resignCallback, -1L );
+        Persistence.Game.SaveGameAttributes(activeGame, GameData.AllSavableGameAttributes, resignCallback, -1L );
     }
     
     /// <summary>
@@ -1833,7 +1832,7 @@ public class HUDController : MonoBehaviour
         {
             // This reads AppManager.Instance.ActiveGame rather than the game passed to
             // ResignFromGame, so that game must still be the active one when the reply arrives.
-            Persistence.Game.SaveGameAttributes(AppManager.Instance.ActiveGame, GameData.GameData.AllSavableGameAttributes, _resignCallbackForTourneyOrLeague, -1L );
+            Persistence.Game.SaveGameAttributes(AppManager.Instance.ActiveGame, GameData.AllSavableGameAttributes, _resignCallbackForTourneyOrLeague, -1L );
         }
         else
         {
@@ -1841,7 +1840,7 @@ public class HUDController : MonoBehaviour
         }
     }
 
-    private GameData.LeagueData _leagueDataToSave = null;
+    private LeagueData _leagueDataToSave = null;
     private string _leagueID;
 
 
@@ -1875,7 +1874,7 @@ public class HUDController : MonoBehaviour
     {
         if (bSuccess)
         {
-            Persistence.Game.SaveGameAttributes(AppManager.Instance.ActiveGame, GameData.GameData.AllSavableGameAttributes, _resignCallbackForTourneyOrLeague, -1L );
+            Persistence.Game.SaveGameAttributes(AppManager.Instance.ActiveGame, GameData.AllSavableGameAttributes, _resignCallbackForTourneyOrLeague, -1L );
         }
         else
         {
@@ -2266,7 +2265,7 @@ public class HUDController : MonoBehaviour
         }
     }
 
-    public void UpdateAutoplayDriveInfo( GameData.GameData activeGame )
+    public void UpdateAutoplayDriveInfo( GameData activeGame )
     {
         if (dialogAutplay != null)
         {
@@ -2343,7 +2342,7 @@ public class HUDController : MonoBehaviour
     /// dialogs. All colours default to white and the extras default to empty, so every path leaves
     /// every output assigned.
     /// </summary>
-    private void GetGameStatusString( GameData.GameData activeGame,
+    private void GetGameStatusString( GameData activeGame,
                                       out string text1, 
                                       out string text2,
                                       out string text3, 
