@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Reflection;
 using System.Xml.Serialization;
 
 /// <summary>
@@ -41,6 +43,7 @@ public class UserData : Serializable<UserData>
     [XmlElement("LeaderboardRewardsClaimed")] public LeaderboardRewardsClaimed LeaderboardRewardsClaimed = new LeaderboardRewardsClaimed();
     [XmlElement("UserMoneyTreeData")] public UserMoneyTreeData UserMoneyTreeData = new UserMoneyTreeData();
     [XmlElement("PrimeEventData")] public UserPrimeEventData PrimeEventData = new UserPrimeEventData();
+    [XmlElement("BracketTournamentData")] public BracketTournamentData BracketTournamentData = new BracketTournamentData();
 
     /// <summary>
     /// The user's career stats for their team and for each of their players.
@@ -56,13 +59,23 @@ public class UserData : Serializable<UserData>
         "RosterData", "InactivePlayers", "FranchiseRosterData", "UpgradesOwned", "ConsumablesOwned",
         "DraftPicksOwned", "Gameplan", "ActiveUniformID", "UserProgressionData", "UserStatData",
         "MiscUserData", "UserAchievementData", "UserABTestGroups", "LeaderboardRewardsClaimed",
-        "UserMoneyTreeData", "PrimeEventData"
+        "UserMoneyTreeData", "PrimeEventData", "BracketTournamentData"
     };
 
     /// <summary>
     /// The user's games as last listed by the server; not part of the saved user.
     /// </summary>
     [XmlIgnore] public GameList GameList = new GameList();
+
+    /// <summary>
+    /// The leagues the user is in, as last listed by the server; not part of the saved user.
+    /// </summary>
+    [XmlIgnore] public LeagueList LeagueList = new LeagueList();
+
+    /// <summary>
+    /// The user waits to be matched with a random opponent; the server keeps this flag.
+    /// </summary>
+    [XmlIgnore] public bool WantsToPlay { get; set; }
 
     /// <summary>
     /// The configured uniform named by ActiveUniformID (null if none is); setting it stores its ID.
@@ -150,5 +163,119 @@ public class UserData : Serializable<UserData>
             }
         }
         return false;
+    }
+
+    /// <summary>
+    /// The user has a bracket tournament that is neither lost nor collected.
+    /// </summary>
+    public bool IsUserCurrentlyInTournament()
+    {
+        return BracketTournamentData != null && BracketTournamentData.BracketTournamentId != null && !BracketTournamentData.Complete;
+    }
+
+    /// <summary>
+    /// Enters the bracket tournament: a fresh bracket with one opponent per round.
+    /// </summary>
+    public void InitBracketTournamentData(string bracketTournamentID, List<UserDataForTournament> opponents)
+    {
+        BracketTournamentData = new BracketTournamentData(bracketTournamentID, opponents);
+    }
+
+    /// <summary>
+    /// Sets the opponents of the user's prime event games.
+    /// </summary>
+    public void InitUserPrimeEventRoundsData(List<UserDataForTournament> opponents)
+    {
+        PrimeEventData.Opponents = new List<UserDataForTournament>(opponents);
+    }
+
+    /// <summary>
+    /// The named parts of the user as the server keeps them, one user attribute each: a text part
+    /// (ActiveUniformID) as it is, any other part as its XML. A name that is no saved part throws
+    /// ArgumentException.
+    /// </summary>
+    public Dictionary<string, string> ToAttributes(List<string> attributeNames)
+    {
+        Dictionary<string, string> attributes = new Dictionary<string, string>();
+        foreach (string name in attributeNames)
+        {
+            MemberInfo member = AttributeMember(name);
+            if (member == null)
+            {
+                throw new ArgumentException("No user attribute named " + name);
+            }
+            object part = member is FieldInfo ? ((FieldInfo)member).GetValue(this) : ((PropertyInfo)member).GetValue(this);
+            attributes[name] = part == null || part is string ? (string)part : PartToXML(part);
+        }
+        return attributes;
+    }
+
+    /// <summary>
+    /// Reads back parts saved with ToAttributes; names of no saved part and empty values are
+    /// skipped.
+    /// </summary>
+    public void FromAttributes(Dictionary<string, string> attributes)
+    {
+        foreach (KeyValuePair<string, string> attribute in attributes)
+        {
+            MemberInfo member = AttributeMember(attribute.Key);
+            if (member == null || string.IsNullOrEmpty(attribute.Value))
+            {
+                continue;
+            }
+            if (member is FieldInfo)
+            {
+                FieldInfo field = (FieldInfo)member;
+                field.SetValue(this, PartFromXML(field.FieldType, attribute.Value));
+            }
+            else
+            {
+                PropertyInfo property = (PropertyInfo)member;
+                property.SetValue(this, PartFromXML(property.PropertyType, attribute.Value));
+            }
+        }
+    }
+
+    static MemberInfo AttributeMember(string name)
+    {
+        foreach (MemberInfo member in typeof(UserData).GetMember(name, MemberTypes.Field | MemberTypes.Property, BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (!member.IsDefined(typeof(XmlIgnoreAttribute), false))
+            {
+                return member;
+            }
+        }
+        return null;
+    }
+
+    static string PartToXML(object part)
+    {
+        MethodInfo toXML = part.GetType().GetMethod("ToXML", Type.EmptyTypes);
+        if (toXML != null)
+        {
+            return (string)toXML.Invoke(part, null);
+        }
+        using (StringWriter text = new StringWriter(CultureInfo.InvariantCulture))
+        {
+            new XmlSerializer(part.GetType()).Serialize(text, part);
+            return text.ToString();
+        }
+    }
+
+    static object PartFromXML(Type type, string xml)
+    {
+        if (type == typeof(string))
+        {
+            return xml;
+        }
+        MethodInfo fromXML = type.GetMethod("FromXML", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
+        if (fromXML != null)
+        {
+            return fromXML.Invoke(null, new object[] { xml });
+        }
+        using (StringReader reader = new StringReader(xml))
+        {
+            return new XmlSerializer(type).Deserialize(reader);
+        }
     }
 }

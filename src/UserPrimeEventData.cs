@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Xml.Serialization;
 
 /// <summary>
@@ -15,6 +16,11 @@ public class UserPrimeEventData : Serializable<UserPrimeEventData>
     [XmlAttribute("State")] public PrimeEventState State { get; set; }
     [XmlAttribute("Score")] public int Score { get; set; }
     [XmlAttribute("LastCollectedPointThresholdRewardIndex")] public int LastCollectedPointThresholdRewardIndex { get; set; } = -1;
+
+    /// <summary>
+    /// The opponents of the event's games.
+    /// </summary>
+    [XmlElement("Opponent")] public List<UserDataForTournament> Opponents = new List<UserDataForTournament>();
 
     public string GetPreviousEventID()
     {

@@ -6,9 +6,7 @@ using UnityEngine;
 using GameServer;
 using System.Collections.Generic;
 using System.Linq;
-using Persistence.Attributes;
 using Persistence.Utils;
-using Extensions;
 
 
 namespace Persistence

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using System.Security.Cryptography;
 using UnityEngine;
 using GameServer;
-using Persistence.Attributes;
 using Persistence.Utils;
 using Persistence;
 

@@ -4,7 +4,6 @@ using System.Security.Cryptography;
 using UnityEngine;
 using GameServer;
 using System.Collections.Generic;
-using Persistence.Attributes;
 using Persistence.Utils;
 
 namespace Persistence

@@ -182,8 +182,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Saves a turn: only the user holding the turn may save while the game is on, and a live
-        /// game past its expiry is refused.
+        /// Saves a turn: only the user holding the turn may save while the game is on. Once the
+        /// turn's expiry has passed it is the other way round: the holder who let it run out is
+        /// refused and the other player may save (to close the game).
         /// </summary>
         public void SetGameAttributes(string sessionId, string gameId, string metaData, string userNextTurnId, bool isGameOver, Dictionary<string, string> gameAttributes,
             Action<GameResponse> callback, long expireTimeForKnockoutGameTurn = -1)
@@ -195,10 +196,12 @@ namespace GameServer
                 ResponseStatus status = FindGame(sessionId, gameId, out userId, out stored);
                 if (status != ResponseStatus.NO_ERROR)
                     return Fail<GameResponse>(status, "Cannot save game " + gameId);
-                if (!stored.IsGameOver && !string.IsNullOrEmpty(stored.UserNextTurnId) && stored.UserNextTurnId != "-" && stored.UserNextTurnId != userId)
-                    return Fail<GameResponse>(ResponseStatus.NOT_YOUR_TURN, "It is not this user's turn");
-                if (stored.Game.LiveGameExpireTime > 0 && Now() > stored.Game.LiveGameExpireTime)
+                bool holdsTurn = stored.IsGameOver || string.IsNullOrEmpty(stored.UserNextTurnId) || stored.UserNextTurnId == "-" || stored.UserNextTurnId == userId;
+                bool expired = !stored.IsGameOver && stored.Game.LiveGameExpireTime > 0 && Now() > stored.Game.LiveGameExpireTime;
+                if (expired && holdsTurn)
                     return Fail<GameResponse>(ResponseStatus.GAME_EXPIRED, "The turn has expired");
+                if (!expired && !holdsTurn)
+                    return Fail<GameResponse>(ResponseStatus.NOT_YOUR_TURN, "It is not this user's turn");
                 stored.Game.MetaData = metaData;
                 stored.UserNextTurnId = userNextTurnId;
                 stored.IsGameOver = isGameOver;
@@ -271,7 +274,8 @@ namespace GameServer
         /// <summary>
         /// Polls a live game: NO_ERROR once it is this user's turn or the game is over, NOT_YOUR_TURN
         /// while the opponent still plays, GAME_EXPIRED once the opponent has held the turn longer
-        /// than expireTimeForTurn seconds. Each carries the game and its attributes.
+        /// than expireTimeForTurn seconds (the turn then counts as expired from that moment on).
+        /// Each carries the game and its attributes.
         /// </summary>
         public void LiveGameStatus(string sessionId, string gameId, List<string> attributeNames, long expireTimeForTurn, Action<GameAndAttributesResponse> callback)
         {
@@ -284,8 +288,14 @@ namespace GameServer
                     return Fail<GameAndAttributesResponse>(status, "Cannot read game " + gameId);
                 GameAndAttributesResponse response = Ok<GameAndAttributesResponse>();
                 bool opponentsTurn = !stored.IsGameOver && stored.UserNextTurnId != userId;
-                if (opponentsTurn)
-                    response.ResponseStatus = expireTimeForTurn > 0 && Now() - stored.Game.UpdatedAt > expireTimeForTurn ? ResponseStatus.GAME_EXPIRED : ResponseStatus.NOT_YOUR_TURN;
+                if (opponentsTurn && expireTimeForTurn > 0 && Now() - stored.Game.UpdatedAt > expireTimeForTurn)
+                {
+                    response.ResponseStatus = ResponseStatus.GAME_EXPIRED;
+                    if (stored.Game.LiveGameExpireTime == 0 || stored.Game.LiveGameExpireTime > stored.Game.UpdatedAt + expireTimeForTurn)
+                        stored.Game.LiveGameExpireTime = stored.Game.UpdatedAt + expireTimeForTurn;
+                }
+                else if (opponentsTurn)
+                    response.ResponseStatus = ResponseStatus.NOT_YOUR_TURN;
                 response.Game = Copy(stored.Game);
                 response.GameAttributes = Select(stored, attributeNames);
                 return response;
@@ -374,7 +384,7 @@ namespace GameServer
             });
         }
 
-        /// <summary>Boards run by period: a day for DAILY, a week for WEEKLY, one period for ALL.</summary>
+        /// <summary>Boards run by period: a day for DAILY, a week for WEEKLY, one period for ALL_TIME.</summary>
         string BoardKey(string tag, string scope, bool previous, string group)
         {
             long days = Now() / 86400;
@@ -393,7 +403,7 @@ namespace GameServer
                 if (user == null)
                     return Fail<Response>(ResponseStatus.UNAUTHORIZED, "Unknown session");
                 foreach (KeyValuePair<string, long> value in values)
-                    foreach (string scope in new[] { "ALL", "DAILY", "WEEKLY" })
+                    foreach (string scope in new[] { "ALL_TIME", "DAILY", "WEEKLY" })
                         Board(BoardKey(value.Key, scope, false, subGroup))[user.Id] = value.Value;
                 return Ok<Response>();
             });

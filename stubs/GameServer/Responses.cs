@@ -36,6 +36,28 @@ namespace GameServer
         public Dictionary<string, long> Currencies { get; set; }
     }
 
+    /// <summary>A signed-in session: the user, their named attributes and balances.</summary>
+    public class LoginResponse : Response
+    {
+        public string SessionId { get; set; }
+        public string UserId { get; set; }
+        public string Nickname { get; set; }
+        public string Email { get; set; }
+        public bool WantsToPlay { get; set; }
+        public List<UserAttribute> UserAttributes { get; set; }
+        public Dictionary<string, long> Currencies { get; set; }
+    }
+
+    public class UsersResponse : Response
+    {
+        public List<UserProfile> Users { get; set; }
+    }
+
+    public class LeaguesResponse : Response
+    {
+        public List<UserLeague> Leagues { get; set; }
+    }
+
     public class UserGamesResponse : Response
     {
         public List<Game> Games { get; set; }
@@ -70,6 +92,28 @@ namespace GameServer
     {
         public string AttributeName { get; set; }
         public string AttributeValue { get; set; }
+    }
+
+    /// <summary>Another user as matchmaking hands them out.</summary>
+    public class UserProfile
+    {
+        public string UserId { get; set; }
+        public string Nickname { get; set; }
+        public long BonusGameScore { get; set; }
+        public List<UserAttribute> UserAttributes { get; set; }
+    }
+
+    public class UserLeague
+    {
+        public string LeagueId { get; set; }
+        public string LeagueTypeId { get; set; }
+        public List<LeagueMember> Members { get; set; }
+    }
+
+    public class LeagueMember
+    {
+        public string UserId { get; set; }
+        public string LeagueUserData { get; set; }
     }
 
     public class UnreadMessageCount

@@ -28,6 +28,25 @@ public class ASocial_Wrapper
 
     public class FacebookSession
     {
+        public string UserId { get; private set; }
+
+        public string UserName { get; private set; }
+
         public void SendAppRequest(string message) { ADebug.Log("Facebook: not logged in, request not sent: " + message); }
+
+        public void Login(System.Action<bool> callback) { ADebug.Log("Facebook: no service, not logged in"); callback(false); }
+
+        public void Logout() { ADebug.Log("Facebook: not logged in"); }
+
+        /// <summary>Friends who play the game: none, as no one is logged in.</summary>
+        public void GetInstalledFriends(System.Action<System.Collections.Generic.List<FacebookFriend>> callback) { callback(new System.Collections.Generic.List<FacebookFriend>()); }
+    }
+
+    /// <summary>A Facebook friend as the SDK lists them.</summary>
+    public class FacebookFriend
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public string PictureUrl { get; set; }
     }
 }

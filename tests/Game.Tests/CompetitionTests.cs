@@ -1,0 +1,227 @@
+using System.Collections.Generic;
+using GameServer;
+using Xunit;
+
+/// <summary>Matchmaking, leagues, bracket tournaments and the post-game updates of GameManager.</summary>
+public class CompetitionTests : ServerTest
+{
+    [Fact]
+    public void PrimeEventOpponentsComeFromTheDivisionAndArePaddedWithItsRosterThenSaved()
+    {
+        UserData pro = SignIn("device-B");
+        Await<ResponseStatus>(done => Persistence.MatchMaking.UpdateBonusGameScore(1, done));
+        SignIn("device-C");
+        Await<ResponseStatus>(done => Persistence.MatchMaking.UpdateBonusGameScore(0, done));
+        UserData user = SignIn("device-A");
+
+        Assert.True(Await<bool>(done => GameActions.PrimeEventActions.GetOpponentsForPrimeEventForDivisionRank(1, done)));
+
+        Assert.Equal(new[] { pro.ID, "CPU1", "CPU1", "CPU1" }, user.PrimeEventData.Opponents.ConvertAll(o => o.ID).ToArray());
+        Assert.Equal(4, SignIn("device-A").PrimeEventData.Opponents.Count);
+    }
+
+    [Fact]
+    public void AWonPrimeEventGameAddsItsPointsAndTheEventRankingShowsThem()
+    {
+        UserData user = SignIn("device-A");
+        user.PrimeEventData = new UserPrimeEventData { PrimeEventID = "Prime1", State = PrimeEventState.Started, Score = 10 };
+
+        Assert.False(GameManager.UpdatePrimeEventInfoAfterGameCompleted(Played(user, 0, 3, 7, MatchType.PrimeEventSimulation), false));
+        Assert.True(GameManager.UpdatePrimeEventInfoAfterGameCompleted(Played(user, 0, 21, 7, MatchType.PrimeEventSimulation), false));
+
+        LeaderboardDataResponse ranking = Await<LeaderboardDataResponse>(done => GameActions.EventActions.GetEventLeaderboard(user.PrimeEventData, (data, response) => done(response)));
+        Assert.Equal(31, ranking.Me.Points);
+        Assert.Equal(1, ranking.Me.Position);
+    }
+
+    [Fact]
+    public void ARandomGameQueuesTheFirstUserAndPairsTheNextWithThem()
+    {
+        UserData waiting = SignIn("device-A");
+        waiting.RosterData = App.Configuration.PlayoffRosters.getByRank(0).RosterData;
+        Await<ResponseStatus>(done => Persistence.User.SetAttributes(waiting, new List<string> { "RosterData" }, done));
+        Assert.Equal(ResponseStatus.NOT_FOUND, Await<ResponseStatus>(done => Persistence.MatchMaking.FindRandomOpponent(GameData.UserAttributesForGame, (o, s) => done(s))));
+        Assert.True(waiting.WantsToPlay);
+
+        SignIn("device-B");
+        UserData found = Await<UserData>(done => Persistence.MatchMaking.FindRandomOpponent(GameData.UserAttributesForGame, (o, s) => done(o)));
+        Assert.Equal(waiting.ID, found.ID);
+        Assert.Equal(waiting.RosterData.QB, found.RosterData.QB);
+
+        UserData late = SignIn("device-C");
+        Assert.Equal(ResponseStatus.NOT_FOUND, Await<ResponseStatus>(done => Persistence.MatchMaking.FindRandomOpponent(GameData.UserAttributesForGame, (o, s) => done(s))));
+        Await<ResponseStatus>(done => Persistence.MatchMaking.UnsetUserAsWantsToPlay(done));
+        Assert.False(late.WantsToPlay);
+        SignIn("device-D");
+        Assert.Equal(ResponseStatus.NOT_FOUND, Await<ResponseStatus>(done => Persistence.MatchMaking.FindRandomOpponent(GameData.UserAttributesForGame, (o, s) => done(s))));
+    }
+
+    static void Join(UserData user, string leagueId)
+    {
+        LeagueData league = new LeagueData { LeagueId = leagueId, LeagueTypeId = "League4" };
+        league.Users.Add(new LeagueUserData { ID = user.ID, Name = user.Name, JoinedLeagueTime = AppManager.Instance.CurrentDateTime() });
+        Assert.True(Await<bool>(done => Persistence.League.UpdateLeagueUserData(league, done)));
+    }
+
+    [Fact]
+    public void LeaguesAreRefreshedWithEveryMemberAndAHomeGameCountsInTheStandings()
+    {
+        List<UserData> members = new List<UserData>();
+        foreach (string device in new[] { "device-A", "device-B", "device-C" })
+        {
+            members.Add(SignIn(device));
+            Join(App.UserData, "L1");
+        }
+        Assert.True(Await<bool>(done => GameActions.LeagueActions.RefreshLeagues(done)));
+        Assert.True(App.UserData.LeagueList.IsWaitingForLeagueWithTypeToStart("League4"));
+        Assert.Equal(ELeagueStatus.WaitingForOthersToJoin, App.UserData.LeagueList.Get("L1").GetStatus());
+
+        members.Add(SignIn("device-D"));
+        Join(App.UserData, "L1");
+        UserData home = SignIn("device-A");
+        Await<bool>(done => GameActions.LeagueActions.RefreshLeagues(done));
+        LeagueData league = home.LeagueList.Get("L1");
+        Assert.Equal(ELeagueStatus.InProgress, league.GetStatus());
+
+        GameData game = NewGame(members[1], home, MatchType.LeagueSimulation);
+        game.CompetitionID = "L1";
+        game.Complete = true;
+        game.Scoreboard.HomeTeamScore = 21;
+        game.Scoreboard.VisitingTeamScore = 14;
+        Assert.True(GameManager.UpdateLeagueInfoAfterHomeGameCompletedByLocalUser(game, false));
+        Assert.False(GameManager.UpdateLeagueInfoAfterHomeGameCompletedByLocalUser(game, false));
+        Assert.True(Await<bool>(done => Persistence.League.UpdateLeagueUserData(league, done)));
+
+        SignIn("device-B");
+        Await<bool>(done => GameActions.LeagueActions.RefreshLeagues(done));
+        List<LeagueScoreboardUser> standings = App.UserData.LeagueList.Get("L1").GetScoreboardData();
+        Assert.Equal(home.ID, standings[0].ID);
+        Assert.Equal("1.000", standings[0].PctToDisplay);
+        Assert.Equal(App.UserData.ID, standings[3].ID);
+        Assert.Equal("1", standings[3].GamesBack);
+        Assert.Equal(3, App.UserData.LeagueList.Get("L1").GetUserStanding());
+    }
+
+    GameData Played(UserData user, int opponentDivision, int userScore, int opponentScore, MatchType matchType = MatchType.Friend)
+    {
+        GameData game = NewGame(user, new UserData { ID = "CPU", Name = "Rivals" }, matchType);
+        game.HomeTeam.DivisionRank = opponentDivision;
+        game.Scoreboard.VisitingTeamScore = userScore;
+        game.Scoreboard.HomeTeamScore = opponentScore;
+        game.Complete = true;
+        return game;
+    }
+
+    [Fact]
+    public void DivisionWinsReachThePlayoffsWhereEnoughWinsPromoteAndEnoughLossesStartOver()
+    {
+        UserData user = new UserData { ID = "A", Name = "Ants" };
+        App.UserData = user;
+        user.UserProgressionData.DivisionWins = 2;
+
+        Assert.False(GameManager.UpdateProgressionInfoForLocalUser(Played(user, 0, 3, 7)));
+        Assert.True(GameManager.UpdateProgressionInfoForLocalUser(Played(user, 0, 7, 3)));
+        Assert.True(user.UserProgressionData.CurrentlyInPlayoffs && user.UserProgressionData.JustMadePlayoffs);
+
+        GameManager.UpdateProgressionInfoForLocalUser(Played(user, 0, 7, 3, MatchType.PlayoffSimulation));
+        Assert.False(user.UserProgressionData.JustWonPlayoffsAndGotPromoted);
+        GameManager.UpdateProgressionInfoForLocalUser(Played(user, 0, 7, 3, MatchType.PlayoffSimulation));
+        Assert.True(user.UserProgressionData.JustWonPlayoffsAndGotPromoted);
+        Assert.Equal(0, user.UserProgressionData.DivisionRankForMostRecentPlayoffWin);
+
+        user.UserProgressionData = new UserProgressionData { DivisionRank = 1, CurrentlyInPlayoffs = true, DivisionWins = 4, PlayoffLosses = 2 };
+        GameManager.UpdateProgressionInfoForLocalUser(Played(user, 1, 0, 3, MatchType.PlayoffSimulation));
+        Assert.True(user.UserProgressionData.JustLostPlayoffs);
+        Assert.False(user.UserProgressionData.CurrentlyInPlayoffs);
+        Assert.Equal(0, user.UserProgressionData.DivisionWins);
+
+        GameManager.UpdateProgressionInfoForLocalUser(Played(user, 0, 7, 3));
+        Assert.Equal(0, user.UserProgressionData.DivisionWins);
+    }
+
+    [Fact]
+    public void ResigningLosesTheGameAndWhileTrailingCostsADivisionWin()
+    {
+        UserData user = new UserData { ID = "A", Name = "Ants" };
+        App.UserData = user;
+        user.UserProgressionData.DivisionWins = 1;
+        GameData trailing = Played(user, 0, 3, 10);
+        trailing.Complete = false;
+        GameData leading = Played(user, 0, 10, 3);
+        leading.Complete = false;
+
+        Assert.True(GameManager.WouldCurrentUserGetPenaltyIfHeResignedGame(trailing));
+        Assert.False(GameManager.WouldCurrentUserGetPenaltyIfHeResignedGame(leading));
+        Assert.True(GameManager.WouldCurrentUserGetPenaltyIfHeResignedGame(Played(user, 0, 10, 3, MatchType.TournamentSimulation)));
+
+        Assert.True(GameManager.MarkGameAsResigned(trailing));
+        Assert.False(GameManager.MarkGameAsResigned(trailing));
+        Assert.True(trailing.GameShouldBeDeleted);
+        Assert.False(trailing.DidCurrentUserWon());
+        GameManager.UpdateProgressionInfoForLocalUser(trailing);
+        Assert.Equal(0, user.UserProgressionData.DivisionWins);
+
+        GameManager.UpdateAllUserTeamAndPlayerStatsForLocalUser(trailing);
+        leading.VisitingTeam.TeamStats.Items[EStats.PassingTDs] = 2;
+        leading.Complete = true;
+        GameManager.UpdateAllUserTeamAndPlayerStatsForLocalUser(leading);
+        Assert.Equal(1, user.UserStatData.OverallWins);
+        Assert.Equal(1, user.UserStatData.OverallStreak);
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { user.UserStatData.HeadToHeadStats[0].Wins, user.UserStatData.HeadToHeadStats[0].Losses, user.UserStatData.HeadToHeadStats[0].Streak });
+        Assert.Equal(2, user.ForTeamStats.Get(EStats.PassingTDs));
+    }
+
+    [Fact]
+    public void ATurnMarkedToExpireEndsAsTheOpponentsResignationOnlyWhileItIsTheirs()
+    {
+        UserData user = new UserData { ID = "A", Name = "Ants" };
+        App.UserData = user;
+        GameData game = Played(user, 0, 7, 0);
+        game.Complete = false;
+        game.UserIDCurrentTurn = "CPU";
+
+        GameManager.ExpireGameForOpponent(game);
+        Assert.False(game.Complete);
+
+        game.NeedToExpireFor = "CPU";
+        GameManager.ExpireGameForOpponent(game);
+        Assert.True(game.Complete && game.GameShouldBeDeleted);
+        Assert.Equal("CPU", game.ResignedBy);
+        Assert.True(game.DidCurrentUserWon());
+    }
+
+    [Fact]
+    public void ABracketTournamentIsWonRoundByRoundAndItsRewardPlayerCollected()
+    {
+        UserData user = SignIn("device-A");
+        user.RosterData = App.Configuration.PlayoffRosters.getByRank(0).RosterData;
+        UserData cpu = App.Configuration.PlayoffRosters.getByRank(1);
+        List<UserDataForTournament> opponents = new List<UserDataForTournament>();
+        for (int i = 0; i < 4; i++)
+        {
+            opponents.Add(new UserDataForTournament(cpu.ID, cpu.Name, cpu.RosterData, cpu.UpgradesOwned, cpu.ActiveUniformID, cpu.Gameplan, cpu.UserProgressionData));
+        }
+        user.InitBracketTournamentData("Rookie", opponents);
+        Assert.Equal(EBracketTournamentStatus.NeedGameCreated, BracketTournamentStatus.GetBracketTournamentStatus());
+        user.BracketTournamentData.GetRoundDataFromIndex(0).GameID = "7";
+        Assert.Equal(EBracketTournamentStatus.GameInProgress, BracketTournamentStatus.GetBracketTournamentStatus());
+
+        for (int round = 0; round < 4; round++)
+        {
+            Assert.True(GameManager.UpdateBracketTournamentInfoForLocalUser(Played(user, 1, 14 + round, 7, MatchType.TournamentSimulation)));
+        }
+        Assert.Equal(EBracketTournamentStatus.ReadyToCollectReward, BracketTournamentStatus.GetBracketTournamentStatus());
+        Assert.Equal(17, user.BracketTournamentData.GetRoundDataFromIndex(3).FinalScoreUserMostRecentGame);
+
+        string player = null;
+        Assert.True(Await<bool>(done => player = user.BracketTournamentData.CollectRewardPlayer(done)));
+        Assert.True(user.IsPlayerOwned(player));
+        Assert.False(user.IsUserCurrentlyInTournament());
+        UserData again = SignIn("device-A");
+        Assert.Equal(1, again.UserStatData.BracketPlayoffChampionships);
+
+        again.InitBracketTournamentData("Rookie", opponents);
+        GameManager.UpdateBracketTournamentInfoForLocalUser(Played(again, 1, 0, 7, MatchType.TournamentSimulation));
+        Assert.Equal(EBracketTournamentStatus.NotInTournament, BracketTournamentStatus.GetBracketTournamentStatus());
+    }
+}

@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// An app as the boot leaves it (configuration, player database) on a fresh game server; users
+/// sign in by device through Persistence.User, and the server's answers arrive on later frames.
+/// </summary>
+public abstract class ServerTest : EngineTest
+{
+    protected readonly AppManager App;
+
+    protected ServerTest()
+    {
+        GameServerManager.Reset();
+        App = new GameObject("App").AddComponent<AppManager>();
+        App.Configuration = Configuration.FromXML(((TextAsset)Resources.Load("Configuration")).text);
+        App.PlayerDataList = PlayerDataList.FromXML(((TextAsset)Resources.Load("PlayerDataList")).text);
+        App.UserData = new UserData();
+    }
+
+    /// <summary>Signs in as this device's user, who becomes the local user.</summary>
+    protected UserData SignIn(string deviceId)
+    {
+        UserData user = new UserData();
+        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.DeviceLogin(deviceId, user, UserData.DefaultUserAttributes, done)));
+        App.UserData = user;
+        return user;
+    }
+
+    /// <summary>Runs frames until the call answers, and returns the answer.</summary>
+    protected static T Await<T>(Action<Action<T>> call)
+    {
+        bool answered = false;
+        T result = default(T);
+        call(answer => { result = answer; answered = true; });
+        EngineHost.Run(10, done: () => answered);
+        Assert.True(answered);
+        return result;
+    }
+
+    /// <summary>A game of visitor (first turn) at home, in the configured uniform.</summary>
+    protected GameData NewGame(UserData visitor, UserData home, MatchType matchType = MatchType.Friend)
+    {
+        UniformData kit = App.Configuration.Uniforms.GetByID("Classic").HomeUniform;
+        return new GameData
+        {
+            Matchup = matchType,
+            VisitingTeam = new TeamData { UserID = visitor.ID, Name = visitor.Name, Uniform = kit, TeamStats = new Stats(), PlayerStats = new DictionaryOfStats() },
+            HomeTeam = new TeamData { UserID = home.ID, Name = home.Name, Uniform = kit, TeamStats = new Stats(), PlayerStats = new DictionaryOfStats() },
+            Scoreboard = new ScoreboardData { iQuarter = 1 },
+            UserIDCurrentTurn = visitor.ID,
+            SecondsAfterCreatedAtToAutoExpire = GameData.DefaultAutoExpirationSeconds
+        };
+    }
+
+    protected ResponseStatus Create(GameData game)
+    {
+        List<string> users = new List<string> { game.VisitingTeam.UserID, game.HomeTeam.UserID };
+        return Await<ResponseStatus>(done => Persistence.Game.Create(game, users, GameData.AllSavableGameAttributes, done));
+    }
+
+    protected static ResponseStatus Save(GameData game, long expireTimeForTurn = -1)
+    {
+        return Await<ResponseStatus>(done => Persistence.Game.SaveGameAttributes(game, GameData.AllSavableGameAttributes, done, expireTimeForTurn));
+    }
+}
+
+/// <summary>The persistence layer on the game server stand-in: games, currencies, leaderboards, accounts.</summary>
+public class PersistenceTests : ServerTest
+{
+    [Fact]
+    public void AGameCreatedSavedAndFetchedBackKeepsItsDataAndTurn()
+    {
+        UserData home = SignIn("device-B");
+        UserData visitor = SignIn("device-A");
+        GameData game = NewGame(visitor, home);
+
+        Assert.Equal(ResponseStatus.NO_ERROR, Create(game));
+        game.Scoreboard.VisitingTeamScore = 7;
+        game.UserIDCurrentTurn = home.ID;
+        Assert.Equal(ResponseStatus.NO_ERROR, Save(game));
+
+        GameData loaded = new GameData(game.ID);
+        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.Game.GetGameAndAttributes(loaded, GameData.AllSavableGameAttributes, (g, status) => done(status))));
+        Assert.Equal(7, loaded.Scoreboard.VisitingTeamScore);
+        Assert.Equal(home.ID, loaded.NextTurnUserID());
+        Assert.Equal(visitor.Name, loaded.VisitingTeam.Name);
+    }
+
+    [Fact]
+    public void GetUserGamesListsTheGameForBothPlayers()
+    {
+        UserData home = SignIn("device-B");
+        UserData visitor = SignIn("device-A");
+        GameData game = NewGame(visitor, home);
+        Create(game);
+
+        SignIn("device-B");
+        GameServerManager.Instance.ClockOffset = TimeSpan.FromMinutes(1);
+        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.Game.GetUserGames(App.UserData.GameList, App.UserData, done)));
+
+        GameMetaData listed = App.UserData.GameList.Get(game.ID);
+        Assert.NotNull(listed);
+        Assert.Equal(visitor.ID, listed.UserNextTurnID);
+        Assert.True(listed.TheirTurnGame());
+        Assert.Equal(ResponseStatus.NOT_MODIFIED, Await<ResponseStatus>(done => Persistence.Game.GetUserGames(App.UserData.GameList, App.UserData, done)));
+    }
+
+    [Fact]
+    public void APurchaseSpendsTheBalanceAndSavesWhatItBoughtAndAShortBalanceIsRefused()
+    {
+        UserData user = SignIn("device-A");
+        Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, ECurrencyType.HARD, 100, done));
+        user.ConsumablesOwned.Add(App.Configuration.Consumables.FindByCategory("Energy Bar"));
+
+        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.Currency.SpendCurrency(user, ECurrencyType.HARD, 60, new List<string> { "ConsumablesOwned" }, done)));
+        Assert.Equal(40, user.HardCurrency);
+        Assert.Equal(ResponseStatus.INSUFFICIENT_FUNDS, Await<ResponseStatus>(done => Persistence.Currency.SpendCurrency(user, ECurrencyType.HARD, 50, new List<string>(), done)));
+        Assert.Equal(40, user.HardCurrency);
+
+        UserData again = SignIn("device-A");
+        Assert.Equal(40, again.HardCurrency);
+        Assert.Equal(1, again.ConsumablesOwned.HowManyOwned("Energy Bar"));
+    }
+
+    [Fact]
+    public void ALeaderboardUpdateIsReadBackInOrder()
+    {
+        foreach (KeyValuePair<string, long> post in new Dictionary<string, long> { { "device-A", 30 }, { "device-B", 50 }, { "device-C", 10 } })
+        {
+            SignIn(post.Key);
+            Assert.Equal(ResponseStatus.NO_ERROR, Await<Response>(done => Persistence.Leaderboard.UpdateLeaderboardData(new Dictionary<string, long> { { "Wins", post.Value } }, done)).ResponseStatus);
+        }
+
+        LeaderboardDataResponse board = Await<LeaderboardDataResponse>(done => Persistence.Leaderboard.GetLeaderboardData("Wins", ELeaderboardScope.ALL_TIME, ELeaderboardRecency.CURRENT, done));
+
+        Assert.Equal(new long[] { 50, 30, 10 }, board.Top.ConvertAll(e => e.Points).ToArray());
+        Assert.Equal(3, board.Me.Position);
+        Assert.Empty(Await<LeaderboardDataResponse>(done => Persistence.Leaderboard.GetLeaderboardData("Wins", ELeaderboardScope.DAILY, ELeaderboardRecency.PREVIOUS, done)).Top);
+    }
+
+    [Fact]
+    public void ANetworkErrorReachesTheCallerAndChangesNothing()
+    {
+        UserData user = SignIn("device-A");
+        Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, ECurrencyType.SOFT, 30, done));
+        GameServerManager.Instance.FailNextRequests = 2;
+
+        Assert.Equal(ResponseStatus.NETWORK_ERROR, Await<ResponseStatus>(done => Persistence.Currency.SpendCurrency(user, ECurrencyType.SOFT, 10, new List<string>(), done)));
+        Assert.False(Await<bool>(done => GameActions.LeagueActions.RefreshLeagues(done)));
+        Assert.Equal(30, user.SoftCurrency);
+        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.Currency.SpendCurrency(user, ECurrencyType.SOFT, 10, new List<string>(), done)));
+        Assert.Equal(20, user.SoftCurrency);
+    }
+
+    [Fact]
+    public void OnlyTheTurnHolderSavesUntilTheTurnExpiresThenOnlyTheOtherPlayer()
+    {
+        UserData home = SignIn("device-B");
+        UserData visitor = SignIn("device-A");
+        GameData game = NewGame(visitor, home);
+        Create(game);
+        game.UserIDCurrentTurn = home.ID;
+        long deadline = (long)Persistence.Utils.DateUtils.ToUnixTimestamp(GameServerManager.Instance.getServerTime()) + 60;
+        Save(game, deadline);
+
+        Assert.Equal(ResponseStatus.NOT_YOUR_TURN, Save(game));
+
+        GameServerManager.Instance.ClockOffset = TimeSpan.FromMinutes(2);
+        SignIn("device-B");
+        GameData late = new GameData(game.ID);
+        Await<ResponseStatus>(done => Persistence.Game.GetGameAndAttributes(late, GameData.AllSavableGameAttributes, (g, status) => done(status)));
+        Assert.Equal(ResponseStatus.GAME_EXPIRED, Save(late));
+
+        SignIn("device-A");
+        GameManager.MarkLiveGameAsExpiredForOpponentUser(game);
+        Assert.Equal(ResponseStatus.NO_ERROR, Save(game));
+    }
+
+    [Fact]
+    public void GetValidNextTurnIDHandsAFinishedGameOnOnlyWhileOneSideStillOwesItsPostGameUpdate()
+    {
+        UserData home = new UserData { ID = "B", Name = "Bees" };
+        UserData visitor = new UserData { ID = "A", Name = "Ants" };
+        App.UserData = visitor;
+        GameData game = NewGame(visitor, home);
+        game.UserIDCurrentTurn = "B";
+
+        Assert.Equal("B", Persistence.Game.GetValidNextTurnID(game));
+        game.Complete = true;
+        Assert.Equal("-", Persistence.Game.GetValidNextTurnID(game));
+        game.VisitingTeamUserDataPostGameUpdate = true;
+        Assert.Equal("B", Persistence.Game.GetValidNextTurnID(game));
+        game.HomeTeamUserDataPostGameUpdate = true;
+        Assert.Equal("-", Persistence.Game.GetValidNextTurnID(game));
+    }
+
+    [Fact]
+    public void ANudgeIsListedWithTheGameAndRefusedOnAGameOfOthers()
+    {
+        UserData home = SignIn("device-B");
+        UserData visitor = SignIn("device-A");
+        GameData game = NewGame(visitor, home);
+        Create(game);
+
+        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.Game.Nudge(game.ID, "Your turn", done)));
+        Await<ResponseStatus>(done => Persistence.Game.GetUserGames(visitor.GameList, visitor, done));
+        Assert.True(visitor.GameList.Get(game.ID).OpponentNudgeTime > new DateTime(2000, 1, 1));
+
+        SignIn("device-C");
+        Assert.Equal(ResponseStatus.UNAUTHORIZED, Await<ResponseStatus>(done => Persistence.Game.Nudge(game.ID, "Your turn", done)));
+    }
+
+    [Fact]
+    public void EmailAccountsNicknamesAndPasswordResets()
+    {
+        UserData other = SignIn("device-B");
+        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.CreateEmailAccount("a@example.org", "secret", done)));
+        Assert.Equal(SessionType.EMAIL, Persistence.Utils.Session.GetSessionType());
+
+        UserData user = SignIn("device-A");
+        Assert.Equal(ResponseStatus.ACCOUNT_ALREADY_EXISTS, Await<ResponseStatus>(done => Persistence.User.CreateEmailAccount("A@example.org", "x", done)));
+        Assert.Equal(ResponseStatus.DUPLICATE_NICKNAME, Await<ResponseStatus>(done => Persistence.User.SetNickname(other.Name.ToUpper(), done)));
+        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.SetNickname("Hornets", done)));
+        Assert.Equal("Hornets", user.Name);
+
+        Assert.Equal(ResponseStatus.INVALID_USERNAME_OR_PASSWORD, Await<ResponseStatus>(done => Persistence.User.EmailLogin(new UserData(), "a@example.org", "wrong", UserData.DefaultUserAttributes, done)));
+        string code = GameServerManager.Instance.IssuePasswordResetCode("a@example.org");
+        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.ResetPasswordWithCode(code, "fresh", done)));
+        Assert.NotEqual(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.ResetPasswordWithCode(code, "again", done)));
+
+        UserData signedIn = new UserData();
+        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.EmailLogin(signedIn, "a@example.org", "fresh", UserData.DefaultUserAttributes, done)));
+        Assert.Equal(other.ID, signedIn.ID);
+        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.Logout(done)));
+        Assert.Null(Persistence.Utils.Session.GetSessionId());
+    }
+}
