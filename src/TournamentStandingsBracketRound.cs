@@ -1,5 +1,4 @@
 using UnityEngine;
-using AppShell;
 using Zenmetor.Localization;
 
 

@@ -451,10 +451,12 @@ namespace GameServer
             List<LeaderboardEntry> ranked = Board(key).OrderByDescending(e => e.Value).ThenBy(e => e.Key, StringComparer.Ordinal)
                 .Select((e, i) => new LeaderboardEntry { Position = i + 1, UserId = e.Key, Nickname = NicknameOf(e.Key), Points = e.Value }).ToList();
             LeaderboardDataResponse response = Ok<LeaderboardDataResponse>();
+            response.LeaderboardName = key;
+            response.TotalEntries = ranked.Count;
             response.Top = ranked.Take(TopCount).ToList();
             response.Me = ranked.FirstOrDefault(e => e.UserId == user.Id);
             response.AroundMe = response.Me == null ? new List<LeaderboardEntry>()
-                : ranked.Skip((int)Math.Max(0, response.Me.Position - 1 - AroundMeSpan)).Take(2 * AroundMeSpan + 1).ToList();
+                : ranked.Skip(Math.Max(0, response.Me.Position - 1 - AroundMeSpan)).Take(2 * AroundMeSpan + 1).ToList();
             return response;
         }
     }

@@ -66,6 +66,9 @@ namespace GameServer
 
     public class LeaderboardDataResponse : Response
     {
+        /// <summary>Names the board and its period (a day, a week), so a reward is claimed once per board.</summary>
+        public string LeaderboardName { get; set; }
+        public int TotalEntries { get; set; }
         public LeaderboardEntry Me { get; set; }
         public List<LeaderboardEntry> Top { get; set; }
         public List<LeaderboardEntry> AroundMe { get; set; }
@@ -124,7 +127,7 @@ namespace GameServer
 
     public class LeaderboardEntry
     {
-        public long Position { get; set; }
+        public int Position { get; set; }
         public string UserId { get; set; }
         public string Nickname { get; set; }
         public long Points { get; set; }
