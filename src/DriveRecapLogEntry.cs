@@ -24,6 +24,84 @@ public class DriveRecapLogEntry : Serializable<DriveRecapLogEntry>
     public List<PlayLogEntry> Plays = new List<PlayLogEntry>();
 
     /// <summary>
+    /// The drive is drawn from the viewing user's side: his own team's drives run left to right,
+    /// the opponent's right to left.
+    /// </summary>
+    public bool ShouldVisualsForDriveGoLeftToRight(GameData activeGame)
+    {
+        return OffenseTeamName == activeGame.UserTeam().Name;
+    }
+
+    /// <summary>
+    /// The drive's key play for the turn overview: its first score or takeaway, else its longest
+    /// gain of 15 yards or more ("Key Play: Pass for 32 Yards"); with none, how many plays and
+    /// yards the offense had ("Rookies: 5 Plays, 23 Yards") and applied is false.
+    /// </summary>
+    public string GetExtraTextOfKeyPlayForOverview(string offenseTeamName, out bool applied)
+    {
+        EventLogEntry keyEvent = null;
+        int iYards = 0;
+        foreach (PlayLogEntry play in Plays)
+        {
+            foreach (EventLogEntry e in play.Events)
+            {
+                if (e.iFieldStartLocation >= 0 && !e.bForDefensiveTeam)
+                {
+                    iYards += e.iYards;
+                }
+                if (keyEvent == null && IsKeyEvent(e.ePlayResult))
+                {
+                    keyEvent = e;
+                }
+            }
+        }
+        if (keyEvent == null)
+        {
+            foreach (PlayLogEntry play in Plays)
+            {
+                foreach (EventLogEntry e in play.Events)
+                {
+                    if (!e.bForDefensiveTeam && e.iFieldStartLocation >= 0 && e.iYards >= 15 && (keyEvent == null || e.iYards > keyEvent.iYards))
+                    {
+                        keyEvent = e;
+                    }
+                }
+            }
+        }
+        applied = keyEvent != null;
+        if (applied)
+        {
+            return string.Format(Strings.GetString("Key Play: {0}"), keyEvent.GetPlayResultStringForOutput());
+        }
+        return string.Format(Strings.GetString("{0}: {1} Plays, {2} Yards"), offenseTeamName, Plays.Count, iYards);
+    }
+
+    static bool IsKeyEvent(EPlayResultEvent result)
+    {
+        switch (result)
+        {
+            case EPlayResultEvent.RunForTouchdown:
+            case EPlayResultEvent.PassForTouchdown:
+            case EPlayResultEvent.DefensiveTouchdown:
+            case EPlayResultEvent.Safety:
+            case EPlayResultEvent.InterceptionForTouchback:
+            case EPlayResultEvent.InterceptionReturned:
+            case EPlayResultEvent.FumbleRecoveredByDefense:
+            case EPlayResultEvent.FieldGoalGood:
+                return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// "Rookies Offense vs. Veterans Defense".
+    /// </summary>
+    public string GetOffenseDefenseStringForOverview()
+    {
+        return string.Format(Strings.GetString("{0} Offense vs. {1} Defense"), OffenseTeamName, DefenseTeamName);
+    }
+
+    /// <summary>
     /// One play of the drive: the down, the distance to go and the yard line (from the offense's
     /// goal) it was run from, and what happened on it, in order.
     /// </summary>

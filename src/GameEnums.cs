@@ -51,6 +51,7 @@ public enum ERunType
   UpMiddle,
   OffLeftTackle,
   OffRightTackle,
+  DumpOff,
   /// <summary>
   /// Max is one past the last real value and serves as a count or loop bound, not a valid choice;
   /// the same holds for the other Max members.

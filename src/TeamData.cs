@@ -59,6 +59,12 @@ public class TeamData : Serializable<TeamData>
     public DictionaryOfStats PlayerStats { get; set; }
 
     /// <summary>
+    /// How fresh the team's players are in this game.
+    /// </summary>
+    [XmlElement("TeamStatusFatigueInGame")]
+    public TeamStatus TeamStatusFatigueInGame { get; set; } = new TeamStatus();
+
+    /// <summary>
     /// The team's overall checkmarks less the other team's. A team's overall checkmarks are its
     /// rushing, passing, defense and special teams scores out of 10 each (40 in all).
     /// </summary>

@@ -8,6 +8,9 @@ namespace UnityEngine
 
         public static string loadedLevelName { get; internal set; } = "";
 
+        /// <summary>The folder of the program's data: where the program runs from here.</summary>
+        public static string dataPath { get { return System.AppContext.BaseDirectory; } }
+
         /// <summary>Loads the level at the end of the current frame.</summary>
         public static void LoadLevel(string name)
         {

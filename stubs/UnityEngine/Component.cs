@@ -18,6 +18,10 @@ namespace UnityEngine
         /// <summary>The Rigidbody on the same object, or null (Unity 4's shortcut property).</summary>
         public Rigidbody rigidbody { get { return go.GetComponent<Rigidbody>(); } }
 
+        /// <summary>The Camera and Renderer on the same object, or null (Unity 4's shortcuts).</summary>
+        public Camera camera { get { return go.GetComponent<Camera>(); } }
+        public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
+
         public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
 
         public string tag { get { return go.tag; } set { go.tag = value; } }

@@ -42,6 +42,10 @@ namespace UnityEngine
 
         public Transform transform { get { return _transform; } }
 
+        /// <summary>This object itself, and the Camera on it or null (Unity 4's shortcuts).</summary>
+        public GameObject gameObject { get { return this; } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+
         public string tag { get; set; } = "Untagged";
 
         public int layer { get; set; }

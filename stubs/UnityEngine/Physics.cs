@@ -17,4 +17,10 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public float maxAngularVelocity { get; set; } = 7f;
     }
+
+    /// <summary>A shape that clicks and contacts hit; it keeps its state and collides nothing here.</summary>
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+    }
 }

@@ -40,9 +40,34 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>A texture that cameras render into.</summary>
+    /// <summary>A texture that cameras render into; Create makes it ready, and it stays so here.</summary>
     public class RenderTexture : Texture
     {
+        bool created;
+
+        public RenderTexture() { }
+
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
+        {
+            this.width = width;
+            this.height = height;
+            this.depth = depth;
+            this.format = format;
+        }
+
+        public int width { get; set; }
+        public int height { get; set; }
+        public int depth { get; set; }
+        public RenderTextureFormat format { get; set; }
+        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        public TextureWrapMode wrapMode { get; set; }
+        public bool isPowerOfTwo { get; set; }
+        public bool generateMips { get; set; }
+        public bool useMipMap { get; set; }
+
+        public bool Create() { created = true; return true; }
+
+        public bool IsCreated() { return created; }
     }
 
     public class Material : Object
@@ -57,12 +82,37 @@ namespace UnityEngine
 
         public Vector2 mainTextureOffset { get; set; }
 
+        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+        readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
+
+        public Material() { }
+
+        /// <summary>A new material with the same textures, colors and placements as source.</summary>
+        public Material(Material source)
+        {
+            mainTextureOffset = source.mainTextureOffset;
+            foreach (KeyValuePair<string, Texture> pair in source.textures) textures[pair.Key] = pair.Value;
+            foreach (KeyValuePair<string, Color> pair in source.colors) colors[pair.Key] = pair.Value;
+            foreach (KeyValuePair<string, Vector2> pair in source.offsets) offsets[pair.Key] = pair.Value;
+            foreach (KeyValuePair<string, Vector2> pair in source.scales) scales[pair.Key] = pair.Value;
+        }
+
+        public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
+
+        public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.white; }
+
+        public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
+
+        public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
+
+        public void SetTextureScale(string propertyName, Vector2 scale) { scales[propertyName] = scale; }
+
+        public Vector2 GetTextureScale(string propertyName) { Vector2 v; return scales.TryGetValue(propertyName, out v) ? v : Vector2.one; }
+
         internal override Object CloneObject()
         {
-            Material copy = new Material { mainTextureOffset = mainTextureOffset };
-            foreach (KeyValuePair<string, Texture> pair in textures)
-                copy.textures[pair.Key] = pair.Value;
-            return copy;
+            return new Material(this);
         }
     }
 
@@ -110,6 +160,11 @@ namespace UnityEngine
         }
 
         bool ownMaterial;
+
+        /// <summary>The renderer's own materials, one per slot (one here), copied from the shared ones on first use.</summary>
+        public Material[] materials { get { return new Material[] { material }; } }
+
+        public bool receiveShadows { get; set; } = true;
     }
 
     public class MeshRenderer : Renderer

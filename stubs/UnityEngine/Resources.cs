@@ -87,6 +87,30 @@ namespace UnityEngine
             return placeholder;
         }
 
+        /// <summary>
+        /// The assets of type T in the folder at path: its data files loaded as T (see Load), in name
+        /// order; missing art has no files, so there is none of it.
+        /// </summary>
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            SortedSet<string> names = new SortedSet<string>();
+            foreach (string root in EngineHost.ResourceFolders)
+            {
+                string folder = Path.Combine(root, path);
+                if (Directory.Exists(folder))
+                    foreach (string file in Directory.GetFiles(folder))
+                        names.Add(Path.GetFileNameWithoutExtension(file));
+            }
+            List<T> found = new List<T>();
+            foreach (string name in names)
+            {
+                T asset = Load(path + "/" + name, typeof(T)) as T;
+                if (asset != null)
+                    found.Add(asset);
+            }
+            return found.ToArray();
+        }
+
         public static AsyncOperation UnloadUnusedAssets()
         {
             return new AsyncOperation { isDone = true };
