@@ -1,6 +1,5 @@
 using UnityEngine;
 using Zenmetor.Localization;
-using Midway.ClientModels;
 
 /// <summary>
 /// Shows the user's team against an opponent with each side's total winnings before a timed match.
