@@ -23,5 +23,11 @@ namespace UnityEngine
         }
 
         public static void Quit() { EngineHost.QuitRequested = true; }
+
+        /// <summary>There is no browser here: the link is only logged.</summary>
+        public static void OpenURL(string url)
+        {
+            Debug.Log("Application.OpenURL: " + url);
+        }
     }
 }

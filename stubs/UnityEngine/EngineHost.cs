@@ -55,6 +55,12 @@ namespace UnityEngine
             return new GameObject(name, true);
         }
 
+        /// <summary>Presses the key: Input.GetKeyDown answers true for it during the next frame.</summary>
+        public static void PressKey(KeyCode key)
+        {
+            Input.PressKey(key);
+        }
+
         /// <summary>Destroys every object and forgets scenes, time, preferences and loaded resources.</summary>
         public static void Reset()
         {
@@ -62,6 +68,7 @@ namespace UnityEngine
             Time.Reset();
             PlayerPrefs.DeleteAll();
             Resources.Reset();
+            Input.Reset();
             Exceptions.Clear();
             QuitRequested = false;
             ResourceFolders.Clear();

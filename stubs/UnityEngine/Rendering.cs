@@ -166,10 +166,28 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    /// <summary>Touches that the host feeds in; none unless it does.</summary>
+    public enum KeyCode
+    {
+        Escape = 27
+    }
+
+    /// <summary>Touches and key presses that the host feeds in; none unless it does.</summary>
     public static class Input
     {
         public static readonly List<Touch> touches = new List<Touch>();
+
+        static readonly Dictionary<KeyCode, int> keyDownFrames = new Dictionary<KeyCode, int>();
+
+        /// <summary>Whether the key went down in this frame.</summary>
+        public static bool GetKeyDown(KeyCode key)
+        {
+            int frame;
+            return keyDownFrames.TryGetValue(key, out frame) && frame == Time.frameCount;
+        }
+
+        internal static void PressKey(KeyCode key) { keyDownFrames[key] = Time.frameCount + 1; }
+
+        internal static void Reset() { keyDownFrames.Clear(); }
 
         public static int touchCount { get { return touches.Count; } }
 
