@@ -1,0 +1,7 @@
+/// <summary>
+/// Which team menu a TeamMenu is; ShellManager keeps the last one set up in currentTeamMenu.
+/// </summary>
+public enum TeamMenuType
+{
+    BattersMenu
+}
