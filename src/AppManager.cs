@@ -52,4 +52,9 @@ public class AppManager : MonoBehaviour
     {
         return DateTime.UtcNow + ServerTimeOffset;
     }
+
+    /// <summary>
+    /// The user's A/B test groups and their lookups; the boot sets it.
+    /// </summary>
+    public ABTestManager ABTestManager { get; set; }
 }

@@ -20,4 +20,12 @@ public static class ScreenUtil
             label.text = text;
         }
     }
+
+    /// <summary>
+    /// Shows the number as text.
+    /// </summary>
+    public static void SafeSetText(UILabel label, int value)
+    {
+        SafeSetText(label, value.ToString());
+    }
 }

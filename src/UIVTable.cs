@@ -100,6 +100,21 @@ public class UIVTable : MonoBehaviour
     }
 
     /// <summary>
+    /// Takes the row at index out of the list and destroys it.
+    /// </summary>
+    public void RemoveItem(int index)
+    {
+        GameObject item = _items[index];
+        _items.RemoveAt(index);
+        _ids.RemoveAt(index);
+        Reposition();
+        if (item != null)
+        {
+            Destroy(item);
+        }
+    }
+
+    /// <summary>
     /// Takes the row with id out of the list and returns it, still alive, so it can be inserted
     /// again; null when there is none.
     /// </summary>
@@ -124,6 +139,14 @@ public class UIVTable : MonoBehaviour
     {
         int index = _ids.IndexOf(id);
         return index < 0 ? null : _items[index];
+    }
+
+    /// <summary>
+    /// The row at index (0 is the top).
+    /// </summary>
+    public GameObject GetItemInstance(int index)
+    {
+        return _items[index];
     }
 
     public string GetItemId(int index)
