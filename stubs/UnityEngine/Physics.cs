@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's Physics: the world's settings and rigidbodies' state; nothing is
-// simulated here.
+// Stand-in for the Unity engine's Physics: the world's settings, colliders and rigidbodies' state;
+// nothing is simulated here.
 namespace UnityEngine
 {
     public static class Physics
@@ -16,5 +16,10 @@ namespace UnityEngine
         /// <summary>Moved only by scripts, not by the physics, while set.</summary>
         public bool isKinematic { get; set; }
         public float maxAngularVelocity { get; set; } = 7f;
+    }
+
+    /// <summary>The shape an object is touched and clicked by; it only marks the object here.</summary>
+    public class Collider : Component
+    {
     }
 }
