@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's Physics: the world's settings and rigidbodies' state; nothing is
-// simulated here.
+// Stand-in for the Unity engine's Physics: the world's settings, colliders and rigidbodies' state;
+// nothing is simulated here.
 namespace UnityEngine
 {
     public static class Physics
@@ -18,9 +18,8 @@ namespace UnityEngine
         public float maxAngularVelocity { get; set; } = 7f;
     }
 
-    /// <summary>A shape that clicks and contacts hit; it keeps its state and collides nothing here.</summary>
+    /// <summary>The shape an object is touched and clicked by; it only marks the object here.</summary>
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
     }
 }
