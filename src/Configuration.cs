@@ -24,6 +24,7 @@ public class Configuration : Serializable<Configuration>
     [XmlElement("ItemSales")] public ItemSales ItemSales;
     [XmlElement("LeaderboardRewards")] public LeaderboardRewards LeaderboardRewards;
     [XmlElement("LeagueConfigs")] public LeagueConfigs LeagueConfigs;
+    [XmlElement("LocalNotificationConfig")] public LocalNotificationConfig LocalNotificationConfig;
     [XmlElement("LoginStreakDays")] public LoginStreakDays LoginStreakDays;
     [XmlElement("MiscAppConfig")] public MiscAppConfig MiscAppConfig;
     [XmlElement("MoneyTree")] public MoneyTree MoneyTree;

@@ -1,0 +1,112 @@
+using System;
+using UnityEngine;
+using Xunit;
+using Store = Zenmetor.PushNotifications.PushNotifications;
+using NotificationType = LocalNotificationCreationData.LocalNotificationType;
+
+/// <summary>
+/// The configured LocalNotificationScheduler (window 09:00-21:00, 1 an hour, 2 a day; first-day
+/// reward priority 2, new-user engagement priority 1) on the device's notification store.
+/// </summary>
+public class LocalNotificationTests : EngineTest
+{
+    readonly LocalNotificationScheduler scheduler;
+    readonly Store store = Store.GetInstance();
+    readonly DateTime tomorrow = DateTime.UtcNow.Date.AddDays(1);
+
+    public LocalNotificationTests()
+    {
+        AppManager app = new GameObject("App").AddComponent<AppManager>();
+        app.Configuration = Configuration.FromXML(((TextAsset)Resources.Load("Configuration")).text);
+        scheduler = app.Configuration.LocalNotificationConfig.LocalNotificationScheduler;
+        foreach (Store.ILocalNotification scheduled in store.GetScheduledLocalNotifications())
+        {
+            store.CancelLocalNotification(scheduled);
+        }
+    }
+
+    Store.ILocalNotification[] Scheduled { get { return store.GetScheduledLocalNotifications(); } }
+
+    /// <summary>Gives a scheduled notification its type, as one the device kept with its userInfo.</summary>
+    static void Tag(Store.ILocalNotification notification, NotificationType type)
+    {
+        notification.userInfo["Type"] = (long)type;
+    }
+
+    [Fact]
+    public void SchedulesANotificationInsideItsTimeWindowWithItsText()
+    {
+        scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(10.5));
+
+        Store.ILocalNotification scheduled = Assert.Single(Scheduled);
+        Assert.Equal("Come back and collect your daily bonus!", scheduled.alertBody);
+        Assert.InRange(scheduled.fireDate, tomorrow.AddHours(10.5).AddSeconds(-2), tomorrow.AddHours(10.5));
+    }
+
+    [Fact]
+    public void RefusesTypeNonePastTimesAndTimesOutsideTheWindow()
+    {
+        scheduler.ScheduleLocalNotification(NotificationType.None, tomorrow.AddHours(10.5));
+        scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, DateTime.UtcNow.AddHours(-1));
+        scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(23));
+        scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(8.5));
+
+        Assert.Empty(Scheduled);
+    }
+
+    [Fact]
+    public void TheWindowWrapsPastMidnightWhenItStartsAfterItEnds()
+    {
+        LocalNotificationScheduler night = new LocalNotificationScheduler { SafeScheduleStartTime = "22:00", SafeScheduleEndTime = "06:00" };
+
+        Assert.True(night.IsDateInSafeScheduleTimeRange(tomorrow.AddHours(23.5)));
+        Assert.True(night.IsDateInSafeScheduleTimeRange(tomorrow.AddHours(5)));
+        Assert.False(night.IsDateInSafeScheduleTimeRange(tomorrow.AddHours(12)));
+        Assert.Equal(tomorrow.AddHours(21), scheduler.GetNextAvailableSafeDate(tomorrow.AddHours(10.5)));
+    }
+
+    [Fact]
+    public void AFullHourMakesRoomByCancellingItsLowestPriorityNotificationOnlyForAHigherPriority()
+    {
+        scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(10.25));
+        Tag(Scheduled[0], NotificationType.FirstDayReward);
+
+        scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(10.5));
+        scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(10.75));
+        Assert.Single(Scheduled);
+
+        Tag(Scheduled[0], NotificationType.NewUserEngagement);
+        scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(10.75));
+        Assert.Empty(Scheduled);
+
+        scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(11.5));
+        Assert.Single(Scheduled);
+    }
+
+    [Fact]
+    public void AFullDayCancelsItsLowestPriorityNotificationInsteadOfSchedulingAThird()
+    {
+        scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(10.5));
+        scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(12.5));
+        scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddDays(1).AddHours(12.5));
+        Tag(Scheduled[0], NotificationType.FirstDayReward);
+        Tag(Scheduled[1], NotificationType.NewUserEngagement);
+        Store.ILocalNotification[] kept = { Scheduled[0], Scheduled[2] };
+
+        scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(14.5));
+
+        Assert.Equal(kept, Scheduled);
+    }
+
+    [Fact]
+    public void CancelsEveryScheduledNotificationOfAType()
+    {
+        scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(10.5));
+        scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(12.5));
+        Tag(Scheduled[1], NotificationType.FirstDayReward);
+
+        scheduler.CancelAllScheduledLocalNotificationsOfType(NotificationType.FirstDayReward);
+
+        Assert.Equal(10, Assert.Single(Scheduled).fireDate.Hour);
+    }
+}
