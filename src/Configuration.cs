@@ -20,6 +20,7 @@ public class Configuration : Serializable<Configuration>
     [XmlElement("EndOfGameRewardPayoffMappings")] public EndOfGameRewardPayoffMappings EndOfGameRewardPayoffMappings;
     [XmlElement("FirstDayRewardList")] public FirstDayRewardList FirstDayRewardList;
     [XmlElement("FranchisePlayers")] public FranchisePlayers FranchisePlayers;
+    [XmlElement("FreeAgentCosts")] public FreeAgentCosts FreeAgentCosts;
     [XmlElement("HardCurrencyPacks")] public HardCurrencyPacks HardCurrencyPacks;
     [XmlElement("ItemSales")] public ItemSales ItemSales;
     [XmlElement("LeaderboardRewards")] public LeaderboardRewards LeaderboardRewards;

@@ -106,4 +106,56 @@ public static class GameAnalytics
 	{
 		client.LogEvent("ProgressionBumpUp", null, null, null, 0, 0);
 	}
+
+	public static void ReportIAPPurchaseClicked(CurrencyPack pack)
+	{
+		client.LogEvent("IAPPurchaseClicked", pack.AppleIAPProductID, pack.PackageNameText, pack.OriginalCost, 0, pack.Amount);
+	}
+
+	public static void ReportSpecialtyPackClicked(SpecialtyPack pack)
+	{
+		client.LogEvent("SpecialtyPackClicked", pack.AppleIAPProductID, pack.ID, pack.Cost, pack.DivisionRank, 0);
+	}
+
+	/// <summary>
+	/// The opponent has let their turn stand for a day or more; val is the whole hours it has stood.
+	/// </summary>
+	public static void ReportOpponentSlowTurn(GameMetaData game)
+	{
+		int hours = (int)(AppManager.Instance.CurrentDateTime() - game.UpdatedAt).TotalHours;
+		client.LogEvent("OpponentSlowTurn", game.ID, game.Matchup.ToString(), null, 0, hours);
+	}
+
+	/// <summary>
+	/// A game's reward as the user sees it, with its player or investment; an empty reward is not
+	/// reported.
+	/// </summary>
+	public static void ReportRewardEarned(RewardData reward)
+	{
+		if (RewardData.IsNullOrEmpty(reward))
+		{
+			return;
+		}
+		string id = reward.FreeAgentID ?? reward.MoneyTreeStadiumID ?? reward.MoneyTreeEndorsementID;
+		client.LogEvent("RewardEarned", reward.GetNameFromQuantityTypeAndID(), id, null, 0, 0);
+	}
+
+	public static void ReportLeaderboardRewardEarned(RewardType type, int quantity)
+	{
+		client.LogEvent("LeaderboardRewardEarned", type.ToString(), null, null, 0, quantity);
+	}
+
+	/// <summary>
+	/// tier is the index of the tier the user's spending just unlocked; val is the gold it needs.
+	/// </summary>
+	public static void ReportTieredSpenderThresholdEarned(TieredSpenderEvent tieredSpenderEvent, int tier)
+	{
+		TieredSpenderTier reached = tieredSpenderEvent.GetTierByIndex(tier);
+		client.LogEvent("TieredSpenderThresholdEarned", tieredSpenderEvent.ID, tieredSpenderEvent.Name, null, tier, reached == null ? 0 : reached.GoldNeededForReward);
+	}
+
+	public static void ReportPersonalTieredSpenderEventStarted(TieredSpenderEvent tieredSpenderEvent)
+	{
+		client.LogEvent("PersonalTieredSpenderEventStarted", tieredSpenderEvent.ID, tieredSpenderEvent.Name, null, 0, 0);
+	}
 }

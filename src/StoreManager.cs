@@ -26,4 +26,17 @@ public class StoreManager
         }
         return candidates[UnityEngine.Random.Range(0, candidates.Count)];
     }
+
+    /// <summary>
+    /// What signing the player costs: the configured cost of his star rating, or null for a player
+    /// the user owns or a rating with no cost.
+    /// </summary>
+    public FreeAgentCost GetFreeAgentCost(PlayerData player)
+    {
+        if (player == null || AppManager.Instance.UserData.IsPlayerOwned(player.ID))
+        {
+            return null;
+        }
+        return AppManager.Instance.Configuration.FreeAgentCosts.GetByStarRating(player.OverallRating);
+    }
 }

@@ -31,6 +31,7 @@ public class UserData : Serializable<UserData>
     [XmlElement("FranchiseRosterData")] public FranchiseRosterData FranchiseRosterData = new FranchiseRosterData();
     [XmlElement("UpgradesOwned")] public UpgradesOwned UpgradesOwned = new UpgradesOwned();
     [XmlElement("ConsumablesOwned")] public ConsumablesOwned ConsumablesOwned = new ConsumablesOwned();
+    [XmlElement("UniformsOwned")] public UniformsOwned UniformsOwned = new UniformsOwned();
     [XmlElement("DraftPicksOwned")] public DraftPicksOwned DraftPicksOwned = new DraftPicksOwned();
     [XmlElement("Gameplan")] public Gameplan Gameplan = new Gameplan();
     [XmlElement("UserProgressionData")] public UserProgressionData UserProgressionData = new UserProgressionData();
@@ -54,7 +55,7 @@ public class UserData : Serializable<UserData>
     public static readonly List<string> DefaultUserAttributes = new List<string>
     {
         "RosterData", "InactivePlayers", "FranchiseRosterData", "UpgradesOwned", "ConsumablesOwned",
-        "DraftPicksOwned", "Gameplan", "ActiveUniformID", "UserProgressionData", "UserStatData",
+        "DraftPicksOwned", "Gameplan", "ActiveUniformID", "UniformsOwned", "UserProgressionData", "UserStatData",
         "MiscUserData", "UserAchievementData", "UserABTestGroups", "LeaderboardRewardsClaimed",
         "UserMoneyTreeData", "PrimeEventData"
     };
@@ -150,5 +151,134 @@ public class UserData : Serializable<UserData>
             }
         }
         return false;
+    }
+
+    /// <summary>
+    /// How many random-opponent games a user may have unfinished at once.
+    /// </summary>
+    public const int MaxRandomOpponentGamesInProgress = 20;
+
+    /// <summary>
+    /// Set when the user buys their first draft pick, so the draft pick help stays off for the rest
+    /// of the session while they open it.
+    /// </summary>
+    [XmlIgnore] public bool bTemporarilyDisableDraftPickHelp;
+
+    /// <summary>
+    /// Past the tutorial with a bonus game token and never having played a bonus game.
+    /// </summary>
+    public bool DoesUserNeedBonusGameHelp()
+    {
+        return MiscUserData.HasTriedTutorial && !MiscUserData.HasTriedABonusGame && ConsumablesOwned.HowManyOwned("Bonus Game") > 0;
+    }
+
+    /// <summary>
+    /// The bonus game help of a user still in the first division, where the quick bonus game is
+    /// offered.
+    /// </summary>
+    public bool DoesUserNeedQuickBonusGameHelp()
+    {
+        return DoesUserNeedBonusGameHelp() && UserProgressionData.DivisionRank == 0;
+    }
+
+    /// <summary>
+    /// Past the tutorial and never having opened a draft pick.
+    /// </summary>
+    public bool DoesUserNeedDraftPickHelp()
+    {
+        return !bTemporarilyDisableDraftPickHelp && MiscUserData.HasTriedTutorial && !MiscUserData.HasOpenedAnyDraftPick;
+    }
+
+    /// <summary>
+    /// Holding a franchise player coin and never having signed a franchise player.
+    /// </summary>
+    public bool DoesUserNeedFranchisePlayerHelp()
+    {
+        return MiscUserData.HasTriedTutorial && !MiscUserData.HasGottenFranchisePlayer && ConsumablesOwned.HowManyOwned("Franchise Player Coin") > 0;
+    }
+
+    /// <summary>
+    /// Past the tutorial without having set a team name.
+    /// </summary>
+    public bool DoesUserNeedChangeNameHelp()
+    {
+        return MiscUserData.HasTriedTutorial && string.IsNullOrEmpty(Name == null ? null : Name.Trim());
+    }
+
+    /// <summary>
+    /// Some achievement is unlocked at a level whose reward is not collected yet.
+    /// </summary>
+    public bool DoesUserNeedCollectAchievementsHelp()
+    {
+        foreach (int achievementID in UserAchievementData.Unlocked.Keys)
+        {
+            if (UserAchievementData.GetLevelUnlocked(achievementID) > UserAchievementData.GetLevelCollected(achievementID))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Past the tutorial with no game going and no turn ever played.
+    /// </summary>
+    public bool DoesUserNeedMatchMeHelp()
+    {
+        return MiscUserData.HasTriedTutorial && MiscUserData.TurnsPlayed == 0 && GameList.Count() == 0;
+    }
+
+    /// <summary>
+    /// The user's first playoffs: the first division's playoff game is ready and none was played.
+    /// </summary>
+    public bool DoesUserNeedPlayoffGameHelp()
+    {
+        return AllowedToStartPlayoffGame() && UserProgressionData.DivisionRank == 0 &&
+            UserProgressionData.PlayoffWins == 0 && UserProgressionData.PlayoffLosses == 0;
+    }
+
+    /// <summary>
+    /// In the playoffs with no playoff game under way.
+    /// </summary>
+    public bool AllowedToStartPlayoffGame()
+    {
+        return UserProgressionData.CurrentlyInPlayoffs && !GameList.ToList().Exists(game => game.ActivePlayoffGame());
+    }
+
+    /// <summary>
+    /// No bonus game (full or quick) and no playoff game is unfinished.
+    /// </summary>
+    public bool AllowedToStartSimGame()
+    {
+        return !GameList.ToList().Exists(game => !game.Complete &&
+            (game.Matchup == MatchType.Simulation || game.Matchup == MatchType.ShortSimulation || game.Matchup == MatchType.PlayoffSimulation));
+    }
+
+    /// <summary>
+    /// Fewer than MaxRandomOpponentGamesInProgress random-opponent games are unfinished.
+    /// </summary>
+    public bool AllowedToStartRandomOpponentGame()
+    {
+        return GameList.ToList().FindAll(game => !game.Complete && game.IsRandomGame()).Count < MaxRandomOpponentGamesInProgress;
+    }
+
+    /// <summary>
+    /// Past the tutorial, with a bracket tournament open to the user's division.
+    /// </summary>
+    public bool ShouldUserHaveOptionToCompeteFromMainMenu()
+    {
+        int rank = UserProgressionData.DivisionRank;
+        List<BracketTournament> tournaments = AppManager.Instance.Configuration.BracketTournaments.Tournaments;
+        return MiscUserData.HasTriedTutorial && tournaments != null &&
+            tournaments.Exists(t => t.MinDivisionRankAllowedToEnter <= rank && t.MaxDivisionRankAllowedToEnter >= rank);
+    }
+
+    /// <summary>
+    /// Past the tutorial, and the prime event the user is in is one of the configuration's.
+    /// </summary>
+    public bool ShouldUserHaveOptionToJoinPrimeEventFromMainMenu()
+    {
+        return MiscUserData.HasTriedTutorial && PrimeEventData != null && !string.IsNullOrEmpty(PrimeEventData.PrimeEventID) &&
+            AppManager.Instance.Configuration.PrimeEventsList.GetByID(PrimeEventData.PrimeEventID) != null;
     }
 }
