@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Zenmetor.ZenmetorAnalytic;
 
@@ -49,22 +50,30 @@ public static class GameAnalytics
 		client.LogEvent("MoneyTreeCollect", bStadium ? "Stadium" : "Endorsement", id, null, level, gold);
 	}
 
-	public static void ReportDraftPickOpen(string draftPickName, int overallRating)
+	public static void ReportDraftPickOpen(string draftPickName, float overallRating)
 	{
-		client.LogEvent("DraftPickOpen", draftPickName, null, null, 0, overallRating);
+		client.LogEvent("DraftPickOpen", draftPickName, null, null, 0, 0, Rating(overallRating));
 	}
 
 	/// <summary>
 	/// counter is how many draft picks of the kind the user had made before this one.
 	/// </summary>
-	public static void ReportUsersEarlyDraftPick(int counter, string draftPickName, string playerID, int overallRating, string playerName)
+	public static void ReportUsersEarlyDraftPick(int counter, string draftPickName, string playerID, float overallRating, string playerName)
 	{
-		client.LogEvent("EarlyDraftPick", draftPickName, playerID, playerName, counter, overallRating);
+		client.LogEvent("EarlyDraftPick", draftPickName, playerID, playerName, counter, 0, Rating(overallRating));
 	}
 
-	public static void ReportUsersEarlyHardCurrencyDraftPick(int counter, string draftPickName, string playerID, int overallRating, string playerName)
+	public static void ReportUsersEarlyHardCurrencyDraftPick(int counter, string draftPickName, string playerID, float overallRating, string playerName)
 	{
-		client.LogEvent("EarlyHardCurrencyDraftPick", draftPickName, playerID, playerName, counter, overallRating);
+		client.LogEvent("EarlyHardCurrencyDraftPick", draftPickName, playerID, playerName, counter, 0, Rating(overallRating));
+	}
+
+	/// <summary>
+	/// A player's star rating (such as 4.5) as the event's data.
+	/// </summary>
+	private static Dictionary<string, object> Rating(float overallRating)
+	{
+		return new Dictionary<string, object> { { "overallRating", overallRating } };
 	}
 
 	public static void ReportFranchisePlayerAcquiredOrExtended(string playerID)

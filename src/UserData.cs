@@ -202,7 +202,7 @@ public class UserData : Serializable<UserData>
     /// </summary>
     public bool DoesUserNeedChangeNameHelp()
     {
-        return MiscUserData.HasTriedTutorial && string.IsNullOrEmpty(Name == null ? null : Name.Trim());
+        return MiscUserData.HasTriedTutorial && string.IsNullOrWhiteSpace(Name);
     }
 
     /// <summary>

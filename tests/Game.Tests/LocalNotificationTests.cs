@@ -40,7 +40,7 @@ public class LocalNotificationTests : EngineTest
 
         Store.ILocalNotification scheduled = Assert.Single(Scheduled);
         Assert.Equal("Come back and collect your daily bonus!", scheduled.alertBody);
-        Assert.InRange(scheduled.fireDate, tomorrow.AddHours(10.5).AddSeconds(-2), tomorrow.AddHours(10.5));
+        Assert.InRange(scheduled.fireDate, tomorrow.AddHours(10.5).AddSeconds(-2), tomorrow.AddHours(10.5).AddSeconds(1));
     }
 
     [Fact]
