@@ -26,6 +26,20 @@ namespace Persistence
         }
 
         /// <summary>
+        /// Signs in again through the session this device kept, as the same user and session type;
+        /// a session the server no longer knows gives UNAUTHORIZED.
+        /// </summary>
+        public static void ResumeSession(UserData userData, List<string> attributeNames, Action<ResponseStatus> callback)
+        {
+            SessionType sessionType = Session.GetSessionType();
+            GameServerManager.Instance.ResumeSession(Session.GetSessionId(), attributeNames,
+                delegate(LoginResponse response)
+                {
+                    OnLogin(userData, response, sessionType, callback);
+                });
+        }
+
+        /// <summary>
         /// Signs in to an email account; a wrong address or password gives
         /// INVALID_USERNAME_OR_PASSWORD and leaves the current session as it was.
         /// </summary>

@@ -86,10 +86,10 @@ namespace GameServer
                 .Select(a => new UserAttribute { AttributeName = a.Key, AttributeValue = a.Value }).ToList();
         }
 
-        LoginResponse SignIn(ServerUser user, SessionType type, List<string> attributeNames)
+        LoginResponse SignIn(ServerUser user, SessionType type, List<string> attributeNames, string sessionId = null)
         {
             LoginResponse response = Ok<LoginResponse>();
-            response.SessionId = OpenSession(user, type);
+            response.SessionId = sessionId ?? OpenSession(user, type);
             response.UserId = user.Id;
             response.Nickname = user.Nickname;
             response.Email = user.Email;
@@ -116,6 +116,18 @@ namespace GameServer
                     users[user.Id] = user;
                 }
                 return SignIn(user, SessionType.DEVICE, attributeNames);
+            });
+        }
+
+        /// <summary>Signs in again through a session opened before; UNAUTHORIZED once it has ended.</summary>
+        public void ResumeSession(string sessionId, List<string> attributeNames, Action<LoginResponse> callback)
+        {
+            Answer(callback, () =>
+            {
+                ServerSession session;
+                if (sessionId == null || !sessions.TryGetValue(sessionId, out session))
+                    return Fail<LoginResponse>(ResponseStatus.UNAUTHORIZED, "Unknown session");
+                return SignIn(users[session.UserId], session.Type, attributeNames, sessionId);
             });
         }
 
