@@ -20,10 +20,12 @@ public class Configuration : Serializable<Configuration>
     [XmlElement("EndOfGameRewardPayoffMappings")] public EndOfGameRewardPayoffMappings EndOfGameRewardPayoffMappings;
     [XmlElement("FirstDayRewardList")] public FirstDayRewardList FirstDayRewardList;
     [XmlElement("FranchisePlayers")] public FranchisePlayers FranchisePlayers;
+    [XmlElement("FreeAgentCosts")] public FreeAgentCosts FreeAgentCosts;
     [XmlElement("HardCurrencyPacks")] public HardCurrencyPacks HardCurrencyPacks;
     [XmlElement("ItemSales")] public ItemSales ItemSales;
     [XmlElement("LeaderboardRewards")] public LeaderboardRewards LeaderboardRewards;
     [XmlElement("LeagueConfigs")] public LeagueConfigs LeagueConfigs;
+    [XmlElement("LocalNotificationConfig")] public LocalNotificationConfig LocalNotificationConfig;
     [XmlElement("LoginStreakDays")] public LoginStreakDays LoginStreakDays;
     [XmlElement("MiscAppConfig")] public MiscAppConfig MiscAppConfig;
     [XmlElement("MoneyTree")] public MoneyTree MoneyTree;
