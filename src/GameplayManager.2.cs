@@ -1846,12 +1846,12 @@ public partial class GameplayManager : MonoBehaviour
 
                     if (iTutorialStep == 1)
                     {
-                        HUDController.Instance.ShowTutorialPopup(title, sBody1Text, sStepText, DismissTutorialPopup, bForceIntruction1Centered: true,
-	                                                             bForceIntruction2Centered: true);
+                        HUDController.Instance.ShowTutorialPopup(title, sBody1Text, sStepText, DismissTutorialPopup, true,
+	                                                             true);
                     }
                     else
                     {
-                        HUDController.Instance.ShowTutorialPopup(title, sBody1Text, sStepText, DismissTutorialPopup, bForceIntruction1Centered: true);
+                        HUDController.Instance.ShowTutorialPopup(title, sBody1Text, sStepText, DismissTutorialPopup, true);
                     }
                     
                     break;
@@ -1930,11 +1930,11 @@ public partial class GameplayManager : MonoBehaviour
 
                     if (activeGame.TutorialStep == 1)
                     {
-                        HUDController.Instance.ShowTutorialPopup(sTitleString, sBody1Text, String.Empty, DismissTutorialTryAgainPopup, bForceIntruction1Centered: true, bForceIntruction2Centered: true);
+                        HUDController.Instance.ShowTutorialPopup(sTitleString, sBody1Text, String.Empty, DismissTutorialTryAgainPopup, true, true);
                     }
                     else
                     {
-                        HUDController.Instance.ShowTutorialPopup(sTitleString, sBody1Text, String.Empty, DismissTutorialTryAgainPopup, bForceIntruction1Centered: true);
+                        HUDController.Instance.ShowTutorialPopup(sTitleString, sBody1Text, String.Empty, DismissTutorialTryAgainPopup, true);
                     }
                     
                     break;

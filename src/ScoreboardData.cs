@@ -8,7 +8,7 @@ using System.Xml.Serialization;
 /// </summary>
 [Serializable]
 [XmlType("ScoreboardData")]
-public class ScoreboardData : Serializable<ScoreboardData>
+public partial class ScoreboardData : Serializable<ScoreboardData>
 {
     [XmlAttribute] public int HomeTeamScore;
     [XmlAttribute] public int VisitingTeamScore;
@@ -34,6 +34,36 @@ public class ScoreboardData : Serializable<ScoreboardData>
     [XmlAttribute] public bool bThisIsATwoPointConversionAttempt;
     [XmlAttribute] public bool bHomeTeamTurnCompleteInCollegeOT;
     [XmlAttribute] public bool bVisitingTeamTurnCompleteInCollegeOT;
+
+    /// <summary>
+    /// Game clock: a regulation quarter and an overtime period, in minutes.
+    /// </summary>
+    public const int iMinutesPerQuarter = 15;
+    public const int iMinutesPerOvertimePeriod = 10;
+
+    /// <summary>
+    /// Starts quarter iNewQuarter with a full clock (past the fourth, an overtime period). A new
+    /// half also starts the count of its drives again; a new game also clears the score, the
+    /// conversion try and both teams' college overtime turns.
+    /// </summary>
+    public void ResetForBeginningOfQuarter(int iNewQuarter, bool bNewHalf, bool bNewGame)
+    {
+        iQuarter = iNewQuarter;
+        iMinutesLeft = iNewQuarter > 4 ? iMinutesPerOvertimePeriod : iMinutesPerQuarter;
+        iSecondsLeft = 0;
+        if (bNewHalf)
+        {
+            iDrivesSoFarThisHalf = 0;
+        }
+        if (bNewGame)
+        {
+            HomeTeamScore = 0;
+            VisitingTeamScore = 0;
+            bThisIsATwoPointConversionAttempt = false;
+            bHomeTeamTurnCompleteInCollegeOT = false;
+            bVisitingTeamTurnCompleteInCollegeOT = false;
+        }
+    }
 
     /// <summary>
     /// True once the fourth quarter or an overtime period has run out with the score not tied.

@@ -59,6 +59,13 @@ public class TeamData : Serializable<TeamData>
     public DictionaryOfStats PlayerStats { get; set; }
 
     /// <summary>
+    /// The franchise players who play for the team in this game (set on its user's first turn);
+    /// null before.
+    /// </summary>
+    [XmlElement("FranchisePlayerInGame")]
+    public System.Collections.Generic.List<string> FranchisePlayersInGame { get; set; }
+
+    /// <summary>
     /// How fresh the team's players are in this game.
     /// </summary>
     [XmlElement("TeamStatusFatigueInGame")]
@@ -71,6 +78,24 @@ public class TeamData : Serializable<TeamData>
     public int HowManyOverallCheckmarksInComparison(TeamData otherTeam)
     {
         return OverallCheckmarks(RosterData) - OverallCheckmarks(otherTeam.RosterData);
+    }
+
+    /// <summary>
+    /// The best player on the team's active roster (the highest overall rating, the first of
+    /// equals in roster order); null for an empty roster.
+    /// </summary>
+    public PlayerData GetStarPlayerFromRoster()
+    {
+        PlayerData star = null;
+        for (ERosterPositionType position = RosterData.ActiveRosterFirstPosition; position <= RosterData.ActiveRosterLastPosition; position++)
+        {
+            PlayerData player = AppManager.Instance.PlayerDataList.getByID(RosterData.GetID(position));
+            if (player != null && (star == null || player.OverallRating > star.OverallRating))
+            {
+                star = player;
+            }
+        }
+        return star;
     }
 
     static int OverallCheckmarks(RosterData roster)

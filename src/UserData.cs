@@ -186,6 +186,15 @@ public class UserData : Serializable<UserData>
     }
 
     /// <summary>
+    /// Past the first division the user knows the controls: the pass and run buttons no longer
+    /// show their "tap anywhere" instructions.
+    /// </summary>
+    public bool ShouldRestrictInstructionTextWithPassOrRunButtons()
+    {
+        return UserProgressionData.DivisionRank > 0;
+    }
+
+    /// <summary>
     /// The user has a bracket tournament that is neither lost nor collected.
     /// </summary>
     public bool IsUserCurrentlyInTournament()

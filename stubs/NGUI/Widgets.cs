@@ -43,6 +43,48 @@ public class UILabel : UIWidget
     LocalizedText _localizedText;
 
     public LocalizedText localizedText { get { return _localizedText ?? (_localizedText = new LocalizedText(this)); } }
+
+    /// <summary>The bitmap font the text is printed in; a blank one until a font is set.</summary>
+    public UIFont font = new UIFont();
+
+    /// <summary>
+    /// The printed text's size in units of the font's size: the widest line's width and the
+    /// number of lines.
+    /// </summary>
+    public Vector2 relativeSize
+    {
+        get
+        {
+            string[] lines = (text ?? "").Split('\n');
+            float fWidest = 0f;
+            foreach (string line in lines)
+            {
+                fWidest = Mathf.Max(fWidest, (float)font.bmFont.GetGlyphWidth(line) / font.bmFont.charSize);
+            }
+            return new Vector2(fWidest, lines.Length);
+        }
+    }
+}
+
+/// <summary>A label's font: its bitmap font data.</summary>
+public class UIFont
+{
+    public BMFont bmFont = new BMFont();
+}
+
+/// <summary>
+/// A bitmap font's glyph data; without a font's data every glyph is half the character size
+/// wide.
+/// </summary>
+public class BMFont
+{
+    public int charSize = 32;
+
+    /// <summary>The printed width of the text in pixels at the font's size.</summary>
+    public int GetGlyphWidth(string text)
+    {
+        return string.IsNullOrEmpty(text) ? 0 : text.Length * charSize / 2;
+    }
 }
 
 public class UISprite : UIWidget

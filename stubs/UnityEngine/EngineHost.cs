@@ -61,6 +61,15 @@ namespace UnityEngine
             Input.PressKey(key);
         }
 
+        /// <summary>
+        /// Ships an asset (a prefab, say) in the program's resources at path, where Resources.Load
+        /// finds it.
+        /// </summary>
+        public static void RegisterResource(string path, Object asset)
+        {
+            Resources.registered[path] = asset;
+        }
+
         /// <summary>Destroys every object and forgets scenes, time, preferences and loaded resources.</summary>
         public static void Reset()
         {

@@ -28,12 +28,19 @@ namespace UnityEngine
         static readonly string[] textExtensions = { ".xml", ".txt", ".json", ".bytes", ".csv", ".htm", ".html", ".yaml" };
         static readonly Dictionary<string, TextAsset> loaded = new Dictionary<string, TextAsset>();
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+        internal static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
 
-        internal static void Reset() { loaded.Clear(); assets.Clear(); }
+        internal static void Reset() { loaded.Clear(); assets.Clear(); registered.Clear(); }
 
-        /// <summary>The text asset at path (no extension), or null when there is none.</summary>
+        /// <summary>
+        /// The asset the host registered at path, else the text asset at path (no extension), else
+        /// (missing art) a blank prefab.
+        /// </summary>
         public static Object Load(string path)
         {
+            Object shipped;
+            if (registered.TryGetValue(path, out shipped))
+                return shipped;
             TextAsset asset;
             if (loaded.TryGetValue(path, out asset))
                 return asset;
@@ -48,7 +55,14 @@ namespace UnityEngine
                         return asset;
                     }
                 }
-            return null;
+            // Missing art: a blank prefab, the same one for the same path.
+            Object missing;
+            if (!assets.TryGetValue(path + ":" + typeof(Object).FullName, out missing))
+            {
+                missing = Placeholder(path, typeof(Object));
+                assets[path + ":" + typeof(Object).FullName] = missing;
+            }
+            return missing;
         }
 
         public static Object Load(string path, Type systemTypeInstance)

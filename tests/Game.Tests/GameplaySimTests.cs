@@ -31,6 +31,8 @@ public class GameplaySimTests : EngineTest
     static FootballPlayer NewPlayer(string name)
     {
         FootballPlayer player = new GameObject(name).AddComponent<FootballPlayer>();
+        player.NameAttachmentPoint = player.transform;
+        player.StaminaAttachmentPoint = player.transform;
         GameObject model = new GameObject(name + "Model");
         PlayerModelInfo info = model.AddComponent<PlayerModelInfo>();
         info.Animator = model.AddComponent<Animator>();
@@ -62,7 +64,7 @@ public class GameplaySimTests : EngineTest
             outfit.DefensivePlayers.Add(p);
         }
         AppManager.Instance.OutfitManager = outfit;
-        new GameObject("HUD").AddComponent<HUDController>();
+        NewHud();
 
         GameObject ball = new GameObject("Ball");
         ball.AddComponent<Rigidbody>();
@@ -70,6 +72,36 @@ public class GameplaySimTests : EngineTest
         field.Ball = ball.AddComponent<Ball>();
         field.Init(game);
         return field;
+    }
+
+    static GameObject Prefab<T>(string name) where T : Component
+    {
+        GameObject prefab = EngineHost.CreatePrefab(name);
+        prefab.AddComponent<T>();
+        return prefab;
+    }
+
+    /// <summary>
+    /// The HUD with its player name, stamina and highlight markers, once it has started; its game
+    /// loop (with the camera the markers follow) only stands by.
+    /// </summary>
+    static void NewHud()
+    {
+        GameObject manager = new GameObject("GameplayManager");
+        GameplayManager gameplay = manager.AddComponent<GameplayManager>();
+        gameplay.enabled = false;
+        GameObject camera = new GameObject("Camera");
+        camera.AddComponent<Camera>();
+        gameplay.cameraManager = camera.AddComponent<CameraManager>();
+        gameplay.cameraManager.StadiumCameras = new Camera[0];
+        GameObject hudObject = new GameObject("HUD");
+        new GameObject("UIRoot").transform.parent = hudObject.transform;
+        HUDController hud = hudObject.AddComponent<HUDController>();
+        hud.PassTargetUIRoot = new GameObject("PassTarget");
+        hud.PlayerNameIndicatorPrefab = Prefab<PlayerNameIndicator>("PlayerName");
+        hud.PlayerStaminaIndicatorPrefab = Prefab<PlayerStaminaIndicator>("PlayerStamina");
+        hud.PlayerHighlightPrefab = Prefab<PlayerHighlight>("PlayerHighlight");
+        EngineHost.Run(3);
     }
 
     /// <summary>The pre-play steps of the game loop for a called play, on the user's turn.</summary>
