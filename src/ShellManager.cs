@@ -69,6 +69,7 @@ public class ShellManager : MonoBehaviour
 
     public GameObject dialogStartNewGamePrefab;
     public GameObject dialogChallengeUserPrefab;
+    public GameObject dialogFacebookFriendSelectPrefab;
     public GameObject dialogChangeNicknamePrefab;
     public GameObject dialogChangePasswordPrefab;
     public GameObject dialogEmailLoginPrefab;
@@ -694,6 +695,19 @@ public class ShellManager : MonoBehaviour
         if (dialog != null)
         {
             dialog.Set(challengeType);
+            dialog.Show();
+        }
+    }
+
+    /// <summary>
+    /// The user's Facebook friends who have the game, to pick one to play with.
+    /// </summary>
+    public void ShowFacebookFriendSelectDialog(IList<FacebookFriendData> friends)
+    {
+        FacebookFriendSelect dialog = CreateDialog<FacebookFriendSelect>(dialogFacebookFriendSelectPrefab);
+        if (dialog != null)
+        {
+            dialog.Set(friends);
             dialog.Show();
         }
     }
