@@ -59,12 +59,43 @@ public class TeamData : Serializable<TeamData>
     public DictionaryOfStats PlayerStats { get; set; }
 
     /// <summary>
+    /// The franchise players who play for the team in this game (set on its user's first turn);
+    /// null before.
+    /// </summary>
+    [XmlElement("FranchisePlayerInGame")]
+    public System.Collections.Generic.List<string> FranchisePlayersInGame { get; set; }
+
+    /// <summary>
+    /// How fresh the team's players are in this game.
+    /// </summary>
+    [XmlElement("TeamStatusFatigueInGame")]
+    public TeamStatus TeamStatusFatigueInGame { get; set; } = new TeamStatus();
+
+    /// <summary>
     /// The team's overall checkmarks less the other team's. A team's overall checkmarks are its
     /// rushing, passing, defense and special teams scores out of 10 each (40 in all).
     /// </summary>
     public int HowManyOverallCheckmarksInComparison(TeamData otherTeam)
     {
         return OverallCheckmarks(RosterData) - OverallCheckmarks(otherTeam.RosterData);
+    }
+
+    /// <summary>
+    /// The best player on the team's active roster (the highest overall rating, the first of
+    /// equals in roster order); null for an empty roster.
+    /// </summary>
+    public PlayerData GetStarPlayerFromRoster()
+    {
+        PlayerData star = null;
+        for (ERosterPositionType position = RosterData.ActiveRosterFirstPosition; position <= RosterData.ActiveRosterLastPosition; position++)
+        {
+            PlayerData player = AppManager.Instance.PlayerDataList.getByID(RosterData.GetID(position));
+            if (player != null && (star == null || player.OverallRating > star.OverallRating))
+            {
+                star = player;
+            }
+        }
+        return star;
     }
 
     static int OverallCheckmarks(RosterData roster)
