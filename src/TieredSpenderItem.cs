@@ -1,10 +1,7 @@
 using UnityEngine;
 using System;
-using UnityEngine.SocialPlatforms;
-using SportsNetwork;
 using Helpers;
 using System.Timers;
-using Kingdoms;
 
 /// <summary>
 /// Shows one spending-reward event: tier, countdown, progress bar, spent count and the rewards for

@@ -1,10 +1,7 @@
 using UnityEngine;
 using System;
-using UnityEngine.SocialPlatforms;
-using SportsNetwork;
 using Helpers;
 using System.Timers;
-using Kingdoms;
 
 /// <summary>
 /// One row of the tier list: name, price, progress and rewards for a single tier, filled once in

@@ -1,9 +1,6 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using SportsNetwork;
 using Helpers;
 using System.Timers;
-using Kingdoms;
 
 /// <summary>
 /// Fills each tier row with its array index as the tier number, so row order must match tier order.

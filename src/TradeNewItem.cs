@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SportsNetwork;
 using Zenmetor.Localization;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SportsNetwork;
 using Zenmetor.Localization;
 
 /// <summary>
