@@ -1,13 +1,16 @@
 using System;
+using System.Collections;
+using System.IO;
+using System.Xml.Serialization;
+using GameServer;
 using UnityEngine;
 
 /// <summary>
-/// The app's persistent root object: it holds the loaded configuration, the player database, the
-/// signed-in user's data and the store, for every scene to reach through Instance.
-/// Loading them at start is the boot's job (not written yet); until then whoever starts the app,
-/// or a test, sets them.
+/// The app's persistent root object, the root of the Boot scene: its boot starts the sounds, loads
+/// the configuration and the player database, signs the user in and fetches their data, then opens
+/// the main menu; it holds all of that, and the managers, for every scene to reach through Instance.
 /// </summary>
-public partial class AppManager : MonoBehaviour
+public class AppManager : MonoBehaviour
 {
     /// <summary>
     /// The first AppManager to wake; it survives scene loads. A later one leaves it in place.
@@ -127,5 +130,216 @@ public partial class AppManager : MonoBehaviour
         Zenmetor.VideoAds.VideoAds.onReward += rewarded;
         Zenmetor.VideoAds.VideoAds.onFinished += finished;
         Zenmetor.VideoAds.VideoAds.Show();
+    }
+
+    /// <summary>
+    /// The game's sounds: the boot creates and starts it, the gameplay scene plays through it.
+    /// </summary>
+    public GameSoundManager GameSoundManager { get; set; }
+
+    /// <summary>
+    /// The player models dressed in the two teams' kits; it registers itself when it starts and
+    /// unregisters when destroyed.
+    /// </summary>
+    public PlayerOutfitManager OutfitManager { get; set; }
+
+    /// <summary>
+    /// The animated stadium crowd; it registers itself when it starts and unregisters when
+    /// destroyed.
+    /// </summary>
+    public CrowdManager CrowdManager { get; set; }
+
+    /// <summary>
+    /// Builds the player models once, when the outfit manager registers.
+    /// </summary>
+    public IEnumerator InitOutfitManager()
+    {
+        if (OutfitManager != null)
+        {
+            yield return StartCoroutine(OutfitManager.Init());
+        }
+    }
+
+    /// <summary>
+    /// Builds the animated crowd once, when the crowd manager registers.
+    /// </summary>
+    public IEnumerator InitCrowdManager()
+    {
+        if (CrowdManager != null)
+        {
+            yield return StartCoroutine(CrowdManager.Init());
+        }
+    }
+
+    /// <summary>
+    /// Starts the app over from the Boot scene.
+    /// </summary>
+    public void Reboot()
+    {
+        Loading.LoadBoot(Loading.LoadFrom.UNKNOWN);
+    }
+
+    /// <summary>
+    /// The news the news dialog lists, once CheckForNews has fetched it.
+    /// </summary>
+    public NewsData NewsData { get; set; }
+
+    /// <summary>
+    /// Lower-case words a nickname may not contain (Resources/BadWords.txt, one a line).
+    /// </summary>
+    public string[] BadWords { get; set; }
+
+    /// <summary>
+    /// Set once the main menu has opened since the boot.
+    /// </summary>
+    public bool ReachedMainMenu { get; set; }
+
+    /// <summary>
+    /// How many times the boot tries to sign in before it waits a second between tries.
+    /// </summary>
+    private const int SIGN_IN_ATTEMPTS = 3;
+
+    /// <summary>
+    /// The boot: starts the sound manager and the game's sounds, loads the configuration, the player
+    /// database and the camera settings from Resources, sets up the managers, signs in (through this
+    /// device's kept session, else as the device's user) and fetches or creates the user's data on
+    /// the server, takes the server's clock, then opens the main menu through the loading screen.
+    /// A later AppManager (a Boot scene loaded again) does nothing.
+    /// </summary>
+    private IEnumerator Start()
+    {
+        if (Instance != this)
+        {
+            yield break;
+        }
+        Zenmetor.SoundManager.SoundManager.Init();
+        GameSoundManager = new GameSoundManager();
+        GameSoundManager.Init();
+        UpdateSoundStatus();
+
+        Configuration = Configuration.FromXML(ResourceText("Configuration"));
+        PlayerDataList = PlayerDataList.FromXML(ResourceText("PlayerDataList"));
+        using (StringReader reader = new StringReader(ResourceText("CameraSettings")))
+        {
+            CameraSettings = (CameraSettings)new XmlSerializer(typeof(CameraSettings)).Deserialize(reader);
+        }
+        BadWords = ResourceText("BadWords").Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        StoreManager = new StoreManager();
+        RewardsManager = new RewardsManager();
+        // No video ad network is reachable here, so no provider is given and no video is available.
+        Zenmetor.VideoAds.VideoAds.Init(new Zenmetor.VideoAds.Providers.IProvider[0]);
+
+        UserData = new UserData();
+        yield return StartCoroutine(SignIn());
+        ServerTimeOffset = GameServerManager.Instance.getServerTime() - DateTime.UtcNow;
+
+        ABTestManager = new ABTestManager();
+        ABTestManager.Init();
+        Loading.LoadMenu(Loading.LoadFrom.BOOT);
+    }
+
+    private static string ResourceText(string path)
+    {
+        return ((TextAsset)Resources.Load(path)).text;
+    }
+
+    /// <summary>
+    /// Signs in, retrying until the server answers; a user the server has no team for yet is new,
+    /// and starts with the configuration's tutorial team, which is saved for them.
+    /// </summary>
+    private IEnumerator SignIn()
+    {
+        int attempt = 0;
+        ResponseStatus? status = null;
+        while (status != ResponseStatus.NO_ERROR)
+        {
+            if (attempt++ >= SIGN_IN_ATTEMPTS)
+            {
+                yield return new WaitForSeconds(1f);
+            }
+            status = null;
+            if (Persistence.Utils.Session.GetSessionId() != null)
+            {
+                Persistence.User.ResumeSession(UserData, UserData.DefaultUserAttributes, (ResponseStatus s) => { status = s; });
+                while (status == null)
+                {
+                    yield return null;
+                }
+                if (status == ResponseStatus.UNAUTHORIZED)
+                {
+                    Persistence.Utils.Session.End();
+                }
+            }
+            if (Persistence.Utils.Session.GetSessionId() == null)
+            {
+                status = null;
+                Persistence.User.DeviceLogin(SystemInfo.deviceUniqueIdentifier, UserData, UserData.DefaultUserAttributes, (ResponseStatus s) => { status = s; });
+                while (status == null)
+                {
+                    yield return null;
+                }
+            }
+            if (status != ResponseStatus.NO_ERROR)
+            {
+                Debug.LogWarning("AppManager | sign-in failed: " + status);
+            }
+        }
+
+        if (string.IsNullOrEmpty(UserData.RosterData.QB))
+        {
+            UserData tutorial = Configuration.TutorialUserData;
+            UserData.RosterData = RosterData.FromXML(tutorial.RosterData.ToXML());
+            UserData.ActiveUniformID = tutorial.ActiveUniformID;
+            bool saved = false;
+            while (!saved)
+            {
+                status = null;
+                Persistence.User.SetAttributes(UserData, UserData.DefaultUserAttributes, (ResponseStatus s) => { status = s; });
+                while (status == null)
+                {
+                    yield return null;
+                }
+                saved = status == ResponseStatus.NO_ERROR;
+            }
+        }
+    }
+
+    private void Update()
+    {
+        if (GameSoundManager != null)
+        {
+            GameSoundManager.Update();
+        }
+    }
+
+    /// <summary>
+    /// Fetches the news (Resources/News.xml) into NewsData, a frame later as a download would
+    /// arrive, then calls onDone.
+    /// </summary>
+    public IEnumerator CheckForNews(Action onDone)
+    {
+        yield return null;
+        NewsData = NewsData.FromXML(ResourceText("News"));
+        if (onDone != null)
+        {
+            onDone();
+        }
+    }
+
+    /// <summary>
+    /// Shows the interstitial ad of the placement through the ads plug-in.
+    /// </summary>
+    public void ShowInterstitial(string placement)
+    {
+        AAds_Wrapper.Instance.ShowPlacementAd(placement);
+    }
+
+    /// <summary>
+    /// Applies the sound setting (PlayerPrefs "sound", 1 is on): every sound is heard at full
+    /// volume when on and muted when off.
+    /// </summary>
+    public void UpdateSoundStatus()
+    {
+        AudioListener.volume = PlayerPrefs.GetInt("sound") == 1 ? 1f : 0f;
     }
 }

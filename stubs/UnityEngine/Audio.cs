@@ -65,6 +65,8 @@ namespace UnityEngine
 
     public class AudioListener : Behaviour
     {
+        /// <summary>The volume of everything heard, 0 to 1.</summary>
+        public static float volume { get; set; } = 1f;
     }
 
     public class AudioLowPassFilter : Behaviour
