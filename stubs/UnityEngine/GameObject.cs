@@ -45,6 +45,8 @@ namespace UnityEngine
         /// <summary>This object itself, and the Camera on it or null (Unity 4's shortcuts).</summary>
         public GameObject gameObject { get { return this; } }
         public Camera camera { get { return GetComponent<Camera>(); } }
+        /// <summary>The Collider on this object, or null (Unity 4's shortcut).</summary>
+        public Collider collider { get { return GetComponent<Collider>(); } }
 
         public string tag { get; set; } = "Untagged";
 

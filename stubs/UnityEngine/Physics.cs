@@ -22,4 +22,10 @@ namespace UnityEngine
     public class Collider : Component
     {
     }
+
+    /// <summary>A box-shaped collider; its size (local, a unit cube by default) is kept as set.</summary>
+    public class BoxCollider : Collider
+    {
+        public Vector3 size { get; set; } = Vector3.one;
+    }
 }
