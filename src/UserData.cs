@@ -8,8 +8,8 @@ using System.Xml.Serialization;
 /// <summary>
 /// A user of the game: name, currencies and everything saved with them as user attributes
 /// (roster, inactive and franchise players, upgrades, consumables, draft picks, gameplan, uniform,
-/// progression, stats, achievements, test groups), plus the list of their games. The computer
-/// teams of the configuration are UserData too.
+/// progression, stats, achievements, test groups, spending events, sets), plus the list of their
+/// games. The computer teams of the configuration are UserData too.
 /// </summary>
 [Serializable]
 [XmlType("UserData")]
@@ -45,6 +45,12 @@ public class UserData : Serializable<UserData>
     [XmlElement("UserMoneyTreeData")] public UserMoneyTreeData UserMoneyTreeData = new UserMoneyTreeData();
     [XmlElement("PrimeEventData")] public UserPrimeEventData PrimeEventData = new UserPrimeEventData();
     [XmlElement("BracketTournamentData")] public BracketTournamentData BracketTournamentData = new BracketTournamentData();
+    [XmlElement("UserTieredSpendingData")] public UserTieredSpendingData UserTieredSpendingData = new UserTieredSpendingData();
+
+    /// <summary>
+    /// The user's sets: three required players traded in for a desired one.
+    /// </summary>
+    [XmlElement("ActiveSetsData")] public UserSetsData ActiveSetsData = new UserSetsData();
 
     /// <summary>
     /// The user's career stats for their team and for each of their players.
@@ -60,7 +66,7 @@ public class UserData : Serializable<UserData>
         "RosterData", "InactivePlayers", "FranchiseRosterData", "UpgradesOwned", "ConsumablesOwned",
         "DraftPicksOwned", "Gameplan", "ActiveUniformID", "UniformsOwned", "UserProgressionData", "UserStatData",
         "MiscUserData", "UserAchievementData", "UserABTestGroups", "LeaderboardRewardsClaimed",
-        "UserMoneyTreeData", "PrimeEventData", "BracketTournamentData"
+        "UserMoneyTreeData", "PrimeEventData", "BracketTournamentData", "UserTieredSpendingData", "ActiveSetsData"
     };
 
     /// <summary>
@@ -426,6 +432,100 @@ public class UserData : Serializable<UserData>
         List<BracketTournament> tournaments = AppManager.Instance.Configuration.BracketTournaments.Tournaments;
         return MiscUserData.HasTriedTutorial && tournaments != null &&
             tournaments.Exists(t => t.MinDivisionRankAllowedToEnter <= rank && t.MaxDivisionRankAllowedToEnter >= rank);
+    }
+
+    /// <summary>
+    /// Dated spending events are offered to every user past the tutorial.
+    /// </summary>
+    public bool IsQualifiedForStandardTieredSpenderEvents()
+    {
+        return MiscUserData.HasTriedTutorial;
+    }
+
+    /// <summary>
+    /// A personal spending event is offered while the user has one given to him that has not ended.
+    /// </summary>
+    public bool IsQualifiedForPersonalTieredSpenderEvents()
+    {
+        return !string.IsNullOrEmpty(MiscUserData.PersonalTieredSpenderEventID) &&
+            AppManager.Instance.CurrentDateTime() < MiscUserData.PersonalTieredSpenderEventEndTime;
+    }
+
+    /// <summary>
+    /// Refreshes the user's sets (drops expired ones, makes new ones), then calls back.
+    /// </summary>
+    public void RefreshUserSetsData(Action callback)
+    {
+        ActiveSetsData.RefreshAllSets(callback);
+    }
+
+    /// <summary>
+    /// Claims a completed set: its desired player joins the team (rosterPosition is where he
+    /// landed) and its three players leave; returns his ID, or null when the set is not complete.
+    /// </summary>
+    public string ClaimReward(UserSet userSet, Action callback, out ERosterPositionType rosterPosition)
+    {
+        return ActiveSetsData.ClaimReward(userSet, callback, out rosterPosition);
+    }
+
+    /// <summary>
+    /// Draws new required players for the set's desired player, then calls back.
+    /// </summary>
+    public void RefreshRequirementsForThisUserSet(UserSet userSet, Action callback)
+    {
+        ActiveSetsData.RefreshRequirementsForThisUserSet(userSet, callback);
+    }
+
+    /// <summary>
+    /// Drops the career stats of the players who are no longer on the user's roster or bench, and
+    /// with bSave saves them (without waiting).
+    /// </summary>
+    public void UpdateStatsToRemoveOldPlayers(bool bSave)
+    {
+        List<string> oldPlayers = new List<string>();
+        foreach (string playerID in PlayerStats.Items.Keys)
+        {
+            if (!IsPlayerOwned(playerID))
+            {
+                oldPlayers.Add(playerID);
+            }
+        }
+        foreach (string playerID in oldPlayers)
+        {
+            PlayerStats.Items.Remove(playerID);
+        }
+        if (bSave)
+        {
+            GameActions.StoreActions.SaveAttributes(null, new List<string> { "PlayerStats" }, null);
+        }
+    }
+
+    /// <summary>
+    /// Saves the roster and the bench, then calls back with the server's answer.
+    /// </summary>
+    public void SaveRosterAndInactivePlayers(Action<GameServer.ResponseStatus> callback)
+    {
+        Persistence.User.SetAttributes(this, new List<string> { "RosterData", "InactivePlayers" }, callback);
+    }
+
+    /// <summary>
+    /// The highest division above the user's whose playoff team his roster matches in average
+    /// rating, so a promotion can pass several divisions; his own division when there is none.
+    /// </summary>
+    public int GetUserDivisionToBumpUpTo()
+    {
+        int division = UserProgressionData.DivisionRank;
+        float rating = RosterData.GetAverageRatingForRoster();
+        Configuration configuration = AppManager.Instance.Configuration;
+        for (int rank = division + 1; rank <= configuration.ProgressionDivisions.getMaxDivisionRank(); rank++)
+        {
+            UserData playoffTeam = configuration.PlayoffRosters.getByRank(rank);
+            if (playoffTeam != null && rating >= playoffTeam.RosterData.GetAverageRatingForRoster())
+            {
+                division = rank;
+            }
+        }
+        return division;
     }
 
     /// <summary>
