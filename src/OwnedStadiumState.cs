@@ -75,7 +75,7 @@ public class OwnedStadiumState : MonoBehaviour
             stadiumData.ShowStadiumUpgrade = false;
             List<string> tags = new List<string>();
             tags.Add("UserMoneyTreeData");
-            GameActions.StoreActions.SaveAttributes(null, tags);
+            GameActions.StoreActions.SaveAttributes(null, tags, null);
         }
         Refresh();
     }

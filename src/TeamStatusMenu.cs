@@ -73,7 +73,7 @@ public class TeamStatusMenu : ShellMenu {
       table.AddItem(uniformItemGO, column, uniform.ID);
       UniformItem uniformItem = uniformItemGO.GetComponent<UniformItem>();
       bool owned = AppManager.Instance.UserData.UniformsOwned.Items.Contains(uniform.ID);
-      uniformItem.Set(uniform, owned);
+      uniformItem.Set(uniform, owned, null);
     }
   }
   #endregion

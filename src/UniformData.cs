@@ -52,7 +52,7 @@ public class UniformData
     [XmlIgnore] public Color32 HelmetLogoOutlineColor32 { get { return StringToColor(HelmetLogoOutlineColor); } }
     [XmlIgnore] public Color32 HelmetPaddingColor32 { get { return StringToColor(HelmetPaddingColor); } }
     [XmlIgnore] public Color32 HelmetPlasticColor32 { get { return StringToColor(HelmetPlasticColor); } }
-    [XmlIgnore] public Color32 JerseyGeneralColor32 { get { return StringToColor(JerseyGeneralColor); } }
+    [XmlIgnore] public Color32 JerseyGeneralColor32 { get { return StringToColor(JerseyGeneralColor); } set { JerseyGeneralColor = string.Format("{0:X2}{1:X2}{2:X2}{3:X2}", value.r, value.g, value.b, value.a); } }
     [XmlIgnore] public Color32 JerseySleeveColor32 { get { return StringToColor(JerseySleeveColor); } }
     [XmlIgnore] public Color32 NumberColor32 { get { return StringToColor(NumberColor); } }
     [XmlIgnore] public Color32 NumberOutlineColor32 { get { return StringToColor(NumberOutlineColor); } }

@@ -13,7 +13,7 @@ namespace Helpers
         /// A time left in its two largest units: "2d 5h", "3h 20m", "4m 15s"; anything not
         /// positive is "0m 0s".
         /// </summary>
-        public static string GetTimeRemainingLabel(TimeSpan remaining)
+        public static string GetTimeRemainingLabel(this TimeSpan remaining)
         {
             if (remaining < TimeSpan.Zero)
             {
