@@ -17,7 +17,7 @@ public class DataModelTests : EngineTest
     /// <summary>An AppManager as the boot leaves it: configuration, player database, a user with a roster.</summary>
     static AppManager StartApp(UserData user = null)
     {
-        AppManager app = new GameObject("App").AddComponent<AppManager>();
+        AppManager app = NewApp();
         app.Configuration = Load<Configuration>("Configuration");
         app.PlayerDataList = Load<PlayerDataList>("PlayerDataList");
         app.StoreManager = new StoreManager();

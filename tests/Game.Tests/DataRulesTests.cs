@@ -14,7 +14,7 @@ public class DataRulesTests : EngineTest
 
     public DataRulesTests()
     {
-        app = new GameObject("App").AddComponent<AppManager>();
+        app = NewApp();
         app.Configuration = Configuration.FromXML(((TextAsset)Resources.Load("Configuration")).text);
         app.PlayerDataList = PlayerDataList.FromXML(((TextAsset)Resources.Load("PlayerDataList")).text);
         app.StoreManager = new StoreManager();

@@ -13,7 +13,7 @@ public class DraftPickTests : EngineTest
 
     public DraftPickTests()
     {
-        app = new GameObject("App").AddComponent<AppManager>();
+        app = NewApp();
         app.Configuration = Configuration.FromXML(((TextAsset)Resources.Load("Configuration")).text);
         app.PlayerDataList = PlayerDataList.FromXML(((TextAsset)Resources.Load("PlayerDataList")).text);
         app.StoreManager = new StoreManager();

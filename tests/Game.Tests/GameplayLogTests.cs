@@ -56,7 +56,7 @@ public class GameplayLogTests : EngineTest
         GameData game = new GameData("g") { Matchup = MatchType.Friend, UserIDCurrentTurn = "U" };
         game.HomeTeam = new TeamData { UserID = "U" };
         game.VisitingTeam = new TeamData { UserID = "CPU" };
-        new GameObject("App").AddComponent<AppManager>().UserData = user;
+        NewApp().UserData = user;
         int rank;
 
         user.UserProgressionData.DivisionRank = 0;

@@ -105,6 +105,7 @@ public class GameplaySceneTests : EngineTest
     {
         GameObject appObject = new GameObject("App");
         AppManager app = appObject.AddComponent<AppManager>();
+        app.enabled = false;
         app.Configuration = Load<Configuration>("Configuration");
         app.PlayerDataList = Load<PlayerDataList>("PlayerDataList");
         app.UserData = UserData.FromXML(app.Configuration.PlayoffRosters.getByRank(1).ToXML());

@@ -16,7 +16,7 @@ public class GameplaySimTests : EngineTest
     /// <summary>The Veterans (the user) have the ball, first and ten on their 30.</summary>
     static GameData StartGame()
     {
-        AppManager app = new GameObject("App").AddComponent<AppManager>();
+        AppManager app = NewApp();
         app.Configuration = Load<Configuration>("Configuration");
         app.PlayerDataList = Load<PlayerDataList>("PlayerDataList");
         app.UserData = UserData.FromXML(app.Configuration.PlayoffRosters.getByRank(1).ToXML());

@@ -67,7 +67,7 @@ public class HudDialogTests : EngineTest
     /// <summary>The user ("CPU1", the Veterans) visits the Rookies; the drive logs are empty.</summary>
     static GameData StartGame()
     {
-        AppManager app = new GameObject("App").AddComponent<AppManager>();
+        AppManager app = NewApp();
         app.Configuration = Load<Configuration>("Configuration");
         app.PlayerDataList = Load<PlayerDataList>("PlayerDataList");
         app.UserData = UserData.FromXML(app.Configuration.PlayoffRosters.getByRank(1).ToXML());

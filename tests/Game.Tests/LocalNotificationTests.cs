@@ -16,7 +16,7 @@ public class LocalNotificationTests : EngineTest
 
     public LocalNotificationTests()
     {
-        AppManager app = new GameObject("App").AddComponent<AppManager>();
+        AppManager app = NewApp();
         app.Configuration = Configuration.FromXML(((TextAsset)Resources.Load("Configuration")).text);
         scheduler = app.Configuration.LocalNotificationConfig.LocalNotificationScheduler;
         foreach (Store.ILocalNotification scheduled in store.GetScheduledLocalNotifications())

@@ -15,7 +15,7 @@ public abstract class ServerTest : EngineTest
     protected ServerTest()
     {
         GameServerManager.Reset();
-        App = new GameObject("App").AddComponent<AppManager>();
+        App = NewApp();
         App.Configuration = Configuration.FromXML(((TextAsset)Resources.Load("Configuration")).text);
         App.PlayerDataList = PlayerDataList.FromXML(((TextAsset)Resources.Load("PlayerDataList")).text);
         App.UserData = new UserData();

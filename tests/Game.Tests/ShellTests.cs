@@ -50,7 +50,7 @@ public class ShellTests : EngineTest
     [Fact]
     public void TheTutorialPhotosArriveAFrameLaterEachItsOwnPictureNamedAfterItsPlayer()
     {
-        AppManager app = new GameObject("App").AddComponent<AppManager>();
+        AppManager app = NewApp();
         app.Configuration = Configuration.FromXML(((TextAsset)Resources.Load("Configuration")).text);
         app.PlayerDataList = PlayerDataList.FromXML(((TextAsset)Resources.Load("PlayerDataList")).text);
         TutorialPhotoManager photos = new GameObject("TutorialPhotoManager").AddComponent<TutorialPhotoManager>();

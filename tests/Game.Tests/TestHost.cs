@@ -27,4 +27,14 @@ public abstract class EngineTest : IDisposable
     protected EngineTest() { EngineHost.Reset(); }
 
     public void Dispose() { EngineHost.Reset(); }
+
+    /// <summary>
+    /// An AppManager that holds what a test gives it; disabled, so that its boot does not start.
+    /// </summary>
+    protected static AppManager NewApp()
+    {
+        AppManager app = new GameObject("App").AddComponent<AppManager>();
+        app.enabled = false;
+        return app;
+    }
 }
