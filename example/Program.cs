@@ -14,14 +14,20 @@ static class Program
         int maxFrames = args.Length > 0 ? int.Parse(args[0]) : 900;
 
         EngineHost.RegisterScene("Boot", () => new GameObject("AppManager").AddComponent<AppManager>());
-        EngineHost.RegisterScene("Loading", () => new GameObject("Loading").AddComponent<Loading>());
+        EngineHost.RegisterScene("Loading", () =>
+        {
+            new GameObject("Loading").AddComponent<Loading>();
+            GameObject restart = EngineHost.CreatePrefab("DialogNetworkRestart");
+            restart.AddComponent<DialogOk>();
+            new GameObject("NetworkPopupsManager").AddComponent<NetworkPopupsManager>().dialogNetworkRestart = restart;
+        });
         EngineHost.RegisterScene("MainMenu", () => new GameObject("ShellManager").AddComponent<ShellManager>());
 
         string scene = null;
         Application.LoadLevel("Boot");
         int frames = EngineHost.Run(maxFrames, 1f / 30f, () =>
         {
-            if (Application.loadedLevelName != scene)
+            if (Application.loadedLevelName != scene && Application.loadedLevelName != "")
             {
                 scene = Application.loadedLevelName;
                 Console.WriteLine("[frame " + Time.frameCount + "] scene " + scene);

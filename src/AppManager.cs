@@ -172,10 +172,12 @@ public class AppManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts the app over from the Boot scene.
+    /// Starts the app over from the Boot scene: this persistent root goes with the scene it leaves,
+    /// so the Boot scene's own AppManager boots afresh.
     /// </summary>
     public void Reboot()
     {
+        Destroy(gameObject);
         Loading.LoadBoot(Loading.LoadFrom.UNKNOWN);
     }
 

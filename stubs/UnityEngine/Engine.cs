@@ -496,7 +496,10 @@ namespace UnityEngine
         {
             Time.Advance(deltaTime);
             if (pendingLevel != null)
+            {
+                ProcessDestroys();
                 LoadPendingLevel();
+            }
             bool startedAny = true;
             for (int pass = 0; startedAny && pass < 100; pass++)
             {
