@@ -4333,8 +4333,8 @@ public partial class GameplayManager : MonoBehaviour
 				_userDataOpponentForRematch = opponent;
 				GameData rematch = new GameData();
 				rematch.Matchup = MatchType.Rematch;
-				rematch.VisitingTeam = TeamForNewGame(userData, false);
-				rematch.HomeTeam = TeamForNewGame(opponent, true);
+				rematch.VisitingTeam = TeamData.ForNewGame(userData, false);
+				rematch.HomeTeam = TeamData.ForNewGame(opponent, true);
 				rematch.Scoreboard = new ScoreboardData();
 				rematch.Scoreboard.iQuarter = 1;
 				rematch.UserIDCurrentTurn = userData.ID;
@@ -4367,20 +4367,5 @@ public partial class GameplayManager : MonoBehaviour
 		}
 	}
 
-	private static TeamData TeamForNewGame(UserData user, bool bHome)
-	{
-		Uniform uniform = AppManager.Instance.Configuration.Uniforms.GetByID(user.ActiveUniformID);
-		TeamData team = new TeamData();
-		team.UserID = user.ID;
-		team.Name = user.Name;
-		team.DivisionRank = user.UserProgressionData.DivisionRank;
-		team.RosterData = user.RosterData;
-		team.UpgradesOwned = user.UpgradesOwned;
-		team.Gameplan = user.Gameplan;
-		team.Uniform = uniform == null ? new UniformData() : (bHome ? uniform.HomeUniform : uniform.VisitingUniform);
-		team.TeamStats = new Stats();
-		team.PlayerStats = new DictionaryOfStats();
-		return team;
-	}
 	#endregion
 }

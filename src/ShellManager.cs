@@ -1295,7 +1295,7 @@ public class ShellManager : MonoBehaviour
             opponentTeam.Name = name;
             opponentTeam.TeamStats = new Stats();
             opponentTeam.PlayerStats = new DictionaryOfStats();
-            GameData game = NewGame(MatchType.Rematch, TeamDataFor(user, false), opponentTeam, null);
+            GameData game = NewGame(MatchType.Rematch, TeamData.ForNewGame(user, false), opponentTeam, null);
             CreateGame(game, new List<string> { user.ID, opponentID }, (bool success, GameData created) =>
             {
                 if (callback != null)
@@ -1316,13 +1316,13 @@ public class ShellManager : MonoBehaviour
         BracketTournamentData tournamentData = user.BracketTournamentData;
         BracketTournament tournament = AppManager.Instance.Configuration.BracketTournaments.GetByID(tournamentData.BracketTournamentId);
         int opponentRank = tournament != null ? tournament.DivisionRankIDOpponents : user.UserProgressionData.DivisionRank;
-        TeamData opponentTeam = TeamDataFor(AppManager.Instance.Configuration.PlayoffRosters.getByRank(opponentRank), true);
+        TeamData opponentTeam = TeamData.ForNewGame(AppManager.Instance.Configuration.PlayoffRosters.getByRank(opponentRank), true);
         opponentTeam.Name = roundData.OpponentName;
         if (roundData.OpponentUniform != null)
         {
             opponentTeam.Uniform = roundData.OpponentUniform.HomeUniform;
         }
-        GameData game = NewGame(MatchType.TournamentSimulation, TeamDataFor(user, false), opponentTeam, tournamentData.BracketTournamentId);
+        GameData game = NewGame(MatchType.TournamentSimulation, TeamData.ForNewGame(user, false), opponentTeam, tournamentData.BracketTournamentId);
         CreateGame(game, new List<string> { user.ID }, (bool success, GameData created) =>
         {
             if (success)
@@ -1358,7 +1358,7 @@ public class ShellManager : MonoBehaviour
         TeamData waitingForOpponent = new TeamData();
         waitingForOpponent.Name = string.Empty;
         waitingForOpponent.Uniform = new UniformData();
-        GameData game = NewGame(MatchType.CollegeOT, TeamDataFor(user, false), waitingForOpponent, blitz.ID);
+        GameData game = NewGame(MatchType.CollegeOT, TeamData.ForNewGame(user, false), waitingForOpponent, blitz.ID);
         game.SecondsAfterCreatedAtToAutoExpire = GameData.LiveGameAutoExpirationSeconds;
         long expireTime = (long)Persistence.Utils.DateUtils.ToUnixTimestamp(AppManager.Instance.CurrentDateTime().AddSeconds(AppManager.Instance.Configuration.BlitzList.SecondsToExpireTurn));
         NetworkPopupsManager.Instance.ShowNetworkProgress();
@@ -1409,7 +1409,7 @@ public class ShellManager : MonoBehaviour
 
     private GameData NewGame(MatchType matchType, UserData user, UserData opponent, string competitionID)
     {
-        return NewGame(matchType, TeamDataFor(user, false), TeamDataFor(opponent, true), competitionID);
+        return NewGame(matchType, TeamData.ForNewGame(user, false), TeamData.ForNewGame(opponent, true), competitionID);
     }
 
     /// <summary>
@@ -1432,27 +1432,6 @@ public class ShellManager : MonoBehaviour
         game.GameStateToResumeTo = EGameState.None;
         return game;
     }
-
-    /// <summary>
-    /// A user's side of a new game: their team, roster, upgrades, gameplan and their uniform's
-    /// home or visiting kit, with no stats yet.
-    /// </summary>
-    private TeamData TeamDataFor(UserData user, bool home)
-    {
-        TeamData team = new TeamData();
-        team.UserID = user.ID;
-        team.Name = user.Name;
-        team.DivisionRank = user.UserProgressionData.DivisionRank;
-        team.RosterData = user.RosterData;
-        team.UpgradesOwned = user.UpgradesOwned;
-        team.Gameplan = user.Gameplan;
-        Uniform uniform = AppManager.Instance.Configuration.Uniforms.GetByID(user.ActiveUniformID);
-        team.Uniform = uniform == null ? new UniformData() : (home ? uniform.HomeUniform : uniform.VisitingUniform);
-        team.TeamStats = new Stats();
-        team.PlayerStats = new DictionaryOfStats();
-        return team;
-    }
-
     /// <summary>
     /// Creates the game on the server for userIds behind the progress popup; once made it is
     /// added to the user's games. A failure offers a retry. onDone gets whether it was made.

@@ -108,4 +108,24 @@ public class TeamData : Serializable<TeamData>
     {
         return Mathf.RoundToInt(Mathf.Clamp01(pctOfMaxScore) * 10f);
     }
+
+    /// <summary>
+    /// A user's side of a new game: their name, division, roster, upgrades, gameplan and the home
+    /// or visiting kit of their uniform, with no stats yet.
+    /// </summary>
+    public static TeamData ForNewGame(UserData user, bool home)
+    {
+        Uniform uniform = AppManager.Instance.Configuration.Uniforms.GetByID(user.ActiveUniformID);
+        TeamData team = new TeamData();
+        team.UserID = user.ID;
+        team.Name = user.Name;
+        team.DivisionRank = user.UserProgressionData.DivisionRank;
+        team.RosterData = user.RosterData;
+        team.UpgradesOwned = user.UpgradesOwned;
+        team.Gameplan = user.Gameplan;
+        team.Uniform = uniform == null ? new UniformData() : (home ? uniform.HomeUniform : uniform.VisitingUniform);
+        team.TeamStats = new Stats();
+        team.PlayerStats = new DictionaryOfStats();
+        return team;
+    }
 }

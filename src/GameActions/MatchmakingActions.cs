@@ -90,8 +90,8 @@ namespace GameActions
             UserData userData = AppManager.Instance.UserData;
             GameData gameData = new GameData();
             gameData.Matchup = matchType;
-            gameData.VisitingTeam = NewTeam(userData, false);
-            gameData.HomeTeam = NewTeam(opponent, true);
+            gameData.VisitingTeam = TeamData.ForNewGame(userData, false);
+            gameData.HomeTeam = TeamData.ForNewGame(opponent, true);
             gameData.Scoreboard = new ScoreboardData();
             gameData.Scoreboard.iQuarter = 1;
             gameData.UserIDCurrentTurn = userData.ID;
@@ -122,26 +122,6 @@ namespace GameActions
                     });
             };
             create();
-        }
-
-        /// <summary>
-        /// The side a user brings to a game: their team name, division, roster, upgrades, gameplan
-        /// and the home or visiting kit of their uniform, with no stats yet.
-        /// </summary>
-        private static TeamData NewTeam(UserData user, bool home)
-        {
-            Uniform uniform = AppManager.Instance.Configuration.Uniforms.GetByID(user.ActiveUniformID);
-            TeamData team = new TeamData();
-            team.UserID = user.ID;
-            team.Name = user.Name;
-            team.DivisionRank = user.UserProgressionData.DivisionRank;
-            team.RosterData = user.RosterData;
-            team.UpgradesOwned = user.UpgradesOwned;
-            team.Gameplan = user.Gameplan;
-            team.Uniform = uniform == null ? new UniformData() : (home ? uniform.HomeUniform : uniform.VisitingUniform);
-            team.TeamStats = new Stats();
-            team.PlayerStats = new DictionaryOfStats();
-            return team;
         }
     }
 }
