@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Does the engine's part and no more: registers, for each scene the program loads, the root
 /// objects of that scene with their real components, loads "Boot", and runs frames until the
-/// program quits or the frame limit (the first argument, 900 by default) passes. What the program
+/// frame limit (the first argument, 900 by default) passes. What the program
 /// logs is printed.
 /// </summary>
 static class Program

@@ -25,8 +25,6 @@ namespace UnityEngine
             return operation;
         }
 
-        public static void Quit() { EngineHost.QuitRequested = true; }
-
         /// <summary>There is no browser here: the link is only logged.</summary>
         public static void OpenURL(string url)
         {

@@ -26,8 +26,6 @@ namespace UnityEngine
 
         public string tag { get { return go.tag; } set { go.tag = value; } }
 
-        public bool CompareTag(string tag) { return go.tag == tag; }
-
         public Component GetComponent(Type type) { return go.GetComponent(type); }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
@@ -105,12 +103,8 @@ namespace UnityEngine
         /// <summary>Calls the named method after time seconds of scaled time.</summary>
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-
         public void CancelInvoke() { Engine.CancelInvokes(this, null); }
 
         public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
     }
 }

@@ -14,9 +14,6 @@ namespace UnityEngine
         /// <summary>Every exception that a script threw and the engine logged and went past.</summary>
         public static List<Exception> Exceptions { get; } = new List<Exception>();
 
-        /// <summary>Set once the program calls Application.Quit.</summary>
-        public static bool QuitRequested { get; internal set; }
-
         static string DefaultResourceFolder() { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
 
         /// <summary>
@@ -34,11 +31,11 @@ namespace UnityEngine
             Engine.Frame(deltaTime);
         }
 
-        /// <summary>Runs frames until done() is true, the program quits or maxFrames have run; returns the frames run.</summary>
+        /// <summary>Runs frames until done() is true or maxFrames have run; returns the frames run.</summary>
         public static int Run(int maxFrames, float deltaTime = 1f / 30f, Func<bool> done = null)
         {
             int frames = 0;
-            while (frames < maxFrames && !QuitRequested && (done == null || !done()))
+            while (frames < maxFrames && (done == null || !done()))
             {
                 Step(deltaTime);
                 frames++;
@@ -79,7 +76,6 @@ namespace UnityEngine
             Resources.Reset();
             Input.Reset();
             Exceptions.Clear();
-            QuitRequested = false;
             ResourceFolders.Clear();
             ResourceFolders.Add(DefaultResourceFolder());
         }

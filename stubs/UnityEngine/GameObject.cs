@@ -179,8 +179,6 @@ namespace UnityEngine
             SendMessage(methodName, null, options);
         }
 
-        public bool CompareTag(string tag) { return this.tag == tag; }
-
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.LiveObjects())

@@ -100,15 +100,9 @@ namespace UnityEngine
 
         public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
 
-        public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.white; }
-
         public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
 
-        public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
-
         public void SetTextureScale(string propertyName, Vector2 scale) { scales[propertyName] = scale; }
-
-        public Vector2 GetTextureScale(string propertyName) { Vector2 v; return scales.TryGetValue(propertyName, out v) ? v : Vector2.one; }
 
         internal override Object CloneObject()
         {
@@ -180,7 +174,6 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float nearClipPlane { get; set; } = 0.3f;
         /// <summary>The layers the camera draws, one bit each.</summary>
         public int cullingMask { get; set; } = -1;
         public float aspect { get { return (float)Screen.width / Screen.height; } }

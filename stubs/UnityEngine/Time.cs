@@ -9,8 +9,6 @@ namespace UnityEngine
 
         public static float deltaTime { get; internal set; }
 
-        public static float unscaledDeltaTime { get; internal set; }
-
         public static float realtimeSinceStartup { get; internal set; }
 
         public static int frameCount { get; internal set; }
@@ -24,7 +22,6 @@ namespace UnityEngine
         internal static void Advance(float realDelta)
         {
             frameCount++;
-            unscaledDeltaTime = realDelta;
             deltaTime = realDelta * _timeScale;
             time += deltaTime;
             realtimeSinceStartup += realDelta;
@@ -32,7 +29,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
+            time = deltaTime = realtimeSinceStartup = 0f;
             frameCount = 0;
             _timeScale = 1f;
         }

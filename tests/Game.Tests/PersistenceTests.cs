@@ -238,4 +238,18 @@ public class PersistenceTests : ServerTest
         Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.Logout(done)));
         Assert.Null(Persistence.Utils.Session.GetSessionId());
     }
+
+    [Fact]
+    public void AStoreReceiptValidatesOnlyOncePaidAndIsConsumedOnce()
+    {
+        SignIn("device-A");
+        Assert.False(Await<bool>(done => Persistence.IAP.IAPValidate("google", "receipt-1", done)));
+
+        GameServerManager.Instance.MarkReceiptPaid("google", "receipt-1");
+
+        Assert.True(Await<bool>(done => Persistence.IAP.IAPValidate("google", "receipt-1", done)));
+        Assert.True(Await<bool>(done => Persistence.IAP.IAPConsume("google", "receipt-1", done)));
+        Assert.False(Await<bool>(done => Persistence.IAP.IAPConsume("google", "receipt-1", done)));
+        Assert.False(Await<bool>(done => Persistence.IAP.IAPValidate("google", "receipt-1", done)));
+    }
 }
