@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -12,22 +11,10 @@ using Xunit;
 /// </summary>
 public class GameplaySceneTests : EngineTest
 {
-    readonly string resources = Path.Combine(Path.GetTempPath(), "game-tests-" + Path.GetRandomFileName());
     readonly List<EGameState> states = new List<EGameState>();
 
     public GameplaySceneTests()
     {
-        EngineHost.ResourceFolders.Insert(0, resources);
-        // The game's sound effects, one short clip each.
-        Resource("Conf/SoundManager/Config.xml", "<SoundManager><SharedPool ID='Default' Size='4'/></SoundManager>");
-        Resource("Sounds/clip.json", "{ m_Length: 0.5 }");
-        foreach (FieldInfo field in typeof(GameSoundManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
-        {
-            if (field.IsLiteral && field.Name.StartsWith("ResourcesConfigName_"))
-            {
-                Resource("Conf/SoundManager/" + field.GetValue(null) + ".json", "{ clip: { clips: [ { assetPath: 'Sounds/clip' } ] } }");
-            }
-        }
         // A body model: its animator, wrists and uniform mesh.
         GameObject model = EngineHost.CreatePrefab("Player_Model");
         PlayerModelInfo info = model.AddComponent<PlayerModelInfo>();
@@ -39,13 +26,6 @@ public class GameplaySceneTests : EngineTest
         {
             EngineHost.RegisterResource("Players/Player_" + body, model);
         }
-    }
-
-    void Resource(string path, string text)
-    {
-        string file = Path.Combine(resources, path);
-        Directory.CreateDirectory(Path.GetDirectoryName(file));
-        File.WriteAllText(file, text);
     }
 
     static GameObject Child(GameObject parent, string name)
