@@ -9,17 +9,10 @@ using Xunit;
 /// <summary>The data model on the shipped data files: Resources/Configuration.xml and PlayerDataList.xml.</summary>
 public class DataModelTests : EngineTest
 {
-    static T Load<T>(string resource) where T : Serializable<T>
-    {
-        return Serializable<T>.FromXML(((TextAsset)Resources.Load(resource)).text);
-    }
-
     /// <summary>An AppManager as the boot leaves it: configuration, player database, a user with a roster.</summary>
     static AppManager StartApp(UserData user = null)
     {
-        AppManager app = NewApp();
-        app.Configuration = Load<Configuration>("Configuration");
-        app.PlayerDataList = Load<PlayerDataList>("PlayerDataList");
+        AppManager app = NewAppWithData();
         app.StoreManager = new StoreManager();
         app.UserData = user ?? UserData.FromXML(app.Configuration.PlayoffRosters.getByRank(0).ToXML());
         return app;

@@ -14,9 +14,7 @@ public class DataRulesTests : EngineTest
 
     public DataRulesTests()
     {
-        app = NewApp();
-        app.Configuration = Configuration.FromXML(((TextAsset)Resources.Load("Configuration")).text);
-        app.PlayerDataList = PlayerDataList.FromXML(((TextAsset)Resources.Load("PlayerDataList")).text);
+        app = NewAppWithData();
         app.StoreManager = new StoreManager();
         app.UserData = user;
     }

@@ -13,9 +13,7 @@ public class DraftPickTests : EngineTest
 
     public DraftPickTests()
     {
-        app = NewApp();
-        app.Configuration = Configuration.FromXML(((TextAsset)Resources.Load("Configuration")).text);
-        app.PlayerDataList = PlayerDataList.FromXML(((TextAsset)Resources.Load("PlayerDataList")).text);
+        app = NewAppWithData();
         app.StoreManager = new StoreManager();
         app.UserData = user;
         // The user fields the Veterans' roster: every 4 star player but one free agent (F3).

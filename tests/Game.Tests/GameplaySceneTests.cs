@@ -35,10 +35,6 @@ public class GameplaySceneTests : EngineTest
         return child;
     }
 
-    static T Load<T>(string resource) where T : Serializable<T>
-    {
-        return Serializable<T>.FromXML(((TextAsset)Resources.Load(resource)).text);
-    }
 
     /// <summary>
     /// A prefab with the components, each one's label, sprite and object fields a child of it.

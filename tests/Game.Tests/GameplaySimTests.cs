@@ -8,17 +8,10 @@ using Xunit;
 /// </summary>
 public class GameplaySimTests : EngineTest
 {
-    static T Load<T>(string resource) where T : Serializable<T>
-    {
-        return Serializable<T>.FromXML(((TextAsset)Resources.Load(resource)).text);
-    }
-
     /// <summary>The Veterans (the user) have the ball, first and ten on their 30.</summary>
     static GameData StartGame()
     {
-        AppManager app = NewApp();
-        app.Configuration = Load<Configuration>("Configuration");
-        app.PlayerDataList = Load<PlayerDataList>("PlayerDataList");
+        AppManager app = NewAppWithData();
         app.UserData = UserData.FromXML(app.Configuration.PlayoffRosters.getByRank(1).ToXML());
         GameData game = new GameData("g1") { Matchup = MatchType.Friend, UserIDCurrentTurn = "CPU1" };
         game.HomeTeam = new TeamData { UserID = "CPU0", Name = "Rookies", RosterData = app.Configuration.PlayoffRosters.getByRank(0).RosterData };

@@ -59,17 +59,11 @@ public class HudDialogTests : EngineTest
         dialog.transform.Find(button).gameObject.SendMessage("OnClick");
     }
 
-    static T Load<T>(string resource) where T : Serializable<T>
-    {
-        return Serializable<T>.FromXML(((TextAsset)Resources.Load(resource)).text);
-    }
 
     /// <summary>The user ("CPU1", the Veterans) visits the Rookies; the drive logs are empty.</summary>
     static GameData StartGame()
     {
-        AppManager app = NewApp();
-        app.Configuration = Load<Configuration>("Configuration");
-        app.PlayerDataList = Load<PlayerDataList>("PlayerDataList");
+        AppManager app = NewAppWithData();
         app.UserData = UserData.FromXML(app.Configuration.PlayoffRosters.getByRank(1).ToXML());
         UniformData kit = new UniformData { HelmetGeneralColor = "0x102060", HelmetLogoColor = "0xFFFFFF" };
         GameData game = new GameData("g1") { Matchup = MatchType.Friend, UserIDCurrentTurn = "CPU1" };

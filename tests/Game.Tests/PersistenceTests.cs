@@ -15,9 +15,7 @@ public abstract class ServerTest : EngineTest
     protected ServerTest()
     {
         GameServerManager.Reset();
-        App = NewApp();
-        App.Configuration = Configuration.FromXML(((TextAsset)Resources.Load("Configuration")).text);
-        App.PlayerDataList = PlayerDataList.FromXML(((TextAsset)Resources.Load("PlayerDataList")).text);
+        App = NewAppWithData();
         App.UserData = new UserData();
     }
 

@@ -50,9 +50,7 @@ public class ShellTests : EngineTest
     [Fact]
     public void TheTutorialPhotosArriveAFrameLaterEachItsOwnPictureNamedAfterItsPlayer()
     {
-        AppManager app = NewApp();
-        app.Configuration = Configuration.FromXML(((TextAsset)Resources.Load("Configuration")).text);
-        app.PlayerDataList = PlayerDataList.FromXML(((TextAsset)Resources.Load("PlayerDataList")).text);
+        AppManager app = NewAppWithData();
         TutorialPhotoManager photos = new GameObject("TutorialPhotoManager").AddComponent<TutorialPhotoManager>();
 
         photos.StartCoroutine(photos.LoadQBPhoto());

@@ -37,4 +37,19 @@ public abstract class EngineTest : IDisposable
         app.enabled = false;
         return app;
     }
+
+    /// <summary>A boot-less AppManager holding the shipped configuration and player database.</summary>
+    protected static AppManager NewAppWithData()
+    {
+        AppManager app = NewApp();
+        app.Configuration = Load<Configuration>("Configuration");
+        app.PlayerDataList = Load<PlayerDataList>("PlayerDataList");
+        return app;
+    }
+
+    /// <summary>A data class read from the shipped resource of that name.</summary>
+    protected static T Load<T>(string resource) where T : Serializable<T>
+    {
+        return Serializable<T>.FromXML(((TextAsset)Resources.Load(resource)).text);
+    }
 }
