@@ -740,18 +740,32 @@ public class FootballSim
         {
             return EOffensiveStrategy.Conservative;
         }
+        int iLeaning = OffenseLeaning(activeGame);
+        if (iLeaning > 0)
+        {
+            return EOffensiveStrategy.RunFirst;
+        }
+        if (iLeaning < 0)
+        {
+            return EOffensiveStrategy.PassFirst;
+        }
+        return EOffensiveStrategy.Balanced;
+    }
+
+    /// <summary>
+    /// 1 when the offense's roster rates more than 5 points better at running than at passing
+    /// (as a share of the best score), -1 when the other way round, else 0.
+    /// </summary>
+    private static int OffenseLeaning(GameData activeGame)
+    {
         RosterData roster = activeGame.OffenseTeam().RosterData;
         float fRushing = roster.GetRushingRatingCheckmarksPctOfMaxScore();
         float fPassing = roster.GetPassingRatingCheckmarksPctOfMaxScore();
         if (fRushing > fPassing + 0.05f)
         {
-            return EOffensiveStrategy.RunFirst;
+            return 1;
         }
-        if (fPassing > fRushing + 0.05f)
-        {
-            return EOffensiveStrategy.PassFirst;
-        }
-        return EOffensiveStrategy.Balanced;
+        return fPassing > fRushing + 0.05f ? -1 : 0;
     }
 
     /// <summary>
@@ -775,14 +789,12 @@ public class FootballSim
         {
             return EDefensiveStrategy.BlitzOften;
         }
-        RosterData offense = activeGame.OffenseTeam().RosterData;
-        float fRushing = offense.GetRushingRatingCheckmarksPctOfMaxScore();
-        float fPassing = offense.GetPassingRatingCheckmarksPctOfMaxScore();
-        if (fRushing > fPassing + 0.05f)
+        int iLeaning = OffenseLeaning(activeGame);
+        if (iLeaning > 0)
         {
             return EDefensiveStrategy.LookRun;
         }
-        if (fPassing > fRushing + 0.05f)
+        if (iLeaning < 0)
         {
             return EDefensiveStrategy.LookPass;
         }
