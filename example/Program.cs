@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Does the engine's part and no more: registers, for each scene the program loads, the root
-/// objects of that scene with their real components, loads "Boot", and runs frames until the
+/// objects of that scene with their real components (Scenes), loads "Boot", and runs frames until the
 /// frame limit (the first argument, 900 by default) passes. What the program
 /// logs is printed.
 /// </summary>
@@ -13,15 +13,7 @@ static class Program
     {
         int maxFrames = args.Length > 0 ? int.Parse(args[0]) : 900;
 
-        EngineHost.RegisterScene("Boot", () => new GameObject("AppManager").AddComponent<AppManager>());
-        EngineHost.RegisterScene("Loading", () =>
-        {
-            new GameObject("Loading").AddComponent<Loading>();
-            GameObject restart = EngineHost.CreatePrefab("DialogNetworkRestart");
-            restart.AddComponent<DialogOk>();
-            new GameObject("NetworkPopupsManager").AddComponent<NetworkPopupsManager>().dialogNetworkRestart = restart;
-        });
-        EngineHost.RegisterScene("MainMenu", () => new GameObject("ShellManager").AddComponent<ShellManager>());
+        Scenes.Register();
 
         string scene = null;
         Application.LoadLevel("Boot");

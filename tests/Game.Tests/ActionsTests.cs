@@ -4,33 +4,19 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The store and user actions as the menus call them, with the scene's popup managers built from
-/// their dialog prefabs.
+/// The store and user actions as the menus call them, with the menu scene's popup managers.
 /// </summary>
 public class ActionsTests : ServerTest
 {
     NetworkPopupsManager network;
 
-    static GameObject DialogPrefab<T>(string name) where T : UIDialog
-    {
-        GameObject prefab = EngineHost.CreatePrefab(name);
-        prefab.AddComponent<T>();
-        return prefab;
-    }
-
-    /// <summary>The popup managers of a menu scene, each woken with its dialog prefabs set.</summary>
+    /// <summary>The menu scene of the example, with its popup managers.</summary>
     void Popups()
     {
-        GameObject prefab = EngineHost.CreatePrefab("NetworkPopups");
-        NetworkPopupsManager manager = prefab.AddComponent<NetworkPopupsManager>();
-        manager.dialogNetworkProgress = DialogPrefab<UIDialog>("DialogNetworkProgress");
-        manager.dialogNetworkRetry = DialogPrefab<DialogOk>("DialogNetworkRetry");
-        manager.dialogNetworkRestart = DialogPrefab<DialogOk>("DialogNetworkRestart");
-        network = ((GameObject)Object.Instantiate(prefab)).GetComponent<NetworkPopupsManager>();
-
-        prefab = EngineHost.CreatePrefab("IAPPopups");
-        prefab.AddComponent<IAPPopupsManager>().notEnoughCurrencyDialogPrefab = DialogPrefab<DialogNotEnoughCurrency>("DialogNotEnoughCurrency");
-        Object.Instantiate(prefab);
+        Scenes.Register();
+        Application.LoadLevel("MainMenu");
+        EngineHost.Step();
+        network = NetworkPopupsManager.Instance;
     }
 
     /// <summary>The dialog of that prefab now open under the network popups manager.</summary>

@@ -7,22 +7,8 @@ using Xunit;
 /// The start as the program runs it: the Boot scene's AppManager boots on the engine and server
 /// stand-ins, then the loading screen opens the main menu.
 /// </summary>
-public class BootTests : EngineTest
+public class BootTests : ProgramTest
 {
-    public BootTests()
-    {
-        GameServerManager.Reset();
-        EngineHost.RegisterScene("Boot", () => new GameObject("AppManager").AddComponent<AppManager>());
-        EngineHost.RegisterScene("Loading", () =>
-        {
-            new GameObject("Loading").AddComponent<Loading>();
-            GameObject restart = EngineHost.CreatePrefab("DialogNetworkRestart");
-            restart.AddComponent<DialogOk>();
-            new GameObject("NetworkPopupsManager").AddComponent<NetworkPopupsManager>().dialogNetworkRestart = restart;
-        });
-        EngineHost.RegisterScene("MainMenu", () => new GameObject("ShellManager").AddComponent<ShellManager>());
-    }
-
     static void RunUntilScene(string scene)
     {
         EngineHost.Run(300, done: () => Application.loadedLevelName == scene);

@@ -1,222 +1,59 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The gameplay scene as the "Gameplay" scene builds it, with the persistent app (its outfit and
-/// crowd managers, sounds and data) from before, playing a game of the Veterans (the user, CPU1)
-/// against the computer's Rookies (CPU0).
+/// Games started from the main menu of the booted program (a full simulated game against the
+/// computer's team of the user's division), played in the example's "Gameplay" scene.
 /// </summary>
-public class GameplaySceneTests : EngineTest
+public class GameplaySceneTests : ProgramTest
 {
     readonly List<EGameState> states = new List<EGameState>();
 
-    public GameplaySceneTests()
+    /// <summary>A full simulated game started, its states recorded.</summary>
+    GameplayManager StartGame()
     {
-        // A body model: its animator, wrists and uniform mesh.
-        GameObject model = EngineHost.CreatePrefab("Player_Model");
-        PlayerModelInfo info = model.AddComponent<PlayerModelInfo>();
-        info.Animator = model.AddComponent<Animator>();
-        info.LeftWrist = Child(model, "LeftWrist").transform;
-        info.RightWrist = Child(model, "RightWrist").transform;
-        info.MeshesForUniform = new[] { Child(model, "Body").AddComponent<SkinnedMeshRenderer>() };
-        foreach (EBodyType body in Enum.GetValues(typeof(EBodyType)))
-        {
-            EngineHost.RegisterResource("Players/Player_" + body, model);
-        }
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
-    }
-
-
-    /// <summary>
-    /// A prefab with the components, each one's label, sprite and object fields a child of it.
-    /// </summary>
-    static GameObject Prefab(string name, params Type[] components)
-    {
-        GameObject prefab = EngineHost.CreatePrefab(name);
-        foreach (Type component in components)
-        {
-            Component script = prefab.AddComponent(component);
-            foreach (FieldInfo field in component.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-            {
-                if (field.FieldType == typeof(GameObject))
-                {
-                    field.SetValue(script, Child(prefab, field.Name));
-                }
-                else if (field.FieldType == typeof(UILabel) || field.FieldType == typeof(UISprite))
-                {
-                    field.SetValue(script, Child(prefab, field.Name).AddComponent(field.FieldType));
-                }
-            }
-        }
-        return prefab;
-    }
-
-    /// <summary>
-    /// A player, with the points his name and stamina are shown at.
-    /// </summary>
-    static GameObject PlayerPrefab(string name)
-    {
-        GameObject prefab = Prefab(name);
-        FootballPlayer player = prefab.AddComponent<FootballPlayer>();
-        player.NameAttachmentPoint = Child(prefab, "Name").transform;
-        player.StaminaAttachmentPoint = Child(prefab, "Stamina").transform;
-        return prefab;
-    }
-
-    /// <summary>
-    /// The persistent app as the boot leaves it: data, sounds, and the crowd manager under it,
-    /// which builds the crowd once. The game is a simulation against the
-    /// computer, not started yet (first quarter, 15:00), with the computer to receive.
-    /// </summary>
-    static GameData StartApp()
-    {
-        GameObject appObject = new GameObject("App");
-        AppManager app = appObject.AddComponent<AppManager>();
-        app.enabled = false;
-        app.Configuration = Load<Configuration>("Configuration");
-        app.PlayerDataList = Load<PlayerDataList>("PlayerDataList");
-        app.UserData = UserData.FromXML(app.Configuration.PlayoffRosters.getByRank(1).ToXML());
-        Zenmetor.SoundManager.SoundManager.Init();
-        app.GameSoundManager = new GameSoundManager();
-        app.GameSoundManager.Init();
-
-        Child(appObject, "CrowdManager").AddComponent<CrowdManager>();
-        EngineHost.Run(60, done: () => app.CrowdManager != null && app.CrowdManager.Initialized);
-
-        UniformData kit = new UniformData { PrimaryDarkColor = "0x102060", PrimaryLightColor = "0xFFFFFF" };
-        GameData game = new GameData("g1") { Matchup = MatchType.Simulation, UserIDCurrentTurn = "CPU0", strIDWhoReceivedFirstHalfKickoff = "CPU0",
-                                              GameStateToResumeTo = EGameState.ShowKickoffResultsStartOfDrive };
-        game.HomeTeam = new TeamData { UserID = "CPU0", Name = "Rookies", RosterData = app.Configuration.PlayoffRosters.getByRank(0).RosterData, Uniform = kit,
-                                       Gameplan = app.Configuration.PlayoffRosters.getByRank(0).Gameplan,
-                                       DefensiveStrategy = EDefensiveStrategy.Vary };
-        game.VisitingTeam = new TeamData { UserID = "CPU1", Name = "Veterans", RosterData = app.UserData.RosterData, Uniform = kit, Gameplan = app.UserData.Gameplan,
-                                           DefensiveStrategy = EDefensiveStrategy.Vary };
-        game.Scoreboard = new ScoreboardData();
-        game.Scoreboard.ResetForBeginningOfQuarter(1, true, true);
-        app.ActiveGame = game;
-        return game;
-    }
-
-    /// <summary>
-    /// What loading "Gameplay" builds: the outfit manager, which dresses a player for each roster
-    /// slot of both sides; the game loop with the fielding manager, the ball, the
-    /// camera, the stadium decorations and the crowd; and the HUD with the dialogs the game loop
-    /// shows.
-    /// </summary>
-    void RegisterGameplayScene()
-    {
-        EngineHost.RegisterScene("Gameplay", () =>
-        {
-            GameObject outfit = new GameObject("OutfitManager");
-            outfit.SetActive(false);
-            PlayerOutfitManager outfits = outfit.AddComponent<PlayerOutfitManager>();
-            outfits.AttackingPlayerMaterial = new Material();
-            outfits.DefendingPlayerMaterial = new Material();
-            outfits.AttackingHelmetMaterial = new Material();
-            outfits.DefendingHelmetMaterial = new Material();
-            outfits.HelmetPrefab = Prefab("Helmet");
-            Child(outfits.HelmetPrefab, "Shell").AddComponent<MeshRenderer>();
-            outfits.AttackingPlayerPrefab = PlayerPrefab("AttackingPlayer");
-            outfits.DefendingPlayerPrefab = PlayerPrefab("DefendingPlayer");
-            outfit.SetActive(true);
-
-            GameObject manager = new GameObject("GameplayManager");
-            GameplayManager gameplay = manager.AddComponent<GameplayManager>();
-            gameplay.fieldingManager = manager.AddComponent<FieldingManager>();
-            GameObject ball = Child(manager, "Ball");
-            ball.AddComponent<Rigidbody>();
-            gameplay.fieldingManager.Ball = ball.AddComponent<Ball>();
-            GameObject camera = Child(manager, "Camera");
-            camera.AddComponent<Camera>();
-            gameplay.cameraManager = camera.AddComponent<CameraManager>();
-            gameplay.cameraManager.StadiumCameras = new Camera[0];
-            DecorationsManager decorations = Child(manager, "Stadium").AddComponent<DecorationsManager>();
-            foreach (FieldInfo field in typeof(DecorationsManager).GetFields())
-            {
-                if (field.FieldType == typeof(MeshRenderer))
-                {
-                    MeshRenderer renderer = Child(decorations.gameObject, field.Name).AddComponent<MeshRenderer>();
-                    renderer.sharedMaterial = new Material();
-                    field.SetValue(decorations, renderer);
-                }
-            }
-            decorations.walls = new[] { decorations.goalPostA, decorations.goalPostB };
-            decorations.CameramanDefault = decorations.SittingCameraman = decorations.CasualCameraman = new GameObject[0];
-            decorations.CartCapCameraman = decorations.CasualCapCameraman = decorations.CapCameraman = new GameObject[0];
-            decorations.HomeTeamBench = decorations.VisitingTeamBench = new GameObject[0];
-            gameplay.decorationManager = decorations;
-            gameplay.crowdAI = Child(manager, "Crowd").AddComponent<CrowdAI>();
-            gameplay.AudioBackgroundCrowd = manager.AddComponent<AudioSource>();
-            gameplay.OnGameStateChange += (newState, oldState) => states.Add(newState);
-
-            GameObject hudObject = new GameObject("HUD");
-            Child(hudObject, "UIRoot");
-            HUDController hud = hudObject.AddComponent<HUDController>();
-            hud.popupsRoot = Child(hudObject, "Popups").transform;
-            hud.PassTargetUIRoot = Child(hudObject, "PassTarget");
-            hud.onFieldOverlay = Child(hudObject, "OnFieldOverlay");
-            hud.onFieldDownText = Child(hud.onFieldOverlay, "Down").AddComponent<UILabel>();
-            hud.onFieldTimerText = Child(hud.onFieldOverlay, "Timer").AddComponent<UILabel>();
-            hud.PlayerNameIndicatorPrefab = Prefab("PlayerName", typeof(PlayerNameIndicator));
-            hud.PlayerStaminaIndicatorPrefab = Prefab("PlayerStamina", typeof(PlayerStaminaIndicator));
-            hud.PlayerHighlightPrefab = Prefab("PlayerHighlight");
-            PlayerHighlight highlight = hud.PlayerHighlightPrefab.AddComponent<PlayerHighlight>();
-            highlight.myHighlight = Child(hud.PlayerHighlightPrefab, "Mine");
-            highlight.opponentHighlight = Child(hud.PlayerHighlightPrefab, "Theirs");
-            hud.dialogAutplayingPrefab = Prefab("DialogAutoplay", typeof(DialogAutoplay));
-            hud.DialogStartOfTurnPrefab = Prefab("DialogStartOfTurn", typeof(DialogStartOfTurn));
-            hud.DialogEndOfTurnPrefab = Prefab("DialogEndOfTurn", typeof(DialogEndOfTurn));
-            hud.dialogEndOfGamePrefab = Prefab("DialogEndOfGame", typeof(DialogEndOfGame));
-            hud.dialogMatchupPrefab = Prefab("DialogMatchUp");
-            hud.dialogMatchupPrefab.AddComponent<DialogMatchUp>().OpaqueBG = Child(hud.dialogMatchupPrefab, "OpaqueBG");
-        });
-    }
-
-    GameplayManager LoadGameplay()
-    {
-        RegisterGameplayScene();
-        Application.LoadLevel("Gameplay");
-        EngineHost.Run(2);
-        return GameplayManager.Instance;
+        GameplayManager gameplay = StartFullSimGame();
+        gameplay.OnGameStateChange += (newState, oldState) => states.Add(newState);
+        return gameplay;
     }
 
     [Fact]
-    public void TheComputersTurnIsAutoplayedFromItsKickoffToTheEndOfItsDriveThenTheUsersTurnStarts()
+    public void AnAutoplayedFirstTurnRunsFromTheKickoffThenTheComputersDriveIsAutoplayedThenTheUsersTurnStarts()
     {
         UnityEngine.Random.seed = 21;
-        GameData game = StartApp();
-        GameplayManager gameplay = LoadGameplay();
+        GameplayManager gameplay = StartGame();
+        GameData game = AppManager.Instance.ActiveGame;
+        DialogStartOfTurn dialog = StartFirstTurn(gameplay);
+        Assert.Equal(15, game.Scoreboard.iMinutesLeft);
+        states.Clear();
 
+        dialog.AutoplayPressed();
         EngineHost.Run(5000, done: () => gameplay.GetGameState() == EGameState.StartOfUserTurn);
 
         Assert.Empty(EngineHost.Exceptions);
         Assert.Equal(new[] { EGameState.BeginAutoplayTurn, EGameState.ShowKickoffResultsStartOfDrive, EGameState.PostShowKickoffResultsStartOfDrive,
                              EGameState.SelectingOffensiveStrategy, EGameState.PrePlay, EGameState.PostPlay }, states.GetRange(0, 6));
         Assert.Equal(new[] { EGameState.SelectingDefensiveStrategy, EGameState.EndAutoplayTurn, EGameState.StartOfUserTurn }, states.GetRange(states.Count - 3, 3));
+        int computersTurn = states.LastIndexOf(EGameState.BeginAutoplayTurn);
+        Assert.Equal(EGameState.EndAutoplayTurn, states[computersTurn - 1]);
+        Assert.Equal(computersTurn, states.IndexOf(EGameState.BeginAutoplayTurn, 1));
 
-        // The Rookies' drive is logged and counted; the clock ran; the Veterans have the ball.
+        // The computer's drive is logged and counted; the clock ran; the user has the ball.
         DriveRecapLogEntry drive = game.LastTurnLog;
-        Assert.Equal("Rookies", drive.OffenseTeamName);
+        Assert.Equal(game.HomeTeam.Name, drive.OffenseTeamName);
         Assert.True(drive.Plays.Count > 1);
-        Assert.Equal(states.FindAll(s => s == EGameState.PostPlay).Count, game.HomeTeam.TeamStats.Get(EStats.TotalPlays));
+        Assert.Equal(states.GetRange(computersTurn, states.Count - computersTurn).FindAll(s => s == EGameState.PostPlay).Count, game.HomeTeam.TeamStats.Get(EStats.TotalPlays));
         Assert.True(game.Scoreboard.iMinutesLeft * 60 + game.Scoreboard.iSecondsLeft < 15 * 60);
-        Assert.Equal("CPU1", game.NextTurnUserID());
+        Assert.Equal(AppManager.Instance.UserData.ID, game.NextTurnUserID());
         Assert.Equal(EGameState.SelectingOffensiveStrategy, game.GameStateToResumeTo);
         Assert.Equal(1, game.Scoreboard.iDown);
         Assert.InRange(game.Scoreboard.iStatisticalSpotLineOfScrimmage, 1, 99);
         Assert.Equal(Math.Min(10, 100 - game.Scoreboard.iStatisticalSpotLineOfScrimmage), game.Scoreboard.iToGo);
         Assert.Equal(drive.OffenseOutgoingScore, game.Scoreboard.HomeTeamScore);
         Assert.Equal(drive.DefenseOutgoingScore, game.Scoreboard.VisitingTeamScore);
-        // The Veterans' own players take the field again for the user's turn.
+        // The user's own players take the field again for his turn.
         Assert.Equal(game.VisitingTeam.RosterData.GetID(RosterData.OffenseFirstPosition), AppManager.Instance.OutfitManager.OffensivePlayers[0].Data.ID);
     }
 
@@ -250,12 +87,8 @@ public class GameplaySceneTests : EngineTest
     public void SimulatingTheRestOfTheGamePlaysEveryPlayByTheRulesToAFinalScore()
     {
         UnityEngine.Random.seed = 5;
-        GameData game = StartApp();
-        // A game as it is created: the user to play first, before the pre-game matchup.
-        game.UserIDCurrentTurn = "CPU1";
-        game.GameStateToResumeTo = EGameState.PreGameMatchup;
-        game.Scoreboard = new ScoreboardData { iQuarter = 1 };
-        GameplayManager gameplay = LoadGameplay();
+        GameplayManager gameplay = StartGame();
+        GameData game = AppManager.Instance.ActiveGame;
         List<Snap> snaps = new List<Snap>();
         gameplay.OnGameStateChange += (newState, oldState) =>
         {
@@ -264,13 +97,7 @@ public class GameplaySceneTests : EngineTest
                 snaps.Add(new Snap(game, gameplay));
             }
         };
-        EngineHost.Run(30, done: () => gameplay.GetGameState() == EGameState.PreGameMatchup);
-        UnityEngine.Object.FindObjectOfType<DialogMatchUp>().OKAction();
-        Assert.Equal(EGameState.StartOfUserTurn, gameplay.GetGameState());
-        Assert.Equal(15, game.Scoreboard.iMinutesLeft);
-
-        UnityEngine.Object.FindObjectOfType<DialogStartOfTurn>().AutoplayWholeGamePressed();
-        EngineHost.Run(40000, done: () => gameplay.GetGameState() == EGameState.ShowEndOfGame);
+        AutoplayWholeGame(gameplay);
 
         Assert.Empty(EngineHost.Exceptions);
         Assert.Equal(EGameState.ShowEndOfGame, gameplay.GetGameState());
@@ -344,6 +171,6 @@ public class GameplaySceneTests : EngineTest
         }
         // The team that received the opening kickoff kicks off the second half.
         Snap third = snaps.Find(s => s.Quarter == 3);
-        Assert.Equal("CPU0", third.Offense);
+        Assert.Equal(game.HomeTeam.UserID, third.Offense);
     }
 }

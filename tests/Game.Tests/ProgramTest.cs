@@ -1,0 +1,65 @@
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Each test runs the program from its start on the example's scenes (Scenes.Register), on an
+/// empty server stand-in.
+/// </summary>
+public abstract class ProgramTest : EngineTest
+{
+    protected ProgramTest()
+    {
+        GameServerManager.Reset();
+        Scenes.Register();
+    }
+
+    /// <summary>
+    /// Loads "Boot" and runs frames until the main menu is up: the MainMenu scene loaded, its
+    /// shell set up and the loading screen gone.
+    /// </summary>
+    protected static ShellManager BootToMainMenu()
+    {
+        Application.LoadLevel("Boot");
+        EngineHost.Run(600, done: () => Application.loadedLevelName == "MainMenu" && !Loading.isLoading);
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+        Assert.False(Loading.isLoading);
+        return ShellManager.Instance;
+    }
+
+    /// <summary>
+    /// Boots to the main menu and starts a full simulated game there (ShellManager.StartFullSimGame),
+    /// then runs frames until the Gameplay scene's game loop is there, before its first state;
+    /// AppManager.Instance.ActiveGame is the game.
+    /// </summary>
+    protected static GameplayManager StartFullSimGame()
+    {
+        BootToMainMenu().StartFullSimGame();
+        EngineHost.Run(600, done: () => GameplayManager.Instance != null);
+        Assert.Equal("Gameplay", Application.loadedLevelName);
+        return GameplayManager.Instance;
+    }
+
+    /// <summary>
+    /// Runs a new game to its pre-game matchup and dismisses it; returns the dialog that starts
+    /// the user's first turn.
+    /// </summary>
+    protected static DialogStartOfTurn StartFirstTurn(GameplayManager gameplay)
+    {
+        EngineHost.Run(300, done: () => gameplay.GetGameState() == EGameState.PreGameMatchup);
+        Object.FindObjectOfType<DialogMatchUp>().OKAction();
+        Assert.Equal(EGameState.StartOfUserTurn, gameplay.GetGameState());
+        return Object.FindObjectOfType<DialogStartOfTurn>();
+    }
+
+    /// <summary>
+    /// Plays a new game from its pre-game matchup: the user has the whole game autoplayed, and
+    /// frames run until its end is shown.
+    /// </summary>
+    protected static void AutoplayWholeGame(GameplayManager gameplay)
+    {
+        StartFirstTurn(gameplay).AutoplayWholeGamePressed();
+        EngineHost.Run(40000, done: () => gameplay.GetGameState() == EGameState.ShowEndOfGame);
+        Assert.Equal(EGameState.ShowEndOfGame, gameplay.GetGameState());
+    }
+}
