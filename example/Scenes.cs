@@ -124,7 +124,7 @@ public static class Scenes
     /// What loading "Gameplay" builds: the outfit manager, which dresses a player for each roster
     /// slot of both sides; the game loop with the fielding manager, the ball, the
     /// camera, the stadium decorations and the crowd; the HUD with the dialogs the game loop
-    /// shows; and the popup managers.
+    /// shows up to the end of the game and after it; and the popup managers.
     /// </summary>
     static void Gameplay()
     {
@@ -187,6 +187,10 @@ public static class Scenes
         hud.DialogStartOfTurnPrefab = Prefab("DialogStartOfTurn", typeof(DialogStartOfTurn));
         hud.DialogEndOfTurnPrefab = Prefab("DialogEndOfTurn", typeof(DialogEndOfTurn));
         hud.dialogEndOfGamePrefab = Prefab("DialogEndOfGame", typeof(DialogEndOfGame));
+        hud.dialogPostGamePrizePrefab = Prefab("DialogPostGamePrize", typeof(DialogPostGamePrize));
+        hud.dialogRateGamePrefab = Prefab("DialogRateGame", typeof(DialogRateGame));
+        // The rating prompt looks for its text under its first child.
+        Child(hud.dialogRateGamePrefab, "Panel");
         hud.dialogMatchupPrefab = Prefab("DialogMatchUp");
         hud.dialogMatchupPrefab.AddComponent<DialogMatchUp>().OpaqueBG = Child(hud.dialogMatchupPrefab, "OpaqueBG");
 

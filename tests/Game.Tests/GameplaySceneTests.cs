@@ -57,6 +57,32 @@ public class GameplaySceneTests : ProgramTest
         Assert.Equal(game.VisitingTeam.RosterData.GetID(RosterData.OffenseFirstPosition), AppManager.Instance.OutfitManager.OffensivePlayers[0].Data.ID);
     }
 
+    [Fact]
+    public void AFinishedGameShowsItsPrizeThenGoesBackToTheMainMenuWithTheResultCounted()
+    {
+        UnityEngine.Random.seed = 5;
+        GameplayManager gameplay = StartGame();
+        GameData game = AppManager.Instance.ActiveGame;
+        AutoplayWholeGame(gameplay);
+        UnityEngine.Object.FindObjectOfType<DialogEndOfGame>().OKAction();
+
+        EngineHost.Run(300, done: () => UnityEngine.Object.FindObjectOfType<DialogPostGamePrize>() != null);
+        UnityEngine.Object.FindObjectOfType<DialogPostGamePrize>().OKButtonAction();
+        EngineHost.Run(30, done: () => UnityEngine.Object.FindObjectOfType<DialogRateGame>() != null);
+        UnityEngine.Object.FindObjectOfType<DialogRateGame>().MaybeLaterAction();
+        EngineHost.Run(30, done: () => UnityEngine.Object.FindObjectOfType<DialogEndOfTurn>() != null);
+        UnityEngine.Object.FindObjectOfType<DialogEndOfTurn>().OKAction();
+        EngineHost.Run(600, done: () => Application.loadedLevelName == "MainMenu" && !Loading.isLoading);
+
+        Assert.Empty(EngineHost.Exceptions);
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+        Assert.True(gameplay == null);
+        UserData user = AppManager.Instance.UserData;
+        bool won = game.Scoreboard.VisitingTeamScore > game.Scoreboard.HomeTeamScore;
+        Assert.Equal(won ? 1 : 0, user.UserStatData.OverallWins);
+        Assert.Equal(1, user.UserStatData.OverallWins + user.UserStatData.OverallLosses);
+    }
+
     /// <summary>The scoreboard at a snap (PrePlay) or right after the play (PostPlay).</summary>
     class Snap
     {
