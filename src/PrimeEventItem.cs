@@ -5,7 +5,8 @@ using Zenmetor.Localization;
 
 /// <summary>
 /// Summary row of the user's prime event: the points scored so far and, while the event runs, the
-/// time left to its end, counted down every frame; before it starts, the time until it does.
+/// time left to its end, counted down every frame; before it starts, the time until it does. Its
+/// play button starts a game of the event.
 /// </summary>
 public class PrimeEventItem : MonoBehaviour
 {
@@ -19,6 +20,11 @@ public class PrimeEventItem : MonoBehaviour
         _data = data;
         ScreenUtil.SafeSetText(ScoreLabel, string.Format(Strings.GetString("{0} POINTS"), data.Score));
         Update();
+    }
+
+    public void ButtonAction()
+    {
+        ShellManager.Instance.StartPrimeEventGame();
     }
 
     void Update()

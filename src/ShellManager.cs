@@ -89,6 +89,7 @@ public class ShellManager : MonoBehaviour
     public GameObject dialogPrimeProgressPrefab;
     public GameObject dialogPriorStandingsPrefab;
     public GameObject dialogLeagueChatPrefab;
+    public GameObject dialogPrimeEventIntroPrefab;
     public GameObject dialogTieredSpenderInfoPrefab;
     public GameObject dialogUpgradePurchasedPrefab;
     public GameObject dialogConsumablePurchasedPrefab;
@@ -193,6 +194,7 @@ public class ShellManager : MonoBehaviour
             }
         }
         GamePressed(false);
+        EnterCurrentPrimeEvent();
         yield return null;
         _isLoading = false;
     }
@@ -1073,6 +1075,33 @@ public class ShellManager : MonoBehaviour
         }
         return (GameObject)Instantiate(prefab);
     }
+
+    /// <summary>
+    /// Enters a user past the tutorial into the prime event running now unless they are in it: the
+    /// event's opponents of their division are fetched and saved with it, then its intro is shown.
+    /// </summary>
+    private void EnterCurrentPrimeEvent()
+    {
+        UserData user = AppManager.Instance.UserData;
+        PrimeEventConfig current = AppManager.Instance.Configuration.PrimeEventsList.GetNextActive();
+        if (!user.MiscUserData.HasTriedTutorial || current == null || current.EventStartDate > AppManager.Instance.CurrentDateTime() ||
+            current.ID == user.PrimeEventData.PrimeEventID)
+        {
+            return;
+        }
+        user.PrimeEventData = new UserPrimeEventData { PrimeEventID = current.ID, PreviousPrimeEventID = user.PrimeEventData.PrimeEventID, State = PrimeEventState.Started };
+        NetworkPopupsManager.Instance.ShowNetworkProgress();
+        GameActions.PrimeEventActions.GetOpponentsForPrimeEventForDivisionRank(user.UserProgressionData.DivisionRank, (bool saved) =>
+        {
+            NetworkPopupsManager.Instance.HideNetworkProgress();
+            DialogPrimeEventIntro dialog = CreateDialog<DialogPrimeEventIntro>(dialogPrimeEventIntroPrefab);
+            if (dialog != null)
+            {
+                dialog.Init(user.PrimeEventData);
+                dialog.Show();
+            }
+        });
+    }
     #endregion
 
     #region Economy
@@ -1340,6 +1369,25 @@ public class ShellManager : MonoBehaviour
     public void StartNextLeagueGame(LeagueData leagueData)
     {
         StartGameAgainstDivisionOpponent(MatchType.LeagueSimulation, leagueData.LeagueId);
+    }
+
+    /// <summary>
+    /// A game of the user's prime event against one of the event's opponents, drawn at random,
+    /// played at once; nothing while the user is in no started event.
+    /// </summary>
+    public void StartPrimeEventGame()
+    {
+        UserData user = AppManager.Instance.UserData;
+        List<UserDataForTournament> opponents = user.PrimeEventData.Opponents;
+        if (user.PrimeEventData.State != PrimeEventState.Started || opponents.Count == 0)
+        {
+            return;
+        }
+        UserDataForTournament drawn = opponents[UnityEngine.Random.Range(0, opponents.Count)];
+        UserData opponent = new UserData { ID = drawn.ID, Name = drawn.Name, RosterData = drawn.RosterData, UpgradesOwned = drawn.UpgradesOwned,
+            ActiveUniformID = drawn.ActiveUniformID, Gameplan = drawn.Gameplan, UserProgressionData = drawn.UserProgressionData };
+        GameData game = NewGame(MatchType.PrimeEventSimulation, user, opponent, user.PrimeEventData.PrimeEventID);
+        CreateGame(game, new List<string> { user.ID }, PlayCreatedGame);
     }
 
     /// <summary>

@@ -1,10 +1,47 @@
 using System.Collections.Generic;
 using GameServer;
+using UnityEngine;
 using Xunit;
 
 /// <summary>Matchmaking, leagues, bracket tournaments and the post-game updates of GameManager.</summary>
 public class CompetitionTests : ServerTest
 {
+    /// <summary>A prefab of a dialog (or row) that is only its component.</summary>
+    static GameObject Prefab<T>() where T : Component
+    {
+        GameObject prefab = EngineHost.CreatePrefab(typeof(T).Name);
+        prefab.AddComponent<T>();
+        return prefab;
+    }
+
+    /// <summary>The main menu scene: its network popups and its shell, given its prefabs, started.</summary>
+    static ShellManager OpenMainMenu(System.Action<ShellManager> prefabs)
+    {
+        new GameObject("NetworkPopupsManager").AddComponent<NetworkPopupsManager>().dialogNetworkProgress = Prefab<UIDialog>();
+        ShellManager shell = new GameObject("ShellManager").AddComponent<ShellManager>();
+        prefabs(shell);
+        EngineHost.Run(10);
+        return shell;
+    }
+
+    [Fact]
+    public void AUserPastTheTutorialEntersTheCurrentPrimeEventAtTheMainMenuAndPlaysItsGame()
+    {
+        UserData user = SignIn("device-A");
+        user.MiscUserData.HasTriedTutorial = true;
+        ShellManager shell = OpenMainMenu(s => s.dialogPrimeEventIntroPrefab = Prefab<DialogPrimeEventIntro>());
+
+        Assert.Equal("Prime1", user.PrimeEventData.PrimeEventID);
+        Assert.Equal(PrimeEventState.Started, user.PrimeEventData.State);
+        Assert.Equal(4, SignIn("device-A").PrimeEventData.Opponents.Count);
+        Assert.NotNull(shell.GetComponentInChildren<DialogPrimeEventIntro>());
+
+        new GameObject("Row").AddComponent<PrimeEventItem>().ButtonAction();
+        EngineHost.Run(10, done: () => App.ActiveGame != null && App.ActiveGame.Matchup == MatchType.PrimeEventSimulation);
+        Assert.Equal("Prime1", App.ActiveGame.CompetitionID);
+        Assert.Equal("CPU0", App.ActiveGame.HomeTeam.UserID);
+    }
+
     [Fact]
     public void PrimeEventOpponentsComeFromTheDivisionAndArePaddedWithItsRosterThenSaved()
     {
