@@ -3,8 +3,8 @@ using Zenmetor.Localization;
 
 /// <summary>
 /// Games list row of a league: either the row that leads to all leagues, or one league the user
-/// plays in, with its name and a chat mark while the league has unread messages. Its button is
-/// wired in the row to the shell's leagues screen.
+/// plays in, with its name and a chat mark while the league has unread messages. Its button leads
+/// to the shell's leagues screen, or to the league's info dialog.
 /// </summary>
 public class GameLeagueItem : MonoBehaviour
 {
@@ -54,6 +54,19 @@ public class GameLeagueItem : MonoBehaviour
             {
                 ScreenUtil.SafeSetActive(indicator, unread);
             }
+        }
+    }
+
+    public void ButtonAction()
+    {
+        LeagueData league = GetLeague();
+        if (league == null)
+        {
+            ShellManager.Instance.CompeteLeaguesPressed();
+        }
+        else
+        {
+            ShellManager.Instance.ShowLeagueInfoDialog(league);
         }
     }
 

@@ -90,6 +90,7 @@ public class ShellManager : MonoBehaviour
     public GameObject dialogPriorStandingsPrefab;
     public GameObject dialogLeagueChatPrefab;
     public GameObject dialogPrimeEventIntroPrefab;
+    public GameObject dialogLeagueInfoPrefab;
     public GameObject dialogTieredSpenderInfoPrefab;
     public GameObject dialogUpgradePurchasedPrefab;
     public GameObject dialogConsumablePurchasedPrefab;
@@ -948,6 +949,19 @@ public class ShellManager : MonoBehaviour
     public void ShowLeagueChatDialog(LeagueData leagueData)
     {
         ShowFixedDialog(dialogLeagueChatPrefab);
+    }
+
+    /// <summary>
+    /// The league's card and standings, with its game, reward and chat buttons.
+    /// </summary>
+    public void ShowLeagueInfoDialog(LeagueData leagueData)
+    {
+        LeagueInfoDialog dialog = CreateDialog<LeagueInfoDialog>(dialogLeagueInfoPrefab);
+        if (dialog != null)
+        {
+            dialog.Set(leagueData);
+            dialog.Show();
+        }
     }
 
     public void ShowTieredSpenderInfo(UserTieredSpendingEventData eventUserData)

@@ -139,6 +139,30 @@ public class CompetitionTests : ServerTest
         Assert.Equal(3, App.UserData.LeagueList.Get("L1").GetUserStanding());
     }
 
+    [Fact]
+    public void TheMainMenuLeagueRowOpensTheLeaguesInfoDialogWithItsStandings()
+    {
+        UserData user = SignIn("device-A");
+        LeagueData league = new LeagueData { LeagueId = "L1", LeagueTypeId = "League4" };
+        league.Users.Add(new LeagueUserData { ID = user.ID, Name = "Ants" });
+        user.LeagueList.Add(league);
+        GameObject dialog = Prefab<LeagueInfoDialog>();
+        LeagueInfoDialog info = dialog.GetComponent<LeagueInfoDialog>();
+        info.table = dialog.AddComponent<UIVTable>();
+        info.standingsHeaderItem = EngineHost.CreatePrefab("Header");
+        info.standingItem = Prefab<LeagueStandingItem>();
+        info.standingItem.GetComponent<LeagueStandingItem>().TeamNameLabel = info.standingItem.AddComponent<UILabel>();
+        ShellManager shell = OpenMainMenu(s => s.dialogLeagueInfoPrefab = dialog);
+        GameLeagueItem row = new GameObject("Row").AddComponent<GameLeagueItem>();
+
+        row.Set("L1", false);
+        row.ButtonAction();
+
+        LeagueInfoDialog opened = shell.GetComponentInChildren<LeagueInfoDialog>();
+        Assert.Equal(2, opened.table.GetItemsCount());
+        Assert.Equal("Ants", opened.table.GetItemInstance(1).GetComponent<LeagueStandingItem>().TeamNameLabel.text);
+    }
+
     GameData Played(UserData user, int opponentDivision, int userScore, int opponentScore, MatchType matchType = MatchType.Friend)
     {
         GameData game = NewGame(user, new UserData { ID = "CPU", Name = "Rivals" }, matchType);
