@@ -91,6 +91,7 @@ public class ShellManager : MonoBehaviour
     public GameObject dialogLeagueChatPrefab;
     public GameObject dialogPrimeEventIntroPrefab;
     public GameObject dialogLeagueInfoPrefab;
+    public GameObject dialogDivisionBumpPrefab;
     public GameObject dialogTieredSpenderInfoPrefab;
     public GameObject dialogUpgradePurchasedPrefab;
     public GameObject dialogConsumablePurchasedPrefab;
@@ -196,6 +197,7 @@ public class ShellManager : MonoBehaviour
         }
         GamePressed(false);
         EnterCurrentPrimeEvent();
+        ShowDivisionBumpIfPromoted();
         yield return null;
         _isLoading = false;
     }
@@ -1115,6 +1117,24 @@ public class ShellManager : MonoBehaviour
                 dialog.Show();
             }
         });
+    }
+
+    /// <summary>
+    /// A user whose playoff win promoted them, and who is not moved up yet, is shown the promotion;
+    /// its collect raises the division and ends the playoffs.
+    /// </summary>
+    private void ShowDivisionBumpIfPromoted()
+    {
+        UserProgressionData progression = AppManager.Instance.UserData.UserProgressionData;
+        if (progression.JustWonPlayoffsAndGotPromoted && progression.CurrentlyInPlayoffs)
+        {
+            DialogDivisionBump dialog = CreateDialog<DialogDivisionBump>(dialogDivisionBumpPrefab);
+            if (dialog != null)
+            {
+                dialog.Set();
+                dialog.Show();
+            }
+        }
     }
     #endregion
 

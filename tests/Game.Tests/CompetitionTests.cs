@@ -163,6 +163,23 @@ public class CompetitionTests : ServerTest
         Assert.Equal("Ants", opened.table.GetItemInstance(1).GetComponent<LeagueStandingItem>().TeamNameLabel.text);
     }
 
+    [Fact]
+    public void APromotedUserIsShownThePromotionOnTheMainMenuAndItsCollectRaisesTheDivision()
+    {
+        UserData user = SignIn("device-A");
+        user.RosterData = App.Configuration.PlayoffRosters.getByRank(1).RosterData;
+        user.UserProgressionData = new UserProgressionData { CurrentlyInPlayoffs = true, PlayoffWins = 2, JustWonPlayoffsAndGotPromoted = true };
+        App.RewardsManager = new RewardsManager();
+        ShellManager shell = OpenMainMenu(s => s.dialogDivisionBumpPrefab = Prefab<DialogDivisionBump>());
+
+        shell.GetComponentInChildren<DialogDivisionBump>().CollectAction();
+        EngineHost.Run(10, done: () => shell.GetComponentInChildren<DialogDivisionBump>() == null);
+
+        Assert.Equal(1, user.UserProgressionData.DivisionRank);
+        Assert.False(SignIn("device-A").UserProgressionData.CurrentlyInPlayoffs);
+        Assert.Equal(1, App.UserData.UserProgressionData.DivisionRank);
+    }
+
     GameData Played(UserData user, int opponentDivision, int userScore, int opponentScore, MatchType matchType = MatchType.Friend)
     {
         GameData game = NewGame(user, new UserData { ID = "CPU", Name = "Rivals" }, matchType);
