@@ -92,6 +92,8 @@ public class ShellManager : MonoBehaviour
     public GameObject dialogPrimeEventIntroPrefab;
     public GameObject dialogLeagueInfoPrefab;
     public GameObject dialogDivisionBumpPrefab;
+    public GameObject dialogLoginStreakPrefab;
+    public GameObject dialogLoginStreakEndedPrefab;
     public GameObject dialogTieredSpenderInfoPrefab;
     public GameObject dialogUpgradePurchasedPrefab;
     public GameObject dialogConsumablePurchasedPrefab;
@@ -198,6 +200,7 @@ public class ShellManager : MonoBehaviour
         GamePressed(false);
         EnterCurrentPrimeEvent();
         ShowDivisionBumpIfPromoted();
+        CountLoginStreak();
         yield return null;
         _isLoading = false;
     }
@@ -1135,6 +1138,49 @@ public class ShellManager : MonoBehaviour
                 dialog.Show();
             }
         }
+    }
+
+    /// <summary>
+    /// The daily login streak of a user past the tutorial, by the server's clock: it started at
+    /// LoginBonusStartTime, and each day after it counts once. The next day is counted, its bonus
+    /// (the final day's past the last) granted and saved with the streak, and shown; a missed day
+    /// shows the bonus missed and starts the streak over from now.
+    /// </summary>
+    private void CountLoginStreak()
+    {
+        MiscUserData misc = AppManager.Instance.UserData.MiscUserData;
+        DateTime now = AppManager.Instance.CurrentDateTime();
+        int day = misc.LoginBonusDaysSoFar + 1;
+        if (!misc.HasTriedTutorial || now < misc.LoginBonusStartTime.AddDays(day))
+        {
+            return;
+        }
+        LoginStreakDays days = AppManager.Instance.Configuration.LoginStreakDays;
+        LoginStreakDay bonus = days.GetByDay(Math.Min(day, days.FinalDay()));
+        RewardData reward = (bonus != null ? RewardsManager.GetReward(bonus.GetRewardTypeFromReward(), bonus.Quantity) : null) ?? new RewardData();
+        if (now >= misc.LoginBonusStartTime.AddDays(day + 1))
+        {
+            misc.LoginBonusStartTime = now;
+            misc.LoginBonusDaysSoFar = 0;
+            GameActions.StoreActions.SaveAttributes(null, new List<string> { "MiscUserData" }, null);
+            DialogLoginStreakEnded ended = CreateDialog<DialogLoginStreakEnded>(dialogLoginStreakEndedPrefab);
+            if (ended != null)
+            {
+                ended.Setup(day, reward.GetNameFromQuantityTypeAndID(), null);
+                ended.Show();
+            }
+            return;
+        }
+        misc.LoginBonusDaysSoFar = day;
+        GameActions.AwardActions.AwardRewardWithSave(reward, () =>
+        {
+            DialogLoginStreak dialog = CreateDialog<DialogLoginStreak>(dialogLoginStreakPrefab);
+            if (dialog != null)
+            {
+                dialog.Setup(day, reward.GetNameFromQuantityTypeAndID(), RefreshMenusAfterRewardAwarded);
+                dialog.Show();
+            }
+        }, new List<string> { "MiscUserData" });
     }
     #endregion
 

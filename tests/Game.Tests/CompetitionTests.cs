@@ -180,6 +180,33 @@ public class CompetitionTests : ServerTest
         Assert.Equal(1, App.UserData.UserProgressionData.DivisionRank);
     }
 
+    [Fact]
+    public void ANextDaySignInGrantsTheStreaksNextDayAndAMissedDayEndsTheStreak()
+    {
+        UserData user = SignIn("device-A");
+        user.MiscUserData.HasTriedTutorial = true;
+        user.MiscUserData.LoginBonusDaysSoFar = 1;
+        user.MiscUserData.LoginBonusStartTime = App.CurrentDateTime().AddDays(-2.5);
+        System.Action<ShellManager> prefabs = s =>
+        {
+            s.dialogLoginStreakPrefab = Prefab<DialogLoginStreak>();
+            s.dialogLoginStreakEndedPrefab = Prefab<DialogLoginStreakEnded>();
+        };
+        ShellManager shell = OpenMainMenu(prefabs);
+
+        Assert.NotNull(shell.GetComponentInChildren<DialogLoginStreak>());
+        Assert.Equal(1, user.ConsumablesOwned.HowManyOwned("Energy Bar"));
+        Assert.Equal(2, SignIn("device-A").MiscUserData.LoginBonusDaysSoFar);
+
+        Object.Destroy(shell.gameObject);
+        App.UserData.MiscUserData.LoginBonusStartTime = App.CurrentDateTime().AddDays(-4.5);
+        shell = OpenMainMenu(prefabs);
+
+        Assert.NotNull(shell.GetComponentInChildren<DialogLoginStreakEnded>());
+        Assert.Equal(0, SignIn("device-A").MiscUserData.LoginBonusDaysSoFar);
+        Assert.InRange((App.CurrentDateTime() - App.UserData.MiscUserData.LoginBonusStartTime).TotalMinutes, 0, 1);
+    }
+
     GameData Played(UserData user, int opponentDivision, int userScore, int opponentScore, MatchType matchType = MatchType.Friend)
     {
         GameData game = NewGame(user, new UserData { ID = "CPU", Name = "Rivals" }, matchType);
