@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using GameServer;
@@ -235,6 +236,7 @@ public class AppManager : MonoBehaviour
         yield return StartCoroutine(SignIn());
         ServerTimeOffset = GameServerManager.Instance.getServerTime() - DateTime.UtcNow;
 
+        DrawABTestGroups();
         ABTestManager = new ABTestManager();
         ABTestManager.Init();
         Loading.LoadMenu(Loading.LoadFrom.BOOT);
@@ -303,6 +305,27 @@ public class AppManager : MonoBehaviour
                 }
                 saved = status == ResponseStatus.NO_ERROR;
             }
+        }
+    }
+
+    /// <summary>
+    /// Puts the user in a group, drawn by its weights, of each active test they have none for; the
+    /// groups are saved when one was drawn.
+    /// </summary>
+    private void DrawABTestGroups()
+    {
+        bool drawn = false;
+        foreach (ABTest test in Configuration.ABTests.Items)
+        {
+            if (test.Active && UserData.UserABTestGroups.Get(test.TestID) == EABTestGroup.None)
+            {
+                UserData.UserABTestGroups.Groups[test.TestID] = test.GetABTestGroupForUser();
+                drawn = true;
+            }
+        }
+        if (drawn)
+        {
+            Persistence.User.SetAttributes(UserData, new List<string> { "UserABTestGroups" });
         }
     }
 

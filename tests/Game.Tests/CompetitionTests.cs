@@ -207,6 +207,29 @@ public class CompetitionTests : ServerTest
         Assert.InRange((App.CurrentDateTime() - App.UserData.MiscUserData.LoginBonusStartTime).TotalMinutes, 0, 1);
     }
 
+    /// <summary>The Boot scene's AppManager in place of the test's own, run until its boot has set up the A/B tests.</summary>
+    static AppManager Boot()
+    {
+        Object.DestroyImmediate(AppManager.Instance.gameObject);
+        AppManager app = new GameObject("AppManager").AddComponent<AppManager>();
+        EngineHost.Run(100, done: () => app.ABTestManager != null);
+        return app;
+    }
+
+    [Fact]
+    public void ANewUserIsPutInAGroupOfEachActiveABTestAtBootAndKeepsIt()
+    {
+        AppManager app = Boot();
+
+        EABTestGroup firstDay = app.UserData.UserABTestGroups.Get(2);
+        Assert.Contains(firstDay, new[] { EABTestGroup.Test, EABTestGroup.Control });
+        Assert.Equal(firstDay == EABTestGroup.Test, app.ABTestManager.CheckUserForActiveTestUsingName("FirstDayLocalPushNotification") != null);
+        EngineHost.Run(5);
+        UserData saved = SignIn(SystemInfo.deviceUniqueIdentifier);
+        Assert.Equal(firstDay, saved.UserABTestGroups.Get(2));
+        Assert.Equal(app.UserData.UserABTestGroups.Get(1), saved.UserABTestGroups.Get(1));
+    }
+
     GameData Played(UserData user, int opponentDivision, int userScore, int opponentScore, MatchType matchType = MatchType.Friend)
     {
         GameData game = NewGame(user, new UserData { ID = "CPU", Name = "Rivals" }, matchType);
