@@ -235,6 +235,7 @@ public class AppManager : MonoBehaviour
         UserData = new UserData();
         yield return StartCoroutine(SignIn());
         ServerTimeOffset = GameServerManager.Instance.getServerTime() - DateTime.UtcNow;
+        PushNotifications.Register();
 
         DrawABTestGroups();
         ABTestManager = new ABTestManager();

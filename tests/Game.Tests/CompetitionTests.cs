@@ -230,6 +230,20 @@ public class CompetitionTests : ServerTest
         Assert.Equal(app.UserData.UserABTestGroups.Get(1), saved.UserABTestGroups.Get(1));
     }
 
+    [Fact]
+    public void TheBootRegistersThisDevicesPushTokenForTheSignedInUser()
+    {
+        AppManager app = Boot();
+        EngineHost.Run(5);
+
+        System.Collections.IDictionary users = (System.Collections.IDictionary)typeof(GameServerManager)
+            .GetField("users", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameServerManager.Instance);
+        object record = users[app.UserData.ID];
+        string token = (string)record.GetType().GetField("DeviceToken").GetValue(record);
+        Assert.NotNull(token);
+        Assert.Equal(ANM_Wrapper.Instance.GetRegistrationId(), token);
+    }
+
     GameData Played(UserData user, int opponentDivision, int userScore, int opponentScore, MatchType matchType = MatchType.Friend)
     {
         GameData game = NewGame(user, new UserData { ID = "CPU", Name = "Rivals" }, matchType);
