@@ -219,7 +219,7 @@ public class LocalNotificationScheduler : Serializable<LocalNotificationSchedule
 		// Schedules through ANotificationManager while lookups and cancels use PushNotifications,
 		// so what is scheduled here is only visible to the cap checks if both share the same
 		// store.
-		ANotificationManager.ScheduleNotificationSecFromNow((int)dateDiff.TotalSeconds, localNotification.alertBody, string.Empty);
+		ANotificationManager.ScheduleNotificationSecFromNow((int)dateDiff.TotalSeconds, localNotification.alertBody, string.Empty, localNotification.userInfo);
 	}
 
 	private void CancelLocalNotification(PushNotifications.ILocalNotification localNotification) {

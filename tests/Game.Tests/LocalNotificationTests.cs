@@ -27,12 +27,6 @@ public class LocalNotificationTests : EngineTest
 
     Store.ILocalNotification[] Scheduled { get { return store.GetScheduledLocalNotifications(); } }
 
-    /// <summary>Gives a scheduled notification its type, as one the device kept with its userInfo.</summary>
-    static void Tag(Store.ILocalNotification notification, NotificationType type)
-    {
-        notification.userInfo["Type"] = (long)type;
-    }
-
     [Fact]
     public void SchedulesANotificationInsideItsTimeWindowWithItsText()
     {
@@ -68,19 +62,16 @@ public class LocalNotificationTests : EngineTest
     [Fact]
     public void AFullHourMakesRoomByCancellingItsLowestPriorityNotificationOnlyForAHigherPriority()
     {
-        scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(10.25));
-        Tag(Scheduled[0], NotificationType.FirstDayReward);
-
+        scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(10.25));
         scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(10.5));
-        scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(10.75));
         Assert.Single(Scheduled);
 
-        Tag(Scheduled[0], NotificationType.NewUserEngagement);
         scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(10.75));
         Assert.Empty(Scheduled);
 
-        scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(11.5));
-        Assert.Single(Scheduled);
+        scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(10.25));
+        scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(10.5));
+        Assert.Equal((long)NotificationType.FirstDayReward, Assert.Single(Scheduled).userInfo["Type"]);
     }
 
     [Fact]
@@ -89,8 +80,6 @@ public class LocalNotificationTests : EngineTest
         scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(10.5));
         scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(12.5));
         scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddDays(1).AddHours(12.5));
-        Tag(Scheduled[0], NotificationType.FirstDayReward);
-        Tag(Scheduled[1], NotificationType.NewUserEngagement);
         Store.ILocalNotification[] kept = { Scheduled[0], Scheduled[2] };
 
         scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(14.5));
@@ -102,8 +91,7 @@ public class LocalNotificationTests : EngineTest
     public void CancelsEveryScheduledNotificationOfAType()
     {
         scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(10.5));
-        scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(12.5));
-        Tag(Scheduled[1], NotificationType.FirstDayReward);
+        scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(12.5));
 
         scheduler.CancelAllScheduledLocalNotificationsOfType(NotificationType.FirstDayReward);
 
