@@ -22,10 +22,11 @@ public class ProgressionDivision
     public ProgressionABInfo[] ProgressionABInfos = new ProgressionABInfo[0];
 
     /// <summary>
-    /// The division's settings for an A/B test, or null when the test changes nothing here.
+    /// The division's settings for an A/B test, or null when the test changes nothing here (a
+    /// division read with no settings has none).
     /// </summary>
     public ProgressionABInfo GetProgressionInfoByID(int testID)
     {
-        return Array.Find(ProgressionABInfos, info => info.TestID == testID);
+        return ProgressionABInfos == null ? null : Array.Find(ProgressionABInfos, info => info.TestID == testID);
     }
 }
