@@ -89,6 +89,11 @@ public class ShellManager : MonoBehaviour
     public GameObject dialogPrimeProgressPrefab;
     public GameObject dialogPriorStandingsPrefab;
     public GameObject dialogLeagueChatPrefab;
+    public GameObject dialogPrimeEventIntroPrefab;
+    public GameObject dialogLeagueInfoPrefab;
+    public GameObject dialogDivisionBumpPrefab;
+    public GameObject dialogLoginStreakPrefab;
+    public GameObject dialogLoginStreakEndedPrefab;
     public GameObject dialogTieredSpenderInfoPrefab;
     public GameObject dialogUpgradePurchasedPrefab;
     public GameObject dialogConsumablePurchasedPrefab;
@@ -193,6 +198,9 @@ public class ShellManager : MonoBehaviour
             }
         }
         GamePressed(false);
+        EnterCurrentPrimeEvent();
+        ShowDivisionBumpIfPromoted();
+        CountLoginStreak();
         yield return null;
         _isLoading = false;
     }
@@ -948,6 +956,19 @@ public class ShellManager : MonoBehaviour
         ShowFixedDialog(dialogLeagueChatPrefab);
     }
 
+    /// <summary>
+    /// The league's card and standings, with its game, reward and chat buttons.
+    /// </summary>
+    public void ShowLeagueInfoDialog(LeagueData leagueData)
+    {
+        LeagueInfoDialog dialog = CreateDialog<LeagueInfoDialog>(dialogLeagueInfoPrefab);
+        if (dialog != null)
+        {
+            dialog.Set(leagueData);
+            dialog.Show();
+        }
+    }
+
     public void ShowTieredSpenderInfo(UserTieredSpendingEventData eventUserData)
     {
         DialogTieredSpenderInfo dialog = CreateDialog<DialogTieredSpenderInfo>(dialogTieredSpenderInfoPrefab);
@@ -1072,6 +1093,94 @@ public class ShellManager : MonoBehaviour
             return null;
         }
         return (GameObject)Instantiate(prefab);
+    }
+
+    /// <summary>
+    /// Enters a user past the tutorial into the prime event running now unless they are in it: the
+    /// event's opponents of their division are fetched and saved with it, then its intro is shown.
+    /// </summary>
+    private void EnterCurrentPrimeEvent()
+    {
+        UserData user = AppManager.Instance.UserData;
+        PrimeEventConfig current = AppManager.Instance.Configuration.PrimeEventsList.GetNextActive();
+        if (!user.MiscUserData.HasTriedTutorial || current == null || current.EventStartDate > AppManager.Instance.CurrentDateTime() ||
+            current.ID == user.PrimeEventData.PrimeEventID)
+        {
+            return;
+        }
+        user.PrimeEventData = new UserPrimeEventData { PrimeEventID = current.ID, PreviousPrimeEventID = user.PrimeEventData.PrimeEventID, State = PrimeEventState.Started };
+        NetworkPopupsManager.Instance.ShowNetworkProgress();
+        GameActions.PrimeEventActions.GetOpponentsForPrimeEventForDivisionRank(user.UserProgressionData.DivisionRank, (bool saved) =>
+        {
+            NetworkPopupsManager.Instance.HideNetworkProgress();
+            DialogPrimeEventIntro dialog = CreateDialog<DialogPrimeEventIntro>(dialogPrimeEventIntroPrefab);
+            if (dialog != null)
+            {
+                dialog.Init(user.PrimeEventData);
+                dialog.Show();
+            }
+        });
+    }
+
+    /// <summary>
+    /// A user whose playoff win promoted them, and who is not moved up yet, is shown the promotion;
+    /// its collect raises the division and ends the playoffs.
+    /// </summary>
+    private void ShowDivisionBumpIfPromoted()
+    {
+        UserProgressionData progression = AppManager.Instance.UserData.UserProgressionData;
+        if (progression.JustWonPlayoffsAndGotPromoted && progression.CurrentlyInPlayoffs)
+        {
+            DialogDivisionBump dialog = CreateDialog<DialogDivisionBump>(dialogDivisionBumpPrefab);
+            if (dialog != null)
+            {
+                dialog.Set();
+                dialog.Show();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The daily login streak of a user past the tutorial, by the server's clock: it started at
+    /// LoginBonusStartTime, and each day after it counts once. The next day is counted, its bonus
+    /// (the final day's past the last) granted and saved with the streak, and shown; a missed day
+    /// shows the bonus missed and starts the streak over from now.
+    /// </summary>
+    private void CountLoginStreak()
+    {
+        MiscUserData misc = AppManager.Instance.UserData.MiscUserData;
+        DateTime now = AppManager.Instance.CurrentDateTime();
+        int day = misc.LoginBonusDaysSoFar + 1;
+        if (!misc.HasTriedTutorial || now < misc.LoginBonusStartTime.AddDays(day))
+        {
+            return;
+        }
+        LoginStreakDays days = AppManager.Instance.Configuration.LoginStreakDays;
+        LoginStreakDay bonus = days.GetByDay(Math.Min(day, days.FinalDay()));
+        RewardData reward = (bonus != null ? RewardsManager.GetReward(bonus.GetRewardTypeFromReward(), bonus.Quantity) : null) ?? new RewardData();
+        if (now >= misc.LoginBonusStartTime.AddDays(day + 1))
+        {
+            misc.LoginBonusStartTime = now;
+            misc.LoginBonusDaysSoFar = 0;
+            GameActions.StoreActions.SaveAttributes(null, new List<string> { "MiscUserData" }, null);
+            DialogLoginStreakEnded ended = CreateDialog<DialogLoginStreakEnded>(dialogLoginStreakEndedPrefab);
+            if (ended != null)
+            {
+                ended.Setup(day, reward.GetNameFromQuantityTypeAndID(), null);
+                ended.Show();
+            }
+            return;
+        }
+        misc.LoginBonusDaysSoFar = day;
+        GameActions.AwardActions.AwardRewardWithSave(reward, () =>
+        {
+            DialogLoginStreak dialog = CreateDialog<DialogLoginStreak>(dialogLoginStreakPrefab);
+            if (dialog != null)
+            {
+                dialog.Setup(day, reward.GetNameFromQuantityTypeAndID(), RefreshMenusAfterRewardAwarded);
+                dialog.Show();
+            }
+        }, new List<string> { "MiscUserData" });
     }
     #endregion
 
@@ -1340,6 +1449,25 @@ public class ShellManager : MonoBehaviour
     public void StartNextLeagueGame(LeagueData leagueData)
     {
         StartGameAgainstDivisionOpponent(MatchType.LeagueSimulation, leagueData.LeagueId);
+    }
+
+    /// <summary>
+    /// A game of the user's prime event against one of the event's opponents, drawn at random,
+    /// played at once; nothing while the user is in no started event.
+    /// </summary>
+    public void StartPrimeEventGame()
+    {
+        UserData user = AppManager.Instance.UserData;
+        List<UserDataForTournament> opponents = user.PrimeEventData.Opponents;
+        if (user.PrimeEventData.State != PrimeEventState.Started || opponents.Count == 0)
+        {
+            return;
+        }
+        UserDataForTournament drawn = opponents[UnityEngine.Random.Range(0, opponents.Count)];
+        UserData opponent = new UserData { ID = drawn.ID, Name = drawn.Name, RosterData = drawn.RosterData, UpgradesOwned = drawn.UpgradesOwned,
+            ActiveUniformID = drawn.ActiveUniformID, Gameplan = drawn.Gameplan, UserProgressionData = drawn.UserProgressionData };
+        GameData game = NewGame(MatchType.PrimeEventSimulation, user, opponent, user.PrimeEventData.PrimeEventID);
+        CreateGame(game, new List<string> { user.ID }, PlayCreatedGame);
     }
 
     /// <summary>

@@ -1,10 +1,47 @@
 using System.Collections.Generic;
 using GameServer;
+using UnityEngine;
 using Xunit;
 
 /// <summary>Matchmaking, leagues, bracket tournaments and the post-game updates of GameManager.</summary>
 public class CompetitionTests : ServerTest
 {
+    /// <summary>A prefab of a dialog (or row) that is only its component.</summary>
+    static GameObject Prefab<T>() where T : Component
+    {
+        GameObject prefab = EngineHost.CreatePrefab(typeof(T).Name);
+        prefab.AddComponent<T>();
+        return prefab;
+    }
+
+    /// <summary>The main menu scene: its network popups and its shell, given its prefabs, started.</summary>
+    static ShellManager OpenMainMenu(System.Action<ShellManager> prefabs)
+    {
+        new GameObject("NetworkPopupsManager").AddComponent<NetworkPopupsManager>().dialogNetworkProgress = Prefab<UIDialog>();
+        ShellManager shell = new GameObject("ShellManager").AddComponent<ShellManager>();
+        prefabs(shell);
+        EngineHost.Run(10);
+        return shell;
+    }
+
+    [Fact]
+    public void AUserPastTheTutorialEntersTheCurrentPrimeEventAtTheMainMenuAndPlaysItsGame()
+    {
+        UserData user = SignIn("device-A");
+        user.MiscUserData.HasTriedTutorial = true;
+        ShellManager shell = OpenMainMenu(s => s.dialogPrimeEventIntroPrefab = Prefab<DialogPrimeEventIntro>());
+
+        Assert.Equal("Prime1", user.PrimeEventData.PrimeEventID);
+        Assert.Equal(PrimeEventState.Started, user.PrimeEventData.State);
+        Assert.Equal(4, SignIn("device-A").PrimeEventData.Opponents.Count);
+        Assert.NotNull(shell.GetComponentInChildren<DialogPrimeEventIntro>());
+
+        new GameObject("Row").AddComponent<PrimeEventItem>().ButtonAction();
+        EngineHost.Run(10, done: () => App.ActiveGame != null && App.ActiveGame.Matchup == MatchType.PrimeEventSimulation);
+        Assert.Equal("Prime1", App.ActiveGame.CompetitionID);
+        Assert.Equal("CPU0", App.ActiveGame.HomeTeam.UserID);
+    }
+
     [Fact]
     public void PrimeEventOpponentsComeFromTheDivisionAndArePaddedWithItsRosterThenSaved()
     {
@@ -100,6 +137,111 @@ public class CompetitionTests : ServerTest
         Assert.Equal(App.UserData.ID, standings[3].ID);
         Assert.Equal("1", standings[3].GamesBack);
         Assert.Equal(3, App.UserData.LeagueList.Get("L1").GetUserStanding());
+    }
+
+    [Fact]
+    public void TheMainMenuLeagueRowOpensTheLeaguesInfoDialogWithItsStandings()
+    {
+        UserData user = SignIn("device-A");
+        LeagueData league = new LeagueData { LeagueId = "L1", LeagueTypeId = "League4" };
+        league.Users.Add(new LeagueUserData { ID = user.ID, Name = "Ants" });
+        user.LeagueList.Add(league);
+        GameObject dialog = Prefab<LeagueInfoDialog>();
+        LeagueInfoDialog info = dialog.GetComponent<LeagueInfoDialog>();
+        info.table = dialog.AddComponent<UIVTable>();
+        info.standingsHeaderItem = EngineHost.CreatePrefab("Header");
+        info.standingItem = Prefab<LeagueStandingItem>();
+        info.standingItem.GetComponent<LeagueStandingItem>().TeamNameLabel = info.standingItem.AddComponent<UILabel>();
+        ShellManager shell = OpenMainMenu(s => s.dialogLeagueInfoPrefab = dialog);
+        GameLeagueItem row = new GameObject("Row").AddComponent<GameLeagueItem>();
+
+        row.Set("L1", false);
+        row.ButtonAction();
+
+        LeagueInfoDialog opened = shell.GetComponentInChildren<LeagueInfoDialog>();
+        Assert.Equal(2, opened.table.GetItemsCount());
+        Assert.Equal("Ants", opened.table.GetItemInstance(1).GetComponent<LeagueStandingItem>().TeamNameLabel.text);
+    }
+
+    [Fact]
+    public void APromotedUserIsShownThePromotionOnTheMainMenuAndItsCollectRaisesTheDivision()
+    {
+        UserData user = SignIn("device-A");
+        user.RosterData = App.Configuration.PlayoffRosters.getByRank(1).RosterData;
+        user.UserProgressionData = new UserProgressionData { CurrentlyInPlayoffs = true, PlayoffWins = 2, JustWonPlayoffsAndGotPromoted = true };
+        App.RewardsManager = new RewardsManager();
+        ShellManager shell = OpenMainMenu(s => s.dialogDivisionBumpPrefab = Prefab<DialogDivisionBump>());
+
+        shell.GetComponentInChildren<DialogDivisionBump>().CollectAction();
+        EngineHost.Run(10, done: () => shell.GetComponentInChildren<DialogDivisionBump>() == null);
+
+        Assert.Equal(1, user.UserProgressionData.DivisionRank);
+        Assert.False(SignIn("device-A").UserProgressionData.CurrentlyInPlayoffs);
+        Assert.Equal(1, App.UserData.UserProgressionData.DivisionRank);
+    }
+
+    [Fact]
+    public void ANextDaySignInGrantsTheStreaksNextDayAndAMissedDayEndsTheStreak()
+    {
+        UserData user = SignIn("device-A");
+        user.MiscUserData.HasTriedTutorial = true;
+        user.MiscUserData.LoginBonusDaysSoFar = 1;
+        user.MiscUserData.LoginBonusStartTime = App.CurrentDateTime().AddDays(-2.5);
+        System.Action<ShellManager> prefabs = s =>
+        {
+            s.dialogLoginStreakPrefab = Prefab<DialogLoginStreak>();
+            s.dialogLoginStreakEndedPrefab = Prefab<DialogLoginStreakEnded>();
+        };
+        ShellManager shell = OpenMainMenu(prefabs);
+
+        Assert.NotNull(shell.GetComponentInChildren<DialogLoginStreak>());
+        Assert.Equal(1, user.ConsumablesOwned.HowManyOwned("Energy Bar"));
+        Assert.Equal(2, SignIn("device-A").MiscUserData.LoginBonusDaysSoFar);
+
+        Object.Destroy(shell.gameObject);
+        App.UserData.MiscUserData.LoginBonusStartTime = App.CurrentDateTime().AddDays(-4.5);
+        shell = OpenMainMenu(prefabs);
+
+        Assert.NotNull(shell.GetComponentInChildren<DialogLoginStreakEnded>());
+        Assert.Equal(0, SignIn("device-A").MiscUserData.LoginBonusDaysSoFar);
+        Assert.InRange((App.CurrentDateTime() - App.UserData.MiscUserData.LoginBonusStartTime).TotalMinutes, 0, 1);
+    }
+
+    /// <summary>The Boot scene's AppManager in place of the test's own, run until its boot has set up the A/B tests.</summary>
+    static AppManager Boot()
+    {
+        Object.DestroyImmediate(AppManager.Instance.gameObject);
+        AppManager app = new GameObject("AppManager").AddComponent<AppManager>();
+        EngineHost.Run(100, done: () => app.ABTestManager != null);
+        return app;
+    }
+
+    [Fact]
+    public void ANewUserIsPutInAGroupOfEachActiveABTestAtBootAndKeepsIt()
+    {
+        AppManager app = Boot();
+
+        EABTestGroup firstDay = app.UserData.UserABTestGroups.Get(2);
+        Assert.Contains(firstDay, new[] { EABTestGroup.Test, EABTestGroup.Control });
+        Assert.Equal(firstDay == EABTestGroup.Test, app.ABTestManager.CheckUserForActiveTestUsingName("FirstDayLocalPushNotification") != null);
+        EngineHost.Run(5);
+        UserData saved = SignIn(SystemInfo.deviceUniqueIdentifier);
+        Assert.Equal(firstDay, saved.UserABTestGroups.Get(2));
+        Assert.Equal(app.UserData.UserABTestGroups.Get(1), saved.UserABTestGroups.Get(1));
+    }
+
+    [Fact]
+    public void TheBootRegistersThisDevicesPushTokenForTheSignedInUser()
+    {
+        AppManager app = Boot();
+        EngineHost.Run(5);
+
+        System.Collections.IDictionary users = (System.Collections.IDictionary)typeof(GameServerManager)
+            .GetField("users", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameServerManager.Instance);
+        object record = users[app.UserData.ID];
+        string token = (string)record.GetType().GetField("DeviceToken").GetValue(record);
+        Assert.NotNull(token);
+        Assert.Equal(ANM_Wrapper.Instance.GetRegistrationId(), token);
     }
 
     GameData Played(UserData user, int opponentDivision, int userScore, int opponentScore, MatchType matchType = MatchType.Friend)
