@@ -8,5 +8,10 @@ public enum EDefensiveFormation
     StopRun,
     StopQuickPass,
     StopDownfieldPass,
-    Blitz
+    Blitz,
+
+    /// <summary>
+    /// Nickel is another name for StopDownfieldPass, whose table drops the MLB deep as a fifth back.
+    /// </summary>
+    Nickel = StopDownfieldPass
 }

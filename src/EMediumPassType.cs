@@ -4,6 +4,8 @@
 /// </summary>
 public enum EMediumPassType
 {
+    None = -1,
+
     First = 0,
     InOut = First,
     Out,

@@ -24,4 +24,13 @@ public enum EOnFieldDefensivePosition
   /// </summary>
   First = LE,
   FirstNonLineman = LLB,
+
+  /// <summary>
+  /// Another version's names for the linemen: each is the one across from the offensive lineman
+  /// that FieldingManager pairs it with (LT, LG, RG, RT).
+  /// </summary>
+  LDE1 = LE,
+  LDE2 = LT,
+  DT1 = RT,
+  DT2 = RE,
 }

@@ -14,4 +14,10 @@ public enum EOnFieldOffensivePosition
   FirstEligibleReceiver = RB1,
   LastEligibleReceiver = TERight,
   FirstInteriorLineman = LT,
+
+  /// <summary>
+  /// Another version's names for the receivers that FieldingManager's linebackers line up on.
+  /// </summary>
+  LC = RBFlex,
+  RC = TERight,
 };

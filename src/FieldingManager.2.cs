@@ -37,7 +37,7 @@ public partial class FieldingManager : MonoBehaviour
         || offensivePlay.offensivePlayType == EOffensivePlayType.MediumPass
         || offensivePlay.offensivePlayType == EOffensivePlayType.DeepPass
         || (offensivePlay.offensivePlayType == EOffensivePlayType.Run && (offensivePlay.offensivePositionRunnerOrReceiver != EOnFieldOffensivePosition.None
-        || offensivePlay.runType != ERunType.UpMiddle)))
+        || offensivePlay.runType != ERunType.SneakOrQBKnee)))
         {
             FootballPlayer receiver = GetOffensivePlayerForOnFieldPosition (offensivePlay.offensivePositionRunnerOrReceiver);
             HUDController.Instance.EnablePlayerTrajectory (true, receiver);
@@ -539,7 +539,7 @@ public partial class FieldingManager : MonoBehaviour
                     if (offensivePlay.offensivePlayType == EOffensivePlayType.QuickPass)
                     {
                         if (_footballSim.GetSimPlayInfo().bPrimaryReceiverExpectedToBeOpen == true
-                        && offensivePlay.quickPassType == EQuickPassType.First)
+                        && offensivePlay.quickPassType == EQuickPassType.None)
                         {
                             if ((_footballSim.GetSimPlayInfo().gainTypeExpected != EGainType.AboveAverage && p.GetCurrentAssignmentType() == EAssignmentType.CoverFieldZoneMediumPass)
                                 ||
@@ -620,7 +620,7 @@ public partial class FieldingManager : MonoBehaviour
                         if (_footballSim.GetSimPlayInfo().bPrimaryReceiverExpectedToBeOpen == true
                         && _footballSim.GetSimPlayInfo().gainTypeExpected != EGainType.AboveAverage)
                         {
-                            if (offensivePlay.mediumPassType == EMediumPassType.Out || offensivePlay.mediumPassType == EMediumPassType.First)
+                            if (offensivePlay.mediumPassType == EMediumPassType.Out || offensivePlay.mediumPassType == EMediumPassType.None)
                             {
                                 if (p.GetCurrentAssignmentType() == EAssignmentType.CoverFieldZoneDeepPass)
                                 {   
@@ -864,7 +864,7 @@ public partial class FieldingManager : MonoBehaviour
                 // when the primary receiver did not catch it.
                 float fDelayDefenseReactionModifierJustForQuickPass = 0.25f;
                 if (offensivePlay.offensivePlayType == EOffensivePlayType.MediumPass
-                && offensivePlay.mediumPassType == EMediumPassType.First
+                && offensivePlay.mediumPassType == EMediumPassType.None
                 && bPrimaryReceiverCaughtBall != false)
                 {
                     // slant type thing

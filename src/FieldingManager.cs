@@ -512,28 +512,28 @@ public partial class FieldingManager : MonoBehaviour
             {
                 if (ofp == EOnFieldOffensivePosition.LT)
                 {
-                    fdpos = EOnFieldDefensivePosition.LE; 
+                    fdpos = EOnFieldDefensivePosition.LDE1; 
                 }
                 else if (ofp == EOnFieldOffensivePosition.LG)
                 {
-                    fdpos = EOnFieldDefensivePosition.LT;
+                    fdpos = EOnFieldDefensivePosition.LDE2;
                 }
                 else if (ofp == EOnFieldOffensivePosition.RG)
                 {              
-                    fdpos = EOnFieldDefensivePosition.RT;
+                    fdpos = EOnFieldDefensivePosition.DT1;
                 }                
                 else if (ofp == EOnFieldOffensivePosition.RT)
                 {                  
-                    fdpos = EOnFieldDefensivePosition.RE;
+                    fdpos = EOnFieldDefensivePosition.DT2;
                 }
                 else
                 {
-                    fdpos = EOnFieldDefensivePosition.LE;
+                    fdpos = EOnFieldDefensivePosition.LDE1;
                 }
             }
             else if (ofp == EOnFieldOffensivePosition.C)
             {
-                fdpos = EOnFieldDefensivePosition.RCB;
+                fdpos = EOnFieldDefensivePosition.MLB;
             }
             else
             {
@@ -658,7 +658,7 @@ public partial class FieldingManager : MonoBehaviour
                     bDoesMove = true;
                     if (offFormation == EOffensiveFormation.SingleBack)
                     {
-                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.RBFlex];
+                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.LC];
                         // Offsets of 0.75 put the defender just to one side of the receiver's
                         // spot. For example, a receiver at x 14.67 puts the defender at 15.42 with
                         // + 0.75, or at 13.92 with - 0.75.
@@ -682,7 +682,7 @@ public partial class FieldingManager : MonoBehaviour
             case EOnFieldDefensivePosition.MLB:
                 if (offFormation == EOffensiveFormation.ShotgunTrips)
                 {
-                    if (defFormation == EDefensiveFormation.StopDownfieldPass || defFormation == EDefensiveFormation.StopQuickPass)
+                    if (defFormation == EDefensiveFormation.Nickel || defFormation == EDefensiveFormation.StopQuickPass)
                     {
                         bDoesMove = true;
                         // MLB shifts 2.25 to the right of the ball, for example from 26.67 to
@@ -698,12 +698,12 @@ public partial class FieldingManager : MonoBehaviour
                     bDoesMove = true;
                     if (offFormation == EOffensiveFormation.ShotgunTrips)
                     {
-                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.TERight];
+                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.RC];
                         fXLocationToUse = receiverGuyOne.x - 0.75f;
                     }
                     else if (offFormation == EOffensiveFormation.ShotgunEmpty)
                     {
-                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.RBFlex];
+                        receiverGuyOne = v3BallLoc + OffensiveLineUpOffsetsFromBall[(int)offFormation][(int)EOnFieldOffensivePosition.LC];
                         fXLocationToUse = receiverGuyOne.x -0.75f;
                     } 
                 }             

@@ -52,6 +52,7 @@ public enum ERunType
   OffLeftTackle,
   OffRightTackle,
   DumpOff,
+  SneakOrQBKnee,
   /// <summary>
   /// Max is one past the last real value and serves as a count or loop bound, not a valid choice;
   /// the same holds for the other Max members.

@@ -1846,12 +1846,11 @@ public partial class GameplayManager : MonoBehaviour
 
                     if (iTutorialStep == 1)
                     {
-                        HUDController.Instance.ShowTutorialPopup(title, sBody1Text, sStepText, DismissTutorialPopup, true,
-	                                                             true);
+                        HUDController.Instance.ShowTutorialPopup(title, sBody1Text, sStepText, DismissTutorialPopup);
                     }
                     else
                     {
-                        HUDController.Instance.ShowTutorialPopup(title, sBody1Text, sStepText, DismissTutorialPopup, true);
+                        HUDController.Instance.ShowTutorialPopup(title, sBody1Text, sStepText, DismissTutorialPopup);
                     }
                     
                     break;
@@ -1930,11 +1929,11 @@ public partial class GameplayManager : MonoBehaviour
 
                     if (activeGame.TutorialStep == 1)
                     {
-                        HUDController.Instance.ShowTutorialPopup(sTitleString, sBody1Text, String.Empty, DismissTutorialTryAgainPopup, true, true);
+                        HUDController.Instance.ShowTutorialPopup(sTitleString, sBody1Text, String.Empty, DismissTutorialTryAgainPopup);
                     }
                     else
                     {
-                        HUDController.Instance.ShowTutorialPopup(sTitleString, sBody1Text, String.Empty, DismissTutorialTryAgainPopup, true);
+                        HUDController.Instance.ShowTutorialPopup(sTitleString, sBody1Text, String.Empty, DismissTutorialTryAgainPopup);
                     }
                     
                     break;
