@@ -102,7 +102,6 @@ namespace GameServer
     {
         public string UserId { get; set; }
         public string Nickname { get; set; }
-        public long BonusGameScore { get; set; }
         public List<UserAttribute> UserAttributes { get; set; }
     }
 
@@ -115,7 +114,6 @@ namespace GameServer
 
     public class LeagueMember
     {
-        public string UserId { get; set; }
         public string LeagueUserData { get; set; }
     }
 

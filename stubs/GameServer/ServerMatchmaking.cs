@@ -20,7 +20,7 @@ namespace GameServer
 
         static UserProfile Profile(ServerUser user, List<string> attributeNames)
         {
-            return new UserProfile { UserId = user.Id, Nickname = user.Nickname, BonusGameScore = user.BonusGameScore ?? 0, UserAttributes = SelectAttributes(user, attributeNames) };
+            return new UserProfile { UserId = user.Id, Nickname = user.Nickname, UserAttributes = SelectAttributes(user, attributeNames) };
         }
 
         static UsersResponse Found(IEnumerable<ServerUser> found, List<string> attributeNames)
@@ -156,7 +156,7 @@ namespace GameServer
                 {
                     LeagueId = l.LeagueId,
                     LeagueTypeId = l.LeagueTypeId,
-                    Members = l.Members.Select(m => new LeagueMember { UserId = m.Key, LeagueUserData = m.Value }).ToList()
+                    Members = l.Members.Select(m => new LeagueMember { LeagueUserData = m.Value }).ToList()
                 }).ToList();
                 return response;
             });

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour: what scripts derive from.
-// Coroutines and Invoke run on the frames that EngineHost drives.
+// Coroutines run on the frames that EngineHost drives.
 using System;
 using System.Collections;
 
@@ -24,13 +24,7 @@ namespace UnityEngine
 
         public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
 
-        public string tag { get { return go.tag; } set { go.tag = value; } }
-
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-
-        public Component GetComponent(string type) { return go.GetComponent(type); }
 
         public Component[] GetComponents(Type type) { return go.GetComponents(type); }
 
@@ -38,20 +32,7 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 
-        public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
-
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            go.SendMessage(methodName, value, options);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
     }
 
     public class Behaviour : Component
@@ -76,8 +57,6 @@ namespace UnityEngine
         internal bool awoken;
         internal bool started;
 
-        public static void print(object message) { Debug.Log(message); }
-
         /// <summary>
         /// Runs the routine now up to its first yield, then resumes it on later frames.
         /// </summary>
@@ -86,25 +65,11 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
 
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            object result = Engine.Call(this, methodName, value);
-            return result is IEnumerator ? StartCoroutine((IEnumerator)result) : null;
-        }
-
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.root == routine); }
-
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
-
-        public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
 
         public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
-        /// <summary>Calls the named method after time seconds of scaled time.</summary>
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-
-        public void CancelInvoke() { Engine.CancelInvokes(this, null); }
-
-        public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
+        /// <summary>Cancels the behaviour's pending Invoke calls; the program starts none, so there is nothing to cancel.</summary>
+        public void CancelInvoke() { }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: the live objects, the script lifecycle (Awake,
-// OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), coroutines, Invoke, deferred
+// OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), coroutines, deferred
 // destruction and level loading. EngineHost is the host's public handle on it.
 using System;
 using System.Collections;
@@ -10,19 +10,9 @@ namespace UnityEngine
 {
     internal static class Engine
     {
-        sealed class InvokeEntry
-        {
-            public MonoBehaviour owner;
-            public string methodName;
-            public float at;
-            public float repeatRate;
-            public int addedFrame;
-        }
-
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
         static readonly List<AsyncOperation> pendingLevelOperations = new List<AsyncOperation>();
         static readonly List<MonoBehaviour> awaitingSceneAwake = new List<MonoBehaviour>();
@@ -220,7 +210,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = owner, root = routine, methodName = routine.GetType().Name };
+            Coroutine c = new Coroutine { owner = owner, root = routine };
             c.stack.Push(routine);
             coroutines.Add(c);
             Advance(c);
@@ -273,11 +263,9 @@ namespace UnityEngine
             coroutines.Remove(c);
         }
 
-        static bool Ready(Coroutine c, bool endOfFrame)
+        static bool Ready(Coroutine c)
         {
-            if (c.waitingFor is WaitForEndOfFrame)
-                return endOfFrame;
-            if (endOfFrame || Time.frameCount <= c.lastStepFrame)
+            if (Time.frameCount <= c.lastStepFrame)
                 return false;
             if (c.waitingFor is WaitForSeconds)
                 return Time.time >= c.resumeAt;
@@ -288,7 +276,7 @@ namespace UnityEngine
             return true;
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             for (int pass = 0; pass < 100; pass++)
             {
@@ -302,13 +290,13 @@ namespace UnityEngine
                         Finish(c);
                         continue;
                     }
-                    if (Ready(c, endOfFrame))
+                    if (Ready(c))
                     {
                         Advance(c);
                         advanced = true;
                     }
                 }
-                if (!advanced || endOfFrame)
+                if (!advanced)
                     return;
             }
         }
@@ -318,35 +306,6 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray())
                 if (c.owner == (object)owner && match(c))
                     Finish(c);
-        }
-
-        internal static void AddInvoke(MonoBehaviour owner, string methodName, float time, float repeatRate)
-        {
-            invokes.Add(new InvokeEntry { owner = owner, methodName = methodName, at = Time.time + time, repeatRate = repeatRate, addedFrame = Time.frameCount });
-        }
-
-        internal static void CancelInvokes(MonoBehaviour owner, string methodName)
-        {
-            invokes.RemoveAll(i => i.owner == (object)owner && (methodName == null || i.methodName == methodName));
-        }
-
-        static void RunInvokes()
-        {
-            foreach (InvokeEntry entry in invokes.ToArray())
-            {
-                if (!invokes.Contains(entry) || entry.addedFrame >= Time.frameCount || Time.time < entry.at)
-                    continue;
-                if (entry.owner.destroyed)
-                {
-                    invokes.Remove(entry);
-                    continue;
-                }
-                if (entry.repeatRate > 0f)
-                    entry.at += entry.repeatRate;
-                else
-                    invokes.Remove(entry);
-                Call(entry.owner, entry.methodName);
-            }
         }
 
         internal static void QueueDestroy(Object obj, float delay)
@@ -383,7 +342,6 @@ namespace UnityEngine
             {
                 behaviours.Remove(mb);
                 StopCoroutines(mb, co => true);
-                CancelInvokes(mb, null);
             }
         }
 
@@ -406,8 +364,7 @@ namespace UnityEngine
                 {
                     behaviours.Remove(mb);
                     StopCoroutines(mb, co => true);
-                    CancelInvokes(mb, null);
-                }
+                    }
             }
             Transform parent = go.transform.parent;
             if (parent != null)
@@ -512,12 +469,10 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (mb.started && Runs(mb))
                     Call(mb, "Update");
-            RunInvokes();
-            RunCoroutines(false);
+            RunCoroutines();
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (mb.started && Runs(mb))
                     Call(mb, "LateUpdate");
-            RunCoroutines(true);
             ProcessDestroys();
             if (pendingLevel != null)
                 LoadPendingLevel();
@@ -576,7 +531,6 @@ namespace UnityEngine
             objects.Clear();
             behaviours.Clear();
             coroutines.Clear();
-            invokes.Clear();
             pendingDestroys.Clear();
             pendingLevelOperations.Clear();
             awaitingSceneAwake.Clear();

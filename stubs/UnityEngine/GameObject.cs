@@ -19,15 +19,7 @@ namespace UnityEngine
         internal bool dontDestroyOnLoad;
         readonly Transform _transform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, false) { }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-                AddComponent(t);
-        }
 
         internal GameObject(string name, bool asAsset)
         {
@@ -100,14 +92,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-                if (c.GetType().Name == type && !c.destroyed)
-                    return c;
-            return null;
-        }
-
         public Component[] GetComponents(Type type)
         {
             return components.FindAll(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
@@ -124,35 +108,11 @@ namespace UnityEngine
             return found.Length > 0 ? found[0] : default(T);
         }
 
-        public Component GetComponentInChildren(Type type)
-        {
-            Component[] found = GetComponentsInChildren(type);
-            return found.Length > 0 ? found[0] : null;
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> found = new List<T>();
             Collect(this, includeInactive, c => { if (c is T) found.Add((T)(object)c); });
             return found.ToArray();
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> found = new List<Component>();
-            Collect(this, includeInactive, c => { if (type.IsInstanceOfType(c)) found.Add(c); });
-            return found.ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = _transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null)
-                    return c;
-            }
-            return default(T);
         }
 
         static void Collect(GameObject go, bool includeInactive, Action<Component> add)
@@ -172,11 +132,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             Engine.SendMessage(this, methodName, value, options);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
         }
 
         public static GameObject Find(string name)

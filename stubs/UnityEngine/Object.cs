@@ -50,29 +50,11 @@ namespace UnityEngine
             return Engine.Instantiate(original);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object clone = Engine.Instantiate(original);
-            Transform t = clone is GameObject ? ((GameObject)clone).transform : (clone as Component)?.transform;
-            if (t != null)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
-            return clone;
-        }
-
         /// <summary>Destroys the object at the end of the current frame.</summary>
         public static void Destroy(Object obj)
         {
             if (!IsNull(obj))
                 Engine.QueueDestroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            if (!IsNull(obj))
-                Engine.QueueDestroy(obj, t);
         }
 
         public static void DestroyImmediate(Object obj)

@@ -11,10 +11,6 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { values[key] = value; }
 
-        public static float GetFloat(string key, float defaultValue = 0f) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-
-        public static void SetFloat(string key, float value) { values[key] = value; }
-
         public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 
         public static void SetString(string key, string value) { values[key] = value; }
