@@ -3,10 +3,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Loads a player's photo, named by PlayerData.ImageName(). The photos are not shipped with the
-/// game and there is no photo server here, so each load yields a frame, as a download would, and
-/// then hands over a new blank texture of that name. Every load makes its own texture: the receiver
-/// owns it and destroys it when done.
+/// Loads a player's photo, named by PlayerData.ImageName(), through the engine's WWW. Every load
+/// makes its own texture: the receiver owns it and destroys it when done.
 /// </summary>
 public static class ImageLoader
 {
@@ -17,9 +15,9 @@ public static class ImageLoader
     public static IEnumerator LoadPlayerImage(PlayerData player, Action<Texture2D, string> callback)
     {
         string imageName = player.ImageName();
-        yield return null;
-        Texture2D texture = new Texture2D();
-        texture.name = imageName;
+        WWW www = new WWW(imageName);
+        yield return www;
+        Texture2D texture = www.texture;
         if (callback != null)
         {
             callback(texture, imageName);

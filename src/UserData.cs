@@ -226,8 +226,8 @@ public class UserData : Serializable<UserData>
 
     /// <summary>
     /// The named parts of the user as the server keeps them, one user attribute each: a text part
-    /// (ActiveUniformID) as it is, any other part as its XML. A name that is no saved part throws
-    /// ArgumentException.
+    /// (ActiveUniformID) as it is, any other part as its XML. A name that is no saved part is logged
+    /// and left out, as GameData.ToAttributes does.
     /// </summary>
     public Dictionary<string, string> ToAttributes(List<string> attributeNames)
     {
@@ -237,7 +237,8 @@ public class UserData : Serializable<UserData>
             MemberInfo member = AttributeMember(name);
             if (member == null)
             {
-                throw new ArgumentException("No user attribute named " + name);
+                UnityEngine.Debug.LogError("UserData.ToAttributes: no user attribute named " + name);
+                continue;
             }
             object part = member is FieldInfo ? ((FieldInfo)member).GetValue(this) : ((PropertyInfo)member).GetValue(this);
             attributes[name] = part == null || part is string ? (string)part : PartToXML(part);

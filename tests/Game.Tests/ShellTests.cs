@@ -48,23 +48,6 @@ public class ShellTests : EngineTest
     }
 
     [Fact]
-    public void TheTutorialPhotosArriveAFrameLaterEachItsOwnPictureNamedAfterItsPlayer()
-    {
-        AppManager app = NewAppWithData();
-        TutorialPhotoManager photos = new GameObject("TutorialPhotoManager").AddComponent<TutorialPhotoManager>();
-
-        photos.StartCoroutine(photos.LoadQBPhoto());
-        photos.StartCoroutine(photos.LoadRBPhoto());
-        Assert.Null(photos.QBPhoto);
-        EngineHost.Step();
-
-        Assert.Equal("Player_" + app.Configuration.TutorialUserData.RosterData.QB, photos.QBPhotoName);
-        Assert.Equal(photos.QBPhotoName, photos.QBPhoto.name);
-        Assert.Equal("Player_" + app.Configuration.TutorialUserData.RosterData.RB, photos.RBPhotoName);
-        Assert.NotSame(photos.QBPhoto, photos.RBPhoto);
-    }
-
-    [Fact]
     public void AGameRowHandsItsGameToItsActionAndOffersInfoOnceItsNudgeIsSent()
     {
         GameInProgressItem row = new GameObject("Row").AddComponent<GameInProgressItem>();

@@ -39,14 +39,14 @@ namespace Zenmetor.SoundManager.Internals
 		}
 
 		/// <summary>
-		/// Throws for a pool the configuration does not size.
+		/// A pool the configuration does not size is logged and has size 0.
 		/// </summary>
 		public int GetSharedPoolSize(string poolID)
 		{
 			int size;
 			if (!_sharedPoolSizes.TryGetValue(poolID, out size))
 			{
-				throw new KeyNotFoundException("SoundManagerConfiguration | no shared pool " + poolID);
+				Debug.LogError("SoundManagerConfiguration | no shared pool " + poolID);
 			}
 			return size;
 		}
