@@ -64,8 +64,8 @@ namespace DotZLib
     IntPtr Native_zlibVersion();
     IntPtr Native_gzopen(string name, string mode);
     int Native_gzclose(IntPtr gzFile);
-    int Native_gzwrite(IntPtr gzFile, int data, int length);
-    int Native_gzread(IntPtr gzFile, int data, int length);
+    int Native_gzwrite(IntPtr gzFile, IntPtr data, int length);
+    int Native_gzread(IntPtr gzFile, IntPtr data, int length);
     int Native_gzgetc(IntPtr gzFile);
     int Native_gzputc(IntPtr gzFile, int c);
     /// <summary>
@@ -81,8 +81,8 @@ namespace DotZLib
     int Native_deflate(ref ZStream sz, int flush);
     int Native_deflateReset(ref ZStream sz);
     int Native_deflateEnd(ref ZStream sz);
-    uint Native_crc32(uint crc, int data, uint length);
-    uint Native_adler32(uint adler, int data, uint length);
+    uint Native_crc32(uint crc, IntPtr data, uint length);
+    uint Native_adler32(uint adler, IntPtr data, uint length);
   }
 
   /// <summary>

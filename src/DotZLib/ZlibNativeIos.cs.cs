@@ -27,14 +27,13 @@ namespace DotZLib {
         static extern int gzclose(IntPtr gzFile);
 
         /// <summary>
-        /// The buffer is passed as an int, so callers pass a raw address that must stay pinned for
-        /// the call; on a 64-bit process an int cannot hold every address.
+        /// The buffer is passed as a raw address that must stay pinned for the call.
         /// </summary>
         [DllImport("__Internal", CallingConvention = CallingConvention.Cdecl)]
-        static extern int gzwrite(IntPtr gzFile, int data, int length);
+        static extern int gzwrite(IntPtr gzFile, IntPtr data, int length);
 
         [DllImport("__Internal", CallingConvention = CallingConvention.Cdecl)]
-        static extern int gzread(IntPtr gzFile, int data, int length);
+        static extern int gzread(IntPtr gzFile, IntPtr data, int length);
 
         [DllImport("__Internal", CallingConvention = CallingConvention.Cdecl)]
         static extern int gzgetc(IntPtr gzFile);
@@ -86,11 +85,11 @@ namespace DotZLib {
         // CRC
 
         [DllImport("__Internal", CallingConvention = CallingConvention.Cdecl)]
-        static extern UInt32 crc32(UInt32 crc, int data, UInt32 length);
+        static extern UInt32 crc32(UInt32 crc, IntPtr data, UInt32 length);
 
         // adler32
         [DllImport("__Internal", CallingConvention = CallingConvention.Cdecl)]
-        static extern UInt32 adler32(UInt32 adler, int data, UInt32 length);
+        static extern UInt32 adler32(UInt32 adler, IntPtr data, UInt32 length);
 
 
         public uint Native_zlibCompileFlags() {
@@ -106,10 +105,10 @@ namespace DotZLib {
         public int Native_gzclose(IntPtr gzFile) {
             return gzclose(gzFile);
         }
-        public int Native_gzwrite(IntPtr gzFile, int data, int length) {
+        public int Native_gzwrite(IntPtr gzFile, IntPtr data, int length) {
             return gzwrite(gzFile, data, length);
         }
-        public int Native_gzread(IntPtr gzFile, int data, int length) {
+        public int Native_gzread(IntPtr gzFile, IntPtr data, int length) {
             return gzread(gzFile, data, length);
         }
         public int Native_gzgetc(IntPtr gzFile) {
@@ -148,10 +147,10 @@ namespace DotZLib {
             return deflateEnd(ref sz);
         }
 
-        public uint Native_crc32(uint crc, int data, uint length) {
+        public uint Native_crc32(uint crc, IntPtr data, uint length) {
             return crc32(crc, data, length);
         }
-        public uint Native_adler32(uint adler, int data, uint length) {
+        public uint Native_adler32(uint adler, IntPtr data, uint length) {
             return adler32(adler, data, length);
         }
     }

@@ -23,14 +23,14 @@ namespace DotZLib {
         static extern int gzclose(IntPtr gzFile);
 
         /// <summary>
-        /// As on iOS, data is a raw address passed as an int and must point to pinned memory of at
-        /// least length bytes.
+        /// As on iOS, data is a raw address and must point to pinned memory of at least length
+        /// bytes.
         /// </summary>
         [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern int gzwrite(IntPtr gzFile, int data, int length);
+        static extern int gzwrite(IntPtr gzFile, IntPtr data, int length);
 
         [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern int gzread(IntPtr gzFile, int data, int length);
+        static extern int gzread(IntPtr gzFile, IntPtr data, int length);
 
         [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
         static extern int gzgetc(IntPtr gzFile);
@@ -77,11 +77,11 @@ namespace DotZLib {
         // CRC
 
         [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern UInt32 crc32(UInt32 crc, int data, UInt32 length);
+        static extern UInt32 crc32(UInt32 crc, IntPtr data, UInt32 length);
 
         // adler32
         [DllImport("zlib1.dll", CallingConvention = CallingConvention.Cdecl)]
-        static extern UInt32 adler32(UInt32 adler, int data, UInt32 length);
+        static extern UInt32 adler32(UInt32 adler, IntPtr data, UInt32 length);
 
 
         public uint Native_zlibCompileFlags() {
@@ -97,10 +97,10 @@ namespace DotZLib {
         public int Native_gzclose(IntPtr gzFile) {
             return gzclose(gzFile);
         }
-        public int Native_gzwrite(IntPtr gzFile, int data, int length) {
+        public int Native_gzwrite(IntPtr gzFile, IntPtr data, int length) {
             return gzwrite(gzFile, data, length);
         }
-        public int Native_gzread(IntPtr gzFile, int data, int length) {
+        public int Native_gzread(IntPtr gzFile, IntPtr data, int length) {
             return gzread(gzFile, data, length);
         }
         public int Native_gzgetc(IntPtr gzFile) {
@@ -139,10 +139,10 @@ namespace DotZLib {
             return deflateEnd(ref sz);
         }
 
-        public uint Native_crc32(uint crc, int data, uint length) {
+        public uint Native_crc32(uint crc, IntPtr data, uint length) {
             return crc32(crc, data, length);
         }
-        public uint Native_adler32(uint adler, int data, uint length) {
+        public uint Native_adler32(uint adler, IntPtr data, uint length) {
             return adler32(adler, data, length);
         }
     }

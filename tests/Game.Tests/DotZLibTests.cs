@@ -1,19 +1,26 @@
+using System;
 using System.Runtime.InteropServices;
+using System.Text;
 using DotZLib;
 using Xunit;
 
 public class DotZLibTests
 {
     [Fact]
-    public void NativeBindingReachesZlibForVersionAndCompileFlags()
+    public void NativeBindingChecksumsAPinnedBuffer()
     {
         IZlibNative zlib = new ZlibNativeWin();
-
-        string version = Marshal.PtrToStringAnsi(zlib.Native_zlibVersion());
-        uint flags = zlib.Native_zlibCompileFlags();
-
-        Assert.StartsWith("1.", version);
-        Assert.Equal(1u, flags & 3u);          // uInt is 32 bits
-        Assert.Equal(2u, (flags >> 4) & 3u);   // pointers are 64 bits
+        byte[] data = Encoding.ASCII.GetBytes("123456789");
+        GCHandle pinned = GCHandle.Alloc(data, GCHandleType.Pinned);
+        try
+        {
+            IntPtr address = pinned.AddrOfPinnedObject();
+            Assert.Equal(0xCBF43926u, zlib.Native_crc32(0u, address, (uint)data.Length));
+            Assert.Equal(0x091E01DEu, zlib.Native_adler32(1u, address, (uint)data.Length));
+        }
+        finally
+        {
+            pinned.Free();
+        }
     }
 }
