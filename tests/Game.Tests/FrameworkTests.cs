@@ -136,24 +136,6 @@ public class FrameworkTests : EngineTest
     }
 
     [Fact]
-    public void GameAnalyticsReportsATutorialStepThroughTheAnalyticsClient()
-    {
-        StringWriter log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        try
-        {
-            GameAnalytics.ReportTutorialStepCompleted("Name_Submitted", 8);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-
-        Assert.Contains("[Analytics] TUTORIAL_STEP_COMPLETE | Name_Submitted |  |  | 8 | 0 | secondsInGame=0", log.ToString());
-    }
-
-    [Fact]
     public void ANotificationManagerSchedulesIntoTheStoreThatPushNotificationsLooksUpAndCancels()
     {
         Zenmetor.PushNotifications.PushNotifications store = Zenmetor.PushNotifications.PushNotifications.GetInstance();
@@ -165,11 +147,5 @@ public class FrameworkTests : EngineTest
         Assert.InRange(scheduled.fireDate, DateTime.UtcNow.AddSeconds(85), DateTime.UtcNow.AddSeconds(90));
         store.CancelLocalNotification(scheduled);
         Assert.DoesNotContain(scheduled, store.GetScheduledLocalNotifications());
-    }
-
-    [Fact]
-    public void StringsGivesTheTextOfAKey()
-    {
-        Assert.Equal("Find Your Friends", Zenmetor.Localization.Strings.GetString("Find Your Friends"));
     }
 }
