@@ -35,6 +35,7 @@ public class Configuration : Serializable<Configuration>
     [XmlElement("ProgressionDivisions")] public ProgressionDivisions ProgressionDivisions;
     [XmlElement("RewardPayoffTables")] public RewardPayoffTables RewardPayoffTables;
     [XmlElement("Sets")] public SetsData Sets;
+    [XmlElement("SoftCurrencyPacks")] public HardCurrencyPacks SoftCurrencyPacks;
     [XmlElement("SpecialtyPacks")] public SpecialtyPacks SpecialtyPacks;
     [XmlElement("TieredSpenderEvents")] public TieredSpenderEvents TieredSpenderEvents;
     [XmlElement("TutorialUserData")] public UserData TutorialUserData;

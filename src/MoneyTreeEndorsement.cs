@@ -17,10 +17,11 @@ public class MoneyTreeEndorsement
     public MoneyTreeEndorsementLevel[] Levels = new MoneyTreeEndorsementLevel[0];
 
     /// <summary>
-    /// The level with that number, or null.
+    /// The level with that number; past the top, the top level (null with no levels).
     /// </summary>
     public MoneyTreeEndorsementLevel GetEndorsementLevel(int level)
     {
-        return Array.Find(Levels, item => item.Level == level);
+        MoneyTreeEndorsementLevel found = Array.Find(Levels, item => item.Level == level);
+        return found != null || Levels.Length == 0 || level < Levels[Levels.Length - 1].Level ? found : Levels[Levels.Length - 1];
     }
 }

@@ -16,11 +16,12 @@ public class MoneyTreeStadium
     public MoneyTreeStadiumLevel[] Levels = new MoneyTreeStadiumLevel[0];
 
     /// <summary>
-    /// The level with that number, or null.
+    /// The level with that number; past the top, the top level (null with no levels).
     /// </summary>
     public MoneyTreeStadiumLevel GetStadiumLevel(int level)
     {
-        return Array.Find(Levels, item => item.Level == level);
+        MoneyTreeStadiumLevel found = Array.Find(Levels, item => item.Level == level);
+        return found != null || Levels.Length == 0 || level < Levels[Levels.Length - 1].Level ? found : Levels[Levels.Length - 1];
     }
 
     /// <summary>

@@ -784,6 +784,7 @@ public class ShellManager : MonoBehaviour
     {
         RewardData reward = new RewardData();
         reward.FreeAgentID = playerID;
+        reward.FreeAgentIDAwardedToLocalUser = playerID;
         ShowRewardsDialog(new RewardData[] { reward }, okAction, "PLAYER ACQUIRED!", null);
     }
 

@@ -61,8 +61,8 @@ public class UserMoneyTreeStadiumData
     }
 
     /// <summary>
-    /// Gold spent in the store counts toward the stadium's next level; false (nothing counted)
-    /// without a stadium or for no gold.
+    /// Gold spent in the store counts toward the stadium's next level, which it reaches once the
+    /// level's threshold is met; false (nothing counted) without a stadium or for no gold.
     /// </summary>
     public bool UpdateStadiumForHardCurrencySpent(int goldSpent)
     {
@@ -70,7 +70,10 @@ public class UserMoneyTreeStadiumData
         {
             return false;
         }
-        GoldSpentThisLevel += goldSpent;
+        if (GameActions.MoneyTreeActions.MoneyTreeStadiumCreditSpend(goldSpent, null))
+        {
+            GameActions.MoneyTreeActions.MoneyTreeStadiumUpgrade(null);
+        }
         return true;
     }
 }

@@ -4,8 +4,9 @@
 /// </summary>
 public enum UserSetsType
 {
-    Set,
     Predefined,
+    /// <summary>The sets menu's name for a predefined set.</summary>
+    Set = Predefined,
     DynamicRandom,
     DynamicFavourite
 }
