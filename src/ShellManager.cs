@@ -140,6 +140,7 @@ public class ShellManager : MonoBehaviour
             Instance = this;
         }
         numberOfLaunches++;
+        IAPManager.PurchaseCallback = OnIAPPurchase;
         _gameLoader = GetComponent<GameLoaderUtility>();
         if (_gameLoader == null)
         {
@@ -1080,6 +1081,68 @@ public class ShellManager : MonoBehaviour
     public void StartIAPTransaction(string productID)
     {
         IAPManager.StartTransaction(productID);
+    }
+
+    /// <summary>
+    /// A purchase the store reports: behind the in-progress popup its receipt is validated and
+    /// consumed on the server, the product is credited, the currencies are refreshed and the user
+    /// is told. A receipt unpaid or consumed before credits nothing.
+    /// </summary>
+    private static void OnIAPPurchase(string productID, string store, string receipt)
+    {
+        IAPPopupsManager.ShowIAPInProgressPopup(Strings.GetString("Completing your purchase..."));
+        Persistence.IAP.IAPValidate(store, receipt, (bool valid) =>
+        {
+            if (!valid)
+            {
+                OnIAPPurchaseEnded(false);
+                return;
+            }
+            Persistence.IAP.IAPConsume(store, receipt, (bool consumed) =>
+            {
+                if (!consumed)
+                {
+                    OnIAPPurchaseEnded(false);
+                    return;
+                }
+                CreditIAPProduct(productID, () => GameActions.UserActions.RefreshCurrencies(() => OnIAPPurchaseEnded(true)));
+            });
+        });
+    }
+
+    /// <summary>
+    /// Adds a currency pack's amount on the server, or awards a specialty pack's rewards.
+    /// </summary>
+    private static void CreditIAPProduct(string productID, Action done)
+    {
+        Configuration config = AppManager.Instance.Configuration;
+        CurrencyPack hard = config.HardCurrencyPacks.GetByID(productID);
+        CurrencyPack soft = config.SoftCurrencyPacks.GetByID(productID);
+        SpecialtyPack specialty = Array.Find(config.SpecialtyPacks.Items, pack => pack.AppleIAPProductID == productID);
+        if (hard != null || soft != null)
+        {
+            Persistence.Currency.UpdateUserCurrency(AppManager.Instance.UserData, hard != null ? ECurrencyType.HARD : ECurrencyType.SOFT,
+                hard != null ? hard.Amount : soft.Amount, (ResponseStatus status) => done());
+        }
+        else if (specialty != null)
+        {
+            GameActions.AwardActions.AwardRewardsWithSave(new List<RewardData>(specialty.Items), done);
+        }
+        else
+        {
+            done();
+        }
+    }
+
+    private static void OnIAPPurchaseEnded(bool success)
+    {
+        IAPPopupsManager.HideIAPInProgressPopup();
+        IAPPopupsManager.ShowIAPNotificationPopup(success ? Strings.GetString("Thank you! Your purchase is complete.")
+            : Strings.GetString("Your purchase could not be completed."));
+        if (success && Instance != null)
+        {
+            Instance.RefreshMenusAfterRewardAwarded();
+        }
     }
 
     public void PurchaseFranchiseSlot()

@@ -11,26 +11,27 @@ public class ActionsTests : ServerTest
 {
     NetworkPopupsManager network;
 
-    static GameObject DialogPrefab<T>(string name) where T : UIDialog
+    internal static GameObject DialogPrefab<T>(string name) where T : UIDialog
     {
         GameObject prefab = EngineHost.CreatePrefab(name);
         prefab.AddComponent<T>();
         return prefab;
     }
 
-    /// <summary>The popup managers of a menu scene, each woken with its dialog prefabs set.</summary>
-    void Popups()
+    /// <summary>The popup managers of a menu scene, each woken with its dialog prefabs set; the network one is returned.</summary>
+    internal static NetworkPopupsManager Popups()
     {
         GameObject prefab = EngineHost.CreatePrefab("NetworkPopups");
         NetworkPopupsManager manager = prefab.AddComponent<NetworkPopupsManager>();
         manager.dialogNetworkProgress = DialogPrefab<UIDialog>("DialogNetworkProgress");
         manager.dialogNetworkRetry = DialogPrefab<DialogOk>("DialogNetworkRetry");
         manager.dialogNetworkRestart = DialogPrefab<DialogOk>("DialogNetworkRestart");
-        network = ((GameObject)Object.Instantiate(prefab)).GetComponent<NetworkPopupsManager>();
+        NetworkPopupsManager network = ((GameObject)Object.Instantiate(prefab)).GetComponent<NetworkPopupsManager>();
 
         prefab = EngineHost.CreatePrefab("IAPPopups");
         prefab.AddComponent<IAPPopupsManager>().notEnoughCurrencyDialogPrefab = DialogPrefab<DialogNotEnoughCurrency>("DialogNotEnoughCurrency");
         Object.Instantiate(prefab);
+        return network;
     }
 
     /// <summary>The dialog of that prefab now open under the network popups manager.</summary>
@@ -45,7 +46,7 @@ public class ActionsTests : ServerTest
         UserData user = SignIn("device-A");
         ConsumablePack pack = App.Configuration.ConsumablePacks.Items[0];
         Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, pack.PriceCurrencyType, pack.GetPriceForUser() + 5, done));
-        Popups();
+        network = Popups();
 
         Assert.True(Await<bool>(done => StoreActions.PurchaseConsumable(pack, done)));
         Assert.Equal(5, user.HardCurrency);
@@ -68,7 +69,7 @@ public class ActionsTests : ServerTest
     {
         UserData user = SignIn("device-A");
         user.ConsumablesOwned.Add(App.Configuration.Consumables.FindByCategory("Audible"));
-        Popups();
+        network = Popups();
 
         GameServerManager.Instance.FailNextRequests = 1;
         bool played = false;

@@ -1,0 +1,139 @@
+using System.Collections.Generic;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The store and the economy as a user meets them in the menu scene: the store's rows, the pack
+/// popups, paid purchases, the dialogs that name what was bought, kits, packs, investments and sets.
+/// </summary>
+public class StoreTests : ServerTest
+{
+    /// <summary>A signed-in user with this much gold and cash on the server, and the menu scene's popups.</summary>
+    UserData Shop(long gold, long cash)
+    {
+        UserData user = SignIn("device-A");
+        App.StoreManager = new StoreManager();
+        Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, ECurrencyType.HARD, gold, done));
+        Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, ECurrencyType.SOFT, cash, done));
+        ActionsTests.Popups();
+        return user;
+    }
+
+    static T Prefab<T>(string name) where T : Component
+    {
+        return EngineHost.CreatePrefab(name).AddComponent<T>();
+    }
+
+    static T Child<T>(Component parent, string name) where T : Component
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return child.AddComponent<T>();
+    }
+
+    [Fact]
+    public void TheStoreListsEverySectionsConsumablesAndARowBuysItsPack()
+    {
+        UserData user = Shop(200, 0);
+        new GameObject("Shell").AddComponent<ShellManager>();
+        ConsumablesMenu menu = new GameObject("Store").AddComponent<ConsumablesMenu>();
+        menu.table = Child<UIVTable>(menu, "Table");
+        menu.draftPicksHeaderPrefab = Prefab<DraftPicksHeader>("Header").gameObject;
+        menu.consumablePrefab = Prefab<ConsumableItem>("Consumable").gameObject;
+        menu.consumablePrefab.GetComponent<ConsumableItem>().consumableNameLabel = Child<UILabel>(menu.consumablePrefab.transform, "Name");
+
+        menu.OnEnter();
+
+        List<string> rows = new List<string>();
+        for (int i = 0; i < menu.table.GetItemsCount(); i++)
+        {
+            GameObject row = menu.table.GetItemInstance(i);
+            rows.Add(row.GetComponent<ConsumableItem>() != null ? row.GetComponent<ConsumableItem>().consumableNameLabel.text : "header");
+        }
+        Assert.Equal(new[] { "header", "FRANCHISE PLAYER COIN", "header", "BONUS GAME", "header", "ENERGY BAR", "AUDIBLE" }, rows);
+
+        menu.table.GetItemInstance(3).GetComponent<ConsumableItem>().ClickAction1();
+        EngineHost.Run(5);
+        Assert.Equal(1, user.ConsumablesOwned.HowManyOwned("Bonus Game"));
+        Assert.Equal(195, user.HardCurrency);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheEnergyBarPopupOffersItsThreePacksToATeamWithNoBars()
+    {
+        UserData user = Shop(100, 0);
+        DialogBuyEnergyBar dialog = new GameObject("DialogBuyEnergyBar").AddComponent<DialogBuyEnergyBar>();
+        dialog.choice1Label = Child<UILabel>(dialog, "Choice1");
+        dialog.choice2Label = Child<UILabel>(dialog, "Choice2");
+        dialog.choice3Label = Child<UILabel>(dialog, "Choice3");
+        dialog.cost3Label = Child<UILabel>(dialog, "Cost3");
+
+        dialog.Setup("Energy Bar", null);
+        Assert.Equal(new[] { "1 Energy Bar", "3 Energy Bars", "10 Energy Bars" }, new[] { dialog.choice1Label.text, dialog.choice2Label.text, dialog.choice3Label.text });
+
+        dialog.Button3Action();
+        EngineHost.Run(5);
+        Assert.Equal(10, user.ConsumablesOwned.HowManyOwned("Energy Bar"));
+        Assert.Equal(100 - int.Parse(dialog.cost3Label.text), user.HardCurrency);
+    }
+
+    [Fact]
+    public void APaidStoreReceiptCreditsItsGoldOnceAndAnUnpaidOneNothing()
+    {
+        UserData user = Shop(0, 0);
+        IAPPopupsManager.Instance.dialogIAPInProgress = ActionsTests.DialogPrefab<DialogIAPInProgress>("DialogIAPInProgress");
+        IAPPopupsManager.Instance.dialogIAPNotification = ActionsTests.DialogPrefab<DialogOk>("DialogIAPNotification");
+        IAPPopupsManager.Instance.dialogIAPNotification.GetComponent<DialogOk>().textLabel = Child<UILabel>(IAPPopupsManager.Instance.dialogIAPNotification.transform, "Text");
+        new GameObject("Shell").AddComponent<ShellManager>();
+        CurrencyPack pack = App.Configuration.HardCurrencyPacks.Items[0];
+        List<string> told = new List<string>();
+
+        ShellManager.Instance.StartIAPTransaction(pack.AppleIAPProductID);
+        Assert.NotNull(Object.FindObjectOfType<DialogIAPInProgress>());
+        EngineHost.Run(10);
+        Assert.Equal(0, user.HardCurrency);
+
+        GameServerManager.Instance.MarkReceiptPaid(IAPManager.STORE, "receipt-1");
+        IAPManager.PurchaseCallback(pack.AppleIAPProductID, IAPManager.STORE, "receipt-1");
+        EngineHost.Run(10);
+        IAPManager.PurchaseCallback(pack.AppleIAPProductID, IAPManager.STORE, "receipt-1");
+        EngineHost.Run(10);
+
+        foreach (DialogOk notice in Object.FindObjectsOfType<DialogOk>())
+        {
+            told.Add(notice.textLabel.text);
+        }
+        Assert.Equal(pack.Amount, user.HardCurrency);
+        Assert.Equal(pack.Amount, SignIn("device-A").HardCurrency);
+        Assert.Equal(new[] { "Your purchase could not be completed.", "Thank you! Your purchase is complete.", "Your purchase could not be completed." }, told);
+        Assert.Null(Object.FindObjectOfType<DialogIAPInProgress>());
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ThePlayerAcquiredDialogNamesThePlayerAcquired()
+    {
+        UserData user = Shop(0, 0);
+        user.RosterData = App.Configuration.PlayoffRosters.getByRank(1).RosterData;
+        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
+        DialogRewardGeneric dialog = Prefab<DialogRewardGeneric>("DialogRewards");
+        dialog.NoReward = Child<Transform>(dialog, "NoReward").gameObject;
+        dialog.TwoRewardItem = Child<Transform>(dialog, "TwoRewards").gameObject;
+        dialog.prriThreeRewards = Child<PrimeRankedRewardItem>(dialog, "ThreeRewards");
+        dialog.ThreeRewardItem = dialog.prriThreeRewards.gameObject;
+        dialog.prriThreeRewards.RewardItems = new[] { Child<RewardItem>(dialog.prriThreeRewards, "Reward") };
+        dialog.prriThreeRewards.SingleRewardPlayerItem = Child<PlayerItem>(dialog.prriThreeRewards, "Player");
+        dialog.prriThreeRewards.SingleRewardPlayerItemRoot = dialog.prriThreeRewards.SingleRewardPlayerItem.gameObject;
+        dialog.prriThreeRewards.SingleRewardPlayerItem.NameLabel = Child<UILabel>(dialog.prriThreeRewards.SingleRewardPlayerItem, "Name");
+        shell.dialogRewardsPrefab = dialog.gameObject;
+        // The user now owns F3, just acquired: the dialog shows him, not another player.
+        user.InactivePlayers.PlayerIds.Add("F3");
+
+        shell.ShowDialogPlayerAcquired("F3", null);
+
+        PlayerData player = App.PlayerDataList.getByID("F3");
+        Assert.StartsWith(player.Firstname.ToUpper() + " " + player.Lastname.ToUpper(), Object.FindObjectOfType<DialogRewardGeneric>().prriThreeRewards.SingleRewardPlayerItem.NameLabel.text);
+    }
+}
