@@ -292,6 +292,7 @@ public class AppManager : MonoBehaviour
             UserData tutorial = Configuration.TutorialUserData;
             UserData.RosterData = RosterData.FromXML(tutorial.RosterData.ToXML());
             UserData.ActiveUniformID = tutorial.ActiveUniformID;
+            UserData.UniformsOwned.Items.Add(tutorial.ActiveUniformID);
             bool saved = false;
             while (!saved)
             {

@@ -30,6 +30,7 @@ public class ShellManager : MonoBehaviour
 
     public ShellMenu mainMenu;
     public ShellMenu teamMenu;
+    public ShellMenu teamStatusMenu;
     public ShellMenu competePrimeMenu;
     public ShellMenu competeLeaguesMenu;
     public ShellMenu competeTournamentsMenu;
@@ -96,6 +97,7 @@ public class ShellManager : MonoBehaviour
     public GameObject dialogSetsInfoPrefab;
     public GameObject dialogAboutPrefab;
     public GameObject dialogNewsPrefab;
+    public GameObject dialogUniformPurchasedPrefab;
 
     /// <summary>
     /// Seconds after an accepted click during which ProposeClick refuses clicks of no higher
@@ -214,7 +216,7 @@ public class ShellManager : MonoBehaviour
     private List<ShellMenu> AllMenus()
     {
         List<ShellMenu> menus = new List<ShellMenu>();
-        foreach (ShellMenu menu in new ShellMenu[] { mainMenu, teamMenu, competePrimeMenu, competeLeaguesMenu, competeTournamentsMenu,
+        foreach (ShellMenu menu in new ShellMenu[] { mainMenu, teamMenu, teamStatusMenu, competePrimeMenu, competeLeaguesMenu, competeTournamentsMenu,
             competeBlitzMenu, leadersScreen, storeMenu, freeAgentsMenu, statsGamesMenu, statsTeamMenu, statsBattersMenu, statsPitchersMenu,
             statsAchievementsMenu, settingsMenu, investmentsMenu, setsMenu, searchMenu, wishlistMenu, debugMenu })
         {
@@ -353,6 +355,14 @@ public class ShellManager : MonoBehaviour
         ShowMenu(teamMenu, "Team", null, 0);
     }
 
+    /// <summary>
+    /// The team's uniforms, to pick the one worn.
+    /// </summary>
+    public void TeamStatusPressed()
+    {
+        ShowMenu(teamStatusMenu, "Team", null, 0);
+    }
+
     public void CompetePressed()
     {
         CompetePrimePressed();
@@ -432,11 +442,11 @@ public class ShellManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The store, at tab tabIndex.
+    /// The uniforms for sale (the uniforms menu as the store shows it), at tab tabIndex.
     /// </summary>
     public void StoreUniformsPressed(int tabIndex)
     {
-        ShowMenu(storeMenu, "Store", null, tabIndex);
+        ShowMenu(teamStatusMenu, "Store", null, tabIndex);
     }
 
     /// <summary>
@@ -966,6 +976,16 @@ public class ShellManager : MonoBehaviour
         if (dialog != null)
         {
             dialog.Set(category);
+            dialog.Show();
+        }
+    }
+
+    public void ShowUniformPurchasedDialog(Uniform uniform)
+    {
+        DialogUniformPurchased dialog = CreateDialog<DialogUniformPurchased>(dialogUniformPurchasedPrefab);
+        if (dialog != null)
+        {
+            dialog.Set(uniform, null);
             dialog.Show();
         }
     }

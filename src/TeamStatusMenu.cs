@@ -40,6 +40,9 @@ public class TeamStatusMenu : ShellMenu {
 
     NetworkIndicator.SetActive(false);
 
+    // The team and the store show different uniforms, so the list is rebuilt on each entry.
+    Refresh();
+
     // Syncs labels and roots with the current selection on entry, before any change event fires.
     OnSelectionChanged();
   }
@@ -61,6 +64,14 @@ public class TeamStatusMenu : ShellMenu {
         AddUniformItem(uniform);
       }
     }
+    // In the store the uniforms not owned follow, for sale.
+    if (parent != null && parent.SectionName == "Store") {
+      foreach (Uniform uniform in AppManager.Instance.Configuration.Uniforms.Items) {
+        if (!AppManager.Instance.UserData.UniformsOwned.Items.Contains(uniform.ID)) {
+          AddUniformItem(uniform);
+        }
+      }
+    }
   }
   #endregion
 
@@ -73,8 +84,17 @@ public class TeamStatusMenu : ShellMenu {
       table.AddItem(uniformItemGO, column, uniform.ID);
       UniformItem uniformItem = uniformItemGO.GetComponent<UniformItem>();
       bool owned = AppManager.Instance.UserData.UniformsOwned.Items.Contains(uniform.ID);
-      uniformItem.Set(uniform, owned, null);
+      uniformItem.Set(uniform, owned, BuyUniform);
     }
+  }
+
+  private void BuyUniform(Uniform uniform) {
+    GameActions.StoreActions.BuyUniform(uniform, (bool success) => {
+      if (success) {
+        parent.ShowUniformPurchasedDialog(uniform);
+        Refresh();
+      }
+    });
   }
   #endregion
 

@@ -14,6 +14,9 @@ public class StoreTests : ServerTest
     {
         UserData user = SignIn("device-A");
         App.StoreManager = new StoreManager();
+        Zenmetor.SoundManager.SoundManager.Init();
+        App.GameSoundManager = new GameSoundManager();
+        App.GameSoundManager.Init();
         Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, ECurrencyType.HARD, gold, done));
         Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, ECurrencyType.SOFT, cash, done));
         ActionsTests.Popups();
@@ -135,5 +138,36 @@ public class StoreTests : ServerTest
 
         PlayerData player = App.PlayerDataList.getByID("F3");
         Assert.StartsWith(player.Firstname.ToUpper() + " " + player.Lastname.ToUpper(), Object.FindObjectOfType<DialogRewardGeneric>().prriThreeRewards.SingleRewardPlayerItem.NameLabel.text);
+    }
+
+    [Fact]
+    public void AUniformForSaleIsBoughtAndThenWorn()
+    {
+        UserData user = Shop(0, 1000);
+        user.UniformsOwned.Items.Add("Classic");
+        user.ActiveUniformID = "Classic";
+        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
+        TeamStatusMenu menu = new GameObject("Uniforms").AddComponent<TeamStatusMenu>();
+        menu.table = Child<UIXTable>(menu, "Table");
+        menu.NetworkIndicator = new GameObject("NetworkIndicator");
+        menu.uniformPrefab = Prefab<UniformItem>("Uniform").gameObject;
+        shell.teamStatusMenu = menu;
+        shell.dialogUniformPurchasedPrefab = ActionsTests.DialogPrefab<DialogUniformPurchased>("DialogUniformPurchased");
+        EngineHost.Step();
+
+        shell.StoreUniformsPressed(0);
+        EngineHost.Step();
+        Assert.Equal(2, menu.table.GetColumnsCount());
+        menu.table.GetComponentsInChildren<UniformItem>()[1].ClickAction();
+        EngineHost.Run(5);
+        Assert.Equal(new[] { "Classic", "Retro" }, user.UniformsOwned.Items);
+        Assert.Equal(0, user.SoftCurrency);
+        Assert.NotNull(Object.FindObjectOfType<DialogUniformPurchased>());
+
+        menu.table.SetSelection(1, 0, true);
+        menu.OnUniformClick();
+        EngineHost.Run(5);
+        Assert.Equal("Retro", SignIn("device-A").ActiveUniformID);
+        Assert.Empty(EngineHost.Exceptions);
     }
 }
