@@ -8,6 +8,7 @@ using System.Collections.Generic;
 public class FreeAgentsMenu : ShellMenu
 {
     public GameObject freeAgentPrefab;
+    public GameObject franchisePlayerPrefab;
     public UIXTable table;
 
     private PlayerData _playerDataToBuy;
@@ -47,6 +48,15 @@ public class FreeAgentsMenu : ShellMenu
 
 	private void AddFreeAgentItem(string playerId)
 	{
+		// A franchise player is hired here, in the row the team menu shows him in.
+		FranchisePlayer franchisePlayer = AppManager.Instance.Configuration.FranchisePlayers.GetByID(playerId);
+		if (franchisePlayer != null && franchisePlayerPrefab != null)
+		{
+			GameObject row = (GameObject)Instantiate(franchisePlayerPrefab);
+			row.GetComponent<FranchisePlayerItem>().Set(franchisePlayer);
+			table.AddItem(row, 0);
+			return;
+		}
 		GameObject go = (GameObject)Instantiate(freeAgentPrefab);
 		if (go != null)
 		{

@@ -170,4 +170,27 @@ public class StoreTests : ServerTest
         Assert.Equal("Retro", SignIn("device-A").ActiveUniformID);
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void AFranchisePlayerIsHiredFromThePlayersForSale()
+    {
+        UserData user = Shop(100, 0);
+        user.RosterData = App.Configuration.PlayoffRosters.getByRank(1).RosterData;
+        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
+        FreeAgentsMenu menu = new GameObject("FreeAgents").AddComponent<FreeAgentsMenu>();
+        menu.table = Child<UIXTable>(menu, "Table");
+        menu.freeAgentPrefab = Prefab<PlayerItem>("FreeAgent").gameObject;
+        menu.franchisePlayerPrefab = Prefab<FranchisePlayerItem>("FranchisePlayer").gameObject;
+        shell.freeAgentsMenu = menu;
+        EngineHost.Step();
+
+        shell.FranchisePressed();
+        FranchisePlayerItem row = menu.table.GetComponentInChildren<FranchisePlayerItem>();
+        row.SendMessage("BuyPressed");
+        EngineHost.Run(5);
+
+        Assert.Equal(App.Configuration.FranchisePlayers.GetByID("F1").Games, user.FranchiseRosterData.GetByID("F1").GamesLeft);
+        Assert.Equal(0, SignIn("device-A").HardCurrency);
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
