@@ -29,6 +29,8 @@ public class Configuration : Serializable<Configuration>
     [XmlElement("LoginStreakDays")] public LoginStreakDays LoginStreakDays;
     [XmlElement("MiscAppConfig")] public MiscAppConfig MiscAppConfig;
     [XmlElement("MoneyTree")] public MoneyTree MoneyTree;
+    [XmlElement("MultiDraft")] public MultiDraft MultiDraft;
+    [XmlElement("PlayerPack")] public PlayerPack PlayerPack;
     [XmlElement("PlayoffRosters")] public PlayoffRosters PlayoffRosters;
     [XmlElement("PrimeBoosts")] public PrimeBoosts PrimeBoosts;
     [XmlElement("PrimeEventsList")] public PrimeEventsList PrimeEventsList;

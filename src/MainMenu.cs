@@ -1185,6 +1185,63 @@ public class MainMenu : ShellMenu
         {
             RemoveSpecialtyPackItem();
         }
+
+        AddPackItems(ref currentListPosition);
+    }
+
+    /// <summary>
+    /// The configuration's player pack, and its multi draft until the user has bought it, follow
+    /// the other offers.
+    /// </summary>
+    private void AddPackItems(ref int currentListPosition)
+    {
+        PlayerPack playerPack = AppManager.Instance.Configuration.PlayerPack;
+        if (playerPack != null && AddPackItem(currentListPosition, PLAYER_PACK_ITEM_ID, playerPackPrefab))
+        {
+            _playerPackItemInstance = this.table.GetItemInstance(PLAYER_PACK_ITEM_ID).GetComponent<PlayerPackItem>();
+            _playerPackItemInstance.Set(playerPack);
+            currentListPosition++;
+        }
+        else
+        {
+            this.table.RemoveItem(PLAYER_PACK_ITEM_ID);
+        }
+
+        MultiDraft multiDraft = AppManager.Instance.Configuration.MultiDraft;
+        if (multiDraft != null && !AppManager.Instance.UserData.MiscUserData.MultiDraftPickPackPurchased && AddPackItem(currentListPosition, PLAYERS_PACK_ITEM_ID, playersPackPrefab))
+        {
+            this.table.GetItemInstance(PLAYERS_PACK_ITEM_ID).GetComponent<MultiDraftItem>().Set(multiDraft);
+            currentListPosition++;
+        }
+        else
+        {
+            this.table.RemoveItem(PLAYERS_PACK_ITEM_ID);
+        }
+    }
+
+    /// <summary>
+    /// Puts the row of that id at listPosition, made from prefab if it is not in the table yet;
+    /// false without a prefab.
+    /// </summary>
+    private bool AddPackItem(int listPosition, string id, GameObject prefab)
+    {
+        int currentTablePosition = 0;
+        if (this.table.Find(id, ref currentTablePosition))
+        {
+            if (currentTablePosition != listPosition)
+            {
+                this.table.InsertItem(this.table.RemoveItemKeepInstance(id), listPosition, id);
+            }
+            return true;
+        }
+        if (prefab == null)
+        {
+            return false;
+        }
+        GameObject itemInstance = (GameObject)GameObject.Instantiate(prefab);
+        this.table.InsertItem(itemInstance, listPosition, id);
+        ShellMenu.SetForwardEventsTarget(itemInstance, this.table.gameObject);
+        return true;
     }
 
     /// <summary>

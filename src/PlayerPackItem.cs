@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Zenmetor.Localization;
 
@@ -13,10 +14,18 @@ public class PlayerPackItem : MonoBehaviour
     public DraftPickNewItem[]   DraftPickItems;
     public UILabel[] ReplaceDescriptionLabel;
 
+    private PlayerPack _playerPack;
+    // What the pack gives as shown: the players and the draft picks in place of owned ones.
+    private List<PlayerData> _players = new List<PlayerData>();
+    private List<DraftPick> _draftPicks = new List<DraftPick>();
+
 	public void Set(PlayerPack playerPack)
 	{
         Configuration config = AppManager.Instance.Configuration;
         UserData userData = AppManager.Instance.UserData;
+        _playerPack = playerPack;
+        _players.Clear();
+        _draftPicks.Clear();
 
         // Extra players in the pack or extra UI rows are ignored. DraftPickItems and
         // ReplaceDescriptionLabel must be at least as long as this count.
@@ -30,6 +39,7 @@ public class PlayerPackItem : MonoBehaviour
                 // draft pick.
                 if (string.IsNullOrEmpty(playerPack.Players[i].ReplacementPlayerID) || userData.IsPlayerOwned(playerPack.Players[i].ReplacementPlayerID, false))
                 {
+                    _draftPicks.Add(config.GetDraftPick(playerPack.Players[i].DraftPickID));
                     if (PlayerItems[i] != null)
                     {
                         PlayerItems[i].gameObject.SetActive(false);
@@ -64,6 +74,7 @@ public class PlayerPackItem : MonoBehaviour
                         PlayerItems[i].gameObject.SetActive(true);
                         PlayerItems[i].Set(playerPack.Players[i].ReplacementPlayerID, EPlayerPosition.None);
                     }
+                    _players.Add(AppManager.Instance.PlayerDataList.getByID(playerPack.Players[i].ReplacementPlayerID));
                     if (DraftPickItems[i] != null)
                     {
                         DraftPickItems[i].gameObject.SetActive(false);
@@ -77,6 +88,7 @@ public class PlayerPackItem : MonoBehaviour
                     PlayerItems[i].gameObject.SetActive(true);
                     PlayerItems[i].Set(playerPack.Players[i].PlayerID, EPlayerPosition.None);
                 }
+                _players.Add(AppManager.Instance.PlayerDataList.getByID(playerPack.Players[i].PlayerID));
                 if (DraftPickItems[i] != null)
                 {
                     DraftPickItems[i].gameObject.SetActive(false);
@@ -93,4 +105,18 @@ public class PlayerPackItem : MonoBehaviour
 			PriceHCLabel.text = playerPack.GetHardCurrencyPriceForUser().ToString();
 		}
 	}
+
+    /// <summary>
+    /// Buys the pack as shown, for its gold price; the menus then show the new players.
+    /// </summary>
+    public void ClickAction()
+    {
+        GameActions.StoreActions.PurchasePlayerPack(_players, _draftPicks, null, 0, _playerPack.GetHardCurrencyPriceForUser(), (bool success) =>
+        {
+            if (success)
+            {
+                ShellManager.Instance.UpdateMenusAfterPlayerBought();
+            }
+        });
+    }
 }

@@ -193,4 +193,52 @@ public class StoreTests : ServerTest
         Assert.Equal(0, SignIn("device-A").HardCurrency);
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void TheGamesListsPlayerPackAndMultiDraftAreBought()
+    {
+        UserData user = Shop(400, 0);
+        user.RosterData = RosterData.FromXML(App.Configuration.PlayoffRosters.getByRank(1).RosterData.ToXML());
+        user.MiscUserData.HasTriedTutorial = true;
+        user.UserStatData.OverallLosses = 3;
+        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
+        MainMenu menu = new GameObject("MainMenu").AddComponent<MainMenu>();
+        shell.mainMenu = menu;
+        menu.table = Child<UIVTable>(menu, "Table");
+        menu.TurnHeader = Prefab<TurnHeader>("TurnHeader").gameObject;
+        menu.startGameButton = new GameObject("StartGame");
+        PlayerPackItem packRow = Prefab<PlayerPackItem>("PlayerPack");
+        packRow.PlayerItems = new[] { Child<PlayerItem>(packRow, "Player1"), Child<PlayerItem>(packRow, "Player2") };
+        packRow.DraftPickItems = new[] { Child<DraftPickNewItem>(packRow, "Pick1"), Child<DraftPickNewItem>(packRow, "Pick2") };
+        packRow.ReplaceDescriptionLabel = new UILabel[2];
+        menu.playerPackPrefab = packRow.gameObject;
+        menu.playersPackPrefab = Prefab<MultiDraftItem>("MultiDraft").gameObject;
+        menu.playersPackPrefab.GetComponent<MultiDraftItem>().draftIcons = new GameObject[0];
+        // The games list's other rows, blank.
+        foreach (System.Reflection.FieldInfo field in typeof(MainMenu).GetFields())
+        {
+            if (field.FieldType == typeof(GameObject) && field.GetValue(menu) == null)
+            {
+                field.SetValue(menu, EngineHost.CreatePrefab(field.Name));
+            }
+        }
+        App.ABTestManager = new ABTestManager();
+        App.ABTestManager.Init();
+
+        EngineHost.Step();
+        menu.table.GetComponentInChildren<PlayerPackItem>().ClickAction();
+        EngineHost.Run(5);
+        // F2 is to be had; A1 and his replacement are on the team, so a second round pick comes instead.
+        Assert.True(user.IsPlayerInactive("F2"));
+        Assert.Equal(1, user.DraftPicksOwned.Ownes("SecondRoundDraftPick"));
+        Assert.Equal(320, user.HardCurrency);
+
+        menu.table.GetComponentInChildren<MultiDraftItem>().ClickAction();
+        EngineHost.Run(5);
+        Assert.True(user.MiscUserData.MultiDraftPickPackPurchased);
+        Assert.Equal(6, user.InactivePlayers.PlayerIds.Count);
+        Assert.Equal(120, SignIn("device-A").HardCurrency);
+        Assert.Null(menu.table.GetItemInstance("PLAYERS_PACK_ITEM"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
