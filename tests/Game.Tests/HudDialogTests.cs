@@ -8,11 +8,11 @@ using Xunit;
 public class HudDialogTests : EngineTest
 {
     /// <summary>
-    /// A dialog made as its prefab is: every UILabel, UISprite, GameObject and TeamLogoItem field
+    /// A dialog made as its prefab is: every UILabel, UISprite, GameObject, PlayerItem and TeamLogoItem field
     /// is a child named after the field (a helmet's parts under it), and buttons are UIButtonMessages
     /// on children named after their handler. The clone is returned.
     /// </summary>
-    static T Prefab<T>(params string[] buttons) where T : MonoBehaviour
+    internal static T Prefab<T>(params string[] buttons) where T : MonoBehaviour
     {
         GameObject prefab = EngineHost.CreatePrefab(typeof(T).Name);
         Wire(prefab.AddComponent<T>(), prefab);
@@ -32,7 +32,7 @@ public class HudDialogTests : EngineTest
             Type type = field.FieldType;
             if (type == typeof(GameObject))
                 field.SetValue(script, Child(root, field.Name));
-            else if (type == typeof(UILabel) || type == typeof(UISprite) || type == typeof(TeamLogoItem))
+            else if (type == typeof(UILabel) || type == typeof(UISprite) || type == typeof(PlayerItem) || type == typeof(TeamLogoItem))
             {
                 Component part = Child(root, field.Name).AddComponent(type);
                 field.SetValue(script, part);

@@ -241,4 +241,59 @@ public class StoreTests : ServerTest
         Assert.Null(menu.table.GetItemInstance("PLAYERS_PACK_ITEM"));
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void AnEndorsementRowShowsItsOfferAndSpentGoldRaisesTheStadium()
+    {
+        UserData user = Shop(200, 0);
+        EndorsementsMainItem row = HudDialogTests.Prefab<EndorsementsMainItem>();
+        row.Set(App.Configuration.MoneyTree.MoneyTreeEndorsements.GetMoneyTreeEndorsementByID("Shoes"), true);
+        Assert.Equal("1", row.LevelLabelProxy.text);
+        Assert.True(row.BuyButton.activeSelf);
+        // Its one level is the top: no next level to unlock.
+        Assert.False(row.UnlockNextInfoGroup.activeSelf);
+
+        user.UserMoneyTreeData.UserMoneyTreeStadiumData.OnUpgrade("1", 1, 0);
+        ConsumablePack coin = App.Configuration.ConsumablePacks.Items.Find(pack => pack.Category == "Franchise Player Coin");
+        Assert.True(Await<bool>(done => GameActions.StoreActions.PurchaseConsumable(coin, done)));
+        Assert.Equal(1, user.UserMoneyTreeData.UserMoneyTreeStadiumData.StadiumLevel);
+        Assert.True(Await<bool>(done => GameActions.StoreActions.PurchaseConsumable(coin, done)));
+        EngineHost.Run(5);
+
+        UserMoneyTreeStadiumData stadium = SignIn("device-A").UserMoneyTreeData.UserMoneyTreeStadiumData;
+        Assert.Equal(2, stadium.StadiumLevel);
+        Assert.Equal(0, stadium.GoldSpentThisLevel);
+        Assert.True(stadium.ShowStadiumUpgrade);
+    }
+
+    [Fact]
+    public void APredefinedSetIsListedAndTradedForItsPlayer()
+    {
+        UserData user = Shop(0, 0);
+        user.RosterData = RosterData.FromXML(App.Configuration.PlayoffRosters.getByRank(0).RosterData.ToXML());
+        user.InactivePlayers.PlayerIds.AddRange(new[] { "F2", "F4", "A1" });
+        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
+        SetsMenu menu = new GameObject("Sets").AddComponent<SetsMenu>();
+        menu.table = Child<UIVTable>(menu, "Table");
+        menu.SetsHeaderPrefab = EngineHost.CreatePrefab("SetsHeader");
+        menu.SetsInfoHeaderPrefab = EngineHost.CreatePrefab("SetsInfoHeader");
+        menu.SetItemPrefab = HudDialogTests.Prefab<SetItem>().gameObject;
+        menu.tradeNewItemPrefab = HudDialogTests.Prefab<TradeNewItem>().gameObject;
+        shell.setsMenu = menu;
+        EngineHost.Step();
+
+        shell.SetsPressed();
+        EngineHost.Run(5);
+        // Every set is listed, the predefined one (F3's) first.
+        SetItem[] rows = menu.table.GetComponentsInChildren<SetItem>();
+        Assert.Equal(user.ActiveSetsData.UserSets.Count, rows.Length);
+        Assert.Equal(UserSetsType.Predefined, user.ActiveSetsData.UserSets[0].SetsType);
+        rows[0].SendMessage("TradeAction");
+        EngineHost.Run(5);
+
+        UserData stored = SignIn("device-A");
+        Assert.True(stored.IsPlayerOwned("F3"));
+        Assert.False(stored.IsPlayerOwned("F2") || stored.IsPlayerOwned("F4") || stored.IsPlayerOwned("A1"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
