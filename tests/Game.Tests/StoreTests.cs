@@ -83,6 +83,21 @@ public class StoreTests : ServerTest
     }
 
     [Fact]
+    public void TheCashPopupListsTheCashPacks()
+    {
+        Shop(0, 0);
+        DialogPurchaseCurrency dialog = HudDialogTests.Prefab<DialogPurchaseCurrency>();
+        dialog.Table = Child<UIVTable>(dialog, "Table");
+        dialog.SoftCurrencyItemPrefab.AddComponent<BuySoftCurrencyItem>().QuantityLabel = Child<UILabel>(dialog.SoftCurrencyItemPrefab.transform, "Quantity");
+
+        dialog.Setup(EDialogPurchaseCurrencyMode.SoftCurrencyMode, false);
+
+        Assert.Equal(App.Configuration.SoftCurrencyPacks.Items.Count, dialog.Table.GetItemsCount());
+        BuySoftCurrencyItem row = dialog.Table.GetItemInstance(0).GetComponent<BuySoftCurrencyItem>();
+        Assert.Equal(App.Configuration.SoftCurrencyPacks.Items[0].Amount.ToString(), row.QuantityLabel.text);
+    }
+
+    [Fact]
     public void APaidStoreReceiptCreditsItsGoldOnceAndAnUnpaidOneNothing()
     {
         UserData user = Shop(0, 0);
