@@ -311,4 +311,28 @@ public class StoreTests : ServerTest
         Assert.False(stored.IsPlayerOwned("F2") || stored.IsPlayerOwned("F4") || stored.IsPlayerOwned("A1"));
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void ATournamentIsListedAndJoinedWithComputerTeamsWhenNoPlayerWaits()
+    {
+        UserData user = Shop(0, 200);
+        user.RosterData = RosterData.FromXML(App.Configuration.PlayoffRosters.getByRank(0).RosterData.ToXML());
+        new GameObject("Shell").AddComponent<ShellManager>();
+        CompeteTournamentsMenu menu = new GameObject("Tournaments").AddComponent<CompeteTournamentsMenu>();
+        menu.table = Child<UIVTable>(menu, "Table");
+        menu.TurnHeaderPrefab = Prefab<TurnHeader>("TurnHeader").gameObject;
+        menu.SinglePlayerTournametItemPrefab = HudDialogTests.Prefab<SinglePlayerTournamentItem>().gameObject;
+        menu.TournamentStandingsItemPrefab = HudDialogTests.Prefab<TournamentStandingsItem>().gameObject;
+
+        menu.Init();
+        SinglePlayerTournamentItem row = menu.table.GetComponentInChildren<SinglePlayerTournamentItem>();
+        Assert.NotNull(row);
+        row.JoinAction();
+        EngineHost.Run(10);
+
+        Assert.Equal("Rookie", user.BracketTournamentData.BracketTournamentId);
+        Assert.Equal(0, SignIn("device-A").SoftCurrency);
+        Assert.Null(Object.FindObjectOfType<DialogOk>());
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
