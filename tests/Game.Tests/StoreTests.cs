@@ -268,6 +268,12 @@ public class StoreTests : ServerTest
         // Its one level is the top: no next level to unlock.
         Assert.False(row.UnlockNextInfoGroup.activeSelf);
 
+        // With no stadium the stadium row offers the configured one.
+        StadiumMainItem stadiumRow = HudDialogTests.Prefab<StadiumMainItem>();
+        stadiumRow.BuyStadiumState.AddComponent<BuyStadiumState>();
+        stadiumRow.Set();
+        Assert.True(stadiumRow.BuyStadiumState.activeSelf);
+
         user.UserMoneyTreeData.UserMoneyTreeStadiumData.OnUpgrade("1", 1, 0);
         ConsumablePack coin = App.Configuration.ConsumablePacks.Items.Find(pack => pack.Category == "Franchise Player Coin");
         Assert.True(Await<bool>(done => GameActions.StoreActions.PurchaseConsumable(coin, done)));
