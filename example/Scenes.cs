@@ -83,7 +83,7 @@ public static class Scenes
     /// <summary>
     /// The network popups manager of a scene, with the progress, retry and restart dialogs it shows.
     /// </summary>
-    static void NetworkPopups()
+    public static void NetworkPopups()
     {
         NetworkPopupsManager network = new GameObject("NetworkPopupsManager").AddComponent<NetworkPopupsManager>();
         network.dialogNetworkProgress = Prefab("DialogNetworkProgress", typeof(UIDialog));
@@ -95,7 +95,7 @@ public static class Scenes
     /// The store popups manager of a scene, with the currency, energy bar, purchase progress,
     /// notification, free stuff and rewards dialogs it shows.
     /// </summary>
-    static void IAPPopups()
+    public static void IAPPopups()
     {
         IAPPopupsManager iap = new GameObject("IAPPopupsManager").AddComponent<IAPPopupsManager>();
         iap.notEnoughCurrencyDialogPrefab = Prefab("DialogNotEnoughCurrency", typeof(DialogNotEnoughCurrency));

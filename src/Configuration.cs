@@ -29,12 +29,15 @@ public class Configuration : Serializable<Configuration>
     [XmlElement("LoginStreakDays")] public LoginStreakDays LoginStreakDays;
     [XmlElement("MiscAppConfig")] public MiscAppConfig MiscAppConfig;
     [XmlElement("MoneyTree")] public MoneyTree MoneyTree;
+    [XmlElement("MultiDraft")] public MultiDraft MultiDraft;
+    [XmlElement("PlayerPack")] public PlayerPack PlayerPack;
     [XmlElement("PlayoffRosters")] public PlayoffRosters PlayoffRosters;
     [XmlElement("PrimeBoosts")] public PrimeBoosts PrimeBoosts;
     [XmlElement("PrimeEventsList")] public PrimeEventsList PrimeEventsList;
     [XmlElement("ProgressionDivisions")] public ProgressionDivisions ProgressionDivisions;
     [XmlElement("RewardPayoffTables")] public RewardPayoffTables RewardPayoffTables;
     [XmlElement("Sets")] public SetsData Sets;
+    [XmlElement("SoftCurrencyPacks")] public HardCurrencyPacks SoftCurrencyPacks;
     [XmlElement("SpecialtyPacks")] public SpecialtyPacks SpecialtyPacks;
     [XmlElement("TieredSpenderEvents")] public TieredSpenderEvents TieredSpenderEvents;
     [XmlElement("TutorialUserData")] public UserData TutorialUserData;

@@ -30,6 +30,7 @@ public class ShellManager : MonoBehaviour
 
     public ShellMenu mainMenu;
     public ShellMenu teamMenu;
+    public ShellMenu teamStatusMenu;
     public ShellMenu competePrimeMenu;
     public ShellMenu competeLeaguesMenu;
     public ShellMenu competeTournamentsMenu;
@@ -101,6 +102,7 @@ public class ShellManager : MonoBehaviour
     public GameObject dialogSetsInfoPrefab;
     public GameObject dialogAboutPrefab;
     public GameObject dialogNewsPrefab;
+    public GameObject dialogUniformPurchasedPrefab;
 
     /// <summary>
     /// Seconds after an accepted click during which ProposeClick refuses clicks of no higher
@@ -145,6 +147,7 @@ public class ShellManager : MonoBehaviour
             Instance = this;
         }
         numberOfLaunches++;
+        IAPManager.PurchaseCallback = OnIAPPurchase;
         _gameLoader = GetComponent<GameLoaderUtility>();
         if (_gameLoader == null)
         {
@@ -221,7 +224,7 @@ public class ShellManager : MonoBehaviour
     private List<ShellMenu> AllMenus()
     {
         List<ShellMenu> menus = new List<ShellMenu>();
-        foreach (ShellMenu menu in new ShellMenu[] { mainMenu, teamMenu, competePrimeMenu, competeLeaguesMenu, competeTournamentsMenu,
+        foreach (ShellMenu menu in new ShellMenu[] { mainMenu, teamMenu, teamStatusMenu, competePrimeMenu, competeLeaguesMenu, competeTournamentsMenu,
             competeBlitzMenu, leadersScreen, storeMenu, freeAgentsMenu, statsGamesMenu, statsTeamMenu, statsBattersMenu, statsPitchersMenu,
             statsAchievementsMenu, settingsMenu, investmentsMenu, setsMenu, searchMenu, wishlistMenu, debugMenu })
         {
@@ -360,6 +363,14 @@ public class ShellManager : MonoBehaviour
         ShowMenu(teamMenu, "Team", null, 0);
     }
 
+    /// <summary>
+    /// The team's uniforms, to pick the one worn.
+    /// </summary>
+    public void TeamStatusPressed()
+    {
+        ShowMenu(teamStatusMenu, "Team", null, 0);
+    }
+
     public void CompetePressed()
     {
         CompetePrimePressed();
@@ -439,11 +450,11 @@ public class ShellManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The store, at tab tabIndex.
+    /// The uniforms for sale (the uniforms menu as the store shows it), at tab tabIndex.
     /// </summary>
     public void StoreUniformsPressed(int tabIndex)
     {
-        ShowMenu(storeMenu, "Store", null, tabIndex);
+        ShowMenu(teamStatusMenu, "Store", null, tabIndex);
     }
 
     /// <summary>
@@ -792,6 +803,7 @@ public class ShellManager : MonoBehaviour
     {
         RewardData reward = new RewardData();
         reward.FreeAgentID = playerID;
+        reward.FreeAgentIDAwardedToLocalUser = playerID;
         ShowRewardsDialog(new RewardData[] { reward }, okAction, "PLAYER ACQUIRED!", null);
     }
 
@@ -985,6 +997,16 @@ public class ShellManager : MonoBehaviour
         if (dialog != null)
         {
             dialog.Set(category);
+            dialog.Show();
+        }
+    }
+
+    public void ShowUniformPurchasedDialog(Uniform uniform)
+    {
+        DialogUniformPurchased dialog = CreateDialog<DialogUniformPurchased>(dialogUniformPurchasedPrefab);
+        if (dialog != null)
+        {
+            dialog.Set(uniform, null);
             dialog.Show();
         }
     }
@@ -1188,6 +1210,68 @@ public class ShellManager : MonoBehaviour
     public void StartIAPTransaction(string productID)
     {
         IAPManager.StartTransaction(productID);
+    }
+
+    /// <summary>
+    /// A purchase the store reports: behind the in-progress popup its receipt is validated and
+    /// consumed on the server, the product is credited, the currencies are refreshed and the user
+    /// is told. A receipt unpaid or consumed before credits nothing.
+    /// </summary>
+    private static void OnIAPPurchase(string productID, string store, string receipt)
+    {
+        IAPPopupsManager.ShowIAPInProgressPopup(Strings.GetString("Completing your purchase..."));
+        Persistence.IAP.IAPValidate(store, receipt, (bool valid) =>
+        {
+            if (!valid)
+            {
+                OnIAPPurchaseEnded(false);
+                return;
+            }
+            Persistence.IAP.IAPConsume(store, receipt, (bool consumed) =>
+            {
+                if (!consumed)
+                {
+                    OnIAPPurchaseEnded(false);
+                    return;
+                }
+                CreditIAPProduct(productID, () => GameActions.UserActions.RefreshCurrencies(() => OnIAPPurchaseEnded(true)));
+            });
+        });
+    }
+
+    /// <summary>
+    /// Adds a currency pack's amount on the server, or awards a specialty pack's rewards.
+    /// </summary>
+    private static void CreditIAPProduct(string productID, Action done)
+    {
+        Configuration config = AppManager.Instance.Configuration;
+        CurrencyPack hard = config.HardCurrencyPacks.GetByID(productID);
+        CurrencyPack soft = config.SoftCurrencyPacks.GetByID(productID);
+        SpecialtyPack specialty = Array.Find(config.SpecialtyPacks.Items, pack => pack.AppleIAPProductID == productID);
+        if (hard != null || soft != null)
+        {
+            Persistence.Currency.UpdateUserCurrency(AppManager.Instance.UserData, hard != null ? ECurrencyType.HARD : ECurrencyType.SOFT,
+                hard != null ? hard.Amount : soft.Amount, (ResponseStatus status) => done());
+        }
+        else if (specialty != null)
+        {
+            GameActions.AwardActions.AwardRewardsWithSave(new List<RewardData>(specialty.Items), done);
+        }
+        else
+        {
+            done();
+        }
+    }
+
+    private static void OnIAPPurchaseEnded(bool success)
+    {
+        IAPPopupsManager.HideIAPInProgressPopup();
+        IAPPopupsManager.ShowIAPNotificationPopup(success ? Strings.GetString("Thank you! Your purchase is complete.")
+            : Strings.GetString("Your purchase could not be completed."));
+        if (success && Instance != null)
+        {
+            Instance.RefreshMenusAfterRewardAwarded();
+        }
     }
 
     public void PurchaseFranchiseSlot()

@@ -60,10 +60,12 @@ public class UIVTable : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts item into the list at index (0 is the top) under id.
+    /// Puts item into the list at index (0 is the top) under id; an index past the end puts it
+    /// last (a row moved down has left its old place).
     /// </summary>
     public void InsertItem(GameObject item, int index, string id)
     {
+        index = Mathf.Min(index, _items.Count);
         _items.Insert(index, item);
         _ids.Insert(index, id);
         item.transform.parent = transform;

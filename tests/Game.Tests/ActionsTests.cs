@@ -10,13 +10,20 @@ public class ActionsTests : ServerTest
 {
     NetworkPopupsManager network;
 
-    /// <summary>The menu scene of the example, with its popup managers.</summary>
-    void Popups()
+    /// <summary>A dialog prefab with its component.</summary>
+    internal static GameObject DialogPrefab<T>(string name) where T : UIDialog
     {
-        Scenes.Register();
-        Application.LoadLevel("MainMenu");
-        EngineHost.Step();
-        network = NetworkPopupsManager.Instance;
+        GameObject prefab = EngineHost.CreatePrefab(name);
+        prefab.AddComponent<T>();
+        return prefab;
+    }
+
+    /// <summary>The popup managers of the example's menu scene; the network one is returned.</summary>
+    internal static NetworkPopupsManager Popups()
+    {
+        Scenes.NetworkPopups();
+        Scenes.IAPPopups();
+        return NetworkPopupsManager.Instance;
     }
 
     /// <summary>The dialog of that prefab now open under the network popups manager.</summary>
@@ -31,7 +38,7 @@ public class ActionsTests : ServerTest
         UserData user = SignIn("device-A");
         ConsumablePack pack = App.Configuration.ConsumablePacks.Items[0];
         Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, pack.PriceCurrencyType, pack.GetPriceForUser() + 5, done));
-        Popups();
+        network = Popups();
 
         Assert.True(Await<bool>(done => StoreActions.PurchaseConsumable(pack, done)));
         Assert.Equal(5, user.HardCurrency);
@@ -54,7 +61,7 @@ public class ActionsTests : ServerTest
     {
         UserData user = SignIn("device-A");
         user.ConsumablesOwned.Add(App.Configuration.Consumables.FindByCategory("Audible"));
-        Popups();
+        network = Popups();
 
         GameServerManager.Instance.FailNextRequests = 1;
         bool played = false;

@@ -1,0 +1,343 @@
+using System.Collections.Generic;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The store and the economy as a user meets them in the menu scene: the store's rows, the pack
+/// popups, paid purchases, the dialogs that name what was bought, kits, packs, investments and sets.
+/// </summary>
+public class StoreTests : ServerTest
+{
+    /// <summary>A signed-in user with this much gold and cash on the server, and the menu scene's popups.</summary>
+    UserData Shop(long gold, long cash)
+    {
+        UserData user = SignIn("device-A");
+        App.StoreManager = new StoreManager();
+        Zenmetor.SoundManager.SoundManager.Init();
+        App.GameSoundManager = new GameSoundManager();
+        App.GameSoundManager.Init();
+        Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, ECurrencyType.HARD, gold, done));
+        Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, ECurrencyType.SOFT, cash, done));
+        ActionsTests.Popups();
+        return user;
+    }
+
+    static T Prefab<T>(string name) where T : Component
+    {
+        return EngineHost.CreatePrefab(name).AddComponent<T>();
+    }
+
+    static T Child<T>(Component parent, string name) where T : Component
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return child.AddComponent<T>();
+    }
+
+    [Fact]
+    public void TheStoreListsEverySectionsConsumablesAndARowBuysItsPack()
+    {
+        UserData user = Shop(200, 0);
+        ConsumablesMenu menu = new GameObject("Store").AddComponent<ConsumablesMenu>();
+        menu.parent = new GameObject("Shell").AddComponent<ShellManager>();
+        menu.table = Child<UIVTable>(menu, "Table");
+        menu.draftPicksHeaderPrefab = Prefab<DraftPicksHeader>("Header").gameObject;
+        menu.consumablePrefab = Prefab<ConsumableItem>("Consumable").gameObject;
+        menu.consumablePrefab.GetComponent<ConsumableItem>().consumableNameLabel = Child<UILabel>(menu.consumablePrefab.transform, "Name");
+
+        menu.OnEnter();
+
+        List<string> rows = new List<string>();
+        for (int i = 0; i < menu.table.GetItemsCount(); i++)
+        {
+            GameObject row = menu.table.GetItemInstance(i);
+            rows.Add(row.GetComponent<ConsumableItem>() != null ? row.GetComponent<ConsumableItem>().consumableNameLabel.text : "header");
+        }
+        Assert.Equal(new[] { "header", "FRANCHISE PLAYER COIN", "header", "BONUS GAME", "header", "ENERGY BAR", "AUDIBLE" }, rows);
+
+        menu.table.GetItemInstance(3).GetComponent<ConsumableItem>().ClickAction1();
+        EngineHost.Run(5);
+        Assert.Equal(1, user.ConsumablesOwned.HowManyOwned("Bonus Game"));
+        Assert.Equal(195, user.HardCurrency);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheEnergyBarPopupOffersItsThreePacksToATeamWithNoBars()
+    {
+        UserData user = Shop(100, 0);
+        DialogBuyEnergyBar dialog = new GameObject("DialogBuyEnergyBar").AddComponent<DialogBuyEnergyBar>();
+        dialog.choice1Label = Child<UILabel>(dialog, "Choice1");
+        dialog.choice2Label = Child<UILabel>(dialog, "Choice2");
+        dialog.choice3Label = Child<UILabel>(dialog, "Choice3");
+        dialog.cost3Label = Child<UILabel>(dialog, "Cost3");
+
+        dialog.Setup("Energy Bar", null);
+        Assert.Equal(new[] { "1 Energy Bar", "3 Energy Bars", "10 Energy Bars" }, new[] { dialog.choice1Label.text, dialog.choice2Label.text, dialog.choice3Label.text });
+
+        dialog.Button3Action();
+        EngineHost.Run(5);
+        Assert.Equal(10, user.ConsumablesOwned.HowManyOwned("Energy Bar"));
+        Assert.Equal(100 - int.Parse(dialog.cost3Label.text), user.HardCurrency);
+    }
+
+    [Fact]
+    public void TheCashPopupListsTheCashPacks()
+    {
+        Shop(0, 0);
+        DialogPurchaseCurrency dialog = HudDialogTests.Prefab<DialogPurchaseCurrency>();
+        dialog.Table = Child<UIVTable>(dialog, "Table");
+        dialog.SoftCurrencyItemPrefab.AddComponent<BuySoftCurrencyItem>().QuantityLabel = Child<UILabel>(dialog.SoftCurrencyItemPrefab.transform, "Quantity");
+
+        dialog.Setup(EDialogPurchaseCurrencyMode.SoftCurrencyMode, false);
+
+        Assert.Equal(App.Configuration.SoftCurrencyPacks.Items.Count, dialog.Table.GetItemsCount());
+        BuySoftCurrencyItem row = dialog.Table.GetItemInstance(0).GetComponent<BuySoftCurrencyItem>();
+        Assert.Equal(App.Configuration.SoftCurrencyPacks.Items[0].Amount.ToString(), row.QuantityLabel.text);
+    }
+
+    [Fact]
+    public void APaidStoreReceiptCreditsItsGoldOnceAndAnUnpaidOneNothing()
+    {
+        UserData user = Shop(0, 0);
+        new GameObject("Shell").AddComponent<ShellManager>();
+        CurrencyPack pack = App.Configuration.HardCurrencyPacks.Items[0];
+        List<string> told = new List<string>();
+
+        ShellManager.Instance.StartIAPTransaction(pack.AppleIAPProductID);
+        Assert.NotNull(Object.FindObjectOfType<DialogIAPInProgress>());
+        EngineHost.Run(10);
+        Assert.Equal(0, user.HardCurrency);
+
+        GameServerManager.Instance.MarkReceiptPaid(IAPManager.STORE, "receipt-1");
+        IAPManager.PurchaseCallback(pack.AppleIAPProductID, IAPManager.STORE, "receipt-1");
+        EngineHost.Run(10);
+        IAPManager.PurchaseCallback(pack.AppleIAPProductID, IAPManager.STORE, "receipt-1");
+        EngineHost.Run(10);
+
+        foreach (DialogOk notice in Object.FindObjectsOfType<DialogOk>())
+        {
+            told.Add(notice.textLabel.text);
+        }
+        Assert.Equal(pack.Amount, user.HardCurrency);
+        Assert.Equal(pack.Amount, SignIn("device-A").HardCurrency);
+        Assert.Equal(new[] { "Your purchase could not be completed.", "Thank you! Your purchase is complete.", "Your purchase could not be completed." }, told);
+        Assert.Null(Object.FindObjectOfType<DialogIAPInProgress>());
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ThePlayerAcquiredDialogNamesThePlayerAcquired()
+    {
+        UserData user = Shop(0, 0);
+        user.RosterData = App.Configuration.PlayoffRosters.getByRank(1).RosterData;
+        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
+        DialogRewardGeneric dialog = Prefab<DialogRewardGeneric>("DialogRewards");
+        dialog.NoReward = Child<Transform>(dialog, "NoReward").gameObject;
+        dialog.TwoRewardItem = Child<Transform>(dialog, "TwoRewards").gameObject;
+        dialog.prriThreeRewards = Child<PrimeRankedRewardItem>(dialog, "ThreeRewards");
+        dialog.ThreeRewardItem = dialog.prriThreeRewards.gameObject;
+        dialog.prriThreeRewards.RewardItems = new[] { Child<RewardItem>(dialog.prriThreeRewards, "Reward") };
+        dialog.prriThreeRewards.SingleRewardPlayerItem = Child<PlayerItem>(dialog.prriThreeRewards, "Player");
+        dialog.prriThreeRewards.SingleRewardPlayerItemRoot = dialog.prriThreeRewards.SingleRewardPlayerItem.gameObject;
+        dialog.prriThreeRewards.SingleRewardPlayerItem.NameLabel = Child<UILabel>(dialog.prriThreeRewards.SingleRewardPlayerItem, "Name");
+        shell.dialogRewardsPrefab = dialog.gameObject;
+        // The user now owns F3, just acquired: the dialog shows him, not another player.
+        user.InactivePlayers.PlayerIds.Add("F3");
+
+        shell.ShowDialogPlayerAcquired("F3", null);
+
+        PlayerData player = App.PlayerDataList.getByID("F3");
+        Assert.StartsWith(player.Firstname.ToUpper() + " " + player.Lastname.ToUpper(), Object.FindObjectOfType<DialogRewardGeneric>().prriThreeRewards.SingleRewardPlayerItem.NameLabel.text);
+    }
+
+    [Fact]
+    public void AUniformForSaleIsBoughtAndThenWorn()
+    {
+        UserData user = Shop(0, 1000);
+        user.UniformsOwned.Items.Add("Classic");
+        user.ActiveUniformID = "Classic";
+        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
+        TeamStatusMenu menu = new GameObject("Uniforms").AddComponent<TeamStatusMenu>();
+        menu.table = Child<UIXTable>(menu, "Table");
+        menu.NetworkIndicator = new GameObject("NetworkIndicator");
+        menu.uniformPrefab = Prefab<UniformItem>("Uniform").gameObject;
+        shell.teamStatusMenu = menu;
+        shell.dialogUniformPurchasedPrefab = ActionsTests.DialogPrefab<DialogUniformPurchased>("DialogUniformPurchased");
+        EngineHost.Step();
+
+        shell.StoreUniformsPressed(0);
+        EngineHost.Step();
+        Assert.Equal(2, menu.table.GetColumnsCount());
+        menu.table.GetComponentsInChildren<UniformItem>()[1].ClickAction();
+        EngineHost.Run(5);
+        Assert.Equal(new[] { "Classic", "Retro" }, user.UniformsOwned.Items);
+        Assert.Equal(0, user.SoftCurrency);
+        Assert.NotNull(Object.FindObjectOfType<DialogUniformPurchased>());
+
+        menu.table.SetSelection(1, 0, true);
+        menu.OnUniformClick();
+        EngineHost.Run(5);
+        Assert.Equal("Retro", SignIn("device-A").ActiveUniformID);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AFranchisePlayerIsHiredFromThePlayersForSale()
+    {
+        UserData user = Shop(100, 0);
+        user.RosterData = App.Configuration.PlayoffRosters.getByRank(1).RosterData;
+        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
+        FreeAgentsMenu menu = new GameObject("FreeAgents").AddComponent<FreeAgentsMenu>();
+        menu.table = Child<UIXTable>(menu, "Table");
+        menu.freeAgentPrefab = Prefab<PlayerItem>("FreeAgent").gameObject;
+        menu.franchisePlayerPrefab = Prefab<FranchisePlayerItem>("FranchisePlayer").gameObject;
+        shell.freeAgentsMenu = menu;
+        EngineHost.Step();
+
+        shell.FranchisePressed();
+        FranchisePlayerItem row = menu.table.GetComponentInChildren<FranchisePlayerItem>();
+        row.gameObject.SendMessage("BuyPressed");
+        EngineHost.Run(5);
+
+        Assert.Equal(App.Configuration.FranchisePlayers.GetByID("F1").Games, user.FranchiseRosterData.GetByID("F1").GamesLeft);
+        Assert.Equal(0, SignIn("device-A").HardCurrency);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheGamesListsPlayerPackAndMultiDraftAreBought()
+    {
+        UserData user = Shop(400, 0);
+        user.RosterData = RosterData.FromXML(App.Configuration.PlayoffRosters.getByRank(1).RosterData.ToXML());
+        user.MiscUserData.HasTriedTutorial = true;
+        user.UserStatData.OverallLosses = 3;
+        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
+        MainMenu menu = new GameObject("MainMenu").AddComponent<MainMenu>();
+        shell.mainMenu = menu;
+        menu.table = Child<UIVTable>(menu, "Table");
+        menu.TurnHeader = Prefab<TurnHeader>("TurnHeader").gameObject;
+        menu.startGameButton = new GameObject("StartGame");
+        PlayerPackItem packRow = Prefab<PlayerPackItem>("PlayerPack");
+        packRow.PlayerItems = new[] { Child<PlayerItem>(packRow, "Player1"), Child<PlayerItem>(packRow, "Player2") };
+        packRow.DraftPickItems = new[] { Child<DraftPickNewItem>(packRow, "Pick1"), Child<DraftPickNewItem>(packRow, "Pick2") };
+        packRow.ReplaceDescriptionLabel = new UILabel[2];
+        menu.playerPackPrefab = packRow.gameObject;
+        menu.playersPackPrefab = Prefab<MultiDraftItem>("MultiDraft").gameObject;
+        menu.playersPackPrefab.GetComponent<MultiDraftItem>().draftIcons = new GameObject[0];
+        // The games list's other rows, blank.
+        foreach (System.Reflection.FieldInfo field in typeof(MainMenu).GetFields())
+        {
+            if (field.FieldType == typeof(GameObject) && field.GetValue(menu) == null)
+            {
+                field.SetValue(menu, EngineHost.CreatePrefab(field.Name));
+            }
+        }
+        App.ABTestManager = new ABTestManager();
+        App.ABTestManager.Init();
+
+        EngineHost.Step();
+        menu.table.GetComponentInChildren<PlayerPackItem>().ClickAction();
+        EngineHost.Run(5);
+        // F2 is to be had; A1 and his replacement are on the team, so a second round pick comes instead.
+        Assert.True(user.IsPlayerInactive("F2"));
+        Assert.Equal(1, user.DraftPicksOwned.Ownes("SecondRoundDraftPick"));
+        Assert.Equal(320, user.HardCurrency);
+
+        menu.table.GetComponentInChildren<MultiDraftItem>().ClickAction();
+        EngineHost.Run(5);
+        Assert.True(user.MiscUserData.MultiDraftPickPackPurchased);
+        Assert.Equal(6, user.InactivePlayers.PlayerIds.Count);
+        Assert.Equal(120, SignIn("device-A").HardCurrency);
+        Assert.Null(menu.table.GetItemInstance("PLAYERS_PACK_ITEM"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AnEndorsementRowShowsItsOfferAndSpentGoldRaisesTheStadium()
+    {
+        UserData user = Shop(200, 0);
+        EndorsementsMainItem row = HudDialogTests.Prefab<EndorsementsMainItem>();
+        row.Set(App.Configuration.MoneyTree.MoneyTreeEndorsements.GetMoneyTreeEndorsementByID("Shoes"), true);
+        Assert.Equal("1", row.LevelLabelProxy.text);
+        Assert.True(row.BuyButton.activeSelf);
+        // Its one level is the top: no next level to unlock.
+        Assert.False(row.UnlockNextInfoGroup.activeSelf);
+
+        // With no stadium the stadium row offers the configured one.
+        StadiumMainItem stadiumRow = HudDialogTests.Prefab<StadiumMainItem>();
+        stadiumRow.BuyStadiumState.AddComponent<BuyStadiumState>();
+        stadiumRow.Set();
+        Assert.True(stadiumRow.BuyStadiumState.activeSelf);
+
+        user.UserMoneyTreeData.UserMoneyTreeStadiumData.OnUpgrade("1", 1, 0);
+        // With no fan rewards event running, spent gold counts toward the stadium.
+        App.Configuration.TieredSpenderEvents.Items.Clear();
+        ConsumablePack coin = App.Configuration.ConsumablePacks.Items.Find(pack => pack.Category == "Franchise Player Coin");
+        Assert.True(Await<bool>(done => GameActions.StoreActions.PurchaseConsumable(coin, done)));
+        Assert.Equal(1, user.UserMoneyTreeData.UserMoneyTreeStadiumData.StadiumLevel);
+        Assert.True(Await<bool>(done => GameActions.StoreActions.PurchaseConsumable(coin, done)));
+        EngineHost.Run(5);
+
+        UserMoneyTreeStadiumData stadium = SignIn("device-A").UserMoneyTreeData.UserMoneyTreeStadiumData;
+        Assert.Equal(2, stadium.StadiumLevel);
+        Assert.Equal(0, stadium.GoldSpentThisLevel);
+        Assert.True(stadium.ShowStadiumUpgrade);
+    }
+
+    [Fact]
+    public void APredefinedSetIsListedAndTradedForItsPlayer()
+    {
+        UserData user = Shop(0, 0);
+        user.RosterData = RosterData.FromXML(App.Configuration.PlayoffRosters.getByRank(0).RosterData.ToXML());
+        user.InactivePlayers.PlayerIds.AddRange(new[] { "F2", "F4", "A1" });
+        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
+        SetsMenu menu = new GameObject("Sets").AddComponent<SetsMenu>();
+        menu.table = Child<UIVTable>(menu, "Table");
+        menu.SetsHeaderPrefab = EngineHost.CreatePrefab("SetsHeader");
+        menu.SetsInfoHeaderPrefab = EngineHost.CreatePrefab("SetsInfoHeader");
+        menu.SetItemPrefab = HudDialogTests.Prefab<SetItem>().gameObject;
+        menu.tradeNewItemPrefab = HudDialogTests.Prefab<TradeNewItem>().gameObject;
+        shell.setsMenu = menu;
+        EngineHost.Step();
+
+        shell.SetsPressed();
+        EngineHost.Run(5);
+        // Every set is listed, the predefined one (F3's) first.
+        SetItem[] rows = menu.table.GetComponentsInChildren<SetItem>();
+        Assert.Equal(user.ActiveSetsData.UserSets.Count, rows.Length);
+        Assert.Equal(UserSetsType.Predefined, user.ActiveSetsData.UserSets[0].SetsType);
+        rows[0].gameObject.SendMessage("TradeAction");
+        EngineHost.Run(5);
+
+        UserData stored = SignIn("device-A");
+        Assert.True(stored.IsPlayerOwned("F3"));
+        Assert.False(stored.IsPlayerOwned("F2") || stored.IsPlayerOwned("F4") || stored.IsPlayerOwned("A1"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ATournamentIsListedAndJoinedWithComputerTeamsWhenNoPlayerWaits()
+    {
+        UserData user = Shop(0, 200);
+        user.RosterData = RosterData.FromXML(App.Configuration.PlayoffRosters.getByRank(0).RosterData.ToXML());
+        new GameObject("Shell").AddComponent<ShellManager>();
+        CompeteTournamentsMenu menu = new GameObject("Tournaments").AddComponent<CompeteTournamentsMenu>();
+        menu.table = Child<UIVTable>(menu, "Table");
+        menu.TurnHeaderPrefab = Prefab<TurnHeader>("TurnHeader").gameObject;
+        menu.SinglePlayerTournametItemPrefab = HudDialogTests.Prefab<SinglePlayerTournamentItem>().gameObject;
+        menu.TournamentStandingsItemPrefab = HudDialogTests.Prefab<TournamentStandingsItem>().gameObject;
+
+        menu.Init();
+        SinglePlayerTournamentItem row = menu.table.GetComponentInChildren<SinglePlayerTournamentItem>();
+        Assert.NotNull(row);
+        row.JoinAction();
+        EngineHost.Run(10);
+
+        Assert.Equal("Rookie", user.BracketTournamentData.BracketTournamentId);
+        Assert.Equal(0, SignIn("device-A").SoftCurrency);
+        Assert.Null(Object.FindObjectOfType<DialogOk>());
+        Assert.Empty(EngineHost.Exceptions);
+    }
+}
