@@ -182,7 +182,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Saves a turn: only the user holding the turn may save while the game is on. Once the
+        /// Saves a turn: only the user holding the turn may save while the game is on; while the
+        /// computer (no user the server knows) holds it, any player of the game may. Once the
         /// turn's expiry has passed it is the other way round: the holder who let it run out is
         /// refused and the other player may save (to close the game).
         /// </summary>
@@ -196,7 +197,8 @@ namespace GameServer
                 ResponseStatus status = FindGame(sessionId, gameId, out userId, out stored);
                 if (status != ResponseStatus.NO_ERROR)
                     return Fail<GameResponse>(status, "Cannot save game " + gameId);
-                bool holdsTurn = stored.IsGameOver || string.IsNullOrEmpty(stored.UserNextTurnId) || stored.UserNextTurnId == "-" || stored.UserNextTurnId == userId;
+                bool holdsTurn = stored.IsGameOver || string.IsNullOrEmpty(stored.UserNextTurnId) || stored.UserNextTurnId == "-" || stored.UserNextTurnId == userId
+                    || !users.ContainsKey(stored.UserNextTurnId);
                 bool expired = !stored.IsGameOver && stored.Game.LiveGameExpireTime > 0 && Now() > stored.Game.LiveGameExpireTime;
                 if (expired && holdsTurn)
                     return Fail<GameResponse>(ResponseStatus.GAME_EXPIRED, "The turn has expired");

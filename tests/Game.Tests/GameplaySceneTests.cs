@@ -77,7 +77,7 @@ public class GameplaySceneTests : EngineTest
     /// which builds the crowd once. The game is a simulation against the
     /// computer, not started yet (first quarter, 15:00), with the computer to receive.
     /// </summary>
-    static GameData StartApp()
+    internal static GameData StartApp()
     {
         GameObject appObject = new GameObject("App");
         AppManager app = appObject.AddComponent<AppManager>();
@@ -112,7 +112,7 @@ public class GameplaySceneTests : EngineTest
     /// camera, the stadium decorations and the crowd; and the HUD with the dialogs the game loop
     /// shows.
     /// </summary>
-    void RegisterGameplayScene()
+    internal void RegisterGameplayScene()
     {
         EngineHost.RegisterScene("Gameplay", () =>
         {
