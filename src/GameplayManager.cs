@@ -3937,7 +3937,7 @@ public partial class GameplayManager : MonoBehaviour
 			activeGame.UpdateEndOfTurn();
 			if (activeGame.Matchup == MatchType.CollegeOT && !activeGame.Complete)
 			{
-				lExpireTime = AppManager.Instance.Configuration.BlitzList.SecondsToExpireTurn;
+				lExpireTime = (long)Persistence.Utils.DateUtils.ToUnixTimestamp(AppManager.Instance.CurrentDateTime().AddSeconds(AppManager.Instance.Configuration.BlitzList.SecondsToExpireTurn));
 			}
 		}
 		GameData game = activeGame;
