@@ -636,7 +636,7 @@ public class FootballSim
         float fSpot = bSafetyOccured ? fSafetyFreeKickSpot : fKickoffSpot;
         float fDistance = (bSafetyOccured ? 45.0f : 62.0f) + (Rating(kicker, EPlayerRatingType.Kickoff) - 5.0f) * 2.0f + Random.Range(-5.0f, 5.0f);
         float fLanding = fSpot + fDistance;
-        info.fKickoffCaughtLocation = fDistance;
+        info.fKickoffCaughtLocation = fGoalLine - fLanding;
 
         if (fLanding >= fGoalLine && !(fLanding < fGoalLine + 5.0f && Roll(0.3f + 0.05f * (fReturnRating - 5.0f))))
         {

@@ -3497,13 +3497,13 @@ public partial class GameplayManager : MonoBehaviour
 		if (bStartOfDrive)
 		{
 			// Seen from the receiving offense.
-			int iCaught = Math.Max(100 - Mathf.RoundToInt(FootballSim.fKickoffSpot + kari.fKickoffCaughtLocation), 0);
-			AddTurnLogEvent(EPlayResultEvent.KickoffStartOfDriveReturnStartLocation, Mathf.RoundToInt(kari.fKickoffCaughtLocation), -1, -1, false);
+			int iCaught = Math.Max(Mathf.RoundToInt(kari.fKickoffCaughtLocation), 0);
+			AddTurnLogEvent(EPlayResultEvent.KickoffStartOfDriveReturnStartLocation, Mathf.RoundToInt(100 - FootballSim.fKickoffSpot - kari.fKickoffCaughtLocation), -1, -1, false);
 			AddTurnLogEvent(EPlayResultEvent.KickoffStartOfDriveReturnEnd, iReturnYards, iCaught, iCaught + iReturnYards, false);
 		}
 		else
 		{
-			AddTurnLogEvent(EPlayResultEvent.KickoffEndOfDriveReturnStartLocation, Mathf.RoundToInt(kari.fKickoffCaughtLocation), -1, -1, false);
+			AddTurnLogEvent(EPlayResultEvent.KickoffEndOfDriveReturnStartLocation, Mathf.RoundToInt(100 - FootballSim.fKickoffSpot - kari.fKickoffCaughtLocation), -1, -1, false);
 			AddTurnLogEvent(EPlayResultEvent.KickoffEndOfDriveReturnEnd, iReturnYards, -1, -1, true);
 		}
 	}

@@ -158,7 +158,7 @@ public class KickoffAndReturnInfo
 {
 	public string strKickerID;
 	/// <summary>
-	/// Despite the name, this holds the distance the ball travels in the air, not a field position.
+	/// Where the ball comes down: the receiving team's yard line, below 0 in its end zone.
 	/// </summary>
 	public float fKickoffCaughtLocation;		// the distance ball will be in air
 	public float fReturnDistance;	// positive means towards increasing Z position (towards endzone)

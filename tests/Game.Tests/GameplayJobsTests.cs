@@ -69,16 +69,43 @@ public class GameplayJobsTests : EngineTest
     public void AGameAgainstTheComputerIsSavedCompleteOnTheServerAtItsEnd()
     {
         UnityEngine.Random.seed = 5;
-        BootToMainMenu();
-        ShellManager.Instance.StartFullSimGame();
-        RunUntil(EGameState.PreGameMatchup, 300);
-        UnityEngine.Object.FindObjectOfType<DialogMatchUp>().OKAction();
+        StartFullSimGame();
         UnityEngine.Object.FindObjectOfType<DialogStartOfTurn>().AutoplayWholeGamePressed();
         RunUntil(EGameState.ShowEndOfGame, 40000);
         EngineHost.Run(5);
 
         GameData game = ServerGame(AppManager.Instance.ActiveGame.ID);
         Assert.True(game.Complete && game.Scoreboard.IsFinal());
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    /// <summary>The booted user's full simulated game, started from the main menu, at its first turn.</summary>
+    static GameplayManager StartFullSimGame()
+    {
+        BootToMainMenu();
+        ShellManager.Instance.StartFullSimGame();
+        GameplayManager gameplay = RunUntil(EGameState.PreGameMatchup, 300);
+        UnityEngine.Object.FindObjectOfType<DialogMatchUp>().OKAction();
+        return gameplay;
+    }
+
+    [Fact]
+    public void TheKickoffDialogShowsWhereTheBallCameDown()
+    {
+        UnityEngine.Random.seed = 3;
+        StartFullSimGame();
+        HUDController.Instance.DialogKickoffResultsPrefab = GameplaySceneTests.Prefab("DialogKickoffResults", typeof(DialogKickoffResults));
+        UnityEngine.Object.FindObjectOfType<DialogStartOfTurn>().PlayPressed();
+        EngineHost.Run(300, done: () => UnityEngine.Object.FindObjectOfType<DialogKickoffResults>() != null);
+
+        // The user's team received: the ball came down short of where the return ended.
+        DialogKickoffResults dialog = UnityEngine.Object.FindObjectOfType<DialogKickoffResults>();
+        GameData game = AppManager.Instance.ActiveGame;
+        int line = game.Scoreboard.iStatisticalSpotLineOfScrimmage;
+        int returned = game.UserTeam().TeamStats.Get(EStats.KickoffReturnTotalYards);
+        int landing = int.Parse(dialog.KickInfo1Label.text.Substring("KICK TO THE ".Length));
+        Assert.InRange(line - returned - landing, -1, 1);
+        Assert.Equal("RETURNED TO THE " + line + " YARD LINE", dialog.KickInfo2Label.text);
         Assert.Empty(EngineHost.Exceptions);
     }
 }

@@ -39,7 +39,7 @@ public class GameplaySceneTests : EngineTest
     /// <summary>
     /// A prefab with the components, each one's label, sprite and object fields a child of it.
     /// </summary>
-    static GameObject Prefab(string name, params Type[] components)
+    internal static GameObject Prefab(string name, params Type[] components)
     {
         GameObject prefab = EngineHost.CreatePrefab(name);
         foreach (Type component in components)

@@ -374,7 +374,7 @@ public class GameplaySimTests : EngineTest
                 Assert.InRange(kickoff.fZEndOfPlay, 1f, 99f);
                 Assert.Equal(Mathf.RoundToInt(100f - kickoff.fZEndOfPlay), kickoff.iEndOfPlayYardLine);
                 Assert.True(!kickoff.bTouchback || kickoff.fZEndOfPlay == 80f);
-                kickoffDistance[side] += kickoff.fKickoffCaughtLocation / 400f;
+                kickoffDistance[side] += (100f - FootballSim.fKickoffSpot - kickoff.fKickoffCaughtLocation) / 400f;
 
                 game.Scoreboard.fZLineOfScrimmage = 30f;
                 PuntAndReturnInfo punt = sim.SimulatePuntAndReturn(game);
