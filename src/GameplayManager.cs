@@ -828,8 +828,16 @@ public partial class GameplayManager : MonoBehaviour
 					// cause a repeat poll on the same frame.
 					liveUpdateTime += LIVE_UPDATE_REFRESH;
 					waitingForUpdate = true;
-					Persistence.Game.LiveGameStatus(activeGame, liveAttributes, 
-		    			AppManager.Instance.Configuration.BlitzList.SecondsToExpireTurn, UpdateLiveGame);
+					if (string.IsNullOrEmpty(activeGame.OpponentTeam().UserID))
+					{
+						// A contest game waits for a second entrant, until one has played the first turn.
+						Persistence.Game.HasLiveGameStarted(GameData.AllSavableGameAttributes, UpdateStartedLiveGame);
+					}
+					else
+					{
+						Persistence.Game.LiveGameStatus(activeGame, liveAttributes, 
+			    			AppManager.Instance.Configuration.BlitzList.SecondsToExpireTurn, UpdateLiveGame);
+					}
 				}
 				break;
 		}
@@ -837,6 +845,21 @@ public partial class GameplayManager : MonoBehaviour
 	#endregion
 	
 	#region live update
+
+	/// <summary>
+	/// Callback for each poll while the game waits for its opponent: once the game has started,
+	/// the opponent's team takes its side and the turns are polled.
+	/// </summary>
+	private void UpdateStartedLiveGame(GameData startedGame, GameServer.ResponseStatus status)
+	{
+		waitingForUpdate = false;
+		if (status == GameServer.ResponseStatus.NO_ERROR && startedGame.ID == activeGame.ID)
+		{
+			activeGame.HomeTeam = startedGame.HomeTeam;
+			activeGame.VisitingTeam = startedGame.VisitingTeam;
+			HUDController.Instance.UpdateLiveGameOpponentTurnDialog(activeGame);
+		}
+	}
 
 	public float liveUpdateTime;
 	public bool waitingForUpdate = false;
@@ -3942,7 +3965,15 @@ public partial class GameplayManager : MonoBehaviour
 		}
 		GameData game = activeGame;
 		Persistence.Game.SaveGameAttributes(game, GameData.AllSavableGameAttributes,
-			delegate(ResponseStatus status) { game.IsDirtyAndNeedsSave = status != ResponseStatus.NO_ERROR; },
+			delegate(ResponseStatus status)
+			{
+				game.IsDirtyAndNeedsSave = status != ResponseStatus.NO_ERROR;
+				if (status == ResponseStatus.GAME_EXPIRED)
+				{
+					// The user's own turn of a live game ran out: the game is lost.
+					HUDController.Instance.ShowLiveGameTurnExpiredPopup(ExitToMainMenu);
+				}
+			},
 			lExpireTime);
 	}
 

@@ -1344,7 +1344,8 @@ public class ShellManager : MonoBehaviour
 
     /// <summary>
     /// Enters a live (blitz) contest for its entry fee: a live game the server pairs with another
-    /// entrant, played at once. Without the fee the currency popup opens.
+    /// entrant, played at once; the entrant who joins a waiting game plays first. Without the fee
+    /// the currency popup opens.
     /// </summary>
     public void JoinBlitz(Blitz blitz)
     {
@@ -1358,7 +1359,10 @@ public class ShellManager : MonoBehaviour
         TeamData waitingForOpponent = new TeamData();
         waitingForOpponent.Name = string.Empty;
         waitingForOpponent.Uniform = new UniformData();
+        waitingForOpponent.Gameplan = new Gameplan();
+        waitingForOpponent.RosterData = new RosterData();
         GameData game = NewGame(MatchType.CollegeOT, TeamData.ForNewGame(user, false), waitingForOpponent, blitz.ID);
+        game.UserIDCurrentTurn = waitingForOpponent.UserID;
         game.SecondsAfterCreatedAtToAutoExpire = GameData.LiveGameAutoExpirationSeconds;
         long expireTime = (long)Persistence.Utils.DateUtils.ToUnixTimestamp(AppManager.Instance.CurrentDateTime().AddSeconds(AppManager.Instance.Configuration.BlitzList.SecondsToExpireTurn));
         NetworkPopupsManager.Instance.ShowNetworkProgress();
@@ -1367,6 +1371,13 @@ public class ShellManager : MonoBehaviour
             NetworkPopupsManager.Instance.HideNetworkProgress();
             if (status == ResponseStatus.NO_ERROR)
             {
+                if (game.VisitingTeam.UserID != user.ID)
+                {
+                    // Joined another entrant's waiting game: the user's team takes its open side and plays first.
+                    game.HomeTeam = TeamData.ForNewGame(user, true);
+                    game.UserIDCurrentTurn = user.ID;
+                    Persistence.Game.SaveGameAttributes(game, GameData.AllSavableGameAttributes, null);
+                }
                 user.GameList.Add(game.ToMetaData());
                 PlayCreatedGame(true, game);
             }

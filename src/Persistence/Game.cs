@@ -59,6 +59,8 @@ namespace Persistence
                     if (response.ResponseStatus == ResponseStatus.NO_ERROR)
                     {
                         UpdateGameData(gameData, response.Game);
+                        // A joined contest game comes back as the other entrant left it.
+                        ProcessAttributes(gameData, response.GameAttributes);
 
                         // Balances are refreshed only on success; on failure the local currency
                         // totals are left untouched.

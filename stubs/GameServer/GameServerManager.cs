@@ -51,7 +51,7 @@ namespace GameServer
             public List<string> UserIds;
             public string UserNextTurnId;
             public bool IsGameOver;
-            public string CreatorId;
+            public string StartedBy;
             public bool Live;
             public bool SeenByOpponent;
             public readonly Dictionary<string, string> Attributes = new Dictionary<string, string>();
@@ -112,7 +112,7 @@ namespace GameServer
                 Game = new Game { GameId = (nextGameId++).ToString(), MetaData = metaData, CreatedAt = now, UpdatedAt = now },
                 UserIds = new List<string>(userIds ?? new List<string>()),
                 UserNextTurnId = userNextTurnId,
-                CreatorId = userId,
+                StartedBy = userId,
                 Live = live
             };
             if (!stored.UserIds.Contains(userId))
@@ -121,6 +121,11 @@ namespace GameServer
                 stored.Attributes[attribute.Key] = attribute.Value;
             games[stored.Game.GameId] = stored;
             return stored;
+        }
+
+        static string Contest(string metaData)
+        {
+            return (string)System.Xml.Linq.XElement.Parse(metaData).Attribute("CompetitionID");
         }
 
         static Game Copy(Game game)
@@ -159,7 +164,12 @@ namespace GameServer
             });
         }
 
-        /// <summary>Creates a game that stakes currencyAmount of the creator's currency; refused when the balance is short.</summary>
+        /// <summary>
+        /// Enters a live contest for currencyAmount of the entrant's currency; refused when the balance
+        /// is short. The entrant joins the longest-waiting game of another entrant of the same contest
+        /// (the metadata's CompetitionID) that has no second player yet; with none waiting, the
+        /// entrant's own game is stored to wait. Either way the answer carries the game.
+        /// </summary>
         public void CreateLiveGame(string sessionId, string metaData, string userNextTurnId, List<string> userIds, Dictionary<string, string> gameAttributes,
             string currencyType, long currencyAmount, long expireTime, Action<GameAndAttributesAndCurrencyResponse> callback)
         {
@@ -171,8 +181,15 @@ namespace GameServer
                 if (Balance(user, currencyType) < currencyAmount)
                     return Fail<GameAndAttributesAndCurrencyResponse>(ResponseStatus.INSUFFICIENT_FUNDS, "Not enough " + currencyType);
                 user.Currencies[currencyType] = Balance(user, currencyType) - currencyAmount;
-                ServerGame stored = StoreGame(user.Id, metaData, userNextTurnId, userIds, gameAttributes, true);
-                stored.Game.LiveGameExpireTime = expireTime > 0 ? expireTime : 0;
+                ServerGame stored = games.Values.Where(g => g.Live && !g.IsGameOver && g.UserIds.Count == 1 && !g.UserIds.Contains(user.Id)
+                    && Contest(g.Game.MetaData) == Contest(metaData)).OrderBy(g => g.Game.CreatedAt).FirstOrDefault();
+                if (stored != null)
+                    stored.UserIds.Add(user.Id);
+                else
+                {
+                    stored = StoreGame(user.Id, metaData, userNextTurnId, userIds, gameAttributes, true);
+                    stored.Game.LiveGameExpireTime = expireTime > 0 ? expireTime : 0;
+                }
                 GameAndAttributesAndCurrencyResponse response = Ok<GameAndAttributesAndCurrencyResponse>();
                 response.Game = Copy(stored.Game);
                 response.GameAttributes = Select(stored, null);
@@ -204,6 +221,8 @@ namespace GameServer
                     return Fail<GameResponse>(ResponseStatus.GAME_EXPIRED, "The turn has expired");
                 if (!expired && !holdsTurn)
                     return Fail<GameResponse>(ResponseStatus.NOT_YOUR_TURN, "It is not this user's turn");
+                if (stored.Live && stored.UserIds.Count > 1 && !stored.SeenByOpponent)
+                    stored.StartedBy = userId;
                 stored.Game.MetaData = metaData;
                 stored.UserNextTurnId = userNextTurnId;
                 stored.IsGameOver = isGameOver;
@@ -250,8 +269,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The newest live game that another user started with this one and that this user has not
-        /// been handed yet; NOT_FOUND when there is none.
+        /// The newest live game that another user started with this one (made it with them, or
+        /// saved the first turn after joining their contest game) and that this user has not been
+        /// handed yet; NOT_FOUND when there is none.
         /// </summary>
         public void HasLiveGameStarted(string sessionId, List<string> attributeNames, Action<GameAndAttributesAndCurrencyResponse> callback)
         {
@@ -260,7 +280,7 @@ namespace GameServer
                 ServerUser user = SessionUser(sessionId);
                 if (user == null)
                     return Fail<GameAndAttributesAndCurrencyResponse>(ResponseStatus.UNAUTHORIZED, "Unknown session");
-                ServerGame started = games.Values.Where(g => g.Live && !g.SeenByOpponent && g.CreatorId != user.Id && g.UserIds.Contains(user.Id))
+                ServerGame started = games.Values.Where(g => g.Live && !g.SeenByOpponent && g.StartedBy != user.Id && g.UserIds.Contains(user.Id))
                     .OrderByDescending(g => g.Game.CreatedAt).FirstOrDefault();
                 if (started == null)
                     return Fail<GameAndAttributesAndCurrencyResponse>(ResponseStatus.NOT_FOUND, "No live game has started");

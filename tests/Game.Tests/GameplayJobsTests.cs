@@ -35,10 +35,30 @@ public class GameplayJobsTests : EngineTest
         EngineHost.RegisterScene("MainMenu", () =>
         {
             new GameObject("ShellManager").AddComponent<ShellManager>();
-            GameObject progress = EngineHost.CreatePrefab("DialogNetworkProgress");
-            progress.AddComponent<UIDialog>();
-            new GameObject("NetworkPopupsManager").AddComponent<NetworkPopupsManager>().dialogNetworkProgress = progress;
+            NetworkPopups();
         });
+    }
+
+    /// <summary>A scene's network popups, with the progress dialog.</summary>
+    static void NetworkPopups()
+    {
+        GameObject progress = EngineHost.CreatePrefab("DialogNetworkProgress");
+        progress.AddComponent<UIDialog>();
+        new GameObject("NetworkPopupsManager").AddComponent<NetworkPopupsManager>().dialogNetworkProgress = progress;
+    }
+
+    /// <summary>
+    /// Runs until the Gameplay scene is built, then adds what the test scene lacks: its network
+    /// popups and the HUD dialogs these jobs show.
+    /// </summary>
+    static void CompleteGameplayScene()
+    {
+        EngineHost.Run(300, done: () => HUDController.Instance != null);
+        NetworkPopups();
+        HUDController hud = HUDController.Instance;
+        hud.DialogKickoffResultsPrefab = GameplaySceneTests.Prefab("DialogKickoffResults", typeof(DialogKickoffResults));
+        hud.DialogOpponentTurnLiveGamePrefab = GameplaySceneTests.Prefab("DialogOpponentTurnLiveGame", typeof(DialogOpponentTurnLiveGame));
+        hud.dialogBlitzMatchupPrefab = GameplaySceneTests.Prefab("DialogBlitzMatchup", typeof(DialogBlitzMatchup));
     }
 
     static void BootToMainMenu()
@@ -84,6 +104,7 @@ public class GameplayJobsTests : EngineTest
     {
         BootToMainMenu();
         ShellManager.Instance.StartFullSimGame();
+        CompleteGameplayScene();
         GameplayManager gameplay = RunUntil(EGameState.PreGameMatchup, 300);
         UnityEngine.Object.FindObjectOfType<DialogMatchUp>().OKAction();
         return gameplay;
@@ -94,7 +115,6 @@ public class GameplayJobsTests : EngineTest
     {
         UnityEngine.Random.seed = 3;
         StartFullSimGame();
-        HUDController.Instance.DialogKickoffResultsPrefab = GameplaySceneTests.Prefab("DialogKickoffResults", typeof(DialogKickoffResults));
         UnityEngine.Object.FindObjectOfType<DialogStartOfTurn>().PlayPressed();
         EngineHost.Run(300, done: () => UnityEngine.Object.FindObjectOfType<DialogKickoffResults>() != null);
 
@@ -106,6 +126,52 @@ public class GameplayJobsTests : EngineTest
         int landing = int.Parse(dialog.KickInfo1Label.text.Substring("KICK TO THE ".Length));
         Assert.InRange(line - returned - landing, -1, 1);
         Assert.Equal("RETURNED TO THE " + line + " YARD LINE", dialog.KickInfo2Label.text);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    /// <summary>The signed-in user joins the contest, with its fee given on the server.</summary>
+    static void JoinBlitz(Blitz blitz)
+    {
+        bool paid = false;
+        Persistence.Currency.UpdateUserCurrency(AppManager.Instance.UserData, ECurrencyType.SOFT, blitz.Cost, status => paid = true);
+        EngineHost.Run(5, done: () => paid);
+        ShellManager.Instance.JoinBlitz(blitz);
+    }
+
+    [Fact]
+    public void TwoBlitzEntrantsShareOneGameAndTheSecondsTurnIsAccepted()
+    {
+        UnityEngine.Random.seed = 8;
+        BootToMainMenu();
+        Blitz blitz = AppManager.Instance.Configuration.BlitzList.Items[0];
+        string first = AppManager.Instance.UserData.ID;
+        JoinBlitz(blitz);
+        CompleteGameplayScene();
+        GameplayManager gameplay = RunUntil(EGameState.OpponentTurnDuringCollegeOTGame, 300);
+        string gameId = AppManager.Instance.ActiveGame.ID;
+        gameplay.ExitToMainMenu();
+        EngineHost.Run(300, done: () => Application.loadedLevelName == "MainMenu" && !Loading.isLoading);
+
+        // A second entrant on another device.
+        UserData second = UserData.FromXML(AppManager.Instance.Configuration.TutorialUserData.ToXML());
+        ResponseStatus? signedIn = null;
+        Persistence.User.DeviceLogin("second device", second, UserData.DefaultUserAttributes, status => signedIn = status);
+        EngineHost.Run(5, done: () => signedIn != null);
+        AppManager.Instance.UserData = second;
+        JoinBlitz(blitz);
+        CompleteGameplayScene();
+        RunUntil(EGameState.PreGameMatchup, 300);
+        UnityEngine.Object.FindObjectOfType<DialogBlitzMatchup>().OKAction();
+        Assert.Equal(gameId, AppManager.Instance.ActiveGame.ID);
+        Assert.Equal(first, AppManager.Instance.ActiveGame.OpponentTeam().UserID);
+
+        UnityEngine.Object.FindObjectOfType<DialogStartOfTurn>().AutoplayPressed();
+        RunUntil(EGameState.NotYourTurn, 5000);
+        EngineHost.Run(5);
+        GameData game = ServerGame(gameId);
+        Assert.Equal(first, game.NextTurnUserID());
+        Assert.True(game.Scoreboard.bHomeTeamTurnCompleteInCollegeOT);
+        Assert.True(game.LiveGameExpireTime > AppManager.Instance.CurrentDateTime(), "the first entrant's turn has not expired");
         Assert.Empty(EngineHost.Exceptions);
     }
 }
