@@ -943,6 +943,25 @@ public class HUDController : MonoBehaviour
         GameplayManager.Instance.ExitToMainMenu();
     }
 
+    // The HUD's buttons for the game under way, each reaching its dialog by UIButtonMessage.
+    public void StatsPressed() { ShowStats(AppManager.Instance.ActiveGame); }
+    public void LastDrivePressed() { ShowLastDriveLog(AppManager.Instance.ActiveGame); }
+    public void GameplanPressed() { ShowTeamsComparisonDialog(AppManager.Instance.ActiveGame, null); }
+    public void ChatPressed() { ShowChatDialog(AppManager.Instance.ActiveGame, null); }
+    public void ResignPressed() { ShowResignGameConfirmation(AppManager.Instance.ActiveGame); }
+    public void PausePressed() { ShowPauseDialog(null); }
+
+    /// <summary>
+    /// The app going to the background pauses a play under way.
+    /// </summary>
+    void OnApplicationPause(bool bPaused)
+    {
+        if (bPaused && GameplayManager.Instance.AllowPause())
+        {
+            ShowPauseDialog(null);
+        }
+    }
+
     public void ShowKickoffResultsDialog( GameData activeGame,
                                           KickoffAndReturnInfo kickoffInfo,
                                           System.Action dismissCallback )

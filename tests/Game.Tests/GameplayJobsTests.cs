@@ -174,4 +174,36 @@ public class GameplayJobsTests : EngineTest
         Assert.True(game.LiveGameExpireTime > AppManager.Instance.CurrentDateTime(), "the first entrant's turn has not expired");
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    /// <summary>Clicks a HUD button that sends functionName to the HUD.</summary>
+    static void ClickHudButton(string functionName)
+    {
+        UIButtonMessage button = new GameObject(functionName).AddComponent<UIButtonMessage>();
+        button.target = HUDController.Instance.gameObject;
+        button.functionName = functionName;
+        button.SendMessage("OnClick");
+    }
+
+    [Fact]
+    public void TheStatsAndResignButtonsReachTheirDialogs()
+    {
+        StartFullSimGame();
+        GameObject stats = GameplaySceneTests.Prefab("DialogInGameStats", typeof(DialogInGameStats));
+        DialogInGameStats tables = stats.GetComponent<DialogInGameStats>();
+        tables.table = GameplaySceneTests.Child(stats, "Table").AddComponent<UIVTable>();
+        tables.LeftTable = GameplaySceneTests.Child(stats, "LeftTable").AddComponent<UIXTable>();
+        tables.RightTable = GameplaySceneTests.Child(stats, "RightTable").AddComponent<UIXTable>();
+        tables.statsTeamRowHeaderItem.AddComponent<StatsTeamRowHeader>();
+        tables.statsTeamRowItem.AddComponent<StatsTeamRowItem>();
+        HUDController.Instance.dialogInGameStats = stats;
+        HUDController.Instance.dialogResignationConfirmationPrefab = GameplaySceneTests.Prefab("DialogResignation", typeof(DialogResignationConfirmation));
+
+        ClickHudButton("StatsPressed");
+        ClickHudButton("ResignPressed");
+        EngineHost.Run(2);
+
+        Assert.True(UnityEngine.Object.FindObjectOfType<DialogInGameStats>().table.GetItemsCount() > 0);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<DialogResignationConfirmation>());
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }

@@ -28,7 +28,7 @@ public class GameplaySceneTests : EngineTest
         }
     }
 
-    static GameObject Child(GameObject parent, string name)
+    internal static GameObject Child(GameObject parent, string name)
     {
         GameObject child = new GameObject(name);
         child.transform.parent = parent.transform;
