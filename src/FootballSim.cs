@@ -77,6 +77,16 @@ public class FootballSim
         return player != null ? player.GetValueForRatingCategory(ratingType) : 1.0f;
     }
 
+    /// <summary>
+    /// The prime boost the team bought for this game (none: no improvement): points added to its
+    /// passing, rushing and blocking ratings.
+    /// </summary>
+    static PrimeBoost BoostOf(TeamData team)
+    {
+        PrimeBoost boost = team.PrimeBoostID != null ? AppManager.Instance.Configuration.PrimeBoosts.GetByID(team.PrimeBoostID) : null;
+        return boost ?? new PrimeBoost();
+    }
+
     static float Chance(float fChance)
     {
         return Mathf.Clamp(fChance, 0.0f, 1.0f);
@@ -312,8 +322,9 @@ public class FootballSim
         TeamData defense = activeGame.DefenseTeam();
         PlayerData runner = GetPlayer(fieldingManager.GetOffensivePlayerIDForOnFieldPosition(offensivePlay.offensivePositionRunnerOrReceiver));
 
-        float fRunner = (Rating(runner, EPlayerRatingType.Speed) + Rating(runner, EPlayerRatingType.Vision)) * 0.5f;
-        float fOffense = 0.55f * fRunner + 0.45f * offense.RosterData.GetAverageRunBlockRatingForOL(simPlayInfo.bShouldDisciplineCostOLineOnThisPlay);
+        PrimeBoost boost = BoostOf(offense);
+        float fRunner = (Rating(runner, EPlayerRatingType.Speed) + Rating(runner, EPlayerRatingType.Vision)) * 0.5f + boost.RushingImprovement;
+        float fOffense = 0.55f * fRunner + 0.45f * (offense.RosterData.GetAverageRunBlockRatingForOL(simPlayInfo.bShouldDisciplineCostOLineOnThisPlay) + boost.BlockingImprovement);
         float fDefense = 0.45f * defense.RosterData.GetAverageStopRunRatingForDL(simPlayInfo.bShouldDisciplineCostDLineOnThisPlay)
                        + 0.35f * defense.RosterData.GetAverageStopRunRatingForLB()
                        + 0.2f * defense.RosterData.GetAverageStopRunRatingForDB();
@@ -370,7 +381,8 @@ public class FootballSim
         bool bDeep = offensivePlay.offensivePlayType == EOffensivePlayType.DeepPass;
         bool bBlitz = IsBlitzCall(defensivePlay);
 
-        float fProtection = offense.RosterData.GetAveragePassBlockRatingForOL(simPlayInfo.bShouldDisciplineCostOLineOnThisPlay)
+        PrimeBoost boost = BoostOf(offense);
+        float fProtection = offense.RosterData.GetAveragePassBlockRatingForOL(simPlayInfo.bShouldDisciplineCostOLineOnThisPlay) + boost.BlockingImprovement
                           - defense.RosterData.GetAveragePassRushRatingForDL(simPlayInfo.bShouldDisciplineCostDLineOnThisPlay);
         if (bBlitz)
         {
@@ -390,7 +402,7 @@ public class FootballSim
         int iCovering = fieldZoneAssignments.GetNumberOfDefendersInZone(zoneType, iColumn);
 
         float fRoute = Rating(receiver, bDeep ? EPlayerRatingType.PassReceiverDeep : EPlayerRatingType.PassReceiverShort);
-        float fPasser = (Rating(qb, EPlayerRatingType.Arm) + Rating(qb, EPlayerRatingType.Vision)) * 0.5f;
+        float fPasser = (Rating(qb, EPlayerRatingType.Arm) + Rating(qb, EPlayerRatingType.Vision)) * 0.5f + boost.PassingImprovement;
         float fOffense = 0.4f * fRoute + 0.3f * Rating(receiver, EPlayerRatingType.Catching) + 0.3f * fPasser;
         float fCover = bDeep || zoneType == EAssignmentType.CoverFieldZoneMediumPass ? defense.RosterData.GetAveragePassCoverRatingForDB()
                      : (defense.RosterData.GetAveragePassCoverRatingForDB() + defense.RosterData.GetAveragePassCoverRatingForLB()) * 0.5f;
@@ -444,15 +456,16 @@ public class FootballSim
         RosterData offense = activeGame.OffenseTeam().RosterData;
         RosterData defense = activeGame.DefenseTeam().RosterData;
         bool bRun = offensivePlay.offensivePlayType == EOffensivePlayType.Run;
+        float fBlockingBoost = BoostOf(activeGame.OffenseTeam()).BlockingImprovement;
 
         float fLineTime;
         if (bRun)
         {
-            fLineTime = 0.8f + 0.15f * (offense.GetAverageRunBlockRatingForOL(false) - defense.GetAverageStopRunRatingForDL(false));
+            fLineTime = 0.8f + 0.15f * (offense.GetAverageRunBlockRatingForOL(false) + fBlockingBoost - defense.GetAverageStopRunRatingForDL(false));
         }
         else
         {
-            fLineTime = 1.2f + 0.15f * (offense.GetAveragePassBlockRatingForOL(false) - defense.GetAveragePassRushRatingForDL(false));
+            fLineTime = 1.2f + 0.15f * (offense.GetAveragePassBlockRatingForOL(false) + fBlockingBoost - defense.GetAveragePassRushRatingForDL(false));
         }
         if (simPlayInfo.bShouldDisciplineCostOLineOnThisPlay)
         {

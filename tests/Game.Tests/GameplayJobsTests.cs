@@ -10,9 +10,15 @@ using Xunit;
 /// </summary>
 public class GameplayJobsTests : EngineTest
 {
-    readonly GameplaySceneTests gameplayScene;
+    GameplaySceneTests gameplayScene;
 
     public GameplayJobsTests()
+    {
+        NewProgram();
+    }
+
+    /// <summary>A fresh engine and server with the program's scenes registered.</summary>
+    void NewProgram()
     {
         GameServerManager.Reset();
         gameplayScene = new GameplaySceneTests();
@@ -205,5 +211,27 @@ public class GameplayJobsTests : EngineTest
         Assert.True(UnityEngine.Object.FindObjectOfType<DialogInGameStats>().table.GetItemsCount() > 0);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<DialogResignationConfirmation>());
         Assert.Empty(EngineHost.Exceptions);
+    }
+
+    /// <summary>The user's total yards in the booted user's full simulated game, played out with the boost given.</summary>
+    int TotalYardsWithBoost(string primeBoostID)
+    {
+        NewProgram();
+        UnityEngine.Random.seed = 4;
+        StartFullSimGame();
+        GameData game = AppManager.Instance.ActiveGame;
+        game.UserTeam().PrimeBoostID = primeBoostID;
+        UnityEngine.Object.FindObjectOfType<DialogStartOfTurn>().AutoplayWholeGamePressed();
+        RunUntil(EGameState.ShowEndOfGame, 40000);
+        Assert.Empty(EngineHost.Exceptions);
+        return game.UserTeam().TeamStats.Get(EStats.TotalYards);
+    }
+
+    [Fact]
+    public void ABoughtPrimeBoostChangesTheSimulatedGains()
+    {
+        int without = TotalYardsWithBoost(null);
+        int with = TotalYardsWithBoost(AppManager.Instance.Configuration.PrimeBoosts.Items[0].ID);
+        Assert.NotEqual(without, with);
     }
 }
