@@ -11,7 +11,7 @@ public static class GameManager
     /// <summary>
     /// Adds the game to the user's career: overall record and streak (positive for wins, negative
     /// for losses), the record against this opponent (by team name) and the team's and players'
-    /// stats of the game.
+    /// stats of the game. The game's yards, points and win are posted to the leaderboards.
     /// </summary>
     public static void UpdateAllUserTeamAndPlayerStatsForLocalUser(GameData game)
     {
@@ -52,6 +52,8 @@ public static class GameManager
         headToHead.Streak = NextStreak(headToHead.Streak, won);
 
         AddStats(userData.ForTeamStats, team.TeamStats);
+        Persistence.Leaderboard.UpdateLeaderboardData(new Dictionary<string, long> { { "YARDS", team.TeamStats.Get(EStats.TotalYards) },
+            { "POINTS", team.TeamStats.Get(EStats.ScoringTotalPoints) }, { "WINS", won ? 1 : 0 } }, null);
         if (team.PlayerStats != null)
         {
             foreach (KeyValuePair<string, Stats> player in team.PlayerStats.Items)

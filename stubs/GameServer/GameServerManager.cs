@@ -416,7 +416,7 @@ namespace GameServer
             return tag + "|" + scope + "|" + period + "|" + group;
         }
 
-        /// <summary>Sets the user's value on each named board of their group, in the current period of every scope.</summary>
+        /// <summary>Adds the user's values to each named board of their group, in the current period of every scope.</summary>
         public void UpdateLeaderboardData(string sessionId, Dictionary<string, long> values, string subGroup, Action<Response> callback)
         {
             Answer(callback, () =>
@@ -426,7 +426,10 @@ namespace GameServer
                     return Fail<Response>(ResponseStatus.UNAUTHORIZED, "Unknown session");
                 foreach (KeyValuePair<string, long> value in values)
                     foreach (string scope in new[] { "ALL_TIME", "DAILY", "WEEKLY" })
-                        Board(BoardKey(value.Key, scope, false, subGroup))[user.Id] = value.Value;
+                    {
+                        Dictionary<string, long> board = Board(BoardKey(value.Key, scope, false, subGroup));
+                        board[user.Id] = board.GetValueOrDefault(user.Id) + value.Value;
+                    }
                 return Ok<Response>();
             });
         }

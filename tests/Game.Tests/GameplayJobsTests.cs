@@ -65,6 +65,7 @@ public class GameplayJobsTests : EngineTest
         hud.DialogKickoffResultsPrefab = GameplaySceneTests.Prefab("DialogKickoffResults", typeof(DialogKickoffResults));
         hud.DialogOpponentTurnLiveGamePrefab = GameplaySceneTests.Prefab("DialogOpponentTurnLiveGame", typeof(DialogOpponentTurnLiveGame));
         hud.dialogBlitzMatchupPrefab = GameplaySceneTests.Prefab("DialogBlitzMatchup", typeof(DialogBlitzMatchup));
+        hud.dialogPostGamePrizePrefab = GameplaySceneTests.Prefab("DialogPostGamePrize", typeof(DialogPostGamePrize));
     }
 
     static void BootToMainMenu()
@@ -233,5 +234,23 @@ public class GameplayJobsTests : EngineTest
         int without = TotalYardsWithBoost(null);
         int with = TotalYardsWithBoost(AppManager.Instance.Configuration.PrimeBoosts.Items[0].ID);
         Assert.NotEqual(without, with);
+    }
+
+    [Fact]
+    public void ACompletedGamePostsItsValuesToTheLeaderboards()
+    {
+        UnityEngine.Random.seed = 6;
+        StartFullSimGame();
+        UnityEngine.Object.FindObjectOfType<DialogStartOfTurn>().AutoplayWholeGamePressed();
+        RunUntil(EGameState.ShowEndOfGame, 40000);
+        UnityEngine.Object.FindObjectOfType<DialogEndOfGame>().OKAction();
+        RunUntil(EGameState.ShowRewardsAndProgressionStatus, 300);
+
+        GameData game = AppManager.Instance.ActiveGame;
+        LeaderboardDataResponse board = null;
+        Persistence.Leaderboard.GetLeaderboardData("YARDS", ELeaderboardScope.WEEKLY, ELeaderboardRecency.CURRENT, response => board = response);
+        EngineHost.Run(5, done: () => board != null);
+        Assert.Equal(game.UserTeam().TeamStats.Get(EStats.TotalYards), board.Me.Points);
+        Assert.Empty(EngineHost.Exceptions);
     }
 }
