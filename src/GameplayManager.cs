@@ -298,11 +298,18 @@ public partial class GameplayManager : MonoBehaviour
 
 	#region unityFunctions
 
+	/// <summary>
+	/// The data-driven camera and post effect events (Resources/GameEvents.xml), run with the loop.
+	/// </summary>
+	private GameEventManager gameEventManager;
+
 	private void Awake()
 	{
 		if (Instance == null)
 		{
 			Instance = this;
+			gameEventManager = new GameEventManager();
+			gameEventManager.Init();
 			// Start reads activeGame and relies on it being captured here.
 			activeGame = AppManager.Instance.ActiveGame;
 
@@ -615,6 +622,8 @@ public partial class GameplayManager : MonoBehaviour
 	
 	private void Update()
 	{
+		gameEventManager.Update(Time.deltaTime);
+
 		//don't want any work done on much of Update while we're waiting for
 		//the system to load activeGame and setup fielding manager for instance
 		if (isLoading || !RequestGeneratingMethodsEnabled)

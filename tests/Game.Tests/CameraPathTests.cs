@@ -12,7 +12,7 @@ public class CameraPathTests : EngineTest
     }
 
     /// <summary>A path prefab: from (0,0,0) to (10,0,0), bulging up through control points at height 10.</summary>
-    static GameObject PathPrefab()
+    internal static GameObject PathPrefab()
     {
         GameObject prefab = EngineHost.CreatePrefab("Path");
         HdCameraPath cameraPath = prefab.AddComponent<HdCameraPath>();

@@ -55,7 +55,7 @@ public class GameplayJobsTests : EngineTest
 
     /// <summary>
     /// Runs until the Gameplay scene is built, then adds what the test scene lacks: its network
-    /// popups and the HUD dialogs these jobs show.
+    /// popups, the HUD dialogs these jobs show and the pre-game flyover's camera path.
     /// </summary>
     static void CompleteGameplayScene()
     {
@@ -66,6 +66,7 @@ public class GameplayJobsTests : EngineTest
         hud.DialogOpponentTurnLiveGamePrefab = GameplaySceneTests.Prefab("DialogOpponentTurnLiveGame", typeof(DialogOpponentTurnLiveGame));
         hud.dialogBlitzMatchupPrefab = GameplaySceneTests.Prefab("DialogBlitzMatchup", typeof(DialogBlitzMatchup));
         hud.dialogPostGamePrizePrefab = GameplaySceneTests.Prefab("DialogPostGamePrize", typeof(DialogPostGamePrize));
+        EngineHost.RegisterResource("Prefabs/CameraPaths/PreGameFlyover", CameraPathTests.PathPrefab());
     }
 
     static void BootToMainMenu()
@@ -251,6 +252,25 @@ public class GameplayJobsTests : EngineTest
         Persistence.Leaderboard.GetLeaderboardData("YARDS", ELeaderboardScope.WEEKLY, ELeaderboardRecency.CURRENT, response => board = response);
         EngineHost.Run(5, done: () => board != null);
         Assert.Equal(game.UserTeam().TeamStats.Get(EStats.TotalYards), board.Me.Points);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheGameEventsFlyTheCameraOverThePreGameMatchup()
+    {
+        BootToMainMenu();
+        ShellManager.Instance.StartFullSimGame();
+        CompleteGameplayScene();
+        GameplayManager gameplay = RunUntil(EGameState.PreGameMatchup, 300);
+        Vector3 before = gameplay.cameraManager.GetCurrentCamPosition();
+        EngineHost.Run(3);
+
+        // On the path from (0,0,0) to (10,0,0) that bulges up to 7.5.
+        Vector3 flying = gameplay.cameraManager.GetCurrentCamPosition();
+        Assert.True(gameplay.cameraManager.HasCameraPathBehaviour());
+        Assert.NotEqual(before, flying);
+        Assert.InRange(flying.x, 0f, 10f);
+        Assert.InRange(flying.y, 0f, 7.5f);
         Assert.Empty(EngineHost.Exceptions);
     }
 }

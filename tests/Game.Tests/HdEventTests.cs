@@ -29,12 +29,13 @@ public class HdEventTests : EngineTest
     static int Int(HdEventManager manager, string name) { return manager.PropertyManager.GetProperty(name).AsInt(); }
 
     [Fact]
-    public void GameEventsFileRepeatsItsCountingEventUntilTheConditionFailsAndThenRunsTheEventWaitingForIt()
+    public void ARepeatingCountingEventRunsUntilItsConditionFailsAndThenTheEventWaitingForItRuns()
     {
-        XmlDocument doc = new HdXmlReader(Persistence.Config.LoadGameEventsData(), "GameEvents.xml").GetDoc();
-        HdEventManager manager = NewManager();
-        manager.LoadFromXml(doc["mission"]["event"]["events"]);
-        manager.Reset();
+        HdEventManager manager = Load("<event>" + Action("CreateProperty", "<name>counter</name><property_type>Int</property_type><value>0</value>") +
+            "<events><event><repeat>true</repeat><condition><type>CompareProperty</type><name>counter</name><comparison>Less</comparison><value>3</value></condition>" +
+            Action("IncrementProperty", "<name>counter</name><value>1</value>") + "</event>" +
+            "<event><condition><type>CompareProperty</type><name>counter</name><comparison>GreaterOrEqual</comparison><value>3</value></condition>" +
+            Action("DebugPropertyMessage", "<text>counter reached {0}</text><properties>counter</properties>") + "</event></events></event>");
         HdEvent counting = manager.RootEvent.FirstChild.FirstChild;
         HdEvent waiting = counting.NextSibling;
 
