@@ -202,8 +202,9 @@ public class AppManager : MonoBehaviour
     private const int SIGN_IN_ATTEMPTS = 3;
 
     /// <summary>
-    /// The boot: starts the sound manager and the game's sounds, loads the configuration, the player
-    /// database and the camera settings from Resources, sets up the managers, signs in (through this
+    /// The boot: applies the device's quality tier, starts the sound manager and the game's sounds,
+    /// loads the configuration, the player database and the camera settings (which the gameplay
+    /// camera then uses) from Resources, sets up the managers, signs in (through this
     /// device's kept session, else as the device's user) and fetches or creates the user's data on
     /// the server, takes the server's clock, then opens the main menu through the loading screen.
     /// A later AppManager (a Boot scene loaded again) does nothing.
@@ -214,6 +215,7 @@ public class AppManager : MonoBehaviour
         {
             yield break;
         }
+        QualityManager.SetupQualityCategoryForCurrentDevice();
         Zenmetor.SoundManager.SoundManager.Init();
         GameSoundManager = new GameSoundManager();
         GameSoundManager.Init();
@@ -225,6 +227,7 @@ public class AppManager : MonoBehaviour
         {
             CameraSettings = (CameraSettings)new XmlSerializer(typeof(CameraSettings)).Deserialize(reader);
         }
+        EnableTSF16CAmera = true;
         BadWords = ResourceText("BadWords").Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
         StoreManager = new StoreManager();
         RewardsManager = new RewardsManager();
