@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -10,8 +8,6 @@ using Xunit;
 /// </summary>
 public class GameplayJobsTests : EngineTest
 {
-    GameplaySceneTests gameplayScene;
-
     public GameplayJobsTests()
     {
         NewProgram();
@@ -21,8 +17,8 @@ public class GameplayJobsTests : EngineTest
     void NewProgram()
     {
         GameServerManager.Reset();
-        gameplayScene = new GameplaySceneTests();
-        gameplayScene.RegisterGameplayScene();
+        // Resets the engine and registers the body model.
+        new GameplaySceneTests().RegisterGameplayScene();
         EngineHost.RegisterScene("Boot", () =>
         {
             GameObject app = new GameObject("AppManager");
