@@ -47,6 +47,37 @@ public static class Scenes
         {
             EngineHost.RegisterResource("Players/Player_" + body, model);
         }
+        // The camera path that GameEvents.xml flies over the pre-game matchup.
+        EngineHost.RegisterResource("Prefabs/CameraPaths/PreGameFlyover", CameraPath());
+    }
+
+    /// <summary>A camera path prefab: from (0,0,0) to (10,0,0), bulging up through control points at height 10.</summary>
+    public static GameObject CameraPath()
+    {
+        GameObject prefab = EngineHost.CreatePrefab("Path");
+        HdCameraPath cameraPath = prefab.AddComponent<HdCameraPath>();
+        cameraPath.Time = 1f;
+        cameraPath.StartFoV = 40f;
+        cameraPath.EndFoV = 60f;
+        Transform path = Child(prefab.transform, "Points", Vector3.zero);
+        foreach (Vector3 at in new[] { Vector3.zero, new Vector3(10, 0, 0) })
+        {
+            Transform point = Child(path, "Point", at);
+            point.gameObject.AddComponent<HdPathPoint>();
+            Child(point, "Prev", at + new Vector3(0, 10, 0)).gameObject.AddComponent<HdControlPoint>();
+            Child(point, "Next", at + new Vector3(0, 10, 0)).gameObject.AddComponent<HdControlPoint>();
+        }
+        cameraPath.SetPath(path.gameObject.AddComponent<HdPath>());
+        cameraPath.SetLookAt(Child(prefab.transform, "LookAt", new Vector3(5, -20, 0)));
+        return prefab;
+    }
+
+    static Transform Child(Transform parent, string name, Vector3 position)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent;
+        go.transform.position = position;
+        return go.transform;
     }
 
     static GameObject Child(GameObject parent, string name)
@@ -191,6 +222,17 @@ public static class Scenes
         hud.dialogRateGamePrefab = Prefab("DialogRateGame", typeof(DialogRateGame));
         // The rating prompt looks for its text under its first child.
         Child(hud.dialogRateGamePrefab, "Panel");
+        hud.DialogKickoffResultsPrefab = Prefab("DialogKickoffResults", typeof(DialogKickoffResults));
+        hud.DialogOpponentTurnLiveGamePrefab = Prefab("DialogOpponentTurnLiveGame", typeof(DialogOpponentTurnLiveGame));
+        hud.dialogBlitzMatchupPrefab = Prefab("DialogBlitzMatchup", typeof(DialogBlitzMatchup));
+        hud.dialogResignationConfirmationPrefab = Prefab("DialogResignation", typeof(DialogResignationConfirmation));
+        hud.dialogInGameStats = Prefab("DialogInGameStats", typeof(DialogInGameStats));
+        DialogInGameStats stats = hud.dialogInGameStats.GetComponent<DialogInGameStats>();
+        stats.table = Child(hud.dialogInGameStats, "Table").AddComponent<UIVTable>();
+        stats.LeftTable = Child(hud.dialogInGameStats, "LeftTable").AddComponent<UIXTable>();
+        stats.RightTable = Child(hud.dialogInGameStats, "RightTable").AddComponent<UIXTable>();
+        stats.statsTeamRowHeaderItem.AddComponent<StatsTeamRowHeader>();
+        stats.statsTeamRowItem.AddComponent<StatsTeamRowItem>();
         hud.dialogMatchupPrefab = Prefab("DialogMatchUp");
         hud.dialogMatchupPrefab.AddComponent<DialogMatchUp>().OpaqueBG = Child(hud.dialogMatchupPrefab, "OpaqueBG");
 

@@ -298,11 +298,18 @@ public partial class GameplayManager : MonoBehaviour
 
 	#region unityFunctions
 
+	/// <summary>
+	/// The data-driven camera and post effect events (Resources/GameEvents.xml), run with the loop.
+	/// </summary>
+	private GameEventManager gameEventManager;
+
 	private void Awake()
 	{
 		if (Instance == null)
 		{
 			Instance = this;
+			gameEventManager = new GameEventManager();
+			gameEventManager.Init();
 			// Start reads activeGame and relies on it being captured here.
 			activeGame = AppManager.Instance.ActiveGame;
 
@@ -615,6 +622,8 @@ public partial class GameplayManager : MonoBehaviour
 	
 	private void Update()
 	{
+		gameEventManager.Update(Time.deltaTime);
+
 		//don't want any work done on much of Update while we're waiting for
 		//the system to load activeGame and setup fielding manager for instance
 		if (isLoading || !RequestGeneratingMethodsEnabled)
@@ -828,8 +837,16 @@ public partial class GameplayManager : MonoBehaviour
 					// cause a repeat poll on the same frame.
 					liveUpdateTime += LIVE_UPDATE_REFRESH;
 					waitingForUpdate = true;
-					Persistence.Game.LiveGameStatus(activeGame, liveAttributes, 
-		    			AppManager.Instance.Configuration.BlitzList.SecondsToExpireTurn, UpdateLiveGame);
+					if (string.IsNullOrEmpty(activeGame.OpponentTeam().UserID))
+					{
+						// A contest game waits for a second entrant, until one has played the first turn.
+						Persistence.Game.HasLiveGameStarted(GameData.AllSavableGameAttributes, UpdateStartedLiveGame);
+					}
+					else
+					{
+						Persistence.Game.LiveGameStatus(activeGame, liveAttributes, 
+			    			AppManager.Instance.Configuration.BlitzList.SecondsToExpireTurn, UpdateLiveGame);
+					}
 				}
 				break;
 		}
@@ -837,6 +854,21 @@ public partial class GameplayManager : MonoBehaviour
 	#endregion
 	
 	#region live update
+
+	/// <summary>
+	/// Callback for each poll while the game waits for its opponent: once the game has started,
+	/// the opponent's team takes its side and the turns are polled.
+	/// </summary>
+	private void UpdateStartedLiveGame(GameData startedGame, GameServer.ResponseStatus status)
+	{
+		waitingForUpdate = false;
+		if (status == GameServer.ResponseStatus.NO_ERROR && startedGame.ID == activeGame.ID)
+		{
+			activeGame.HomeTeam = startedGame.HomeTeam;
+			activeGame.VisitingTeam = startedGame.VisitingTeam;
+			HUDController.Instance.UpdateLiveGameOpponentTurnDialog(activeGame);
+		}
+	}
 
 	public float liveUpdateTime;
 	public bool waitingForUpdate = false;
@@ -3497,13 +3529,13 @@ public partial class GameplayManager : MonoBehaviour
 		if (bStartOfDrive)
 		{
 			// Seen from the receiving offense.
-			int iCaught = Math.Max(100 - Mathf.RoundToInt(FootballSim.fKickoffSpot + kari.fKickoffCaughtLocation), 0);
-			AddTurnLogEvent(EPlayResultEvent.KickoffStartOfDriveReturnStartLocation, Mathf.RoundToInt(kari.fKickoffCaughtLocation), -1, -1, false);
+			int iCaught = Math.Max(Mathf.RoundToInt(kari.fKickoffCaughtLocation), 0);
+			AddTurnLogEvent(EPlayResultEvent.KickoffStartOfDriveReturnStartLocation, Mathf.RoundToInt(100 - FootballSim.fKickoffSpot - kari.fKickoffCaughtLocation), -1, -1, false);
 			AddTurnLogEvent(EPlayResultEvent.KickoffStartOfDriveReturnEnd, iReturnYards, iCaught, iCaught + iReturnYards, false);
 		}
 		else
 		{
-			AddTurnLogEvent(EPlayResultEvent.KickoffEndOfDriveReturnStartLocation, Mathf.RoundToInt(kari.fKickoffCaughtLocation), -1, -1, false);
+			AddTurnLogEvent(EPlayResultEvent.KickoffEndOfDriveReturnStartLocation, Mathf.RoundToInt(100 - FootballSim.fKickoffSpot - kari.fKickoffCaughtLocation), -1, -1, false);
 			AddTurnLogEvent(EPlayResultEvent.KickoffEndOfDriveReturnEnd, iReturnYards, -1, -1, true);
 		}
 	}
@@ -3937,12 +3969,20 @@ public partial class GameplayManager : MonoBehaviour
 			activeGame.UpdateEndOfTurn();
 			if (activeGame.Matchup == MatchType.CollegeOT && !activeGame.Complete)
 			{
-				lExpireTime = AppManager.Instance.Configuration.BlitzList.SecondsToExpireTurn;
+				lExpireTime = (long)Persistence.Utils.DateUtils.ToUnixTimestamp(AppManager.Instance.CurrentDateTime().AddSeconds(AppManager.Instance.Configuration.BlitzList.SecondsToExpireTurn));
 			}
 		}
 		GameData game = activeGame;
 		Persistence.Game.SaveGameAttributes(game, GameData.AllSavableGameAttributes,
-			delegate(ResponseStatus status) { game.IsDirtyAndNeedsSave = status != ResponseStatus.NO_ERROR; },
+			delegate(ResponseStatus status)
+			{
+				game.IsDirtyAndNeedsSave = status != ResponseStatus.NO_ERROR;
+				if (status == ResponseStatus.GAME_EXPIRED)
+				{
+					// The user's own turn of a live game ran out: the game is lost.
+					HUDController.Instance.ShowLiveGameTurnExpiredPopup(ExitToMainMenu);
+				}
+			},
 			lExpireTime);
 	}
 

@@ -51,7 +51,7 @@ namespace GameServer
             public List<string> UserIds;
             public string UserNextTurnId;
             public bool IsGameOver;
-            public string CreatorId;
+            public string StartedBy;
             public bool Live;
             public bool SeenByOpponent;
             public readonly Dictionary<string, string> Attributes = new Dictionary<string, string>();
@@ -112,7 +112,7 @@ namespace GameServer
                 Game = new Game { GameId = (nextGameId++).ToString(), MetaData = metaData, CreatedAt = now, UpdatedAt = now },
                 UserIds = new List<string>(userIds ?? new List<string>()),
                 UserNextTurnId = userNextTurnId,
-                CreatorId = userId,
+                StartedBy = userId,
                 Live = live
             };
             if (!stored.UserIds.Contains(userId))
@@ -121,6 +121,11 @@ namespace GameServer
                 stored.Attributes[attribute.Key] = attribute.Value;
             games[stored.Game.GameId] = stored;
             return stored;
+        }
+
+        static string Contest(string metaData)
+        {
+            return (string)System.Xml.Linq.XElement.Parse(metaData).Attribute("CompetitionID");
         }
 
         static Game Copy(Game game)
@@ -159,7 +164,12 @@ namespace GameServer
             });
         }
 
-        /// <summary>Creates a game that stakes currencyAmount of the creator's currency; refused when the balance is short.</summary>
+        /// <summary>
+        /// Enters a live contest for currencyAmount of the entrant's currency; refused when the balance
+        /// is short. The entrant joins the longest-waiting game of another entrant of the same contest
+        /// (the metadata's CompetitionID) that has no second player yet; with none waiting, the
+        /// entrant's own game is stored to wait. Either way the answer carries the game.
+        /// </summary>
         public void CreateLiveGame(string sessionId, string metaData, string userNextTurnId, List<string> userIds, Dictionary<string, string> gameAttributes,
             string currencyType, long currencyAmount, long expireTime, Action<GameAndAttributesAndCurrencyResponse> callback)
         {
@@ -171,8 +181,15 @@ namespace GameServer
                 if (Balance(user, currencyType) < currencyAmount)
                     return Fail<GameAndAttributesAndCurrencyResponse>(ResponseStatus.INSUFFICIENT_FUNDS, "Not enough " + currencyType);
                 user.Currencies[currencyType] = Balance(user, currencyType) - currencyAmount;
-                ServerGame stored = StoreGame(user.Id, metaData, userNextTurnId, userIds, gameAttributes, true);
-                stored.Game.LiveGameExpireTime = expireTime > 0 ? expireTime : 0;
+                ServerGame stored = games.Values.Where(g => g.Live && !g.IsGameOver && g.UserIds.Count == 1 && !g.UserIds.Contains(user.Id)
+                    && Contest(g.Game.MetaData) == Contest(metaData)).OrderBy(g => g.Game.CreatedAt).FirstOrDefault();
+                if (stored != null)
+                    stored.UserIds.Add(user.Id);
+                else
+                {
+                    stored = StoreGame(user.Id, metaData, userNextTurnId, userIds, gameAttributes, true);
+                    stored.Game.LiveGameExpireTime = expireTime > 0 ? expireTime : 0;
+                }
                 GameAndAttributesAndCurrencyResponse response = Ok<GameAndAttributesAndCurrencyResponse>();
                 response.Game = Copy(stored.Game);
                 response.GameAttributes = Select(stored, null);
@@ -182,7 +199,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Saves a turn: only the user holding the turn may save while the game is on. Once the
+        /// Saves a turn: only the user holding the turn may save while the game is on; while the
+        /// computer (no user the server knows) holds it, any player of the game may. Once the
         /// turn's expiry has passed it is the other way round: the holder who let it run out is
         /// refused and the other player may save (to close the game).
         /// </summary>
@@ -196,12 +214,15 @@ namespace GameServer
                 ResponseStatus status = FindGame(sessionId, gameId, out userId, out stored);
                 if (status != ResponseStatus.NO_ERROR)
                     return Fail<GameResponse>(status, "Cannot save game " + gameId);
-                bool holdsTurn = stored.IsGameOver || string.IsNullOrEmpty(stored.UserNextTurnId) || stored.UserNextTurnId == "-" || stored.UserNextTurnId == userId;
+                bool holdsTurn = stored.IsGameOver || string.IsNullOrEmpty(stored.UserNextTurnId) || stored.UserNextTurnId == "-" || stored.UserNextTurnId == userId
+                    || !users.ContainsKey(stored.UserNextTurnId);
                 bool expired = !stored.IsGameOver && stored.Game.LiveGameExpireTime > 0 && Now() > stored.Game.LiveGameExpireTime;
                 if (expired && holdsTurn)
                     return Fail<GameResponse>(ResponseStatus.GAME_EXPIRED, "The turn has expired");
                 if (!expired && !holdsTurn)
                     return Fail<GameResponse>(ResponseStatus.NOT_YOUR_TURN, "It is not this user's turn");
+                if (stored.Live && stored.UserIds.Count > 1 && !stored.SeenByOpponent)
+                    stored.StartedBy = userId;
                 stored.Game.MetaData = metaData;
                 stored.UserNextTurnId = userNextTurnId;
                 stored.IsGameOver = isGameOver;
@@ -248,8 +269,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The newest live game that another user started with this one and that this user has not
-        /// been handed yet; NOT_FOUND when there is none.
+        /// The newest live game that another user started with this one (made it with them, or
+        /// saved the first turn after joining their contest game) and that this user has not been
+        /// handed yet; NOT_FOUND when there is none.
         /// </summary>
         public void HasLiveGameStarted(string sessionId, List<string> attributeNames, Action<GameAndAttributesAndCurrencyResponse> callback)
         {
@@ -258,7 +280,7 @@ namespace GameServer
                 ServerUser user = SessionUser(sessionId);
                 if (user == null)
                     return Fail<GameAndAttributesAndCurrencyResponse>(ResponseStatus.UNAUTHORIZED, "Unknown session");
-                ServerGame started = games.Values.Where(g => g.Live && !g.SeenByOpponent && g.CreatorId != user.Id && g.UserIds.Contains(user.Id))
+                ServerGame started = games.Values.Where(g => g.Live && !g.SeenByOpponent && g.StartedBy != user.Id && g.UserIds.Contains(user.Id))
                     .OrderByDescending(g => g.Game.CreatedAt).FirstOrDefault();
                 if (started == null)
                     return Fail<GameAndAttributesAndCurrencyResponse>(ResponseStatus.NOT_FOUND, "No live game has started");
@@ -394,7 +416,7 @@ namespace GameServer
             return tag + "|" + scope + "|" + period + "|" + group;
         }
 
-        /// <summary>Sets the user's value on each named board of their group, in the current period of every scope.</summary>
+        /// <summary>Adds the user's values to each named board of their group, in the current period of every scope.</summary>
         public void UpdateLeaderboardData(string sessionId, Dictionary<string, long> values, string subGroup, Action<Response> callback)
         {
             Answer(callback, () =>
@@ -404,7 +426,10 @@ namespace GameServer
                     return Fail<Response>(ResponseStatus.UNAUTHORIZED, "Unknown session");
                 foreach (KeyValuePair<string, long> value in values)
                     foreach (string scope in new[] { "ALL_TIME", "DAILY", "WEEKLY" })
-                        Board(BoardKey(value.Key, scope, false, subGroup))[user.Id] = value.Value;
+                    {
+                        Dictionary<string, long> board = Board(BoardKey(value.Key, scope, false, subGroup));
+                        board[user.Id] = board.GetValueOrDefault(user.Id) + value.Value;
+                    }
                 return Ok<Response>();
             });
         }

@@ -3,42 +3,13 @@ using Xunit;
 
 public class CameraPathTests : EngineTest
 {
-    static Transform Child(Transform parent, string name, Vector3 position)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent;
-        go.transform.position = position;
-        return go.transform;
-    }
-
-    /// <summary>A path prefab: from (0,0,0) to (10,0,0), bulging up through control points at height 10.</summary>
-    static GameObject PathPrefab()
-    {
-        GameObject prefab = EngineHost.CreatePrefab("Path");
-        HdCameraPath cameraPath = prefab.AddComponent<HdCameraPath>();
-        cameraPath.Time = 1f;
-        cameraPath.StartFoV = 40f;
-        cameraPath.EndFoV = 60f;
-        Transform path = Child(prefab.transform, "Points", Vector3.zero);
-        foreach (Vector3 at in new[] { Vector3.zero, new Vector3(10, 0, 0) })
-        {
-            Transform point = Child(path, "Point", at);
-            point.gameObject.AddComponent<HdPathPoint>();
-            Child(point, "Prev", at + new Vector3(0, 10, 0)).gameObject.AddComponent<HdControlPoint>();
-            Child(point, "Next", at + new Vector3(0, 10, 0)).gameObject.AddComponent<HdControlPoint>();
-        }
-        cameraPath.SetPath(path.gameObject.AddComponent<HdPath>());
-        cameraPath.SetLookAt(Child(prefab.transform, "LookAt", new Vector3(5, -20, 0)));
-        return prefab;
-    }
-
     [Fact]
     public void CameraPathBehaviourFliesTheCameraAlongTheCurveThenDropsThePath()
     {
         Camera camera = new GameObject("Camera").AddComponent<Camera>();
         bool finished = false;
         CameraPathBehaviour behaviour = new CameraPathBehaviour();
-        behaviour.Init(camera, Vector3.zero, false, null, PathPrefab(), () => finished = true);
+        behaviour.Init(camera, Vector3.zero, false, null, Scenes.CameraPath(), () => finished = true);
         HdCameraPath path = Object.FindObjectOfType<HdCameraPath>();
         Assert.Equal(new Vector3(5, 7.5f, 0), path.GetPointAt(0.5f));
 
@@ -66,7 +37,7 @@ public class CameraPathTests : EngineTest
     [Fact]
     public void MovingAControlPointMirrorsTheOtherOneAcrossItsPathPoint()
     {
-        GameObject path = (GameObject)Object.Instantiate(PathPrefab());
+        GameObject path = (GameObject)Object.Instantiate(Scenes.CameraPath());
         Transform point = path.transform.Find("Points/Point");
         point.Find("Prev").position = new Vector3(-3, 4, 0);
 

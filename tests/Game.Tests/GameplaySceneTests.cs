@@ -185,9 +185,9 @@ public class GameplaySceneTests : ProgramTest
                     break;
             }
             // A takeaway or a stop on fourth down gives the other team first and ten where the
-            // ball was, from its side.
+            // ball was, from its side (unless a kick, which is no snap here, came first).
             bool overOnTheSpot = after.Result == EPlayState.InterceptionReturn || after.Result == EPlayState.FumbleRecoveredByDefense || (after.Down > 4 && !before.TwoPointTry);
-            if (overOnTheSpot && i + 2 < snaps.Count && snaps[i + 2].Quarter == after.Quarter)
+            if (overOnTheSpot && i + 2 < snaps.Count && snaps[i + 2].Quarter == after.Quarter && snaps[i + 2].Seconds == after.Seconds)
             {
                 Snap next = snaps[i + 2];
                 Assert.NotEqual(before.Offense, next.Offense);

@@ -10,6 +10,13 @@ public abstract class ProgramTest : EngineTest
 {
     protected ProgramTest()
     {
+        NewProgram();
+    }
+
+    /// <summary>An empty engine and server stand-in, with the example's scenes registered.</summary>
+    protected static void NewProgram()
+    {
+        EngineHost.Reset();
         GameServerManager.Reset();
         Scenes.Register();
     }
