@@ -160,7 +160,7 @@ public class KickoffAndReturnInfo
 	/// <summary>
 	/// Where the ball comes down: the receiving team's yard line, below 0 in its end zone.
 	/// </summary>
-	public float fKickoffCaughtLocation;		// the distance ball will be in air
+	public float fKickoffCaughtLocation;
 	public float fReturnDistance;	// positive means towards increasing Z position (towards endzone)
 	public bool  bTouchback;
 
