@@ -13,11 +13,7 @@ namespace UnityEngine
 
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
-
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-
-        public static void LogError(object message, Object context) { LogError(message); }
 
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
     }

@@ -13,7 +13,7 @@ namespace UnityEngine
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> pendingDestroys = new List<Object>();
         static readonly List<AsyncOperation> pendingLevelOperations = new List<AsyncOperation>();
         static readonly List<MonoBehaviour> awaitingSceneAwake = new List<MonoBehaviour>();
         static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
@@ -308,9 +308,9 @@ namespace UnityEngine
                     Finish(c);
         }
 
-        internal static void QueueDestroy(Object obj, float delay)
+        internal static void QueueDestroy(Object obj)
         {
-            pendingDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+            pendingDestroys.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -364,7 +364,7 @@ namespace UnityEngine
                 {
                     behaviours.Remove(mb);
                     StopCoroutines(mb, co => true);
-                    }
+                }
             }
             Transform parent = go.transform.parent;
             if (parent != null)
@@ -375,12 +375,11 @@ namespace UnityEngine
 
         static void ProcessDestroys()
         {
-            foreach (KeyValuePair<Object, float> pending in pendingDestroys.ToArray())
-                if (Time.time >= pending.Value)
-                {
-                    pendingDestroys.Remove(pending);
-                    DestroyNow(pending.Key);
-                }
+            foreach (Object pending in pendingDestroys.ToArray())
+            {
+                pendingDestroys.Remove(pending);
+                DestroyNow(pending);
+            }
         }
 
         internal static void QueueLevelLoad(string name, AsyncOperation operation)

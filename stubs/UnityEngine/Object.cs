@@ -54,7 +54,7 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             if (!IsNull(obj))
-                Engine.QueueDestroy(obj, 0f);
+                Engine.QueueDestroy(obj);
         }
 
         public static void DestroyImmediate(Object obj)
