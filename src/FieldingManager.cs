@@ -533,7 +533,7 @@ public partial class FieldingManager : MonoBehaviour
             }
             else if (ofp == EOnFieldOffensivePosition.C)
             {
-                fdpos = EOnFieldDefensivePosition.MLB;
+                fdpos = EOnFieldDefensivePosition.RCB;
             }
             else
             {

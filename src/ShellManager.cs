@@ -1528,11 +1528,32 @@ public class ShellManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The user's next game of the league, against an opponent of their division, played at once.
+    /// The user's next home game of the league, against the first member they have no home game
+    /// against, with that member's team as the server has it, played at once; nothing once every
+    /// home game is played.
     /// </summary>
     public void StartNextLeagueGame(LeagueData leagueData)
     {
-        StartGameAgainstDivisionOpponent(MatchType.LeagueSimulation, leagueData.LeagueId);
+        UserData user = AppManager.Instance.UserData;
+        List<LeagueGameProgressionData> played = leagueData.GetLeagueUserDataForID(user.ID).LeagueGameProgressionDataList ?? new List<LeagueGameProgressionData>();
+        LeagueUserData member = leagueData.Users.Find(u => u.ID != user.ID && !played.Exists(g => g.OpponentId == u.ID));
+        if (member == null)
+        {
+            return;
+        }
+        NetworkPopupsManager.Instance.ShowNetworkProgress();
+        Persistence.MatchMaking.FindUserByNickname(member.Name, GameData.UserAttributesForGame, (UserData opponent, ResponseStatus status) =>
+        {
+            NetworkPopupsManager.Instance.HideNetworkProgress();
+            if (status == ResponseStatus.NO_ERROR)
+            {
+                CreateGame(NewGame(MatchType.LeagueSimulation, user, opponent, leagueData.LeagueId), new List<string> { user.ID }, PlayCreatedGame);
+            }
+            else
+            {
+                NetworkPopupsManager.Instance.ShowNetworkRetry(() => StartNextLeagueGame(leagueData));
+            }
+        });
     }
 
     /// <summary>
@@ -1600,16 +1621,11 @@ public class ShellManager : MonoBehaviour
         });
     }
 
-    private void StartGameAgainstDivisionOpponent(MatchType matchType)
-    {
-        StartGameAgainstDivisionOpponent(matchType, null);
-    }
-
     /// <summary>
     /// Asks matchmaking for an opponent of the user's division; with none found the division's
     /// playoff team plays. The game is played at once.
     /// </summary>
-    private void StartGameAgainstDivisionOpponent(MatchType matchType, string competitionID)
+    private void StartGameAgainstDivisionOpponent(MatchType matchType)
     {
         UserData user = AppManager.Instance.UserData;
         int rank = user.UserProgressionData.DivisionRank;
@@ -1617,7 +1633,7 @@ public class ShellManager : MonoBehaviour
         Persistence.MatchMaking.GetBonusGameOpponents(rank, rank, GameData.UserAttributesForGame, 1, (List<UserData> opponents) =>
         {
             UserData opponent = (opponents != null && opponents.Count > 0) ? opponents[0] : AppManager.Instance.Configuration.PlayoffRosters.getByRank(rank);
-            GameData game = NewGame(matchType, user, opponent, competitionID);
+            GameData game = NewGame(matchType, user, opponent, null);
             CreateGame(game, new List<string> { user.ID }, PlayCreatedGame);
         });
     }

@@ -138,13 +138,13 @@ public class GameplaySimTests : EngineTest
         FootballSim sim = SetUpPlay(game, field, play, StopMediumPass(), new ActivePlayMiscData());
 
         Assert.Equal(9, new HashSet<FootballPlayer>(field.OffensivePlayers).Count);
-        // The centre's man is the MLB, who also holds slot 1 (4 + i): nine slots, eight defenders.
-        Assert.Equal(8, new HashSet<FootballPlayer>(field.DefensivePlayers).Count);
+        Assert.Equal(9, new HashSet<FootballPlayer>(field.DefensivePlayers).Count);
+        Assert.Equal("B21", field.GetDefensivePlayerForOnFieldPosition(EOnFieldDefensivePosition.RCB).Data.ID);
         Assert.Equal("A1", field.GetOffensivePlayerIDForOnFieldPosition(EOnFieldOffensivePosition.QB));
         Assert.Equal("A6", field.GetOffensivePlayerIDForOnFieldPosition(EOnFieldOffensivePosition.WRWideRight));
         Assert.Equal("A7", field.GetOffensivePlayerIDForOnFieldPosition(EOnFieldOffensivePosition.RBFlex));
         Assert.Equal("A11", field.GetOffensivePlayerIDForOnFieldPosition(EOnFieldOffensivePosition.C));
-        Assert.Equal("B16", field.DefensivePlayers[8].Data.ID);
+        Assert.Equal("B21", field.DefensivePlayers[8].Data.ID);
         Assert.Equal("B13", field.GetDefensivePlayerForOnFieldPosition(EOnFieldDefensivePosition.LT).Data.ID);
 
         SimPlayInfo info = sim.GetSimPlayInfo();
