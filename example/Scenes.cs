@@ -52,7 +52,7 @@ public static class Scenes
     }
 
     /// <summary>A camera path prefab: from (0,0,0) to (10,0,0), bulging up through control points at height 10.</summary>
-    public static GameObject CameraPath()
+    static GameObject CameraPath()
     {
         GameObject prefab = EngineHost.CreatePrefab("Path");
         HdCameraPath cameraPath = prefab.AddComponent<HdCameraPath>();
@@ -114,7 +114,7 @@ public static class Scenes
     /// <summary>
     /// The network popups manager of a scene, with the progress, retry and restart dialogs it shows.
     /// </summary>
-    public static void NetworkPopups()
+    static void NetworkPopups()
     {
         NetworkPopupsManager network = new GameObject("NetworkPopupsManager").AddComponent<NetworkPopupsManager>();
         network.dialogNetworkProgress = Prefab("DialogNetworkProgress", typeof(UIDialog));
@@ -126,7 +126,7 @@ public static class Scenes
     /// The store popups manager of a scene, with the currency, energy bar, purchase progress,
     /// notification, free stuff and rewards dialogs it shows.
     /// </summary>
-    public static void IAPPopups()
+    static void IAPPopups()
     {
         IAPPopupsManager iap = new GameObject("IAPPopupsManager").AddComponent<IAPPopupsManager>();
         iap.notEnoughCurrencyDialogPrefab = Prefab("DialogNotEnoughCurrency", typeof(DialogNotEnoughCurrency));

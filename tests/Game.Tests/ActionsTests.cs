@@ -4,12 +4,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The store and user actions as the menus call them, with the menu scene's popup managers.
+/// The store and user actions as the menus call them, with the main menu's popup managers.
 /// </summary>
 public class ActionsTests : ServerTest
 {
-    NetworkPopupsManager network;
-
     /// <summary>A dialog prefab with its component.</summary>
     internal static GameObject DialogPrefab<T>(string name) where T : UIDialog
     {
@@ -18,18 +16,10 @@ public class ActionsTests : ServerTest
         return prefab;
     }
 
-    /// <summary>The popup managers of the example's menu scene; the network one is returned.</summary>
-    internal static NetworkPopupsManager Popups()
-    {
-        Scenes.NetworkPopups();
-        Scenes.IAPPopups();
-        return NetworkPopupsManager.Instance;
-    }
-
     /// <summary>The dialog of that prefab now open under the network popups manager.</summary>
-    DialogOk Open(string prefab)
+    static DialogOk Open(string prefab)
     {
-        return network.transform.Find(prefab + "(Clone)").GetComponent<DialogOk>();
+        return NetworkPopupsManager.Instance.transform.Find(prefab + "(Clone)").GetComponent<DialogOk>();
     }
 
     [Fact]
@@ -38,7 +28,6 @@ public class ActionsTests : ServerTest
         UserData user = SignIn("device-A");
         ConsumablePack pack = App.Configuration.ConsumablePacks.Items[0];
         Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, pack.PriceCurrencyType, pack.GetPriceForUser() + 5, done));
-        network = Popups();
 
         Assert.True(Await<bool>(done => StoreActions.PurchaseConsumable(pack, done)));
         Assert.Equal(5, user.HardCurrency);
@@ -61,7 +50,6 @@ public class ActionsTests : ServerTest
     {
         UserData user = SignIn("device-A");
         user.ConsumablesOwned.Add(App.Configuration.Consumables.FindByCategory("Audible"));
-        network = Popups();
 
         GameServerManager.Instance.FailNextRequests = 1;
         bool played = false;

@@ -1,15 +1,21 @@
 using UnityEngine;
 using Xunit;
 
-public class CameraPathTests : EngineTest
+public class CameraPathTests : ProgramTest
 {
+    /// <summary>The camera path the example ships for the pre-game flyover.</summary>
+    static GameObject Flyover()
+    {
+        return (GameObject)Resources.Load("Prefabs/CameraPaths/PreGameFlyover");
+    }
+
     [Fact]
     public void CameraPathBehaviourFliesTheCameraAlongTheCurveThenDropsThePath()
     {
         Camera camera = new GameObject("Camera").AddComponent<Camera>();
         bool finished = false;
         CameraPathBehaviour behaviour = new CameraPathBehaviour();
-        behaviour.Init(camera, Vector3.zero, false, null, Scenes.CameraPath(), () => finished = true);
+        behaviour.Init(camera, Vector3.zero, false, null, Flyover(), () => finished = true);
         HdCameraPath path = Object.FindObjectOfType<HdCameraPath>();
         Assert.Equal(new Vector3(5, 7.5f, 0), path.GetPointAt(0.5f));
 
@@ -37,7 +43,7 @@ public class CameraPathTests : EngineTest
     [Fact]
     public void MovingAControlPointMirrorsTheOtherOneAcrossItsPathPoint()
     {
-        GameObject path = (GameObject)Object.Instantiate(Scenes.CameraPath());
+        GameObject path = (GameObject)Object.Instantiate(Flyover());
         Transform point = path.transform.Find("Points/Point");
         point.Find("Prev").position = new Vector3(-3, 4, 0);
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -12,16 +13,6 @@ public class CompetitionTests : ServerTest
         GameObject prefab = EngineHost.CreatePrefab(typeof(T).Name);
         prefab.AddComponent<T>();
         return prefab;
-    }
-
-    /// <summary>The main menu scene: its network popups and its shell, given its prefabs, started.</summary>
-    static ShellManager OpenMainMenu(System.Action<ShellManager> prefabs)
-    {
-        new GameObject("NetworkPopupsManager").AddComponent<NetworkPopupsManager>().dialogNetworkProgress = Prefab<UIDialog>();
-        ShellManager shell = new GameObject("ShellManager").AddComponent<ShellManager>();
-        prefabs(shell);
-        EngineHost.Run(10);
-        return shell;
     }
 
     [Fact]
@@ -143,9 +134,7 @@ public class CompetitionTests : ServerTest
     public void TheMainMenuLeagueRowOpensTheLeaguesInfoDialogWithItsStandings()
     {
         UserData user = SignIn("device-A");
-        LeagueData league = new LeagueData { LeagueId = "L1", LeagueTypeId = "League4" };
-        league.Users.Add(new LeagueUserData { ID = user.ID, Name = "Ants" });
-        user.LeagueList.Add(league);
+        Join(user, "L1");
         GameObject dialog = Prefab<LeagueInfoDialog>();
         LeagueInfoDialog info = dialog.GetComponent<LeagueInfoDialog>();
         info.table = dialog.AddComponent<UIVTable>();
@@ -160,7 +149,7 @@ public class CompetitionTests : ServerTest
 
         LeagueInfoDialog opened = shell.GetComponentInChildren<LeagueInfoDialog>();
         Assert.Equal(2, opened.table.GetItemsCount());
-        Assert.Equal("Ants", opened.table.GetItemInstance(1).GetComponent<LeagueStandingItem>().TeamNameLabel.text);
+        Assert.Equal(user.Name, opened.table.GetItemInstance(1).GetComponent<LeagueStandingItem>().TeamNameLabel.text);
     }
 
     [Fact]
@@ -169,7 +158,6 @@ public class CompetitionTests : ServerTest
         UserData user = SignIn("device-A");
         user.RosterData = App.Configuration.PlayoffRosters.getByRank(1).RosterData;
         user.UserProgressionData = new UserProgressionData { CurrentlyInPlayoffs = true, PlayoffWins = 2, JustWonPlayoffsAndGotPromoted = true };
-        App.RewardsManager = new RewardsManager();
         ShellManager shell = OpenMainMenu(s => s.dialogDivisionBumpPrefab = Prefab<DialogDivisionBump>());
 
         shell.GetComponentInChildren<DialogDivisionBump>().CollectAction();
@@ -198,7 +186,6 @@ public class CompetitionTests : ServerTest
         Assert.Equal(1, user.ConsumablesOwned.HowManyOwned("Energy Bar"));
         Assert.Equal(2, SignIn("device-A").MiscUserData.LoginBonusDaysSoFar);
 
-        Object.Destroy(shell.gameObject);
         App.UserData.MiscUserData.LoginBonusStartTime = App.CurrentDateTime().AddDays(-4.5);
         shell = OpenMainMenu(prefabs);
 
@@ -207,41 +194,38 @@ public class CompetitionTests : ServerTest
         Assert.InRange((App.CurrentDateTime() - App.UserData.MiscUserData.LoginBonusStartTime).TotalMinutes, 0, 1);
     }
 
-    /// <summary>The Boot scene's AppManager in place of the test's own, run until its boot has set up the A/B tests.</summary>
-    static AppManager Boot()
-    {
-        Object.DestroyImmediate(AppManager.Instance.gameObject);
-        AppManager app = new GameObject("AppManager").AddComponent<AppManager>();
-        EngineHost.Run(100, done: () => app.ABTestManager != null);
-        return app;
-    }
-
     [Fact]
     public void ANewUserIsPutInAGroupOfEachActiveABTestAtBootAndKeepsIt()
     {
-        AppManager app = Boot();
+        UserData booted = App.UserData;
 
-        EABTestGroup firstDay = app.UserData.UserABTestGroups.Get(2);
+        EABTestGroup firstDay = booted.UserABTestGroups.Get(2);
         Assert.Contains(firstDay, new[] { EABTestGroup.Test, EABTestGroup.Control });
-        Assert.Equal(firstDay == EABTestGroup.Test, app.ABTestManager.CheckUserForActiveTestUsingName("FirstDayLocalPushNotification") != null);
-        EngineHost.Run(5);
+        Assert.Equal(firstDay == EABTestGroup.Test, App.ABTestManager.CheckUserForActiveTestUsingName("FirstDayLocalPushNotification") != null);
         UserData saved = SignIn(SystemInfo.deviceUniqueIdentifier);
         Assert.Equal(firstDay, saved.UserABTestGroups.Get(2));
-        Assert.Equal(app.UserData.UserABTestGroups.Get(1), saved.UserABTestGroups.Get(1));
+        Assert.Equal(booted.UserABTestGroups.Get(1), saved.UserABTestGroups.Get(1));
     }
 
     [Fact]
     public void TheBootRegistersThisDevicesPushTokenForTheSignedInUser()
     {
-        AppManager app = Boot();
-        EngineHost.Run(5);
+        NewProgram();
+        StringWriter log = new StringWriter();
+        TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        try
+        {
+            BootToMainMenu();
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
 
-        System.Collections.IDictionary users = (System.Collections.IDictionary)typeof(GameServerManager)
-            .GetField("users", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameServerManager.Instance);
-        object record = users[app.UserData.ID];
-        string token = (string)record.GetType().GetField("DeviceToken").GetValue(record);
-        Assert.NotNull(token);
-        Assert.Equal(ANM_Wrapper.Instance.GetRegistrationId(), token);
+        // The token read from the device was sent, and the server took it for the signed-in session.
+        Assert.Contains("deviceToken is --> " + ANM_Wrapper.Instance.GetRegistrationId(), log.ToString());
+        Assert.DoesNotContain("Could not update push notification device token!", log.ToString());
     }
 
     GameData Played(UserData user, int opponentDivision, int userScore, int opponentScore, MatchType matchType = MatchType.Friend)

@@ -3,98 +3,36 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The play simulator and the on-field players between the two database rosters: the Veterans
-/// (ratings 7) and the Rookies (ratings 4).
+/// The play simulator and the on-field players of the booted program's full simulated game,
+/// between the database rosters of the user's team (the Veterans', ratings 7) and the Rookies
+/// (ratings 4).
 /// </summary>
-public class GameplaySimTests : EngineTest
+public class GameplaySimTests : ProgramTest
 {
-    /// <summary>The Veterans (the user) have the ball, first and ten on their 30.</summary>
+    /// <summary>
+    /// The game at the user's first turn, its loop waiting on the user: the user's team has the
+    /// ball, first and ten on its 30.
+    /// </summary>
     static GameData StartGame()
     {
-        AppManager app = NewAppWithData();
-        app.UserData = UserData.FromXML(app.Configuration.PlayoffRosters.getByRank(1).ToXML());
-        GameData game = new GameData("g1") { Matchup = MatchType.Friend, UserIDCurrentTurn = "CPU1" };
-        game.HomeTeam = new TeamData { UserID = "CPU0", Name = "Rookies", RosterData = app.Configuration.PlayoffRosters.getByRank(0).RosterData };
-        game.VisitingTeam = new TeamData { UserID = "CPU1", Name = "Veterans", RosterData = app.Configuration.PlayoffRosters.getByRank(1).RosterData };
+        StartFirstTurn(StartFullSimGame());
+        GameData game = AppManager.Instance.ActiveGame;
+        game.UserIDCurrentTurn = AppManager.Instance.UserData.ID;
         game.Scoreboard = new ScoreboardData { iQuarter = 1, iMinutesLeft = 10, iDown = 1, iToGo = 10, fXLineOfScrimmage = 26.666666f,
                                                fZLineOfScrimmage = 30f, fFirstDownLocationNeeded = 40f, iStatisticalSpotLineOfScrimmage = 30 };
         return game;
     }
 
-    static FootballPlayer NewPlayer(string name)
-    {
-        FootballPlayer player = new GameObject(name).AddComponent<FootballPlayer>();
-        player.NameAttachmentPoint = player.transform;
-        player.StaminaAttachmentPoint = player.transform;
-        GameObject model = new GameObject(name + "Model");
-        PlayerModelInfo info = model.AddComponent<PlayerModelInfo>();
-        info.Animator = model.AddComponent<Animator>();
-        player.AddBodyType(info);
-        player.SetBodyType(EBodyType.Average);
-        return player;
-    }
-
     /// <summary>
-    /// The scene's on-field side as the outfit manager leaves it (a player per roster slot, dressed
-    /// in the offense's and the defense's players), the HUD, the ball and the fielding manager.
+    /// The scene's fielding manager, set up for the game once the outfit manager has dressed its
+    /// players as the game's offense and defense.
     /// </summary>
-    static FieldingManager NewField(GameData game)
+    static FieldingManager FieldFor(GameData game)
     {
-        PlayerOutfitManager outfit = new GameObject("Outfit").AddComponent<PlayerOutfitManager>();
-        outfit.enabled = false;
-        outfit.OffensivePlayers = new List<FootballPlayer>();
-        outfit.DefensivePlayers = new List<FootballPlayer>();
-        for (ERosterPositionType pos = RosterData.OffenseFirstPosition; pos <= RosterData.OffenseLastPosition; pos++)
-        {
-            FootballPlayer p = NewPlayer("Offense_" + pos);
-            p.Init(AppManager.Instance.PlayerDataList.getByID(game.OffenseTeam().RosterData.GetID(pos)));
-            outfit.OffensivePlayers.Add(p);
-        }
-        for (ERosterPositionType pos = RosterData.DefenseFirstPosition; pos <= RosterData.DefenseLastPosition; pos++)
-        {
-            FootballPlayer p = NewPlayer("Defense_" + pos);
-            p.Init(AppManager.Instance.PlayerDataList.getByID(game.DefenseTeam().RosterData.GetID(pos)));
-            outfit.DefensivePlayers.Add(p);
-        }
-        AppManager.Instance.OutfitManager = outfit;
-        NewHud();
-
-        GameObject ball = new GameObject("Ball");
-        ball.AddComponent<Rigidbody>();
-        FieldingManager field = new GameObject("Field").AddComponent<FieldingManager>();
-        field.Ball = ball.AddComponent<Ball>();
+        AppManager.Instance.OutfitManager.UpdatePlayerDataForTeams(game);
+        FieldingManager field = GameplayManager.Instance.fieldingManager;
         field.Init(game);
         return field;
-    }
-
-    static GameObject Prefab<T>(string name) where T : Component
-    {
-        GameObject prefab = EngineHost.CreatePrefab(name);
-        prefab.AddComponent<T>();
-        return prefab;
-    }
-
-    /// <summary>
-    /// The HUD with its player name, stamina and highlight markers, once it has started; its game
-    /// loop (with the camera the markers follow) only stands by.
-    /// </summary>
-    static void NewHud()
-    {
-        GameObject manager = new GameObject("GameplayManager");
-        GameplayManager gameplay = manager.AddComponent<GameplayManager>();
-        gameplay.enabled = false;
-        GameObject camera = new GameObject("Camera");
-        camera.AddComponent<Camera>();
-        gameplay.cameraManager = camera.AddComponent<CameraManager>();
-        gameplay.cameraManager.StadiumCameras = new Camera[0];
-        GameObject hudObject = new GameObject("HUD");
-        new GameObject("UIRoot").transform.parent = hudObject.transform;
-        HUDController hud = hudObject.AddComponent<HUDController>();
-        hud.PassTargetUIRoot = new GameObject("PassTarget");
-        hud.PlayerNameIndicatorPrefab = Prefab<PlayerNameIndicator>("PlayerName");
-        hud.PlayerStaminaIndicatorPrefab = Prefab<PlayerStaminaIndicator>("PlayerStamina");
-        hud.PlayerHighlightPrefab = Prefab<PlayerHighlight>("PlayerHighlight");
-        EngineHost.Run(3);
     }
 
     /// <summary>The pre-play steps of the game loop for a called play, on the user's turn.</summary>
@@ -132,7 +70,7 @@ public class GameplaySimTests : EngineTest
     public void FootballSimSetsUpAPassPlayBetweenTwoDatabaseRostersWithAConsistentSimPlayInfo()
     {
         GameData game = StartGame();
-        FieldingManager field = NewField(game);
+        FieldingManager field = FieldFor(game);
         UnityEngine.Random.seed = 3;
         OffensivePlay play = MediumOutToTheRight();
         FootballSim sim = SetUpPlay(game, field, play, StopMediumPass(), new ActivePlayMiscData());
@@ -168,10 +106,10 @@ public class GameplaySimTests : EngineTest
         float[] average = new float[2];
         for (int side = 0; side < 2; side++)
         {
-            EngineHost.Reset();
+            NewProgram();
             GameData game = StartGame();
-            game.UserIDCurrentTurn = side == 0 ? "CPU1" : "CPU0";
-            FieldingManager field = NewField(game);
+            game.UserIDCurrentTurn = side == 0 ? game.VisitingTeam.UserID : game.HomeTeam.UserID;
+            FieldingManager field = FieldFor(game);
             OffensivePlay play = new OffensivePlay { offensivePlayType = EOffensivePlayType.Run, runType = ERunType.UpMiddle,
                                                      offensiveFormation = EOffensiveFormation.SingleBack, offensivePositionRunnerOrReceiver = EOnFieldOffensivePosition.RB1 };
             DefensivePlay defense = new DefensivePlay { defensivePlayType = EDefensivePlayType.Balanced, defensiveFormation = EDefensiveFormation.StraightUp };
@@ -196,7 +134,7 @@ public class GameplaySimTests : EngineTest
     public void APassThrownToTheTargetIsCaughtThereAndCarriedUpfield()
     {
         GameData game = StartGame();
-        FieldingManager field = NewField(game);
+        FieldingManager field = FieldFor(game);
         UnityEngine.Random.seed = 4;
         OffensivePlay play = MediumOutToTheRight();
         ActivePlayMiscData misc = new ActivePlayMiscData();
@@ -226,9 +164,9 @@ public class GameplaySimTests : EngineTest
     [Fact]
     public void OnAnOutsideRunTheQuarterbackPitchesAndTheRunnerHeadsForTheCornerWithIt()
     {
-        UnityEngine.Random.seed = 6;
         GameData game = StartGame();
-        FieldingManager field = NewField(game);
+        FieldingManager field = FieldFor(game);
+        UnityEngine.Random.seed = 6;
         OffensivePlay play = new OffensivePlay { offensivePlayType = EOffensivePlayType.Run, runType = ERunType.OffLeftTackle,
                                                  offensiveFormation = EOffensiveFormation.SingleBack, offensivePositionRunnerOrReceiver = EOnFieldOffensivePosition.RB1 };
         DefensivePlay defense = new DefensivePlay { defensivePlayType = EDefensivePlayType.StopDeepPass, defensiveFormation = EDefensiveFormation.StopDownfieldPass };
@@ -254,9 +192,9 @@ public class GameplaySimTests : EngineTest
     [Fact]
     public void ARunnerCutsAwayFromTheNearestDefenderAheadButNeverIntoTheSideline()
     {
-        UnityEngine.Random.seed = 9;
         GameData game = StartGame();
-        FieldingManager field = NewField(game);
+        FieldingManager field = FieldFor(game);
+        UnityEngine.Random.seed = 9;
         OffensivePlay play = new OffensivePlay { offensivePlayType = EOffensivePlayType.Run, runType = ERunType.UpMiddle,
                                                  offensiveFormation = EOffensiveFormation.SingleBack, offensivePositionRunnerOrReceiver = EOnFieldOffensivePosition.RB1 };
         SetUpPlay(game, field, play, StopMediumPass(), new ActivePlayMiscData());
@@ -294,8 +232,10 @@ public class GameplaySimTests : EngineTest
     [Fact]
     public void AFootballPlayerRunsHisQueuedAssignmentsTowardTheirTargetsOverFrames()
     {
-        FootballPlayer player = NewPlayer("Receiver");
-        player.onFieldOffensivePosition = EOnFieldOffensivePosition.WRWideLeft;
+        GameData game = StartGame();
+        FieldingManager field = FieldFor(game);
+        field.InitPlayerOnFieldPositionsAndPlayerIDs(game, MediumOutToTheRight(), StopMediumPass());
+        FootballPlayer player = field.GetOffensivePlayerForOnFieldPosition(EOnFieldOffensivePosition.WRWideLeft);
         player.InitPosition(new Vector3(10f, 0f, 30f));
         player.QueueAssignment(new Assignment(EAssignmentType.RunToLocation, 10f, 40f, EOnFieldOffensivePosition.None));
         player.QueueAssignment(new Assignment(EAssignmentType.RunToLocationAndStop, 16f, 42f, EOnFieldOffensivePosition.None));
@@ -327,7 +267,7 @@ public class GameplaySimTests : EngineTest
     public void ARusherIsHeldByABlockerOnlyWhileHisBlockableTimeLasts()
     {
         GameData game = StartGame();
-        FieldingManager field = NewField(game);
+        FieldingManager field = FieldFor(game);
         UnityEngine.Random.seed = 8;
         SetUpPlay(game, field, MediumOutToTheRight(), StopMediumPass(), new ActivePlayMiscData());
         FootballPlayer held = field.GetDefensivePlayerForOnFieldPosition(EOnFieldDefensivePosition.LT);
@@ -360,7 +300,7 @@ public class GameplaySimTests : EngineTest
         float[] kickoffDistance = new float[2];
         for (int side = 0; side < 2; side++)
         {
-            game.UserIDCurrentTurn = side == 0 ? "CPU1" : "CPU0";
+            game.UserIDCurrentTurn = side == 0 ? game.VisitingTeam.UserID : game.HomeTeam.UserID;
             for (int i = 0; i < 400; i++)
             {
                 game.Scoreboard.fZLineOfScrimmage = 70f;
@@ -390,7 +330,7 @@ public class GameplaySimTests : EngineTest
         }
         Assert.True(goodKicks[0] > goodKicks[1] + 20, goodKicks[0] + " vs " + goodKicks[1]);
         Assert.True(kickoffDistance[0] > kickoffDistance[1] + 4f);
-        game.UserIDCurrentTurn = "CPU1";
+        game.UserIDCurrentTurn = game.VisitingTeam.UserID;
         Assert.Equal("B22", sim.SimulateKickoffAndReturn(game, false, true).strKickerID);
     }
 

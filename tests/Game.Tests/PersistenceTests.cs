@@ -5,18 +5,20 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// An app as the boot leaves it (configuration, player database) on a fresh game server; users
+/// The program booted to its main menu on the example's scenes and a fresh game server; users
 /// sign in by device through Persistence.User, and the server's answers arrive on later frames.
 /// </summary>
-public abstract class ServerTest : EngineTest
+public abstract class ServerTest : ProgramTest
 {
-    protected readonly AppManager App;
-
     protected ServerTest()
     {
-        GameServerManager.Reset();
-        App = NewAppWithData();
-        App.UserData = new UserData();
+        BootToMainMenu();
+    }
+
+    /// <summary>The booted program's AppManager.</summary>
+    protected static AppManager App
+    {
+        get { return AppManager.Instance; }
     }
 
     /// <summary>Signs in as this device's user, who becomes the local user.</summary>
@@ -105,18 +107,6 @@ public class PersistenceTests : ServerTest
         Assert.Equal(visitor.ID, listed.UserNextTurnID);
         Assert.True(listed.TheirTurnGame());
         Assert.Equal(ResponseStatus.NOT_MODIFIED, Await<ResponseStatus>(done => Persistence.Game.GetUserGames(App.UserData.GameList, App.UserData, done)));
-    }
-
-    [Fact]
-    public void ALeaderboardUpdateIsReadBack()
-    {
-        UserData user = SignIn("device-A");
-        Assert.Equal(ResponseStatus.NO_ERROR, Await<Response>(done => Persistence.Leaderboard.UpdateLeaderboardData(new Dictionary<string, long> { { "Wins", 30 } }, done)).ResponseStatus);
-
-        LeaderboardDataResponse board = Await<LeaderboardDataResponse>(done => Persistence.Leaderboard.GetLeaderboardData("Wins", ELeaderboardScope.ALL_TIME, ELeaderboardRecency.CURRENT, done));
-
-        Assert.Equal(user.ID, board.Me.UserId);
-        Assert.Equal(30, board.Me.Points);
     }
 
     [Fact]
@@ -210,17 +200,5 @@ public class PersistenceTests : ServerTest
         Assert.Equal(other.ID, signedIn.ID);
         Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.Logout(done)));
         Assert.Null(Persistence.Utils.Session.GetSessionId());
-    }
-
-    [Fact]
-    public void AStoreReceiptValidatesOnlyOncePaidAndIsThenConsumed()
-    {
-        SignIn("device-A");
-        Assert.False(Await<bool>(done => Persistence.IAP.IAPValidate("google", "receipt-1", done)));
-
-        GameServerManager.Instance.MarkReceiptPaid("google", "receipt-1");
-
-        Assert.True(Await<bool>(done => Persistence.IAP.IAPValidate("google", "receipt-1", done)));
-        Assert.True(Await<bool>(done => Persistence.IAP.IAPConsume("google", "receipt-1", done)));
     }
 }

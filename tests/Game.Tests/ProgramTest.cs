@@ -35,6 +35,22 @@ public abstract class ProgramTest : EngineTest
     }
 
     /// <summary>
+    /// Opens the main menu again through the loading screen. Its ShellManager is handed to menus
+    /// before it starts, to be given the shell's menus and their prefabs: scene data, which the
+    /// example's scenes leave out. Frames then run until the main menu is up.
+    /// </summary>
+    protected static ShellManager OpenMainMenu(System.Action<ShellManager> menus)
+    {
+        Loading.LoadMenu(Loading.LoadFrom.MAINMENU);
+        EngineHost.Step();
+        EngineHost.Run(600, done: () => ShellManager.Instance != null);
+        menus(ShellManager.Instance);
+        EngineHost.Run(600, done: () => !Loading.isLoading);
+        Assert.False(Loading.isLoading);
+        return ShellManager.Instance;
+    }
+
+    /// <summary>
     /// Boots to the main menu and starts a full simulated game there (ShellManager.StartFullSimGame),
     /// then runs frames until the Gameplay scene's game loop is there, before its first state;
     /// AppManager.Instance.ActiveGame is the game.

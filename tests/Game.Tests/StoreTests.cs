@@ -9,17 +9,12 @@ using Xunit;
 /// </summary>
 public class StoreTests : ServerTest
 {
-    /// <summary>A signed-in user with this much gold and cash on the server, and the menu scene's popups.</summary>
+    /// <summary>A signed-in user with this much gold and cash on the server.</summary>
     UserData Shop(long gold, long cash)
     {
         UserData user = SignIn("device-A");
-        App.StoreManager = new StoreManager();
-        Zenmetor.SoundManager.SoundManager.Init();
-        App.GameSoundManager = new GameSoundManager();
-        App.GameSoundManager.Init();
         Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, ECurrencyType.HARD, gold, done));
         Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, ECurrencyType.SOFT, cash, done));
-        ActionsTests.Popups();
         return user;
     }
 
@@ -40,7 +35,7 @@ public class StoreTests : ServerTest
     {
         UserData user = Shop(200, 0);
         ConsumablesMenu menu = new GameObject("Store").AddComponent<ConsumablesMenu>();
-        menu.parent = new GameObject("Shell").AddComponent<ShellManager>();
+        menu.parent = ShellManager.Instance;
         menu.table = Child<UIVTable>(menu, "Table");
         menu.draftPicksHeaderPrefab = Prefab<DraftPicksHeader>("Header").gameObject;
         menu.consumablePrefab = Prefab<ConsumableItem>("Consumable").gameObject;
@@ -67,13 +62,9 @@ public class StoreTests : ServerTest
     public void TheEnergyBarPopupOffersItsThreePacksToATeamWithNoBars()
     {
         UserData user = Shop(100, 0);
-        DialogBuyEnergyBar dialog = new GameObject("DialogBuyEnergyBar").AddComponent<DialogBuyEnergyBar>();
-        dialog.choice1Label = Child<UILabel>(dialog, "Choice1");
-        dialog.choice2Label = Child<UILabel>(dialog, "Choice2");
-        dialog.choice3Label = Child<UILabel>(dialog, "Choice3");
-        dialog.cost3Label = Child<UILabel>(dialog, "Cost3");
 
-        dialog.Setup("Energy Bar", null);
+        IAPPopupsManager.ShowNotEnoughEnergyBarDialog(null);
+        DialogBuyEnergyBar dialog = Object.FindObjectOfType<DialogBuyEnergyBar>();
         Assert.Equal(new[] { "1 Energy Bar", "3 Energy Bars", "10 Energy Bars" }, new[] { dialog.choice1Label.text, dialog.choice2Label.text, dialog.choice3Label.text });
 
         dialog.Button3Action();
@@ -101,7 +92,6 @@ public class StoreTests : ServerTest
     public void APaidStoreReceiptCreditsItsGoldOnceAndAnUnpaidOneNothing()
     {
         UserData user = Shop(0, 0);
-        new GameObject("Shell").AddComponent<ShellManager>();
         CurrencyPack pack = App.Configuration.HardCurrencyPacks.Items[0];
         List<string> told = new List<string>();
 
@@ -132,7 +122,7 @@ public class StoreTests : ServerTest
     {
         UserData user = Shop(0, 0);
         user.RosterData = App.Configuration.PlayoffRosters.getByRank(1).RosterData;
-        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
+        ShellManager shell = ShellManager.Instance;
         DialogRewardGeneric dialog = Prefab<DialogRewardGeneric>("DialogRewards");
         dialog.NoReward = Child<Transform>(dialog, "NoReward").gameObject;
         dialog.TwoRewardItem = Child<Transform>(dialog, "TwoRewards").gameObject;
@@ -158,14 +148,16 @@ public class StoreTests : ServerTest
         UserData user = Shop(0, 1000);
         user.UniformsOwned.Items.Add("Classic");
         user.ActiveUniformID = "Classic";
-        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
-        TeamStatusMenu menu = new GameObject("Uniforms").AddComponent<TeamStatusMenu>();
-        menu.table = Child<UIXTable>(menu, "Table");
-        menu.NetworkIndicator = new GameObject("NetworkIndicator");
-        menu.uniformPrefab = Prefab<UniformItem>("Uniform").gameObject;
-        shell.teamStatusMenu = menu;
-        shell.dialogUniformPurchasedPrefab = ActionsTests.DialogPrefab<DialogUniformPurchased>("DialogUniformPurchased");
-        EngineHost.Step();
+        TeamStatusMenu menu = null;
+        ShellManager shell = OpenMainMenu(s =>
+        {
+            menu = new GameObject("Uniforms").AddComponent<TeamStatusMenu>();
+            menu.table = Child<UIXTable>(menu, "Table");
+            menu.NetworkIndicator = new GameObject("NetworkIndicator");
+            menu.uniformPrefab = Prefab<UniformItem>("Uniform").gameObject;
+            s.teamStatusMenu = menu;
+            s.dialogUniformPurchasedPrefab = ActionsTests.DialogPrefab<DialogUniformPurchased>("DialogUniformPurchased");
+        });
 
         shell.StoreUniformsPressed(0);
         EngineHost.Step();
@@ -188,13 +180,15 @@ public class StoreTests : ServerTest
     {
         UserData user = Shop(100, 0);
         user.RosterData = App.Configuration.PlayoffRosters.getByRank(1).RosterData;
-        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
-        FreeAgentsMenu menu = new GameObject("FreeAgents").AddComponent<FreeAgentsMenu>();
-        menu.table = Child<UIXTable>(menu, "Table");
-        menu.freeAgentPrefab = Prefab<PlayerItem>("FreeAgent").gameObject;
-        menu.franchisePlayerPrefab = Prefab<FranchisePlayerItem>("FranchisePlayer").gameObject;
-        shell.freeAgentsMenu = menu;
-        EngineHost.Step();
+        FreeAgentsMenu menu = null;
+        ShellManager shell = OpenMainMenu(s =>
+        {
+            menu = new GameObject("FreeAgents").AddComponent<FreeAgentsMenu>();
+            menu.table = Child<UIXTable>(menu, "Table");
+            menu.freeAgentPrefab = Prefab<PlayerItem>("FreeAgent").gameObject;
+            menu.franchisePlayerPrefab = Prefab<FranchisePlayerItem>("FranchisePlayer").gameObject;
+            s.freeAgentsMenu = menu;
+        });
 
         shell.FranchisePressed();
         FranchisePlayerItem row = menu.table.GetComponentInChildren<FranchisePlayerItem>();
@@ -213,31 +207,32 @@ public class StoreTests : ServerTest
         user.RosterData = RosterData.FromXML(App.Configuration.PlayoffRosters.getByRank(1).RosterData.ToXML());
         user.MiscUserData.HasTriedTutorial = true;
         user.UserStatData.OverallLosses = 3;
-        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
-        MainMenu menu = new GameObject("MainMenu").AddComponent<MainMenu>();
-        shell.mainMenu = menu;
-        menu.table = Child<UIVTable>(menu, "Table");
-        menu.TurnHeader = Prefab<TurnHeader>("TurnHeader").gameObject;
-        menu.startGameButton = new GameObject("StartGame");
-        PlayerPackItem packRow = Prefab<PlayerPackItem>("PlayerPack");
-        packRow.PlayerItems = new[] { Child<PlayerItem>(packRow, "Player1"), Child<PlayerItem>(packRow, "Player2") };
-        packRow.DraftPickItems = new[] { Child<DraftPickNewItem>(packRow, "Pick1"), Child<DraftPickNewItem>(packRow, "Pick2") };
-        packRow.ReplaceDescriptionLabel = new UILabel[2];
-        menu.playerPackPrefab = packRow.gameObject;
-        menu.playersPackPrefab = Prefab<MultiDraftItem>("MultiDraft").gameObject;
-        menu.playersPackPrefab.GetComponent<MultiDraftItem>().draftIcons = new GameObject[0];
-        // The games list's other rows, blank.
-        foreach (System.Reflection.FieldInfo field in typeof(MainMenu).GetFields())
-        {
-            if (field.FieldType == typeof(GameObject) && field.GetValue(menu) == null)
-            {
-                field.SetValue(menu, EngineHost.CreatePrefab(field.Name));
-            }
-        }
-        App.ABTestManager = new ABTestManager();
         App.ABTestManager.Init();
+        MainMenu menu = null;
+        OpenMainMenu(shell =>
+        {
+            menu = new GameObject("MainMenu").AddComponent<MainMenu>();
+            shell.mainMenu = menu;
+            menu.table = Child<UIVTable>(menu, "Table");
+            menu.TurnHeader = Prefab<TurnHeader>("TurnHeader").gameObject;
+            menu.startGameButton = new GameObject("StartGame");
+            PlayerPackItem packRow = Prefab<PlayerPackItem>("PlayerPack");
+            packRow.PlayerItems = new[] { Child<PlayerItem>(packRow, "Player1"), Child<PlayerItem>(packRow, "Player2") };
+            packRow.DraftPickItems = new[] { Child<DraftPickNewItem>(packRow, "Pick1"), Child<DraftPickNewItem>(packRow, "Pick2") };
+            packRow.ReplaceDescriptionLabel = new UILabel[2];
+            menu.playerPackPrefab = packRow.gameObject;
+            menu.playersPackPrefab = Prefab<MultiDraftItem>("MultiDraft").gameObject;
+            menu.playersPackPrefab.GetComponent<MultiDraftItem>().draftIcons = new GameObject[0];
+            // The games list's other rows, blank.
+            foreach (System.Reflection.FieldInfo field in typeof(MainMenu).GetFields())
+            {
+                if (field.FieldType == typeof(GameObject) && field.GetValue(menu) == null)
+                {
+                    field.SetValue(menu, EngineHost.CreatePrefab(field.Name));
+                }
+            }
+        });
 
-        EngineHost.Step();
         menu.table.GetComponentInChildren<PlayerPackItem>().ClickAction();
         EngineHost.Run(5);
         // F2 is to be had; A1 and his replacement are on the team, so a second round pick comes instead.
@@ -292,15 +287,17 @@ public class StoreTests : ServerTest
         UserData user = Shop(0, 0);
         user.RosterData = RosterData.FromXML(App.Configuration.PlayoffRosters.getByRank(0).RosterData.ToXML());
         user.InactivePlayers.PlayerIds.AddRange(new[] { "F2", "F4", "A1" });
-        ShellManager shell = new GameObject("Shell").AddComponent<ShellManager>();
-        SetsMenu menu = new GameObject("Sets").AddComponent<SetsMenu>();
-        menu.table = Child<UIVTable>(menu, "Table");
-        menu.SetsHeaderPrefab = EngineHost.CreatePrefab("SetsHeader");
-        menu.SetsInfoHeaderPrefab = EngineHost.CreatePrefab("SetsInfoHeader");
-        menu.SetItemPrefab = HudDialogTests.Prefab<SetItem>().gameObject;
-        menu.tradeNewItemPrefab = HudDialogTests.Prefab<TradeNewItem>().gameObject;
-        shell.setsMenu = menu;
-        EngineHost.Step();
+        SetsMenu menu = null;
+        ShellManager shell = OpenMainMenu(s =>
+        {
+            menu = new GameObject("Sets").AddComponent<SetsMenu>();
+            menu.table = Child<UIVTable>(menu, "Table");
+            menu.SetsHeaderPrefab = EngineHost.CreatePrefab("SetsHeader");
+            menu.SetsInfoHeaderPrefab = EngineHost.CreatePrefab("SetsInfoHeader");
+            menu.SetItemPrefab = HudDialogTests.Prefab<SetItem>().gameObject;
+            menu.tradeNewItemPrefab = HudDialogTests.Prefab<TradeNewItem>().gameObject;
+            s.setsMenu = menu;
+        });
 
         shell.SetsPressed();
         EngineHost.Run(5);
@@ -322,7 +319,6 @@ public class StoreTests : ServerTest
     {
         UserData user = Shop(0, 200);
         user.RosterData = RosterData.FromXML(App.Configuration.PlayoffRosters.getByRank(0).RosterData.ToXML());
-        new GameObject("Shell").AddComponent<ShellManager>();
         CompeteTournamentsMenu menu = new GameObject("Tournaments").AddComponent<CompeteTournamentsMenu>();
         menu.table = Child<UIVTable>(menu, "Table");
         menu.TurnHeaderPrefab = Prefab<TurnHeader>("TurnHeader").gameObject;
