@@ -7,13 +7,13 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The data model on the shipped data files: Resources/Configuration.xml and PlayerDataList.xml.</summary>
-public class DataModelTests : EngineTest
+public class DataModelTests : ProgramTest
 {
-    /// <summary>An AppManager as the boot leaves it: configuration, player database, a user with a roster.</summary>
+    /// <summary>The booted program's AppManager, its user given a roster.</summary>
     static AppManager StartApp(UserData user = null)
     {
-        AppManager app = NewAppWithData();
-        app.StoreManager = new StoreManager();
+        BootToMainMenu();
+        AppManager app = AppManager.Instance;
         app.UserData = user ?? UserData.FromXML(app.Configuration.PlayoffRosters.getByRank(0).ToXML());
         return app;
     }

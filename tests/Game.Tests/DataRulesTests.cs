@@ -7,15 +7,15 @@ using Xunit;
 /// The user's rules the menus ask, the stats screens' formatting, the store's bundles and the
 /// analytics of rewards, on the shipped configuration.
 /// </summary>
-public class DataRulesTests : EngineTest
+public class DataRulesTests : ProgramTest
 {
     readonly AppManager app;
     readonly UserData user = new UserData { ID = "U1", Name = "Bears" };
 
     public DataRulesTests()
     {
-        app = NewAppWithData();
-        app.StoreManager = new StoreManager();
+        BootToMainMenu();
+        app = AppManager.Instance;
         app.UserData = user;
     }
 

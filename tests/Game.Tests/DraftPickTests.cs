@@ -6,15 +6,15 @@ using Xunit;
 /// What draft picks give (the store's draws by star rating odds) and how far a division bump
 /// goes, on the shipped configuration and player database.
 /// </summary>
-public class DraftPickTests : EngineTest
+public class DraftPickTests : ProgramTest
 {
     readonly AppManager app;
     readonly UserData user = new UserData { ID = "U1", Name = "Bears" };
 
     public DraftPickTests()
     {
-        app = NewAppWithData();
-        app.StoreManager = new StoreManager();
+        BootToMainMenu();
+        app = AppManager.Instance;
         app.UserData = user;
         // The user fields the Veterans' roster: every 4 star player but one free agent (F3).
         user.RosterData = app.Configuration.PlayoffRosters.getByRank(1).RosterData;

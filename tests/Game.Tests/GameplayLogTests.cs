@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The drive recap rows and the difficulty rules that the gameplay reads.</summary>
-public class GameplayLogTests : EngineTest
+public class GameplayLogTests : ProgramTest
 {
     static GameObject Child(GameObject parent, string name)
     {
@@ -56,7 +56,8 @@ public class GameplayLogTests : EngineTest
         GameData game = new GameData("g") { Matchup = MatchType.Friend, UserIDCurrentTurn = "U" };
         game.HomeTeam = new TeamData { UserID = "U" };
         game.VisitingTeam = new TeamData { UserID = "CPU" };
-        NewApp().UserData = user;
+        BootToMainMenu();
+        AppManager.Instance.UserData = user;
         int rank;
 
         user.UserProgressionData.DivisionRank = 0;

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The gameplay HUD's dialogs, the currency dialogs and the loading screen's info, built as their prefabs.</summary>
-public class HudDialogTests : EngineTest
+public class HudDialogTests : ProgramTest
 {
     /// <summary>
     /// A dialog made as its prefab is: every UILabel, UISprite, GameObject, PlayerItem and TeamLogoItem field
@@ -60,10 +60,11 @@ public class HudDialogTests : EngineTest
     }
 
 
-    /// <summary>The user ("CPU1", the Veterans) visits the Rookies; the drive logs are empty.</summary>
+    /// <summary>On the booted program, the user ("CPU1", the Veterans) visits the Rookies; the drive logs are empty.</summary>
     static GameData StartGame()
     {
-        AppManager app = NewAppWithData();
+        BootToMainMenu();
+        AppManager app = AppManager.Instance;
         app.UserData = UserData.FromXML(app.Configuration.PlayoffRosters.getByRank(1).ToXML());
         UniformData kit = new UniformData { HelmetGeneralColor = "0x102060", HelmetLogoColor = "0xFFFFFF" };
         GameData game = new GameData("g1") { Matchup = MatchType.Friend, UserIDCurrentTurn = "CPU1" };
@@ -76,9 +77,10 @@ public class HudDialogTests : EngineTest
     [Fact]
     public void TheStartOfTurnDialogShowsTheTurnLinesAndItsPlayButtonRunsOnlyThePlayActionOnce()
     {
+        GameData game = StartGame();
         DialogStartOfTurn dialog = Prefab<DialogStartOfTurn>("PlayPressed");
         int played = 0, autoplayed = 0;
-        dialog.Init(StartGame(), () => played++, () => autoplayed++, () => autoplayed++,
+        dialog.Init(game, () => played++, () => autoplayed++, () => autoplayed++,
                     "veterans vs. Rookies", "veterans scored a Touchdown!", "veterans leads, 21 - 14", "3RD  8:00", "", "",
                     Color.white, Color.yellow, Color.yellow, Color.white, Color.white, Color.white);
         dialog.Show();

@@ -1,14 +1,14 @@
 using System;
-using UnityEngine;
 using Xunit;
 using Store = Zenmetor.PushNotifications.PushNotifications;
 using NotificationType = LocalNotificationCreationData.LocalNotificationType;
 
 /// <summary>
-/// The configured LocalNotificationScheduler (window 09:00-21:00, 1 an hour, 2 a day; first-day
-/// reward priority 2, new-user engagement priority 1) on the device's notification store.
+/// The booted program's configured LocalNotificationScheduler (window 09:00-21:00, 1 an hour,
+/// 2 a day; first-day reward priority 2, new-user engagement priority 1) on the device's
+/// notification store.
 /// </summary>
-public class LocalNotificationTests : EngineTest
+public class LocalNotificationTests : ProgramTest
 {
     readonly LocalNotificationScheduler scheduler;
     readonly Store store = Store.GetInstance();
@@ -16,9 +16,8 @@ public class LocalNotificationTests : EngineTest
 
     public LocalNotificationTests()
     {
-        AppManager app = NewApp();
-        app.Configuration = Configuration.FromXML(((TextAsset)Resources.Load("Configuration")).text);
-        scheduler = app.Configuration.LocalNotificationConfig.LocalNotificationScheduler;
+        BootToMainMenu();
+        scheduler = AppManager.Instance.Configuration.LocalNotificationConfig.LocalNotificationScheduler;
         foreach (Store.ILocalNotification scheduled in store.GetScheduledLocalNotifications())
         {
             store.CancelLocalNotification(scheduled);

@@ -28,25 +28,6 @@ public abstract class EngineTest : IDisposable
 
     public void Dispose() { EngineHost.Reset(); }
 
-    /// <summary>
-    /// An AppManager that holds what a test gives it; disabled, so that its boot does not start.
-    /// </summary>
-    protected static AppManager NewApp()
-    {
-        AppManager app = new GameObject("App").AddComponent<AppManager>();
-        app.enabled = false;
-        return app;
-    }
-
-    /// <summary>A boot-less AppManager holding the shipped configuration and player database.</summary>
-    protected static AppManager NewAppWithData()
-    {
-        AppManager app = NewApp();
-        app.Configuration = Load<Configuration>("Configuration");
-        app.PlayerDataList = Load<PlayerDataList>("PlayerDataList");
-        return app;
-    }
-
     /// <summary>A data class read from the shipped resource of that name.</summary>
     protected static T Load<T>(string resource) where T : Serializable<T>
     {
