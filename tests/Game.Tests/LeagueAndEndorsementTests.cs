@@ -7,17 +7,8 @@ using Xunit;
 /// League games and an endorsement's purchase as the booted program runs them from the main menu,
 /// with the shell given the menu and dialog prefabs (scene data) that they show.
 /// </summary>
-public class LeagueAndEndorsementTests : ProgramTest
+public class LeagueAndEndorsementTests : ServerTest
 {
-    /// <summary>Runs frames until the call answers.</summary>
-    static void Await<T>(System.Action<System.Action<T>> call)
-    {
-        bool answered = false;
-        call(answer => answered = true);
-        EngineHost.Run(10, done: () => answered);
-        Assert.True(answered);
-    }
-
     /// <summary>Signs the user in on the device as the local user, saves their team and enters them in league L1.</summary>
     static void JoinLeague(string device, UserData user)
     {
@@ -52,7 +43,6 @@ public class LeagueAndEndorsementTests : ProgramTest
     public void TwoLeagueGamesStartedFromTheLeagueDialogAreAgainstTwoMembersAndBothAreRecorded()
     {
         UnityEngine.Random.seed = 2;
-        BootToMainMenu();
         UserData user = AppManager.Instance.UserData;
         List<string> members = new List<string>();
         foreach (string device in new[] { "device-B", "device-C", "device-D" })
@@ -87,7 +77,7 @@ public class LeagueAndEndorsementTests : ProgramTest
     [Fact]
     public void AnEndorsementRowsBuyWithAPaidReceiptRaisesItsLevel()
     {
-        ShellManager shell = BootToMainMenu();
+        ShellManager shell = ShellManager.Instance;
         UserData user = AppManager.Instance.UserData;
         // Endorsements are offered to a stadium's owner.
         user.UserMoneyTreeData.UserMoneyTreeStadiumData.OnUpgrade("1", 1, 0);
