@@ -25,7 +25,20 @@ public static class Scenes
         });
         EngineHost.RegisterScene("Loading", () =>
         {
-            new GameObject("Loading").AddComponent<Loading>();
+            Loading loading = new GameObject("Loading").AddComponent<Loading>();
+            // The leaders of a stat (three), shown while a game loads once the user has finished a few.
+            DialogBestListLoadingInfo leaders = (DialogBestListLoadingInfo)Add(Child(loading.gameObject, "DialogBestListLoadingInfo"), typeof(DialogBestListLoadingInfo));
+            leaders.PlayerRoots = new GameObject[3];
+            leaders.StatLabels = new UILabel[3];
+            leaders.PlayerItems = new PlayerItem[3];
+            for (int i = 0; i < 3; i++)
+            {
+                leaders.PlayerRoots[i] = Child(leaders.gameObject, "Leader" + i);
+                leaders.PlayerItems[i] = leaders.PlayerRoots[i].AddComponent<PlayerItem>();
+                leaders.StatLabels[i] = Child(leaders.PlayerRoots[i], "Stat").AddComponent<UILabel>();
+            }
+            leaders.gameObject.SetActive(false);
+            loading.DialogBestListLoadingInfo = leaders;
             NetworkPopups();
         });
         EngineHost.RegisterScene("MainMenu", () =>
@@ -88,28 +101,42 @@ public static class Scenes
     }
 
     /// <summary>
-    /// A prefab with the components, each one's label, sprite and object fields a child of it.
+    /// A prefab with the components, each one's label, sprite, table, player item and object
+    /// fields a child of it.
     /// </summary>
     static GameObject Prefab(string name, params Type[] components)
     {
         GameObject prefab = EngineHost.CreatePrefab(name);
         foreach (Type component in components)
         {
-            Component script = prefab.AddComponent(component);
-            foreach (FieldInfo field in component.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-            {
-                if (field.FieldType == typeof(GameObject))
-                {
-                    field.SetValue(script, Child(prefab, field.Name));
-                }
-                else if (field.FieldType == typeof(UILabel) || field.FieldType == typeof(UISprite))
-                {
-                    field.SetValue(script, Child(prefab, field.Name).AddComponent(field.FieldType));
-                }
-            }
+            Add(prefab, component);
         }
         return prefab;
     }
+
+    /// <summary>
+    /// Adds the component to the object, each of its label, sprite, table, player item and
+    /// object fields a child of the object.
+    /// </summary>
+    static Component Add(GameObject holder, Type component)
+    {
+        Component script = holder.AddComponent(component);
+        foreach (FieldInfo field in component.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+        {
+            if (field.FieldType == typeof(GameObject))
+            {
+                field.SetValue(script, Child(holder, field.Name));
+            }
+            else if (Array.IndexOf(Widgets, field.FieldType) >= 0)
+            {
+                field.SetValue(script, Child(holder, field.Name).AddComponent(field.FieldType));
+            }
+        }
+        return script;
+    }
+
+    /// <summary>The widget types that Add makes a child for.</summary>
+    static readonly Type[] Widgets = { typeof(UILabel), typeof(UISprite), typeof(UIVTable), typeof(PlayerItem) };
 
     /// <summary>
     /// The network popups manager of a scene, with the progress, retry and restart dialogs it shows.
@@ -131,6 +158,9 @@ public static class Scenes
         IAPPopupsManager iap = new GameObject("IAPPopupsManager").AddComponent<IAPPopupsManager>();
         iap.notEnoughCurrencyDialogPrefab = Prefab("DialogNotEnoughCurrency", typeof(DialogNotEnoughCurrency));
         iap.purchaseCurrencyDialogPrefab = Prefab("DialogPurchaseCurrency", typeof(DialogPurchaseCurrency));
+        DialogPurchaseCurrency currency = iap.purchaseCurrencyDialogPrefab.GetComponent<DialogPurchaseCurrency>();
+        Add(currency.CurrencyItemPrefab, typeof(BuyHardCurrencyItem));
+        Add(currency.SoftCurrencyItemPrefab, typeof(BuySoftCurrencyItem));
         iap.dialogIAPInProgress = Prefab("DialogIAPInProgress", typeof(DialogIAPInProgress));
         iap.notEnoughEnergyBarDialogPrefab = Prefab("DialogBuyEnergyBar", typeof(DialogBuyEnergyBar));
         iap.notEnoughAudibleDialogPrefab = iap.notEnoughEnergyBarDialogPrefab;
@@ -228,13 +258,65 @@ public static class Scenes
         hud.dialogResignationConfirmationPrefab = Prefab("DialogResignation", typeof(DialogResignationConfirmation));
         hud.dialogInGameStats = Prefab("DialogInGameStats", typeof(DialogInGameStats));
         DialogInGameStats stats = hud.dialogInGameStats.GetComponent<DialogInGameStats>();
-        stats.table = Child(hud.dialogInGameStats, "Table").AddComponent<UIVTable>();
         stats.LeftTable = Child(hud.dialogInGameStats, "LeftTable").AddComponent<UIXTable>();
         stats.RightTable = Child(hud.dialogInGameStats, "RightTable").AddComponent<UIXTable>();
         stats.statsTeamRowHeaderItem.AddComponent<StatsTeamRowHeader>();
         stats.statsTeamRowItem.AddComponent<StatsTeamRowItem>();
         hud.dialogMatchupPrefab = Prefab("DialogMatchUp");
         hud.dialogMatchupPrefab.AddComponent<DialogMatchUp>().OpaqueBG = Child(hud.dialogMatchupPrefab, "OpaqueBG");
+
+        // The user's turn: the markers of the line of scrimmage and the first down, the strategy,
+        // fourth down, kickoff and conversion choices, the banners before and after a play (each
+        // dismissed by its controller once in), the special teams' results, the short notes
+        // (fumble, interception, scramble), the audible and the tired players.
+        hud.LineOfScrimmage = Child(hudObject, "LineOfScrimmage").AddComponent<ControlStateController>();
+        hud.FirstDownLine = Child(hudObject, "FirstDownLine").AddComponent<ControlStateController>();
+        hud.DialogChooseOffensiveStrategyPrefab = Prefab("DialogChooseOffensiveStrategy", typeof(DialogChooseOffensiveStrategy));
+        hud.DialogChooseDefensiveStrategyPrefab = Prefab("DialogChooseDefensiveStrategy", typeof(DialogChooseDefensiveStrategy));
+        hud.DialogChooseFourthDownPlayPrefab = Prefab("DialogChooseFourthDownPlay", typeof(DialogChooseFourthDownPlay));
+        hud.DialogChooseKickoffPrefab = Prefab("DialogChooseKickoff", typeof(DialogChooseKickoff));
+        hud.DialogChooseConversionPrefab = Prefab("DialogChooseConversion", typeof(DialogChooseConversion));
+        hud.DialogPrePlayTextPrefab = Prefab("DialogPrePlayText", typeof(ControlStateController), typeof(DialogPrePlay));
+        hud.DialogPostPlayTextPrefab = Prefab("DialogPostPlayText", typeof(ControlStateController), typeof(DialogPostPlay));
+        hud.DialogPostPlayTextTouchdownPrefab = Prefab("DialogPostPlayTextTouchdown", typeof(ControlStateController), typeof(DialogPostPlay));
+        hud.DialogPostPlayTextLingerPrefab = Prefab("DialogPostPlayTextLinger", typeof(ControlStateController), typeof(DialogPostPlay));
+        hud.DialogPuntResultsPrefab = Prefab("DialogPuntResults", typeof(DialogPuntResults));
+        hud.DialogFieldGoalResultsPrefab = Prefab("DialogFieldGoalResults", typeof(DialogFieldGoalResults));
+        hud.DialogOnsideKickResultsPrefab = Prefab("DialogOnsideKickResults", typeof(DialogOnsideKickResults));
+        hud.smallLogRoot = Child(hudObject, "SmallLog").transform;
+        hud.smallLogEntryPrefab = Prefab("SmallLogEntry", typeof(ControlStateController));
+        Child(hud.smallLogEntryPrefab, "Text").AddComponent<UILabel>();
+        hud.dialogAudiblePrefab = Prefab("DialogChooseAudible", typeof(DialogChooseAudible));
+        DialogChooseAudible audible = hud.dialogAudiblePrefab.GetComponent<DialogChooseAudible>();
+        audible.scoreboard = Child(hud.dialogAudiblePrefab, "Scoreboard").AddComponent<ScoreBoard>();
+        // The third option's label is on its button, which hides near the goal line.
+        audible.option3Label.transform.parent = Child(hud.dialogAudiblePrefab, "Option3").transform;
+        hud.dialogRosterFatiguePrefab = Prefab("DialogRosterFatigue", typeof(DialogRosterFatigue));
+        DialogRosterFatigue fatigue = hud.dialogRosterFatiguePrefab.GetComponent<DialogRosterFatigue>();
+        Add(fatigue.rosterFatigueItemPrefab, typeof(RosterFatigueItem));
+        Add(fatigue.rechargeFatiguedPlayersItemPrefab, typeof(EnergyBarCountItem));
+
+        // Before the first turn: the tutorial's steps, the prime game's boosts and the handicap
+        // offered against a lower division; a live turn that ran out.
+        hud.dialogTutorialPrefab = Prefab("DialogTutorial", typeof(DialogTutorial));
+        hud.dialogBoostPrimeGamePrefab = Prefab("DialogBoostPrimeGame", typeof(DialogBoostPrimeGame));
+        hud.dialogHandicapChoicePrefab = Prefab("DialogHandicapChoice", typeof(DialogHandicapChoice));
+        hud.dialogBlitzTurnExpiredPrefab = Prefab("DialogBlitzTurnExpired", typeof(DialogBlitzTimeExpired));
+
+        // The HUD's buttons: the last drive's log (a row a play), the gameplan, the chat and pause.
+        hud.dialogLastDrive = Prefab("DialogLastDrive", typeof(DialogLastDrive));
+        Child(hud.dialogLastDrive.GetComponent<DialogLastDrive>().PlayRowPrefab, "Text").AddComponent<UILabel>();
+        hud.dialogFirstTurnPrefab = Prefab("DialogTeamsComparison", typeof(DialogTeamsComparison));
+        hud.dialogChat = Prefab("DialogChat", typeof(DialogChat));
+        hud.dialogPause = Prefab("DialogPause", typeof(DialogOk));
+
+        // After the game: the level up's prizes, the rematch (dismissed by its controller) and
+        // its result, a lost tournament game's restart and the tournament's next matchup.
+        hud.dialogPostLevelUpPrizePrefab = Prefab("DialogPostLevelUpPrize", typeof(DialogPostLevelUpPrize));
+        hud.dialogRematchInGamePrefab = Prefab("DialogRematchInGame", typeof(ControlStateController), typeof(DialogRematchInGame));
+        hud.dialogRematchConfirmationPrefab = Prefab("DialogRematchConfirmation", typeof(DialogRematchConfirmation));
+        hud.dialogTournamentRestartInGamePrefab = Prefab("DialogTournamentRestartInGame", typeof(DialogTournamentRestartInGame));
+        hud.DialogPostGameMatchupPrefab = Prefab("DialogPostGameMatchup", typeof(DialogPostGameMatchup));
 
         NetworkPopups();
         IAPPopups();
