@@ -121,25 +121,100 @@ public class GameplayJobsTests : ProgramTest
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    /// <summary>The user's total yards in the booted user's full simulated game, played out with the boost given.</summary>
-    int TotalYardsWithBoost(string primeBoostID)
+    /// <summary>
+    /// Plays the user's first turn up to his first snap: the opening kickoff's result dismissed,
+    /// the offensive strategy dialog is up.
+    /// </summary>
+    static DialogChooseOffensiveStrategy StartFirstDrive(GameplayManager gameplay)
     {
-        NewProgram();
-        UnityEngine.Random.seed = 4;
-        GameplayManager gameplay = StartFullSimGame();
-        GameData game = AppManager.Instance.ActiveGame;
-        game.UserTeam().PrimeBoostID = primeBoostID;
-        AutoplayWholeGame(gameplay);
-        Assert.Empty(EngineHost.Exceptions);
-        return game.UserTeam().TeamStats.Get(EStats.TotalYards);
+        StartFirstTurn(gameplay).PlayPressed();
+        EngineHost.Run(300, done: () => UnityEngine.Object.FindObjectOfType<DialogKickoffResults>() != null);
+        UnityEngine.Object.FindObjectOfType<DialogKickoffResults>().Close();
+        EngineHost.Run(2);
+        return UnityEngine.Object.FindObjectOfType<DialogChooseOffensiveStrategy>();
     }
 
     [Fact]
-    public void ABoughtPrimeBoostChangesTheSimulatedGains()
+    public void AUserCallsHisStrategyThrowsThePassHimselfAndChoosesTheTryAfterHisTouchdown()
     {
-        int without = TotalYardsWithBoost(null);
-        int with = TotalYardsWithBoost(AppManager.Instance.Configuration.PrimeBoosts.Items[0].ID);
-        Assert.NotEqual(without, with);
+        UnityEngine.Random.seed = 3;
+        GameplayManager gameplay = StartFullSimGame();
+        StartFirstDrive(gameplay).PassFirstPressed();
+        DialogPrePlay prePlay = UnityEngine.Object.FindObjectOfType<DialogPrePlay>();
+        Assert.Equal("1ST & 10", prePlay.DownAndDistanceLabel.text);
+        Assert.Equal("Quick Pass to Foster", prePlay.PlayLabel.text);
+
+        RunUntil(EGameState.Play, 600);
+        EngineHost.Run(20);
+        ClickHudButton("PassPressed");
+        RunUntil(EGameState.SelectingConversion, 900);
+
+        Assert.Equal(67, AppManager.Instance.ActiveGame.UserTeam().TeamStats.Get(EStats.TotalYards));
+        Assert.Equal(6, AppManager.Instance.ActiveGame.Scoreboard.VisitingTeamScore);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<DialogChooseConversion>());
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    /// <summary>
+    /// What the sim expects, from one seed, of a run by the back and of a quick pass to the wide
+    /// receiver on the user's snap now set up.
+    /// </summary>
+    static float[] ExpectedGains(GameplayManager gameplay)
+    {
+        FootballSim sim = new FootballSim();
+        DefensivePlay defense = new DefensivePlay { defensivePlayType = EDefensivePlayType.Balanced };
+        UnityEngine.Random.seed = 1;
+        sim.DoSimForUpcomingPlay(AppManager.Instance.ActiveGame, new OffensivePlay { offensivePlayType = EOffensivePlayType.Run, offensivePositionRunnerOrReceiver = EOnFieldOffensivePosition.RB1 },
+                                 defense, gameplay.fieldingManager, gameplay.fieldZoneAssignments, true);
+        float run = sim.GetSimPlayInfo().fExpectedGainForRunningPlayPerSim;
+        UnityEngine.Random.seed = 1;
+        sim.DoSimForUpcomingPlay(AppManager.Instance.ActiveGame, new OffensivePlay { offensivePlayType = EOffensivePlayType.QuickPass, offensivePositionRunnerOrReceiver = EOnFieldOffensivePosition.WRWideLeft },
+                                 defense, gameplay.fieldingManager, gameplay.fieldZoneAssignments, true);
+        return new[] { run, sim.GetSimPlayInfo().fPassGainExpected };
+    }
+
+    [Fact]
+    public void ABoughtPrimeBoostRaisesTheUsersPassingRushingAndBlockingByItsPointsWhereTheSimReadsThem()
+    {
+        // A user past the tutorial enters the prime event at the main menu; the boost's price is given on the server.
+        BootToMainMenu();
+        UserData user = AppManager.Instance.UserData;
+        user.MiscUserData.HasTriedTutorial = true;
+        Loading.LoadMenu(Loading.LoadFrom.MAINMENU);
+        EngineHost.Run(600, done: () => ShellManager.Instance != null && !Loading.isLoading && !ShellManager.Instance.IsLoading());
+        PrimeBoost boost = AppManager.Instance.Configuration.PrimeBoosts.Items[0];
+        bool paid = false;
+        Persistence.Currency.UpdateUserCurrency(user, boost.CurrencyType, boost.Price, status => paid = true);
+        EngineHost.Run(5, done: () => paid);
+
+        ShellManager.Instance.StartPrimeEventGame();
+        EngineHost.Run(600, done: () => UnityEngine.Object.FindObjectOfType<DialogBoostPrimeGame>() != null);
+        UnityEngine.Object.FindObjectOfType<DialogBoostPrimeGame>().Button1Action();
+        GameplayManager gameplay = RunUntil(EGameState.PreGameMatchup, 300);
+        GameData game = AppManager.Instance.ActiveGame;
+        Assert.Equal(0, user.HardCurrency);
+        Assert.Equal(boost.ID, game.UserTeam().PrimeBoostID);
+
+        StartFirstDrive(gameplay).BalancedPressed();
+        float[] boosted = ExpectedGains(gameplay);
+        game.UserTeam().PrimeBoostID = null;
+        Assert.NotEqual(boosted, ExpectedGains(gameplay));
+
+        // No boost, and the ratings it raises up by its points: the passer's (the mean of arm and
+        // vision), the runner's (of speed and vision) and the line's blocking.
+        PlayerDataList players = AppManager.Instance.PlayerDataList;
+        players.getByID(gameplay.fieldingManager.GetOffensivePlayerIDForOnFieldPosition(EOnFieldOffensivePosition.QB)).ArmRating += (int)(2 * boost.PassingImprovement);
+        PlayerData back = players.getByID(gameplay.fieldingManager.GetOffensivePlayerIDForOnFieldPosition(EOnFieldOffensivePosition.RB1));
+        back.SpeedRating += (int)boost.RushingImprovement;
+        back.VisionRating += (int)boost.RushingImprovement;
+        foreach (ERosterPositionType lineman in new[] { ERosterPositionType.OL1, ERosterPositionType.OL2, ERosterPositionType.OL3 })
+        {
+            PlayerData player = players.getByID(game.UserTeam().RosterData.GetID(lineman));
+            player.RunBlockRating += (int)boost.BlockingImprovement;
+            player.PassBlockRating += (int)boost.BlockingImprovement;
+        }
+        Assert.Equal(boosted, ExpectedGains(gameplay));
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
