@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The gameplay HUD's dialogs, the currency dialogs and the loading screen's info, built as their prefabs.</summary>
+/// <summary>The gameplay HUD's dialogs, the currency dialogs and the loading screen's info, built as their prefabs or opened from the scene.</summary>
 public class HudDialogTests : ProgramTest
 {
     /// <summary>
@@ -227,13 +227,9 @@ public class HudDialogTests : ProgramTest
     public void TheCurrencyStoreListsTheConfiguredGoldPacksBySortIndex()
     {
         StartGame();
-        AppManager.Instance.Configuration.HardCurrencyPacks.Items.Insert(0, new CurrencyPack { AppleIAPProductID = "pile", SortIndex = 3, Amount = 100 });
-        DialogPurchaseCurrency dialog = Prefab<DialogPurchaseCurrency>();
-        dialog.Table = Child(dialog.gameObject, "Table").AddComponent<UIVTable>();
-        BuyHardCurrencyItem row = dialog.CurrencyItemPrefab.AddComponent<BuyHardCurrencyItem>();
-        row.QuantityLabel = Child(row.gameObject, "Quantity").AddComponent<UILabel>();
-
-        dialog.Setup(EDialogPurchaseCurrencyMode.HardCurrencyMode, false);
+        AppManager.Instance.Configuration.HardCurrencyPacks.Items.Insert(0, new CurrencyPack { AppleIAPProductID = "pile", SortIndex = 3, Amount = 100, PackageNameText = "Pile" });
+        IAPPopupsManager.ShowPurchaseCurrencyDialog(EDialogPurchaseCurrencyMode.HardCurrencyMode);
+        DialogPurchaseCurrency dialog = UnityEngine.Object.FindObjectOfType<DialogPurchaseCurrency>();
 
         Assert.Equal("GET MORE GOLD", Text(dialog, "TitleLabel"));
         Assert.Equal(2, dialog.Table.GetItemsCount());

@@ -77,11 +77,8 @@ public class StoreTests : ServerTest
     public void TheCashPopupListsTheCashPacks()
     {
         Shop(0, 0);
-        DialogPurchaseCurrency dialog = HudDialogTests.Prefab<DialogPurchaseCurrency>();
-        dialog.Table = Child<UIVTable>(dialog, "Table");
-        dialog.SoftCurrencyItemPrefab.AddComponent<BuySoftCurrencyItem>().QuantityLabel = Child<UILabel>(dialog.SoftCurrencyItemPrefab.transform, "Quantity");
-
-        dialog.Setup(EDialogPurchaseCurrencyMode.SoftCurrencyMode, false);
+        IAPPopupsManager.ShowPurchaseCurrencyDialog(EDialogPurchaseCurrencyMode.SoftCurrencyMode);
+        DialogPurchaseCurrency dialog = Object.FindObjectOfType<DialogPurchaseCurrency>();
 
         Assert.Equal(App.Configuration.SoftCurrencyPacks.Items.Count, dialog.Table.GetItemsCount());
         BuySoftCurrencyItem row = dialog.Table.GetItemInstance(0).GetComponent<BuySoftCurrencyItem>();
