@@ -130,18 +130,33 @@ public class CompetitionTests : ServerTest
         Assert.Equal(3, App.UserData.LeagueList.Get("L1").GetUserStanding());
     }
 
-    [Fact]
-    public void TheMainMenuLeagueRowOpensTheLeaguesInfoDialogWithItsStandings()
+    /// <summary>
+    /// The league dialog: its standings table and rows, and its league card with the Start Game button.
+    /// </summary>
+    static GameObject LeagueInfoDialogPrefab()
     {
-        UserData user = SignIn("device-A");
-        Join(user, "L1");
         GameObject dialog = Prefab<LeagueInfoDialog>();
         LeagueInfoDialog info = dialog.GetComponent<LeagueInfoDialog>();
         info.table = dialog.AddComponent<UIVTable>();
         info.standingsHeaderItem = EngineHost.CreatePrefab("Header");
         info.standingItem = Prefab<LeagueStandingItem>();
         info.standingItem.GetComponent<LeagueStandingItem>().TeamNameLabel = info.standingItem.AddComponent<UILabel>();
-        ShellManager shell = OpenMainMenu(s => s.dialogLeagueInfoPrefab = dialog);
+        GameObject card = new GameObject("LeagueCard");
+        card.transform.parent = dialog.transform;
+        info.leagueInfo = card.AddComponent<LeagueItem>();
+        // A scene's serialized arrays are empty, never null.
+        info.leagueInfo.RewardItems = new RewardItem[0];
+        info.leagueInfo.ChatMessageIndicators = new GameObject[0];
+        card.AddComponent<UIButtonMessageWithParam>().functionName = "StartGamePressed";
+        return dialog;
+    }
+
+    [Fact]
+    public void TheMainMenuLeagueRowOpensTheLeaguesInfoDialogWithItsStandings()
+    {
+        UserData user = SignIn("device-A");
+        Join(user, "L1");
+        ShellManager shell = OpenMainMenu(s => s.dialogLeagueInfoPrefab = LeagueInfoDialogPrefab());
         GameLeagueItem row = new GameObject("Row").AddComponent<GameLeagueItem>();
 
         row.Set("L1", false);
@@ -150,6 +165,50 @@ public class CompetitionTests : ServerTest
         LeagueInfoDialog opened = shell.GetComponentInChildren<LeagueInfoDialog>();
         Assert.Equal(2, opened.table.GetItemsCount());
         Assert.Equal(user.Name, opened.table.GetItemInstance(1).GetComponent<LeagueStandingItem>().TeamNameLabel.text);
+    }
+
+    /// <summary>Signs the user in on the device as the local user, saves their team and enters them in league L1.</summary>
+    static void JoinWithTeam(string device, UserData user)
+    {
+        Await<ResponseStatus>(done => Persistence.User.DeviceLogin(device, user, UserData.DefaultUserAttributes, done));
+        App.UserData = user;
+        Await<ResponseStatus>(done => Persistence.User.SetAttributes(user, GameData.UserAttributesForGame, done));
+        Join(user, "L1");
+    }
+
+    [Fact]
+    public void TwoLeagueGamesStartedFromTheLeagueDialogAreAgainstTwoMembersAndBothAreRecorded()
+    {
+        UnityEngine.Random.seed = 2;
+        UserData user = App.UserData;
+        List<string> members = new List<string>();
+        foreach (string device in new[] { "device-B", "device-C", "device-D" })
+        {
+            UserData member = UserData.FromXML(App.Configuration.TutorialUserData.ToXML());
+            JoinWithTeam(device, member);
+            members.Add(member.ID);
+        }
+        JoinWithTeam(SystemInfo.deviceUniqueIdentifier, user);
+        Await<bool>(done => GameActions.LeagueActions.RefreshLeagues(done));
+
+        for (int game = 0; game < 2; game++)
+        {
+            ShellManager.Instance.dialogLeagueInfoPrefab = LeagueInfoDialogPrefab();
+            ShellManager.Instance.ShowLeagueInfoDialog(user.LeagueList.Get("L1"));
+            ShellManager.Instance.GetComponentInChildren<LeagueInfoDialog>().leagueInfo.gameObject.SendMessage("OnClick");
+            EngineHost.Run(600, done: () => GameplayManager.Instance != null);
+            GameplayManager gameplay = GameplayManager.Instance;
+            AutoplayWholeGame(gameplay);
+            Object.FindObjectOfType<DialogEndOfGame>().OKAction();
+            EngineHost.Run(300, done: () => gameplay.GetGameState() == EGameState.ShowRewardsAndProgressionStatus);
+            gameplay.ExitToMainMenu();
+            EngineHost.Run(300, done: () => Application.loadedLevelName == "MainMenu" && !Loading.isLoading);
+        }
+
+        // The main menu read the league back from the server.
+        List<LeagueGameProgressionData> played = user.LeagueList.Get("L1").GetLeagueUserDataForID(user.ID).LeagueGameProgressionDataList;
+        Assert.Equal(members.GetRange(0, 2), played.ConvertAll(g => g.OpponentId));
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]

@@ -333,4 +333,32 @@ public class StoreTests : ServerTest
         Assert.Null(Object.FindObjectOfType<DialogOk>());
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void AnEndorsementRowsBuyWithAPaidReceiptRaisesItsLevel()
+    {
+        ShellManager shell = ShellManager.Instance;
+        UserData user = App.UserData;
+        // Endorsements are offered to a stadium's owner.
+        user.UserMoneyTreeData.UserMoneyTreeStadiumData.OnUpgrade("1", 1, 0);
+        InvestmentsMenu menu = new GameObject("InvestmentsMenu").AddComponent<InvestmentsMenu>();
+        menu.transform.parent = shell.transform;
+        menu.Table = menu.gameObject.AddComponent<UIVTable>();
+        menu.EndorsementMainItemPrefab = Prefab<EndorsementsMainItem>("EndorsementMainItem").gameObject;
+        shell.investmentsMenu = menu;
+        // The store is paid for what it is asked: the test marks each receipt paid on the server.
+        System.Action<string, string, string> purchased = IAPManager.PurchaseCallback;
+        IAPManager.PurchaseCallback = (product, store, receipt) =>
+        {
+            GameServerManager.Instance.MarkReceiptPaid(store, receipt);
+            purchased(product, store, receipt);
+        };
+
+        shell.EndorsementInvestmentPressed();
+        menu.Table.GetItemInstance(0).GetComponent<EndorsementsMainItem>().BuyPressed();
+        EngineHost.Run(20);
+
+        Assert.Equal(1, user.UserMoneyTreeData.GetUserMoneyTreeEndorsementDataByID("Shoes").EndorsementLevel);
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
