@@ -119,6 +119,25 @@ public class GameData : Serializable<GameData>
 	public GameData()
 	{
 	}
+
+	/// <summary>
+	/// A game about to start: the user's team visits, the opponent's is at home, the clock is at
+	/// the start of the first quarter and the user has the first turn, from the pre-game matchup.
+	/// </summary>
+	public static GameData NewGame(MatchType matchType, TeamData userTeam, TeamData opponentTeam, String competitionID)
+	{
+		GameData game = new GameData();
+		game.Matchup = matchType;
+		game.VisitingTeam = userTeam;
+		game.HomeTeam = opponentTeam;
+		game.Scoreboard = new ScoreboardData();
+		game.Scoreboard.ResetForBeginningOfQuarter(1, false, false);
+		game.CompetitionID = competitionID;
+		game.SecondsAfterCreatedAtToAutoExpire = DefaultAutoExpirationSeconds;
+		game.UserIDCurrentTurn = userTeam.UserID;
+		game.GameStateToResumeTo = EGameState.PreGameMatchup;
+		return game;
+	}
 	
 	public static List<String> AllSavableGameAttributes;
 	public static List<String> MostImportantGameAttributes;

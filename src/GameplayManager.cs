@@ -4371,15 +4371,7 @@ public partial class GameplayManager : MonoBehaviour
 					return;
 				}
 				_userDataOpponentForRematch = opponent;
-				GameData rematch = new GameData();
-				rematch.Matchup = MatchType.Rematch;
-				rematch.VisitingTeam = TeamData.ForNewGame(userData, false);
-				rematch.HomeTeam = TeamData.ForNewGame(opponent, true);
-				rematch.Scoreboard = new ScoreboardData();
-				rematch.Scoreboard.iQuarter = 1;
-				rematch.UserIDCurrentTurn = userData.ID;
-				rematch.GameStateToResumeTo = EGameState.PreGameMatchup;
-				rematch.SecondsAfterCreatedAtToAutoExpire = GameData.DefaultAutoExpirationSeconds;
+				GameData rematch = GameData.NewGame(MatchType.Rematch, TeamData.ForNewGame(userData, false), TeamData.ForNewGame(opponent, true), null);
 				Persistence.Game.Create(rematch, new List<string>() { userData.ID, opponent.ID }, GameData.AllSavableGameAttributes,
 					delegate(ResponseStatus createStatus)
 					{

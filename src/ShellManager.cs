@@ -1488,7 +1488,7 @@ public class ShellManager : MonoBehaviour
             opponentTeam.Name = name;
             opponentTeam.TeamStats = new Stats();
             opponentTeam.PlayerStats = new DictionaryOfStats();
-            GameData game = NewGame(MatchType.Rematch, TeamData.ForNewGame(user, false), opponentTeam, null);
+            GameData game = GameData.NewGame(MatchType.Rematch, TeamData.ForNewGame(user, false), opponentTeam, null);
             CreateGame(game, new List<string> { user.ID, opponentID }, (bool success, GameData created) =>
             {
                 if (callback != null)
@@ -1507,15 +1507,7 @@ public class ShellManager : MonoBehaviour
     {
         UserData user = AppManager.Instance.UserData;
         BracketTournamentData tournamentData = user.BracketTournamentData;
-        BracketTournament tournament = AppManager.Instance.Configuration.BracketTournaments.GetByID(tournamentData.BracketTournamentId);
-        int opponentRank = tournament != null ? tournament.DivisionRankIDOpponents : user.UserProgressionData.DivisionRank;
-        TeamData opponentTeam = TeamData.ForNewGame(AppManager.Instance.Configuration.PlayoffRosters.getByRank(opponentRank), true);
-        opponentTeam.Name = roundData.OpponentName;
-        if (roundData.OpponentUniform != null)
-        {
-            opponentTeam.Uniform = roundData.OpponentUniform.HomeUniform;
-        }
-        GameData game = NewGame(MatchType.TournamentSimulation, TeamData.ForNewGame(user, false), opponentTeam, tournamentData.BracketTournamentId);
+        GameData game = NewGame(MatchType.TournamentSimulation, user, roundData.Opponent.ToUserData(), tournamentData.BracketTournamentId);
         CreateGame(game, new List<string> { user.ID }, (bool success, GameData created) =>
         {
             if (success)
@@ -1569,9 +1561,7 @@ public class ShellManager : MonoBehaviour
             return;
         }
         UserDataForTournament drawn = opponents[UnityEngine.Random.Range(0, opponents.Count)];
-        UserData opponent = new UserData { ID = drawn.ID, Name = drawn.Name, RosterData = drawn.RosterData, UpgradesOwned = drawn.UpgradesOwned,
-            ActiveUniformID = drawn.ActiveUniformID, Gameplan = drawn.Gameplan, UserProgressionData = drawn.UserProgressionData };
-        GameData game = NewGame(MatchType.PrimeEventSimulation, user, opponent, user.PrimeEventData.PrimeEventID);
+        GameData game = NewGame(MatchType.PrimeEventSimulation, user, drawn.ToUserData(), user.PrimeEventData.PrimeEventID);
         CreateGame(game, new List<string> { user.ID }, PlayCreatedGame);
     }
 
@@ -1594,7 +1584,7 @@ public class ShellManager : MonoBehaviour
         waitingForOpponent.Uniform = new UniformData();
         waitingForOpponent.Gameplan = new Gameplan();
         waitingForOpponent.RosterData = new RosterData();
-        GameData game = NewGame(MatchType.CollegeOT, TeamData.ForNewGame(user, false), waitingForOpponent, blitz.ID);
+        GameData game = GameData.NewGame(MatchType.CollegeOT, TeamData.ForNewGame(user, false), waitingForOpponent, blitz.ID);
         game.UserIDCurrentTurn = waitingForOpponent.UserID;
         game.SecondsAfterCreatedAtToAutoExpire = GameData.LiveGameAutoExpirationSeconds;
         long expireTime = (long)Persistence.Utils.DateUtils.ToUnixTimestamp(AppManager.Instance.CurrentDateTime().AddSeconds(AppManager.Instance.Configuration.BlitzList.SecondsToExpireTurn));
@@ -1648,29 +1638,9 @@ public class ShellManager : MonoBehaviour
 
     private GameData NewGame(MatchType matchType, UserData user, UserData opponent, string competitionID)
     {
-        return NewGame(matchType, TeamData.ForNewGame(user, false), TeamData.ForNewGame(opponent, true), competitionID);
+        return GameData.NewGame(matchType, TeamData.ForNewGame(user, false), TeamData.ForNewGame(opponent, true), competitionID);
     }
 
-    /// <summary>
-    /// A game about to start: the user's team visits, the opponent's is at home, the clock is at
-    /// the start of the first quarter and the user has the first turn.
-    /// </summary>
-    private GameData NewGame(MatchType matchType, TeamData userTeam, TeamData opponentTeam, string competitionID)
-    {
-        GameData game = new GameData();
-        game.Matchup = matchType;
-        game.VisitingTeam = userTeam;
-        game.HomeTeam = opponentTeam;
-        game.Scoreboard = new ScoreboardData();
-        game.Scoreboard.ResetForBeginningOfQuarter(1, false, false);
-        game.CurrentTurnLog = new DriveRecapLogEntry();
-        game.LastTurnLog = new DriveRecapLogEntry();
-        game.CompetitionID = competitionID;
-        game.SecondsAfterCreatedAtToAutoExpire = GameData.DefaultAutoExpirationSeconds;
-        game.UserIDCurrentTurn = userTeam.UserID;
-        game.GameStateToResumeTo = EGameState.None;
-        return game;
-    }
     /// <summary>
     /// Creates the game on the server for userIds behind the progress popup; once made it is
     /// added to the user's games. A failure offers a retry. onDone gets whether it was made.

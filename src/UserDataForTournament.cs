@@ -31,4 +31,13 @@ public class UserDataForTournament
         Gameplan = gameplan;
         UserProgressionData = userProgressionData;
     }
+
+    /// <summary>
+    /// The opponent as a user whose team a game can be played against.
+    /// </summary>
+    public UserData ToUserData()
+    {
+        return new UserData { ID = ID, Name = Name, RosterData = RosterData, UpgradesOwned = UpgradesOwned,
+            ActiveUniformID = ActiveUniformID, Gameplan = Gameplan, UserProgressionData = UserProgressionData };
+    }
 }

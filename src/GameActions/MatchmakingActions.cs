@@ -88,15 +88,7 @@ namespace GameActions
         private static void CreateGame(UserData opponent, MatchType matchType, string opponentFacebookName)
         {
             UserData userData = AppManager.Instance.UserData;
-            GameData gameData = new GameData();
-            gameData.Matchup = matchType;
-            gameData.VisitingTeam = TeamData.ForNewGame(userData, false);
-            gameData.HomeTeam = TeamData.ForNewGame(opponent, true);
-            gameData.Scoreboard = new ScoreboardData();
-            gameData.Scoreboard.iQuarter = 1;
-            gameData.UserIDCurrentTurn = userData.ID;
-            gameData.GameStateToResumeTo = EGameState.PreGameMatchup;
-            gameData.SecondsAfterCreatedAtToAutoExpire = GameData.DefaultAutoExpirationSeconds;
+            GameData gameData = GameData.NewGame(matchType, TeamData.ForNewGame(userData, false), TeamData.ForNewGame(opponent, true), null);
             gameData.IsFacebookFriend = opponentFacebookName != null;
             gameData.OpponentFacebookName = opponentFacebookName;
 

@@ -409,4 +409,23 @@ public class CompetitionTests : ServerTest
         GameManager.UpdateBracketTournamentInfoForLocalUser(Played(again, 1, 0, 7, MatchType.TournamentSimulation));
         Assert.Equal(EBracketTournamentStatus.NotInTournament, BracketTournamentStatus.GetBracketTournamentStatus());
     }
+
+    [Fact]
+    public void ATournamentRoundIsPlayedAgainstTheTeamOfTheUserItDrew()
+    {
+        UserData rival = SignIn("device-B");
+        Await<ResponseStatus>(done => Persistence.MatchMaking.UpdateBonusGameScore(0, done));
+        UserData user = SignIn("device-A");
+        Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, ECurrencyType.SOFT, 200, done));
+        Assert.True(Await<bool>(done => GameActions.BracketTournamentActions.StartSinglePlayerTournament(App.Configuration.BracketTournaments.GetByID("Rookie"), done)));
+
+        ShellManager.Instance.StartBracketTournamentGame(user.BracketTournamentData.GetRoundDataFromIndex(0));
+        EngineHost.Run(600, done: () => GameplayManager.Instance != null);
+
+        TeamData opponent = App.ActiveGame.HomeTeam;
+        Assert.Equal(rival.ID, opponent.UserID);
+        Assert.Equal(rival.RosterData.ToXML(), opponent.RosterData.ToXML());
+        Assert.NotEqual(App.Configuration.PlayoffRosters.getByRank(1).RosterData.ToXML(), opponent.RosterData.ToXML());
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
