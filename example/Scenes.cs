@@ -159,10 +159,13 @@ public static class Scenes
         iap.notEnoughCurrencyDialogPrefab = Prefab("DialogNotEnoughCurrency", typeof(DialogNotEnoughCurrency));
         iap.purchaseCurrencyDialogPrefab = Prefab("DialogPurchaseCurrency", typeof(DialogPurchaseCurrency));
         DialogPurchaseCurrency currency = iap.purchaseCurrencyDialogPrefab.GetComponent<DialogPurchaseCurrency>();
+        // The row templates are prefabs of their own, not part of the dialog.
+        currency.CurrencyItemPrefab.transform.parent = null;
+        currency.SoftCurrencyItemPrefab.transform.parent = null;
         Add(currency.CurrencyItemPrefab, typeof(BuyHardCurrencyItem));
         Add(currency.SoftCurrencyItemPrefab, typeof(BuySoftCurrencyItem));
         iap.dialogIAPInProgress = Prefab("DialogIAPInProgress", typeof(DialogIAPInProgress));
-        iap.notEnoughEnergyBarDialogPrefab = Prefab("DialogBuyEnergyBar", typeof(DialogBuyEnergyBar));
+        iap.notEnoughEnergyBarDialogPrefab = Prefab("DialogBuyEnergyBar", typeof(ControlStateController), typeof(DialogBuyEnergyBar));
         iap.notEnoughAudibleDialogPrefab = iap.notEnoughEnergyBarDialogPrefab;
         iap.dialogIAPNotification = Prefab("DialogIAPNotification", typeof(DialogOk));
         iap.dialogGetFreeStuffPrefab = Prefab("DialogGetFreeStuff", typeof(UIDialog));
