@@ -255,17 +255,8 @@ namespace GameServer
 
         public void GetGameAttributes(string sessionId, string gameId, List<string> attributeNames, Action<GameAttributesResponse> callback)
         {
-            Answer(callback, () =>
-            {
-                string userId;
-                ServerGame stored;
-                ResponseStatus status = FindGame(sessionId, gameId, out userId, out stored);
-                if (status != ResponseStatus.NO_ERROR)
-                    return Fail<GameAttributesResponse>(status, "Cannot read game " + gameId);
-                GameAttributesResponse response = Ok<GameAttributesResponse>();
-                response.GameAttributes = Select(stored, attributeNames);
-                return response;
-            });
+            GetGameAndAttributes(sessionId, gameId, attributeNames, (GameAndAttributesResponse answer) => callback(new GameAttributesResponse
+                { ResponseStatus = answer.ResponseStatus, Description = answer.Description, GameAttributes = answer.GameAttributes }));
         }
 
         /// <summary>
