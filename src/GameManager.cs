@@ -11,7 +11,8 @@ public static class GameManager
     /// <summary>
     /// Adds the game to the user's career: overall record and streak (positive for wins, negative
     /// for losses), the record against this opponent (by team name) and the team's and players'
-    /// stats of the game. The game's yards, points and win are posted to the leaderboards.
+    /// stats of the game, each counting the game as played. The game's yards, points and win are
+    /// posted to the leaderboards.
     /// </summary>
     public static void UpdateAllUserTeamAndPlayerStatsForLocalUser(GameData game)
     {
@@ -52,6 +53,7 @@ public static class GameManager
         headToHead.Streak = NextStreak(headToHead.Streak, won);
 
         AddStats(userData.ForTeamStats, team.TeamStats);
+        CountGamePlayed(userData.ForTeamStats);
         Persistence.Leaderboard.UpdateLeaderboardData(new Dictionary<string, long> { { "YARDS", team.TeamStats.Get(EStats.TotalYards) },
             { "POINTS", team.TeamStats.Get(EStats.ScoringTotalPoints) }, { "WINS", won ? 1 : 0 } }, null);
         if (team.PlayerStats != null)
@@ -63,6 +65,7 @@ public static class GameManager
                     userData.PlayerStats.Items[player.Key] = new Stats();
                 }
                 AddStats(userData.PlayerStats.Items[player.Key], player.Value);
+                CountGamePlayed(userData.PlayerStats.Items[player.Key]);
             }
         }
     }
@@ -74,6 +77,15 @@ public static class GameManager
             return streak > 0 ? streak + 1 : 1;
         }
         return streak < 0 ? streak - 1 : -1;
+    }
+
+    /// <summary>
+    /// One more game played in the career stats: the per-game stats divide by it, and the stats
+    /// menus list only the players who have played.
+    /// </summary>
+    static void CountGamePlayed(Stats total)
+    {
+        total.Items[EStats.GamesPlayed] = total.Get(EStats.GamesPlayed) + 1;
     }
 
     static void AddStats(Stats total, Stats game)
