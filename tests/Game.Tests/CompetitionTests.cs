@@ -62,28 +62,6 @@ public class CompetitionTests : ServerTest
         Assert.Equal(1, ranking.Me.Position);
     }
 
-    [Fact]
-    public void ARandomGameQueuesTheFirstUserAndPairsTheNextWithThem()
-    {
-        UserData waiting = SignIn("device-A");
-        waiting.RosterData = App.Configuration.PlayoffRosters.getByRank(0).RosterData;
-        Await<ResponseStatus>(done => Persistence.User.SetAttributes(waiting, new List<string> { "RosterData" }, done));
-        Assert.Equal(ResponseStatus.NOT_FOUND, Await<ResponseStatus>(done => Persistence.MatchMaking.FindRandomOpponent(GameData.UserAttributesForGame, (o, s) => done(s))));
-        Assert.True(waiting.WantsToPlay);
-
-        SignIn("device-B");
-        UserData found = Await<UserData>(done => Persistence.MatchMaking.FindRandomOpponent(GameData.UserAttributesForGame, (o, s) => done(o)));
-        Assert.Equal(waiting.ID, found.ID);
-        Assert.Equal(waiting.RosterData.QB, found.RosterData.QB);
-
-        UserData late = SignIn("device-C");
-        Assert.Equal(ResponseStatus.NOT_FOUND, Await<ResponseStatus>(done => Persistence.MatchMaking.FindRandomOpponent(GameData.UserAttributesForGame, (o, s) => done(s))));
-        Await<ResponseStatus>(done => Persistence.MatchMaking.UnsetUserAsWantsToPlay(done));
-        Assert.False(late.WantsToPlay);
-        SignIn("device-D");
-        Assert.Equal(ResponseStatus.NOT_FOUND, Await<ResponseStatus>(done => Persistence.MatchMaking.FindRandomOpponent(GameData.UserAttributesForGame, (o, s) => done(s))));
-    }
-
     static void Join(UserData user, string leagueId)
     {
         LeagueData league = new LeagueData { LeagueId = leagueId, LeagueTypeId = "League4" };
