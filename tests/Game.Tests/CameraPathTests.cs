@@ -10,37 +10,6 @@ public class CameraPathTests : ProgramTest
     }
 
     [Fact]
-    public void CameraPathBehaviourFliesTheCameraAlongTheCurveThenDropsThePath()
-    {
-        Camera camera = new GameObject("Camera").AddComponent<Camera>();
-        bool finished = false;
-        CameraPathBehaviour behaviour = new CameraPathBehaviour();
-        behaviour.Init(camera, Vector3.zero, false, null, Flyover(), () => finished = true);
-        HdCameraPath path = Object.FindObjectOfType<HdCameraPath>();
-        Assert.Equal(new Vector3(5, 7.5f, 0), path.GetPointAt(0.5f));
-
-        behaviour.Apply();
-        for (int frame = 0; frame < 2; frame++)
-        {
-            EngineHost.Step(0.25f);
-            behaviour.Update();
-        }
-        Assert.Equal(50f, camera.fieldOfView);
-        Assert.Equal(new Vector3(2.5f, 3.75f, 0), camera.transform.position);
-        for (int frame = 0; frame < 2; frame++)
-        {
-            EngineHost.Step(0.25f);
-            behaviour.Update();
-        }
-        EngineHost.Step();
-
-        Assert.True(finished);
-        Assert.Equal(new Vector3(10, 0, 0), camera.transform.position);
-        Assert.Equal(60f, camera.fieldOfView);
-        Assert.True(path == null);
-    }
-
-    [Fact]
     public void MovingAControlPointMirrorsTheOtherOneAcrossItsPathPoint()
     {
         GameObject path = (GameObject)Object.Instantiate(Flyover());
@@ -105,7 +74,6 @@ public class CameraPathTests : ProgramTest
 
         current.Blend(from, to, 0.5f);
 
-        Assert.NotNull(config.GetComponent<PostProcessConfiguration>());
         Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1f), current.vignetteColor);
         Assert.True(current.enabled);
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -16,51 +17,10 @@ public class GameplayJobsTests : ProgramTest
         return GameplayManager.Instance;
     }
 
-    /// <summary>The game as the server keeps it.</summary>
-    static GameData ServerGame(string id)
-    {
-        GameData stored = null;
-        Persistence.Game.GetGameAndAttributes(new GameData(id), GameData.AllSavableGameAttributes, (GameData game, ResponseStatus status) => stored = game);
-        EngineHost.Run(5, done: () => stored != null);
-        return stored;
-    }
-
-    [Fact]
-    public void AGameAgainstTheComputerIsSavedCompleteOnTheServerAtItsEnd()
-    {
-        UnityEngine.Random.seed = 5;
-        AutoplayWholeGame(StartFullSimGame());
-        EngineHost.Run(5);
-
-        GameData game = ServerGame(AppManager.Instance.ActiveGame.ID);
-        Assert.True(game.Complete && game.Scoreboard.IsFinal());
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    [Fact]
-    public void TheKickoffDialogShowsWhereTheBallCameDown()
-    {
-        UnityEngine.Random.seed = 3;
-        StartFirstTurn(StartFullSimGame()).PlayPressed();
-        EngineHost.Run(300, done: () => UnityEngine.Object.FindObjectOfType<DialogKickoffResults>() != null);
-
-        // The user's team received: the ball came down short of where the return ended.
-        DialogKickoffResults dialog = UnityEngine.Object.FindObjectOfType<DialogKickoffResults>();
-        GameData game = AppManager.Instance.ActiveGame;
-        int line = game.Scoreboard.iStatisticalSpotLineOfScrimmage;
-        int returned = game.UserTeam().TeamStats.Get(EStats.KickoffReturnTotalYards);
-        int landing = int.Parse(dialog.KickInfo1Label.text.Substring("KICK TO THE ".Length));
-        Assert.InRange(line - returned - landing, -1, 1);
-        Assert.Equal("RETURNED TO THE " + line + " YARD LINE", dialog.KickInfo2Label.text);
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
     /// <summary>The signed-in user joins the contest, with its fee given on the server.</summary>
     static void JoinBlitz(Blitz blitz)
     {
-        bool paid = false;
-        Persistence.Currency.UpdateUserCurrency(AppManager.Instance.UserData, ECurrencyType.SOFT, blitz.Cost, status => paid = true);
-        EngineHost.Run(5, done: () => paid);
+        Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(AppManager.Instance.UserData, ECurrencyType.SOFT, blitz.Cost, done));
         ShellManager.Instance.JoinBlitz(blitz);
     }
 
@@ -79,9 +39,7 @@ public class GameplayJobsTests : ProgramTest
 
         // A second entrant on another device.
         UserData second = UserData.FromXML(AppManager.Instance.Configuration.TutorialUserData.ToXML());
-        ResponseStatus? signedIn = null;
-        Persistence.User.DeviceLogin("second device", second, UserData.DefaultUserAttributes, status => signedIn = status);
-        EngineHost.Run(5, done: () => signedIn != null);
+        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.DeviceLogin("second device", second, UserData.DefaultUserAttributes, done)));
         AppManager.Instance.UserData = second;
         JoinBlitz(blitz);
         RunUntil(EGameState.PreGameMatchup, 300);
@@ -91,8 +49,7 @@ public class GameplayJobsTests : ProgramTest
 
         UnityEngine.Object.FindObjectOfType<DialogStartOfTurn>().AutoplayPressed();
         RunUntil(EGameState.NotYourTurn, 5000);
-        EngineHost.Run(5);
-        GameData game = ServerGame(gameId);
+        GameData game = Await<GameData>(done => Persistence.Game.GetGameAndAttributes(new GameData(gameId), GameData.AllSavableGameAttributes, (stored, status) => done(stored)));
         Assert.Equal(first, game.NextTurnUserID());
         Assert.True(game.Scoreboard.bHomeTeamTurnCompleteInCollegeOT);
         Assert.True(game.LiveGameExpireTime > AppManager.Instance.CurrentDateTime(), "the first entrant's turn has not expired");
@@ -139,19 +96,60 @@ public class GameplayJobsTests : ProgramTest
     {
         UnityEngine.Random.seed = 3;
         GameplayManager gameplay = StartFullSimGame();
-        StartFirstDrive(gameplay).PassFirstPressed();
-        DialogPrePlay prePlay = UnityEngine.Object.FindObjectOfType<DialogPrePlay>();
-        Assert.Equal("1ST & 10", prePlay.DownAndDistanceLabel.text);
-        Assert.Equal("Quick Pass to Foster", prePlay.PlayLabel.text);
+        StartFirstTurn(gameplay).PlayPressed();
+        EngineHost.Run(300, done: () => UnityEngine.Object.FindObjectOfType<DialogKickoffResults>() != null);
 
+        // The user's team received: the ball came down short of where the return ended.
+        DialogKickoffResults kickoff = UnityEngine.Object.FindObjectOfType<DialogKickoffResults>();
+        GameData game = AppManager.Instance.ActiveGame;
+        int line = game.Scoreboard.iStatisticalSpotLineOfScrimmage;
+        int returned = game.UserTeam().TeamStats.Get(EStats.KickoffReturnTotalYards);
+        int landing = int.Parse(kickoff.KickInfo1Label.text.Substring("KICK TO THE ".Length));
+        Assert.InRange(line - returned - landing, -1, 1);
+        Assert.Equal("RETURNED TO THE " + line + " YARD LINE", kickoff.KickInfo2Label.text);
+        kickoff.Close();
+        EngineHost.Run(2);
+
+        // The snap is called, the HUD's markers stand at the ball and ten yards on.
+        UnityEngine.Object.FindObjectOfType<DialogChooseOffensiveStrategy>().PassFirstPressed();
+        DialogPrePlay prePlay = UnityEngine.Object.FindObjectOfType<DialogPrePlay>();
+        HUDController hud = HUDController.Instance;
+        Assert.Equal("1ST & 10", prePlay.DownAndDistanceLabel.text);
+        Assert.Equal("1ST & 10", hud.onFieldDownText.text);
+        Assert.Equal("Quick Pass to Foster", prePlay.PlayLabel.text);
+        Assert.Equal(line, Mathf.RoundToInt(hud.LineOfScrimmage.transform.localPosition.y));
+        Assert.Equal(hud.LineOfScrimmage.transform.localPosition.y + 10f, hud.FirstDownLine.transform.localPosition.y, 3);
+
+        // The user's starters and the Rookies' defense take the field, nine a side; Foster
+        // catches the pass and carries it into the end zone.
         RunUntil(EGameState.Play, 600);
         EngineHost.Run(20);
+        FieldingManager field = gameplay.fieldingManager;
+        Assert.Equal(9, new HashSet<FootballPlayer>(field.OffensivePlayers).Count);
+        Assert.Equal(9, new HashSet<FootballPlayer>(field.DefensivePlayers).Count);
+        Assert.Equal("A1", field.GetOffensivePlayerIDForOnFieldPosition(EOnFieldOffensivePosition.QB));
+        Assert.Equal("A11", field.GetOffensivePlayerIDForOnFieldPosition(EOnFieldOffensivePosition.C));
+        Assert.Equal("B21", field.GetDefensivePlayerForOnFieldPosition(EOnFieldDefensivePosition.RCB).Data.ID);
+        Assert.Equal("B13", field.GetDefensivePlayerForOnFieldPosition(EOnFieldDefensivePosition.LT).Data.ID);
+        FootballPlayer foster = field.GetOffensivePlayerForOnFieldPosition(EOnFieldOffensivePosition.WRWideRight);
         ClickHudButton("PassPressed");
+        EngineHost.Run(90, done: () => field.Ball.Owner == foster);
+        Assert.Equal("A6", foster.Data.ID);
+        Assert.Equal(EAssignmentType.RunTowardEndZone, foster.GetCurrentAssignmentType());
         RunUntil(EGameState.SelectingConversion, 900);
 
-        Assert.Equal(67, AppManager.Instance.ActiveGame.UserTeam().TeamStats.Get(EStats.TotalYards));
-        Assert.Equal(6, AppManager.Instance.ActiveGame.Scoreboard.VisitingTeamScore);
-        Assert.NotNull(UnityEngine.Object.FindObjectOfType<DialogChooseConversion>());
+        // The score is shown with the try's choice and kept on the server.
+        Assert.Equal(67, game.UserTeam().TeamStats.Get(EStats.TotalYards));
+        Assert.Equal("Player1 6 - Rookies 0", UnityEngine.Object.FindObjectOfType<DialogChooseConversion>().ScoreLabel.text);
+        GameData stored = Await<GameData>(done => Persistence.Game.GetGameAndAttributes(new GameData(game.ID), GameData.AllSavableGameAttributes, (saved, status) => done(saved)));
+        Assert.Equal(6, stored.Scoreboard.VisitingTeamScore);
+
+        // Going for two: the try is snapped from the 2, with no first down line.
+        UnityEngine.Object.FindObjectOfType<DialogChooseConversion>().TwoPointConversionPressed();
+        EngineHost.Run(5);
+        Assert.Equal("2 PT CONV", hud.onFieldDownText.text);
+        Assert.Equal(98f, hud.LineOfScrimmage.transform.localPosition.y);
+        Assert.True(hud.FirstDownLine.Dismissed());
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -183,9 +181,7 @@ public class GameplayJobsTests : ProgramTest
         Loading.LoadMenu(Loading.LoadFrom.MAINMENU);
         EngineHost.Run(600, done: () => ShellManager.Instance != null && !Loading.isLoading && !ShellManager.Instance.IsLoading());
         PrimeBoost boost = AppManager.Instance.Configuration.PrimeBoosts.Items[0];
-        bool paid = false;
-        Persistence.Currency.UpdateUserCurrency(user, boost.CurrencyType, boost.Price, status => paid = true);
-        EngineHost.Run(5, done: () => paid);
+        Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, boost.CurrencyType, boost.Price, done));
 
         ShellManager.Instance.StartPrimeEventGame();
         EngineHost.Run(600, done: () => UnityEngine.Object.FindObjectOfType<DialogBoostPrimeGame>() != null);
@@ -218,22 +214,6 @@ public class GameplayJobsTests : ProgramTest
     }
 
     [Fact]
-    public void ACompletedGamePostsItsValuesToTheLeaderboards()
-    {
-        UnityEngine.Random.seed = 6;
-        AutoplayWholeGame(StartFullSimGame());
-        UnityEngine.Object.FindObjectOfType<DialogEndOfGame>().OKAction();
-        RunUntil(EGameState.ShowRewardsAndProgressionStatus, 300);
-
-        GameData game = AppManager.Instance.ActiveGame;
-        LeaderboardDataResponse board = null;
-        Persistence.Leaderboard.GetLeaderboardData("YARDS", ELeaderboardScope.WEEKLY, ELeaderboardRecency.CURRENT, response => board = response);
-        EngineHost.Run(5, done: () => board != null);
-        Assert.Equal(game.UserTeam().TeamStats.Get(EStats.TotalYards), board.Me.Points);
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    [Fact]
     public void TheGameEventsFlyTheCameraOverThePreGameMatchup()
     {
         StartFullSimGame();
@@ -241,12 +221,18 @@ public class GameplayJobsTests : ProgramTest
         Vector3 before = gameplay.cameraManager.GetCurrentCamPosition();
         EngineHost.Run(3);
 
-        // On the path from (0,0,0) to (10,0,0) that bulges up to 7.5.
+        // On the path from (0,0,0) to (10,0,0) that bulges up to 7.5; once its second has
+        // passed, the camera stays at its end with its field of view and the path is dropped.
         Vector3 flying = gameplay.cameraManager.GetCurrentCamPosition();
         Assert.True(gameplay.cameraManager.HasCameraPathBehaviour());
         Assert.NotEqual(before, flying);
         Assert.InRange(flying.x, 0f, 10f);
         Assert.InRange(flying.y, 0f, 7.5f);
+        EngineHost.Run(30);
+        Assert.Equal(new Vector3(10, 0, 0), gameplay.cameraManager.GetCurrentCamPosition());
+        Assert.Equal(60f, gameplay.cameraManager.MainCamera.fieldOfView);
+        Assert.False(gameplay.cameraManager.HasCameraPathBehaviour());
+        Assert.True(UnityEngine.Object.FindObjectOfType<HdCameraPath>() == null);
         Assert.Empty(EngineHost.Exceptions);
     }
 }

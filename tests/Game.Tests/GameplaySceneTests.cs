@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -81,6 +82,11 @@ public class GameplaySceneTests : ProgramTest
         bool won = game.Scoreboard.VisitingTeamScore > game.Scoreboard.HomeTeamScore;
         Assert.Equal(won ? 1 : 0, user.UserStatData.OverallWins);
         Assert.Equal(1, user.UserStatData.OverallWins + user.UserStatData.OverallLosses);
+        // The server keeps the game complete, and the week's yards board counts the user's.
+        GameData stored = Await<GameData>(done => Persistence.Game.GetGameAndAttributes(new GameData(game.ID), GameData.AllSavableGameAttributes, (saved, status) => done(saved)));
+        Assert.True(stored.Complete && stored.Scoreboard.IsFinal());
+        LeaderboardDataResponse board = Await<LeaderboardDataResponse>(done => Persistence.Leaderboard.GetLeaderboardData("YARDS", ELeaderboardScope.WEEKLY, ELeaderboardRecency.CURRENT, done));
+        Assert.Equal(game.UserTeam().TeamStats.Get(EStats.TotalYards), board.Me.Points);
     }
 
     /// <summary>The scoreboard at a snap (PrePlay) or right after the play (PostPlay).</summary>

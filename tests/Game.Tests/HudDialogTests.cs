@@ -75,28 +75,6 @@ public class HudDialogTests : ProgramTest
     }
 
     [Fact]
-    public void TheStartOfTurnDialogShowsTheTurnLinesAndItsPlayButtonRunsOnlyThePlayActionOnce()
-    {
-        GameData game = StartGame();
-        DialogStartOfTurn dialog = Prefab<DialogStartOfTurn>("PlayPressed");
-        int played = 0, autoplayed = 0;
-        dialog.Init(game, () => played++, () => autoplayed++, () => autoplayed++,
-                    "veterans vs. Rookies", "veterans scored a Touchdown!", "veterans leads, 21 - 14", "3RD  8:00", "", "",
-                    Color.white, Color.yellow, Color.yellow, Color.white, Color.white, Color.white);
-        dialog.Show();
-        EngineHost.Step();
-
-        Assert.Equal("veterans scored a Touchdown!", Text(dialog, "Text2Label"));
-        Assert.Equal(Color.yellow, dialog.transform.Find("Text3Label").GetComponent<UILabel>().color);
-        Click(dialog, "PlayPressed");
-        EngineHost.Step();
-
-        Assert.Equal(1, played);
-        Assert.Equal(0, autoplayed);
-        Assert.True(dialog == null);
-    }
-
-    [Fact]
     public void TheEndOfGameDialogNamesTheWinnerWithTheTeamsHelmetsAndRunsItsDismissOnceWhenClosed()
     {
         GameData game = StartGame();

@@ -30,17 +30,6 @@ public abstract class ServerTest : ProgramTest
         return user;
     }
 
-    /// <summary>Runs frames until the call answers, and returns the answer.</summary>
-    protected static T Await<T>(Action<Action<T>> call)
-    {
-        bool answered = false;
-        T result = default(T);
-        call(answer => { result = answer; answered = true; });
-        EngineHost.Run(10, done: () => answered);
-        Assert.True(answered);
-        return result;
-    }
-
     /// <summary>A game of visitor (first turn) at home, in the configured uniform.</summary>
     protected GameData NewGame(UserData visitor, UserData home, MatchType matchType = MatchType.Friend)
     {

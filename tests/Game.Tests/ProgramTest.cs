@@ -21,6 +21,17 @@ public abstract class ProgramTest : EngineTest
         Scenes.Register();
     }
 
+    /// <summary>Runs frames until the call answers, and returns the answer.</summary>
+    protected static T Await<T>(System.Action<System.Action<T>> call)
+    {
+        bool answered = false;
+        T result = default(T);
+        call(answer => { result = answer; answered = true; });
+        EngineHost.Run(10, done: () => answered);
+        Assert.True(answered);
+        return result;
+    }
+
     /// <summary>
     /// Loads "Boot" and runs frames until the main menu is up: the MainMenu scene loaded, its
     /// shell set up and the loading screen gone.
