@@ -153,6 +153,43 @@ public class GameplayJobsTests : ProgramTest
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    [Fact]
+    public void ATiredBackRestoredForAnEnergyBarIsFreshAgainAndWithNoBarTheEnergyBarPopupOpensAndNothingIsSpent()
+    {
+        foreach (int bars in new[] { 0, 1 })
+        {
+            // The user autoplays his turns until his back is tired at the start of one, then plays it.
+            NewProgram();
+            UnityEngine.Random.seed = 21;
+            GameplayManager gameplay = StartFullSimGame();
+            StartFirstTurn(gameplay);
+            GameData game = AppManager.Instance.ActiveGame;
+            string back = game.UserTeam().RosterData.GetID(ERosterPositionType.RB);
+            while (gameplay.fieldingManager.GetStaminaStatusForPlayerID(game, back) == EStaminaStatusType.Strong)
+            {
+                UnityEngine.Object.FindObjectOfType<DialogStartOfTurn>().AutoplayPressed();
+                RunUntil(EGameState.StartOfUserTurn, 5000);
+            }
+            ConsumablesOwned owned = AppManager.Instance.UserData.ConsumablesOwned;
+            for (int i = 0; i < bars; i++)
+            {
+                owned.Add(AppManager.Instance.Configuration.Consumables.FindByCategory("Energy Bar"));
+            }
+            UnityEngine.Object.FindObjectOfType<DialogStartOfTurn>().PlayPressed();
+            DialogRosterFatigue dialog = UnityEngine.Object.FindObjectOfType<DialogRosterFatigue>();
+            Assert.Equal(1, dialog.table.GetItemsCount());
+            dialog.table.GetItemInstance(back).GetComponent<RosterFatigueItem>().RestorePressed();
+            EngineHost.Run(5);
+
+            Assert.Equal(0, owned.HowManyOwned("Energy Bar"));
+            Assert.Equal(bars == 0 ? EStaminaStatusType.Tiring : EStaminaStatusType.Strong, gameplay.fieldingManager.GetStaminaStatusForPlayerID(game, back));
+            Assert.Equal(bars == 0, UnityEngine.Object.FindObjectOfType<DialogBuyEnergyBar>() != null);
+            Assert.Equal(bars == 0 ? EGameState.DoesUserNeedToSeeFatigueDialog : EGameState.SelectingOffensiveStrategy, gameplay.GetGameState());
+            Assert.True(dialog == null);
+        }
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     /// <summary>
     /// What the sim expects, from one seed, of a run by the back and of a quick pass to the wide
     /// receiver on the user's snap now set up.
