@@ -190,6 +190,36 @@ public class GameplayJobsTests : ProgramTest
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    [Fact]
+    public void AnAudibleChangesTheCalledPassToTheRunThatIsRunAndWithNoneLeftTheNewCallOffersNoAudible()
+    {
+        UnityEngine.Random.seed = 3;
+        GameplayManager gameplay = StartFullSimGame();
+        DialogChooseOffensiveStrategy strategy = StartFirstDrive(gameplay);
+        ConsumablesOwned owned = AppManager.Instance.UserData.ConsumablesOwned;
+        owned.Add(AppManager.Instance.Configuration.Consumables.FindByCategory("Audible"));
+        strategy.PassFirstPressed();
+        DialogPrePlay prePlay = UnityEngine.Object.FindObjectOfType<DialogPrePlay>();
+        Assert.True(prePlay.AudibleButton.activeSelf);
+        prePlay.AudiblePressed();
+
+        DialogChooseAudible audible = UnityEngine.Object.FindObjectOfType<DialogChooseAudible>();
+        Assert.Equal("Quick Pass to Foster", audible.playLabel.text);
+        Assert.Equal("You have 1 Audible", audible.audibleCountLabel.text);
+        Assert.Equal("Run", audible.option1Label.text);
+        audible.Option1Pressed();
+        EngineHost.Step();
+
+        // The audible is spent and the run called; with none left the call offers no audible.
+        prePlay = UnityEngine.Object.FindObjectOfType<DialogPrePlay>();
+        Assert.Equal("Run by Barker", prePlay.PlayLabel.text);
+        Assert.False(prePlay.AudibleButton.activeSelf);
+        Assert.Equal(0, owned.HowManyOwned("Audible"));
+        RunUntil(EGameState.PostPlay, 900);
+        Assert.Equal(1, AppManager.Instance.ActiveGame.UserTeam().TeamStats.Get(EStats.RushesAttempted));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     /// <summary>
     /// What the sim expects, from one seed, of a run by the back and of a quick pass to the wide
     /// receiver on the user's snap now set up.
