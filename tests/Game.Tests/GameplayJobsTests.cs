@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using GameServer;
 using UnityEngine;
@@ -217,6 +218,45 @@ public class GameplayJobsTests : ProgramTest
         Assert.Equal(0, owned.HowManyOwned("Audible"));
         RunUntil(EGameState.PostPlay, 900);
         Assert.Equal(1, AppManager.Instance.ActiveGame.UserTeam().TeamStats.Get(EStats.RushesAttempted));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheTutorialHasAMissedTapTriedAgainThenTeachesEachTapAndLeavesTheUserAtTheMainMenuHavingTriedIt()
+    {
+        UnityEngine.Random.seed = 3;
+        BootToMainMenu().StartTutorialGame();
+        GameplayManager gameplay = RunUntil(EGameState.TutorialStepIntro, 600);
+        EngineHost.Run(600, done: () => !Loading.isLoading);
+        Assert.Equal("Welcome! Learn to Play:", UnityEngine.Object.FindObjectOfType<DialogTutorial>().titleLabel.text);
+
+        // A step's snap: its note dismissed, the user taps the HUD's button (or not) once the play
+        // is that many frames old, and the next note tells how it went.
+        Func<int, string, DialogTutorial> snap = (frames, button) =>
+        {
+            UnityEngine.Object.FindObjectOfType<DialogTutorial>().Close();
+            RunUntil(EGameState.Play, 600);
+            EngineHost.Run(frames);
+            if (button != null)
+            {
+                ClickHudButton(button);
+            }
+            EngineHost.Run(900, done: () => gameplay.GetGameState() == EGameState.TutorialStepIntro || gameplay.GetGameState() == EGameState.TutorialRetry);
+            return UnityEngine.Object.FindObjectOfType<DialogTutorial>();
+        };
+        DialogTutorial missed = snap(60, null);
+        Assert.Equal("Try Again!", missed.titleLabel.text);
+        Assert.Equal("Tap to Pass!", missed.textLabel.text);
+        Assert.Equal("Nice!  Now:", snap(45, "PassPressed").titleLabel.text);
+        Assert.Equal("Good! On Run Plays:", snap(75, "QBPressed").titleLabel.text);
+        Assert.False(AppManager.Instance.UserData.MiscUserData.HasTriedTutorial);
+        Assert.Equal("Solid!  Finally:", snap(15, "RunPressed").titleLabel.text);
+        Assert.Equal("Great Job!", snap(35, "PassPressed").titleLabel.text);
+
+        UnityEngine.Object.FindObjectOfType<DialogTutorial>().Close();
+        EngineHost.Run(600, done: () => Application.loadedLevelName == "MainMenu" && !Loading.isLoading);
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+        Assert.True(AppManager.Instance.UserData.MiscUserData.HasTriedTutorial);
         Assert.Empty(EngineHost.Exceptions);
     }
 
