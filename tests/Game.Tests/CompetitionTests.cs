@@ -84,6 +84,38 @@ public class CompetitionTests : ServerTest
         Assert.Equal(ResponseStatus.NOT_FOUND, Await<ResponseStatus>(done => Persistence.MatchMaking.FindRandomOpponent(GameData.UserAttributesForGame, (o, s) => done(s))));
     }
 
+    [Fact]
+    public void ARandomOpponentDivisionsBelowTheUserBringsTheHandicapChoiceWhoseYesSetsItAndOneOfHisDivisionDoesNot()
+    {
+        // A Rookies team waits for a random game; the user, with the Veterans in that division,
+        // starts one from the new game dialog and it loads.
+        System.Func<int, DialogHandicapChoice> play = division =>
+        {
+            UserData waiting = SignIn("waiting in " + division);
+            waiting.RosterData = App.Configuration.PlayoffRosters.getByRank(0).RosterData;
+            Await<ResponseStatus>(done => Persistence.User.SetAttributes(waiting, new List<string> { "RosterData" }, done));
+            Await<ResponseStatus>(done => Persistence.MatchMaking.FindRandomOpponent(GameData.UserAttributesForGame, (o, s) => done(s)));
+            UserData user = SignIn("device-A");
+            user.RosterData = App.Configuration.PlayoffRosters.getByRank(1).RosterData;
+            user.UserProgressionData.DivisionRank = division;
+            new GameObject("DialogStartNewGame").AddComponent<DialogStartNewGame>().StartRandomGame();
+            EngineHost.Run(600, done: () => Object.FindObjectOfType<DialogHandicapChoice>() != null || Object.FindObjectOfType<DialogMatchUp>() != null);
+            return Object.FindObjectOfType<DialogHandicapChoice>();
+        };
+
+        Assert.Null(play(0));
+        Assert.NotNull(Object.FindObjectOfType<DialogMatchUp>());
+        GameplayManager.Instance.ExitToMainMenu();
+        EngineHost.Run(600, done: () => Application.loadedLevelName == "MainMenu" && !Loading.isLoading);
+
+        DialogHandicapChoice handicap = play(2);
+        Assert.Equal(App.ActiveGame.OpponentTeam().Name + " is 2 divisions below you. Play with a handicap?", handicap.TextLabel.text);
+        handicap.YesPressed();
+        Assert.True(App.ActiveGame.UseHandicaps);
+        Assert.NotNull(Object.FindObjectOfType<DialogMatchUp>());
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     static void Join(UserData user, string leagueId)
     {
         LeagueData league = new LeagueData { LeagueId = leagueId, LeagueTypeId = "League4" };
