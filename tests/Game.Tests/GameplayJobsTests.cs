@@ -93,7 +93,7 @@ public class GameplayJobsTests : ProgramTest
     }
 
     [Fact]
-    public void AUserCallsHisStrategyThrowsThePassHimselfAndChoosesTheTryAfterHisTouchdown()
+    public void AUserCallsHisStrategyThrowsThePassHimselfAndChoosesTheTryAfterHisTouchdownWithTheHudShowingTheDownSpotAndScore()
     {
         UnityEngine.Random.seed = 3;
         GameplayManager gameplay = StartFullSimGame();
