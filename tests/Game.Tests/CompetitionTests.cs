@@ -141,8 +141,7 @@ public class CompetitionTests : ServerTest
         info.standingsHeaderItem = EngineHost.CreatePrefab("Header");
         info.standingItem = Prefab<LeagueStandingItem>();
         info.standingItem.GetComponent<LeagueStandingItem>().TeamNameLabel = info.standingItem.AddComponent<UILabel>();
-        GameObject card = new GameObject("LeagueCard");
-        card.transform.parent = dialog.transform;
+        GameObject card = Child(dialog, "LeagueCard");
         info.leagueInfo = card.AddComponent<LeagueItem>();
         // A scene's serialized arrays are empty, never null.
         info.leagueInfo.RewardItems = new RewardItem[0];

@@ -4,13 +4,6 @@ using Xunit;
 /// <summary>The drive recap rows and the difficulty rules that the gameplay reads.</summary>
 public class GameplayLogTests : ProgramTest
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
-    }
-
     [Fact]
     public void ADriveRecapRowShowsThePlaysResultsAndItsGainBar()
     {

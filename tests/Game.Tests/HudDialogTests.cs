@@ -42,13 +42,6 @@ public class HudDialogTests : ProgramTest
         }
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
-    }
-
     static string Text(Component dialog, string path)
     {
         return dialog.transform.Find(path).GetComponent<UILabel>().text;

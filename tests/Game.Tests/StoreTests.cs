@@ -23,23 +23,16 @@ public class StoreTests : ServerTest
         return EngineHost.CreatePrefab(name).AddComponent<T>();
     }
 
-    static T Child<T>(Component parent, string name) where T : Component
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child.AddComponent<T>();
-    }
-
     [Fact]
     public void TheStoreListsEverySectionsConsumablesAndARowBuysItsPack()
     {
         UserData user = Shop(200, 0);
         ConsumablesMenu menu = new GameObject("Store").AddComponent<ConsumablesMenu>();
         menu.parent = ShellManager.Instance;
-        menu.table = Child<UIVTable>(menu, "Table");
+        menu.table = Child(menu.gameObject, "Table").AddComponent<UIVTable>();
         menu.draftPicksHeaderPrefab = Prefab<DraftPicksHeader>("Header").gameObject;
         menu.consumablePrefab = Prefab<ConsumableItem>("Consumable").gameObject;
-        menu.consumablePrefab.GetComponent<ConsumableItem>().consumableNameLabel = Child<UILabel>(menu.consumablePrefab.transform, "Name");
+        menu.consumablePrefab.GetComponent<ConsumableItem>().consumableNameLabel = Child(menu.consumablePrefab, "Name").AddComponent<UILabel>();
 
         menu.OnEnter();
 
@@ -121,14 +114,14 @@ public class StoreTests : ServerTest
         user.RosterData = App.Configuration.PlayoffRosters.getByRank(1).RosterData;
         ShellManager shell = ShellManager.Instance;
         DialogRewardGeneric dialog = Prefab<DialogRewardGeneric>("DialogRewards");
-        dialog.NoReward = Child<Transform>(dialog, "NoReward").gameObject;
-        dialog.TwoRewardItem = Child<Transform>(dialog, "TwoRewards").gameObject;
-        dialog.prriThreeRewards = Child<PrimeRankedRewardItem>(dialog, "ThreeRewards");
+        dialog.NoReward = Child(dialog.gameObject, "NoReward");
+        dialog.TwoRewardItem = Child(dialog.gameObject, "TwoRewards");
+        dialog.prriThreeRewards = Child(dialog.gameObject, "ThreeRewards").AddComponent<PrimeRankedRewardItem>();
         dialog.ThreeRewardItem = dialog.prriThreeRewards.gameObject;
-        dialog.prriThreeRewards.RewardItems = new[] { Child<RewardItem>(dialog.prriThreeRewards, "Reward") };
-        dialog.prriThreeRewards.SingleRewardPlayerItem = Child<PlayerItem>(dialog.prriThreeRewards, "Player");
+        dialog.prriThreeRewards.RewardItems = new[] { Child(dialog.prriThreeRewards.gameObject, "Reward").AddComponent<RewardItem>() };
+        dialog.prriThreeRewards.SingleRewardPlayerItem = Child(dialog.prriThreeRewards.gameObject, "Player").AddComponent<PlayerItem>();
         dialog.prriThreeRewards.SingleRewardPlayerItemRoot = dialog.prriThreeRewards.SingleRewardPlayerItem.gameObject;
-        dialog.prriThreeRewards.SingleRewardPlayerItem.NameLabel = Child<UILabel>(dialog.prriThreeRewards.SingleRewardPlayerItem, "Name");
+        dialog.prriThreeRewards.SingleRewardPlayerItem.NameLabel = Child(dialog.prriThreeRewards.SingleRewardPlayerItem.gameObject, "Name").AddComponent<UILabel>();
         shell.dialogRewardsPrefab = dialog.gameObject;
         // The user now owns F3, just acquired: the dialog shows him, not another player.
         user.InactivePlayers.PlayerIds.Add("F3");
@@ -149,7 +142,7 @@ public class StoreTests : ServerTest
         ShellManager shell = OpenMainMenu(s =>
         {
             menu = new GameObject("Uniforms").AddComponent<TeamStatusMenu>();
-            menu.table = Child<UIXTable>(menu, "Table");
+            menu.table = Child(menu.gameObject, "Table").AddComponent<UIXTable>();
             menu.NetworkIndicator = new GameObject("NetworkIndicator");
             menu.uniformPrefab = Prefab<UniformItem>("Uniform").gameObject;
             s.teamStatusMenu = menu;
@@ -181,7 +174,7 @@ public class StoreTests : ServerTest
         ShellManager shell = OpenMainMenu(s =>
         {
             menu = new GameObject("FreeAgents").AddComponent<FreeAgentsMenu>();
-            menu.table = Child<UIXTable>(menu, "Table");
+            menu.table = Child(menu.gameObject, "Table").AddComponent<UIXTable>();
             menu.freeAgentPrefab = Prefab<PlayerItem>("FreeAgent").gameObject;
             menu.franchisePlayerPrefab = Prefab<FranchisePlayerItem>("FranchisePlayer").gameObject;
             s.freeAgentsMenu = menu;
@@ -210,12 +203,12 @@ public class StoreTests : ServerTest
         {
             menu = new GameObject("MainMenu").AddComponent<MainMenu>();
             shell.mainMenu = menu;
-            menu.table = Child<UIVTable>(menu, "Table");
+            menu.table = Child(menu.gameObject, "Table").AddComponent<UIVTable>();
             menu.TurnHeader = Prefab<TurnHeader>("TurnHeader").gameObject;
             menu.startGameButton = new GameObject("StartGame");
             PlayerPackItem packRow = Prefab<PlayerPackItem>("PlayerPack");
-            packRow.PlayerItems = new[] { Child<PlayerItem>(packRow, "Player1"), Child<PlayerItem>(packRow, "Player2") };
-            packRow.DraftPickItems = new[] { Child<DraftPickNewItem>(packRow, "Pick1"), Child<DraftPickNewItem>(packRow, "Pick2") };
+            packRow.PlayerItems = new[] { Child(packRow.gameObject, "Player1").AddComponent<PlayerItem>(), Child(packRow.gameObject, "Player2").AddComponent<PlayerItem>() };
+            packRow.DraftPickItems = new[] { Child(packRow.gameObject, "Pick1").AddComponent<DraftPickNewItem>(), Child(packRow.gameObject, "Pick2").AddComponent<DraftPickNewItem>() };
             packRow.ReplaceDescriptionLabel = new UILabel[2];
             menu.playerPackPrefab = packRow.gameObject;
             menu.playersPackPrefab = Prefab<MultiDraftItem>("MultiDraft").gameObject;
@@ -288,7 +281,7 @@ public class StoreTests : ServerTest
         ShellManager shell = OpenMainMenu(s =>
         {
             menu = new GameObject("Sets").AddComponent<SetsMenu>();
-            menu.table = Child<UIVTable>(menu, "Table");
+            menu.table = Child(menu.gameObject, "Table").AddComponent<UIVTable>();
             menu.SetsHeaderPrefab = EngineHost.CreatePrefab("SetsHeader");
             menu.SetsInfoHeaderPrefab = EngineHost.CreatePrefab("SetsInfoHeader");
             menu.SetItemPrefab = HudDialogTests.Prefab<SetItem>().gameObject;
@@ -317,7 +310,7 @@ public class StoreTests : ServerTest
         UserData user = Shop(0, 200);
         user.RosterData = RosterData.FromXML(App.Configuration.PlayoffRosters.getByRank(0).RosterData.ToXML());
         CompeteTournamentsMenu menu = new GameObject("Tournaments").AddComponent<CompeteTournamentsMenu>();
-        menu.table = Child<UIVTable>(menu, "Table");
+        menu.table = Child(menu.gameObject, "Table").AddComponent<UIVTable>();
         menu.TurnHeaderPrefab = Prefab<TurnHeader>("TurnHeader").gameObject;
         menu.SinglePlayerTournametItemPrefab = HudDialogTests.Prefab<SinglePlayerTournamentItem>().gameObject;
         menu.TournamentStandingsItemPrefab = HudDialogTests.Prefab<TournamentStandingsItem>().gameObject;

@@ -28,6 +28,14 @@ public abstract class EngineTest : IDisposable
 
     public void Dispose() { EngineHost.Reset(); }
 
+    /// <summary>A new object of that name under the parent.</summary>
+    protected static GameObject Child(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return child;
+    }
+
     /// <summary>A data class read from the shipped resource of that name.</summary>
     protected static T Load<T>(string resource) where T : Serializable<T>
     {

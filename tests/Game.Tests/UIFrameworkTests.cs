@@ -4,13 +4,6 @@ using Xunit;
 
 public class UIFrameworkTests : EngineTest
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
-    }
-
     /// <summary>A row (or cell) whose one sprite is width by height pixels.</summary>
     static GameObject Row(float width, float height)
     {
