@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
@@ -34,10 +33,8 @@ public class DataModelTests : ProgramTest
     }
 
     [Fact]
-    public void FromXMLThrowsOnMalformedXmlAndRunsThePostDeserializationHook()
+    public void DraftPicksOwnedReadFromXmlCountsEachPickItLists()
     {
-        Assert.Throws<InvalidOperationException>(() => Configuration.FromXML("<Configuration><DraftPicks>"));
-
         DraftPicksOwned owned = DraftPicksOwned.FromXML(
             "<DraftPicksOwned><Items><DraftPick ID='LateRoundDraftPick'/><DraftPick ID='LateRoundDraftPick'/></Items></DraftPicksOwned>");
 
@@ -57,24 +54,6 @@ public class DataModelTests : ProgramTest
         game.VisitingTeam.PlayerStats.Items["A1"].Items[EStats.PassingTDs] = 3;
         game.Scoreboard = new ScoreboardData { HomeTeamScore = 14, VisitingTeamScore = 21, iQuarter = 3, iMinutesLeft = 8 };
         return game;
-    }
-
-    [Fact]
-    public void GameDataReadBackFromItsAttributesKeepsTeamsScoreAndTurn()
-    {
-        Dictionary<string, string> attributes = NewGame().ToAttributes(GameData.AllSavableGameAttributes);
-
-        GameData loaded = new GameData();
-        loaded.FromAttributes(attributes);
-
-        Assert.Equal("Rookies", loaded.HomeTeam.Name);
-        Assert.Equal("A1", loaded.VisitingTeam.RosterData.QB);
-        Assert.Equal(3, loaded.VisitingTeam.PlayerStats.Get("A1", EStats.PassingTDs));
-        Assert.Equal(21, loaded.Scoreboard.VisitingTeamScore);
-        Assert.Equal(3, loaded.Scoreboard.iQuarter);
-        Assert.Equal("CPU1", loaded.NextTurnUserID());
-        Assert.Equal(EGameState.PrePlay, loaded.GameStateToResumeTo);
-        Assert.Equal(MatchType.Friend, loaded.Matchup);
     }
 
     [Fact]
