@@ -322,5 +322,15 @@ namespace GameServer
                 return Ok<Response>();
             });
         }
+
+        /// <summary>
+        /// The push token the server keeps for this user (null for none); nothing in the game reads
+        /// it back, only a test's own call.
+        /// </summary>
+        public string DeviceTokenOf(string userId)
+        {
+            ServerUser user;
+            return users.TryGetValue(userId, out user) ? user.DeviceToken : null;
+        }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -268,22 +267,8 @@ public class CompetitionTests : ServerTest
     [Fact]
     public void TheBootRegistersThisDevicesPushTokenForTheSignedInUser()
     {
-        NewProgram();
-        StringWriter log = new StringWriter();
-        TextWriter console = System.Console.Out;
-        System.Console.SetOut(log);
-        try
-        {
-            BootToMainMenu();
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
-
-        // The token read from the device was sent, and the server took it for the signed-in session.
-        Assert.Contains("deviceToken is --> " + ANM_Wrapper.Instance.GetRegistrationId(), log.ToString());
-        Assert.DoesNotContain("Could not update push notification device token!", log.ToString());
+        Assert.Equal(ANM_Wrapper.Instance.GetRegistrationId(), GameServerManager.Instance.DeviceTokenOf(App.UserData.ID));
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     GameData Played(UserData user, int opponentDivision, int userScore, int opponentScore, MatchType matchType = MatchType.Friend)
