@@ -217,20 +217,6 @@ public class HudDialogTests : ProgramTest
     }
 
     [Fact]
-    public void TheCurrencyStoreListsTheConfiguredGoldPacksBySortIndex()
-    {
-        StartGame();
-        AppManager.Instance.Configuration.HardCurrencyPacks.Items.Insert(0, new CurrencyPack { AppleIAPProductID = "pile", SortIndex = 3, Amount = 100, PackageNameText = "Pile" });
-        IAPPopupsManager.ShowPurchaseCurrencyDialog(EDialogPurchaseCurrencyMode.HardCurrencyMode);
-        DialogPurchaseCurrency dialog = UnityEngine.Object.FindObjectOfType<DialogPurchaseCurrency>();
-
-        Assert.Equal("GET MORE GOLD", Text(dialog, "TitleLabel"));
-        Assert.Equal(2, dialog.Table.GetItemsCount());
-        Assert.Equal("pile", dialog.Table.GetItemId(1));
-        Assert.Equal("500", dialog.Table.GetItemInstance(dialog.Table.GetItemId(0)).GetComponent<BuyHardCurrencyItem>().QuantityLabel.text);
-    }
-
-    [Fact]
     public void ThePositionLoadingInfoNamesTheWeakestStarterTheFirstInRosterOrderOnATie()
     {
         StartGame();

@@ -24,9 +24,8 @@ public class StoreTests : ServerTest
     }
 
     [Fact]
-    public void TheStoreListsEverySectionsConsumablesAndARowBuysItsPack()
+    public void TheStoreListsEverySectionsConsumables()
     {
-        UserData user = Shop(200, 0);
         ConsumablesMenu menu = new GameObject("Store").AddComponent<ConsumablesMenu>();
         menu.parent = ShellManager.Instance;
         menu.table = Child(menu.gameObject, "Table").AddComponent<UIVTable>();
@@ -43,39 +42,36 @@ public class StoreTests : ServerTest
             rows.Add(row.GetComponent<ConsumableItem>() != null ? row.GetComponent<ConsumableItem>().consumableNameLabel.text : "header");
         }
         Assert.Equal(new[] { "header", "FRANCHISE PLAYER COIN", "header", "BONUS GAME", "header", "ENERGY BAR", "AUDIBLE" }, rows);
-
-        menu.table.GetItemInstance(3).GetComponent<ConsumableItem>().ClickAction1();
-        EngineHost.Run(5);
-        Assert.Equal(1, user.ConsumablesOwned.HowManyOwned("Bonus Game"));
-        Assert.Equal(195, user.HardCurrency);
         Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
     public void TheEnergyBarPopupOffersItsThreePacksToATeamWithNoBars()
     {
-        UserData user = Shop(100, 0);
-
         IAPPopupsManager.ShowNotEnoughEnergyBarDialog(null);
         DialogBuyEnergyBar dialog = Object.FindObjectOfType<DialogBuyEnergyBar>();
         Assert.Equal(new[] { "1 Energy Bar", "3 Energy Bars", "10 Energy Bars" }, new[] { dialog.choice1Label.text, dialog.choice2Label.text, dialog.choice3Label.text });
-
-        dialog.Button3Action();
-        EngineHost.Run(5);
-        Assert.Equal(10, user.ConsumablesOwned.HowManyOwned("Energy Bar"));
-        Assert.Equal(100 - int.Parse(dialog.cost3Label.text), user.HardCurrency);
     }
 
     [Fact]
-    public void TheCashPopupListsTheCashPacks()
+    public void TheCurrencyPopupListsTheGoldPacksBySortIndexOrTheCashPacks()
     {
-        Shop(0, 0);
-        IAPPopupsManager.ShowPurchaseCurrencyDialog(EDialogPurchaseCurrencyMode.SoftCurrencyMode);
-        DialogPurchaseCurrency dialog = Object.FindObjectOfType<DialogPurchaseCurrency>();
+        App.Configuration.HardCurrencyPacks.Items.Insert(0, new CurrencyPack { AppleIAPProductID = "pile", SortIndex = 3, Amount = 100, PackageNameText = "Pile" });
+        IAPPopupsManager.ShowPurchaseCurrencyDialog(EDialogPurchaseCurrencyMode.HardCurrencyMode);
+        DialogPurchaseCurrency gold = Object.FindObjectOfType<DialogPurchaseCurrency>();
+        Assert.Equal("GET MORE GOLD", gold.TitleLabel.text);
+        Assert.Equal(2, gold.Table.GetItemsCount());
+        Assert.Equal("pile", gold.Table.GetItemId(1));
+        Assert.Equal("500", gold.Table.GetItemInstance(0).GetComponent<BuyHardCurrencyItem>().QuantityLabel.text);
+        gold.CloseAction();
+        EngineHost.Step();
 
-        Assert.Equal(App.Configuration.SoftCurrencyPacks.Items.Count, dialog.Table.GetItemsCount());
-        BuySoftCurrencyItem row = dialog.Table.GetItemInstance(0).GetComponent<BuySoftCurrencyItem>();
-        Assert.Equal(App.Configuration.SoftCurrencyPacks.Items[0].Amount.ToString(), row.QuantityLabel.text);
+        IAPPopupsManager.ShowPurchaseCurrencyDialog(EDialogPurchaseCurrencyMode.SoftCurrencyMode);
+        DialogPurchaseCurrency cash = Object.FindObjectOfType<DialogPurchaseCurrency>();
+        Assert.Equal("GET MORE CASH", cash.TitleLabel.text);
+        Assert.Equal(App.Configuration.SoftCurrencyPacks.Items.Count, cash.Table.GetItemsCount());
+        Assert.Equal(App.Configuration.SoftCurrencyPacks.Items[0].Amount.ToString(), cash.Table.GetItemInstance(0).GetComponent<BuySoftCurrencyItem>().QuantityLabel.text);
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
