@@ -23,6 +23,21 @@ public class StoreTests : ServerTest
         return EngineHost.CreatePrefab(name).AddComponent<T>();
     }
 
+    /// <summary>The shell's rewards dialog: one reward, or one player with his name.</summary>
+    static GameObject RewardsDialogPrefab()
+    {
+        DialogRewardGeneric dialog = Prefab<DialogRewardGeneric>("DialogRewards");
+        dialog.NoReward = Child(dialog.gameObject, "NoReward");
+        dialog.TwoRewardItem = Child(dialog.gameObject, "TwoRewards");
+        dialog.prriThreeRewards = Child(dialog.gameObject, "ThreeRewards").AddComponent<PrimeRankedRewardItem>();
+        dialog.ThreeRewardItem = dialog.prriThreeRewards.gameObject;
+        dialog.prriThreeRewards.RewardItems = new[] { Child(dialog.prriThreeRewards.gameObject, "Reward").AddComponent<RewardItem>() };
+        dialog.prriThreeRewards.SingleRewardPlayerItem = Child(dialog.prriThreeRewards.gameObject, "Player").AddComponent<PlayerItem>();
+        dialog.prriThreeRewards.SingleRewardPlayerItemRoot = dialog.prriThreeRewards.SingleRewardPlayerItem.gameObject;
+        dialog.prriThreeRewards.SingleRewardPlayerItem.NameLabel = Child(dialog.prriThreeRewards.SingleRewardPlayerItem.gameObject, "Name").AddComponent<UILabel>();
+        return dialog.gameObject;
+    }
+
     [Fact]
     public void TheStoreListsEverySectionsConsumables()
     {
@@ -104,28 +119,44 @@ public class StoreTests : ServerTest
     }
 
     [Fact]
-    public void ThePlayerAcquiredDialogNamesThePlayerAcquired()
+    public void AnOwnedDraftPickOpensToADrawnPlayerWhoJoinsTheBenchAndOneWithNoPlayerLeftIsKept()
     {
         UserData user = Shop(0, 0);
-        user.RosterData = App.Configuration.PlayoffRosters.getByRank(1).RosterData;
+        user.RosterData = RosterData.FromXML(App.Configuration.PlayoffRosters.getByRank(1).RosterData.ToXML());
+        DraftPick firstRound = App.Configuration.GetDraftPick("FirstRoundDraftPick");
+        DraftPick numberOne = App.Configuration.GetDraftPick("NumberOneDraftPick");
+        user.DraftPicksOwned.Add(firstRound);
+        user.DraftPicksOwned.Add(numberOne);
         ShellManager shell = ShellManager.Instance;
-        DialogRewardGeneric dialog = Prefab<DialogRewardGeneric>("DialogRewards");
-        dialog.NoReward = Child(dialog.gameObject, "NoReward");
-        dialog.TwoRewardItem = Child(dialog.gameObject, "TwoRewards");
-        dialog.prriThreeRewards = Child(dialog.gameObject, "ThreeRewards").AddComponent<PrimeRankedRewardItem>();
-        dialog.ThreeRewardItem = dialog.prriThreeRewards.gameObject;
-        dialog.prriThreeRewards.RewardItems = new[] { Child(dialog.prriThreeRewards.gameObject, "Reward").AddComponent<RewardItem>() };
-        dialog.prriThreeRewards.SingleRewardPlayerItem = Child(dialog.prriThreeRewards.gameObject, "Player").AddComponent<PlayerItem>();
-        dialog.prriThreeRewards.SingleRewardPlayerItemRoot = dialog.prriThreeRewards.SingleRewardPlayerItem.gameObject;
-        dialog.prriThreeRewards.SingleRewardPlayerItem.NameLabel = Child(dialog.prriThreeRewards.SingleRewardPlayerItem.gameObject, "Name").AddComponent<UILabel>();
-        shell.dialogRewardsPrefab = dialog.gameObject;
-        // The user now owns F3, just acquired: the dialog shows him, not another player.
-        user.InactivePlayers.PlayerIds.Add("F3");
+        DialogOpenDraftPick roulette = Prefab<DialogOpenDraftPick>("DialogOpenDraftPick");
+        roulette.PlayersListRoot = Child(roulette.gameObject, "Players").transform;
+        roulette.PlayerItemPrefab = Prefab<PlayerItem>("PlayerItem").gameObject;
+        roulette.SelectorObject = Child(roulette.gameObject, "Selector");
+        roulette.ListDescriptionLabel = Child(roulette.gameObject, "ListDescription").AddComponent<UILabel>();
+        roulette.RollDescriptionLabel = Child(roulette.gameObject, "RollDescription").AddComponent<UILabel>();
+        roulette.OpenButtonController = Child(roulette.gameObject, "Open").AddComponent<ControlStateController>();
+        roulette.rollTweenGroups = new int[0];
+        shell.dialogDraftPickPrefab = roulette.gameObject;
+        shell.dialogRewardsPrefab = RewardsDialogPrefab();
+        shell.dialogNotificationPrefab = HudDialogTests.Prefab<DialogOk>().gameObject;
+        DraftPickNewItem row = HudDialogTests.Prefab<DraftPickNewItem>();
 
-        shell.ShowDialogPlayerAcquired("F3", null);
+        // The number one pick's only player is a franchise player, never drafted.
+        row.Set(numberOne);
+        row.ClickAction();
+        Assert.Equal("No players are available for this draft pick right now", shell.GetComponentInChildren<DialogOk>().textLabel.text);
+        row.Set(firstRound);
+        row.ClickAction();
+        EngineHost.Run(10);
 
-        PlayerData player = App.PlayerDataList.getByID("F3");
-        Assert.StartsWith(player.Firstname.ToUpper() + " " + player.Lastname.ToUpper(), Object.FindObjectOfType<DialogRewardGeneric>().prriThreeRewards.SingleRewardPlayerItem.NameLabel.text);
+        UserData stored = SignIn("device-A");
+        string drawn = Assert.Single(stored.InactivePlayers.PlayerIds);
+        Assert.Contains(drawn, new[] { "F2", "F3" });
+        Assert.Equal(0, stored.DraftPicksOwned.Ownes(firstRound));
+        Assert.Equal(1, stored.DraftPicksOwned.Ownes(numberOne));
+        PlayerData player = App.PlayerDataList.getByID(drawn);
+        Assert.StartsWith(player.Firstname.ToUpper() + " " + player.Lastname.ToUpper(), shell.GetComponentInChildren<DialogRewardGeneric>().prriThreeRewards.SingleRewardPlayerItem.NameLabel.text);
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
