@@ -160,6 +160,31 @@ public class StoreTests : ServerTest
     }
 
     [Fact]
+    public void ACoachUpgradeCardBuysItsNextLevelWithCashAndRefusesItForLackOfGold()
+    {
+        UserData user = Shop(0, 1000);
+        ShellManager.Instance.dialogUpgradePurchasedPrefab = ActionsTests.DialogPrefab<DialogUpgradePurchased>("DialogUpgradePurchased");
+        UpgradeItem card = HudDialogTests.Prefab<UpgradeItem>();
+        card.Set(EUpgradeCategory.OffensiveCoordinator);
+        Assert.Equal("1000", card.SoftCurrencyPrice.text);
+
+        card.BuyWithHardCurrency();
+        EngineHost.Run(5);
+        Assert.NotNull(Object.FindObjectOfType<DialogNotEnoughCurrency>());
+        Assert.Equal("0/9", card.Level.text);
+        card.BuyWithSoftCurrency();
+        EngineHost.Run(5);
+
+        Assert.Equal("1/9", card.Level.text);
+        Assert.False(card.SoftCurrencyBuyButton.activeSelf);
+        Assert.NotNull(Object.FindObjectOfType<DialogUpgradePurchased>());
+        UserData stored = SignIn("device-A");
+        Assert.Equal(1, stored.UpgradesOwned.GetUpgradeLevel(EUpgradeCategory.OffensiveCoordinator));
+        Assert.Equal(0, stored.SoftCurrency);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void AUniformForSaleIsBoughtAndThenWorn()
     {
         UserData user = Shop(0, 1000);
