@@ -292,9 +292,8 @@ public class StoreTests : ServerTest
     }
 
     [Fact]
-    public void AnEndorsementRowShowsItsOfferAndSpentGoldRaisesTheStadium()
+    public void AnEndorsementRowAndTheStadiumRowShowTheirOffers()
     {
-        UserData user = Shop(200, 0);
         EndorsementsMainItem row = HudDialogTests.Prefab<EndorsementsMainItem>();
         row.Set(App.Configuration.MoneyTree.MoneyTreeEndorsements.GetMoneyTreeEndorsementByID("Shoes"), true);
         Assert.Equal("1", row.LevelLabelProxy.text);
@@ -307,20 +306,55 @@ public class StoreTests : ServerTest
         stadiumRow.BuyStadiumState.AddComponent<BuyStadiumState>();
         stadiumRow.Set();
         Assert.True(stadiumRow.BuyStadiumState.activeSelf);
+        Assert.Empty(EngineHost.Exceptions);
+    }
 
+    [Fact]
+    public void GoldSpentInTheGoldRushEarnsItsTiersCashOnceReachedAndWithNoEventRunningRaisesTheStadium()
+    {
+        UserData user = Shop(305, 0);
         user.UserMoneyTreeData.UserMoneyTreeStadiumData.OnUpgrade("1", 1, 0);
-        // With no fan rewards event running, spent gold counts toward the stadium.
-        App.Configuration.TieredSpenderEvents.Items.Clear();
+        ShellManager shell = ShellManager.Instance;
+        DialogTieredSpenderInfo info = Prefab<DialogTieredSpenderInfo>("DialogTieredSpenderInfo");
+        info.table = Child(info.gameObject, "Table").AddComponent<UIVTable>();
+        PrimeProgressRewardsItem header = Prefab<PrimeProgressRewardsItem>("TieredSpenderHeader");
+        header.HeaderPointsLabel = Child(header.gameObject, "Points").AddComponent<UILabel>();
+        header.CollectRoot = Child(header.gameObject, "Collect");
+        header.CollectRoot.AddComponent<UIButtonMessageWithParam>();
+        header.ProgressBarLeft = header.ProgressBarRight = header.transform;
+        info.HeaderItemPrefab = header.gameObject;
+        shell.dialogTieredSpenderInfoPrefab = info.gameObject;
+        shell.dialogRewardsPrefab = RewardsDialogPrefab();
+        ConsumablePack bonusGame = App.Configuration.ConsumablePacks.Items.Find(pack => pack.Category == "Bonus Game");
         ConsumablePack coin = App.Configuration.ConsumablePacks.Items.Find(pack => pack.Category == "Franchise Player Coin");
+
+        // 5 gold spent is short of the tier's 100: nothing to collect yet.
+        Assert.True(Await<bool>(done => GameActions.StoreActions.PurchaseConsumable(bonusGame, done)));
+        shell.ShowTieredSpenderInfo(user.UserTieredSpendingData.GetActiveForRightNow());
+        DialogTieredSpenderInfo early = shell.GetComponentInChildren<DialogTieredSpenderInfo>();
+        Assert.Equal("5 GOLD SPENT", early.GetComponentInChildren<PrimeProgressRewardsItem>().HeaderPointsLabel.text);
+        Assert.False(early.GetComponentInChildren<PrimeProgressRewardsItem>().CollectRoot.activeSelf);
+        early.Close();
+        EngineHost.Step();
         Assert.True(Await<bool>(done => GameActions.StoreActions.PurchaseConsumable(coin, done)));
-        Assert.Equal(1, user.UserMoneyTreeData.UserMoneyTreeStadiumData.StadiumLevel);
+        shell.ShowTieredSpenderInfo(user.UserTieredSpendingData.GetActiveForRightNow());
+        shell.GetComponentInChildren<PrimeProgressRewardsItem>().CollectRoot.SendMessage("OnClick");
+        EngineHost.Run(5);
+        Assert.NotNull(shell.GetComponentInChildren<DialogRewardGeneric>());
+        Assert.False(shell.GetComponentInChildren<PrimeProgressRewardsItem>().CollectRoot.activeSelf);
+
+        App.Configuration.TieredSpenderEvents.Items.Clear();
+        Assert.True(Await<bool>(done => GameActions.StoreActions.PurchaseConsumable(coin, done)));
         Assert.True(Await<bool>(done => GameActions.StoreActions.PurchaseConsumable(coin, done)));
         EngineHost.Run(5);
 
-        UserMoneyTreeStadiumData stadium = SignIn("device-A").UserMoneyTreeData.UserMoneyTreeStadiumData;
-        Assert.Equal(2, stadium.StadiumLevel);
-        Assert.Equal(0, stadium.GoldSpentThisLevel);
-        Assert.True(stadium.ShowStadiumUpgrade);
+        UserData stored = SignIn("device-A");
+        Assert.Equal(1000, stored.SoftCurrency);
+        // Level 2 takes 200 gold spent: the Gold Rush's 105 went to the event only.
+        Assert.Equal(2, stored.UserMoneyTreeData.UserMoneyTreeStadiumData.StadiumLevel);
+        Assert.Equal(0, stored.UserMoneyTreeData.UserMoneyTreeStadiumData.GoldSpentThisLevel);
+        Assert.True(stored.UserMoneyTreeData.UserMoneyTreeStadiumData.ShowStadiumUpgrade);
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
