@@ -358,6 +358,53 @@ public class StoreTests : ServerTest
     }
 
     [Fact]
+    public void AStadiumsAndAnEndorsementsDailyGoldIsCollectedOnceADay()
+    {
+        UserData user = Shop(0, 0);
+        user.UserMoneyTreeData.UserMoneyTreeStadiumData.OnUpgrade("1", 1, 0);
+        user.UserMoneyTreeData.AddUserMoneyTreeEndorsementData("Shoes");
+        user.UserMoneyTreeData.GetUserMoneyTreeEndorsementDataByID("Shoes").OnUpgrade(1, App.CurrentDateTime().AddDays(30));
+        ShellManager shell = ShellManager.Instance;
+        InvestmentsMenu menu = new GameObject("InvestmentsMenu").AddComponent<InvestmentsMenu>();
+        menu.transform.parent = shell.transform;
+        menu.Table = menu.gameObject.AddComponent<UIVTable>();
+        StadiumMainItem stadiumRow = Prefab<StadiumMainItem>("StadiumMainItem");
+        OwnedStadiumState owned = Child(stadiumRow.gameObject, "Owned").AddComponent<OwnedStadiumState>();
+        stadiumRow.OwnedStadiumState = owned.gameObject;
+        owned.ProgressBarLeft = owned.ProgressBarRight = owned.transform;
+        owned.StadiumIcons = new[] { Child(owned.gameObject, "Level1"), Child(owned.gameObject, "Level2") };
+        owned.CollectButton = Child(owned.gameObject, "Collect");
+        owned.WaitingButton = Child(owned.gameObject, "Waiting");
+        menu.StatdiumMainItemPrefab = stadiumRow.gameObject;
+        menu.EndorsementMainItemPrefab = HudDialogTests.Prefab<EndorsementsMainItem>().gameObject;
+        shell.investmentsMenu = menu;
+        shell.dialogRewardsPrefab = RewardsDialogPrefab();
+        // A day after they were bought.
+        App.ServerTimeOffset += System.TimeSpan.FromDays(1);
+
+        shell.StadiumInvestmentPressed();
+        OwnedStadiumState stadium = menu.Table.GetComponentInChildren<OwnedStadiumState>();
+        Assert.True(stadium.CollectButton.activeSelf);
+        // Tapped twice: the day's gold is paid once.
+        stadium.gameObject.SendMessage("CollectPressed");
+        stadium.gameObject.SendMessage("CollectPressed");
+        EngineHost.Run(5);
+        shell.GetComponentInChildren<DialogRewardGeneric>().OKAction();
+        Assert.True(stadium.WaitingButton.activeSelf && !stadium.CollectButton.activeSelf);
+        EngineHost.Step();
+        shell.EndorsementInvestmentPressed();
+        EndorsementsMainItem shoes = menu.Table.GetComponentInChildren<EndorsementsMainItem>();
+        Assert.True(shoes.CollectButton.activeSelf);
+        shoes.CollectPressed();
+        EngineHost.Run(5);
+        shell.GetComponentInChildren<DialogRewardGeneric>().OKAction();
+
+        Assert.True(shoes.WaitingButton.activeSelf && !shoes.CollectButton.activeSelf);
+        Assert.Equal(10, SignIn("device-A").HardCurrency);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void APredefinedSetIsListedAndTradedForItsPlayer()
     {
         UserData user = Shop(0, 0);
