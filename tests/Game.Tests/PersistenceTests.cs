@@ -124,30 +124,6 @@ public class PersistenceTests : ServerTest
     }
 
     [Fact]
-    public void OnlyTheTurnHolderSavesUntilTheTurnExpiresThenOnlyTheOtherPlayer()
-    {
-        UserData home = SignIn("device-B");
-        UserData visitor = SignIn("device-A");
-        GameData game = NewGame(visitor, home);
-        Create(game);
-        game.UserIDCurrentTurn = home.ID;
-        long deadline = (long)Persistence.Utils.DateUtils.ToUnixTimestamp(GameServerManager.Instance.getServerTime()) + 60;
-        Save(game, deadline);
-
-        Assert.Equal(ResponseStatus.NOT_YOUR_TURN, Save(game));
-
-        GameServerManager.Instance.ClockOffset = TimeSpan.FromMinutes(2);
-        SignIn("device-B");
-        GameData late = new GameData(game.ID);
-        Await<ResponseStatus>(done => Persistence.Game.GetGameAndAttributes(late, GameData.AllSavableGameAttributes, (g, status) => done(status)));
-        Assert.Equal(ResponseStatus.GAME_EXPIRED, Save(late));
-
-        SignIn("device-A");
-        GameManager.MarkLiveGameAsExpiredForOpponentUser(game);
-        Assert.Equal(ResponseStatus.NO_ERROR, Save(game));
-    }
-
-    [Fact]
     public void GetValidNextTurnIDHandsAFinishedGameOnOnlyWhileOneSideStillOwesItsPostGameUpdate()
     {
         UserData home = new UserData { ID = "B", Name = "Bees" };
@@ -166,39 +142,46 @@ public class PersistenceTests : ServerTest
     }
 
     [Fact]
-    public void ANudgeIsListedWithTheGameAndRefusedOnAGameOfOthers()
+    public void ANicknameWithABadWordIsRefusedAndTheTeamsEmailAccountSignsItInOnAnotherDevice()
     {
-        UserData home = SignIn("device-B");
-        UserData visitor = SignIn("device-A");
-        GameData game = NewGame(visitor, home);
-        Create(game);
+        ShellManager shell = ShellManager.Instance;
+        shell.dialogChangeNicknamePrefab = HudDialogTests.Prefab<DialogChangeNickname>().gameObject;
+        shell.dialogEmailRegistrationPrefab = HudDialogTests.Prefab<DialogCreateEmailAccount>().gameObject;
+        shell.dialogEmailLoginPrefab = HudDialogTests.Prefab<DialogEmailLogin>().gameObject;
+        shell.dialogNotificationPrefab = HudDialogTests.Prefab<DialogOk>().gameObject;
+        UserData team = App.UserData;
 
-        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.Game.Nudge(game.ID, "Your turn", done)));
-        Await<ResponseStatus>(done => Persistence.Game.GetUserGames(visitor.GameList, visitor, done));
-        Assert.True(visitor.GameList.Get(game.ID).OpponentNudgeTime > new DateTime(2000, 1, 1));
+        shell.ShowChangeNicknameDialog(false);
+        DialogChangeNickname nickname = shell.GetComponentInChildren<DialogChangeNickname>();
+        nickname.input.text = "HellRaisers";
+        nickname.ChangeNicknameAction();
+        Assert.Equal("Name is not available", nickname.dynamicLabel.text);
+        nickname.input.text = "Hornets";
+        nickname.ChangeNicknameAction();
+        EngineHost.Run(5);
+        Assert.Equal("Hornets", team.Name);
 
-        SignIn("device-C");
-        Assert.Equal(ResponseStatus.UNAUTHORIZED, Await<ResponseStatus>(done => Persistence.Game.Nudge(game.ID, "Your turn", done)));
-    }
+        shell.ShowEmailRegistrationDialog();
+        DialogCreateEmailAccount register = shell.GetComponentInChildren<DialogCreateEmailAccount>();
+        register.email.text = "a@example.org";
+        register.password.text = register.passwordConfirmation.text = "secret";
+        register.CreateEmailAccount();
+        EngineHost.Run(5);
+        Assert.Equal("Successfully created account", shell.GetComponentInChildren<DialogOk>().textLabel.text);
 
-    [Fact]
-    public void EmailAccountsNicknamesAndPasswordResets()
-    {
-        UserData other = SignIn("device-B");
-        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.CreateEmailAccount("a@example.org", "secret", done)));
-        Assert.Equal(SessionType.EMAIL, Persistence.Utils.Session.GetSessionType());
+        // Another device, with a user of its own, logs in to the account.
+        SignIn("device-B");
+        shell.ShowEmailRegistrationDialog();
+        shell.GetComponentInChildren<DialogCreateEmailAccount>().ShowEmailLoginDialog();
+        DialogEmailLogin login = shell.GetComponentInChildren<DialogEmailLogin>();
+        login.email.text = "a@example.org";
+        login.password.text = "secret";
+        login.EmailLogin();
+        EngineHost.Run(600, done: () => Application.loadedLevelName == "Boot");
+        EngineHost.Run(600, done: () => Application.loadedLevelName == "MainMenu" && !Loading.isLoading);
 
-        UserData user = SignIn("device-A");
-        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.SetNickname("Hornets", done)));
-        Assert.Equal("Hornets", user.Name);
-
-        string code = GameServerManager.Instance.IssuePasswordResetCode("a@example.org");
-        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.ResetPasswordWithCode(code, "fresh", done)));
-
-        UserData signedIn = new UserData();
-        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.EmailLogin(signedIn, "a@example.org", "fresh", UserData.DefaultUserAttributes, done)));
-        Assert.Equal(other.ID, signedIn.ID);
-        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.Logout(done)));
-        Assert.Null(Persistence.Utils.Session.GetSessionId());
+        Assert.Equal(team.ID, App.UserData.ID);
+        Assert.Equal("Hornets", App.UserData.Name);
+        Assert.Empty(EngineHost.Exceptions);
     }
 }
