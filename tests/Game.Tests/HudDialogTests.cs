@@ -42,13 +42,6 @@ public class HudDialogTests : ProgramTest
         }
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
-    }
-
     static string Text(Component dialog, string path)
     {
         return dialog.transform.Find(path).GetComponent<UILabel>().text;
@@ -199,20 +192,6 @@ public class HudDialogTests : ProgramTest
         EngineHost.Step();
         Assert.Equal(1, opened);
         Assert.True(cancelled == null);
-    }
-
-    [Fact]
-    public void TheCurrencyStoreListsTheConfiguredGoldPacksBySortIndex()
-    {
-        StartGame();
-        AppManager.Instance.Configuration.HardCurrencyPacks.Items.Insert(0, new CurrencyPack { AppleIAPProductID = "pile", SortIndex = 3, Amount = 100, PackageNameText = "Pile" });
-        IAPPopupsManager.ShowPurchaseCurrencyDialog(EDialogPurchaseCurrencyMode.HardCurrencyMode);
-        DialogPurchaseCurrency dialog = UnityEngine.Object.FindObjectOfType<DialogPurchaseCurrency>();
-
-        Assert.Equal("GET MORE GOLD", Text(dialog, "TitleLabel"));
-        Assert.Equal(2, dialog.Table.GetItemsCount());
-        Assert.Equal("pile", dialog.Table.GetItemId(1));
-        Assert.Equal("500", dialog.Table.GetItemInstance(dialog.Table.GetItemId(0)).GetComponent<BuyHardCurrencyItem>().QuantityLabel.text);
     }
 
     [Fact]

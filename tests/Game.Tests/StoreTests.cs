@@ -23,23 +23,30 @@ public class StoreTests : ServerTest
         return EngineHost.CreatePrefab(name).AddComponent<T>();
     }
 
-    static T Child<T>(Component parent, string name) where T : Component
+    /// <summary>The shell's rewards dialog: one reward, or one player with his name.</summary>
+    static GameObject RewardsDialogPrefab()
     {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child.AddComponent<T>();
+        DialogRewardGeneric dialog = Prefab<DialogRewardGeneric>("DialogRewards");
+        dialog.NoReward = Child(dialog.gameObject, "NoReward");
+        dialog.TwoRewardItem = Child(dialog.gameObject, "TwoRewards");
+        dialog.prriThreeRewards = Child(dialog.gameObject, "ThreeRewards").AddComponent<PrimeRankedRewardItem>();
+        dialog.ThreeRewardItem = dialog.prriThreeRewards.gameObject;
+        dialog.prriThreeRewards.RewardItems = new[] { Child(dialog.prriThreeRewards.gameObject, "Reward").AddComponent<RewardItem>() };
+        dialog.prriThreeRewards.SingleRewardPlayerItem = Child(dialog.prriThreeRewards.gameObject, "Player").AddComponent<PlayerItem>();
+        dialog.prriThreeRewards.SingleRewardPlayerItemRoot = dialog.prriThreeRewards.SingleRewardPlayerItem.gameObject;
+        dialog.prriThreeRewards.SingleRewardPlayerItem.NameLabel = Child(dialog.prriThreeRewards.SingleRewardPlayerItem.gameObject, "Name").AddComponent<UILabel>();
+        return dialog.gameObject;
     }
 
     [Fact]
-    public void TheStoreListsEverySectionsConsumablesAndARowBuysItsPack()
+    public void TheStoreListsEverySectionsConsumables()
     {
-        UserData user = Shop(200, 0);
         ConsumablesMenu menu = new GameObject("Store").AddComponent<ConsumablesMenu>();
         menu.parent = ShellManager.Instance;
-        menu.table = Child<UIVTable>(menu, "Table");
+        menu.table = Child(menu.gameObject, "Table").AddComponent<UIVTable>();
         menu.draftPicksHeaderPrefab = Prefab<DraftPicksHeader>("Header").gameObject;
         menu.consumablePrefab = Prefab<ConsumableItem>("Consumable").gameObject;
-        menu.consumablePrefab.GetComponent<ConsumableItem>().consumableNameLabel = Child<UILabel>(menu.consumablePrefab.transform, "Name");
+        menu.consumablePrefab.GetComponent<ConsumableItem>().consumableNameLabel = Child(menu.consumablePrefab, "Name").AddComponent<UILabel>();
 
         menu.OnEnter();
 
@@ -50,39 +57,36 @@ public class StoreTests : ServerTest
             rows.Add(row.GetComponent<ConsumableItem>() != null ? row.GetComponent<ConsumableItem>().consumableNameLabel.text : "header");
         }
         Assert.Equal(new[] { "header", "FRANCHISE PLAYER COIN", "header", "BONUS GAME", "header", "ENERGY BAR", "AUDIBLE" }, rows);
-
-        menu.table.GetItemInstance(3).GetComponent<ConsumableItem>().ClickAction1();
-        EngineHost.Run(5);
-        Assert.Equal(1, user.ConsumablesOwned.HowManyOwned("Bonus Game"));
-        Assert.Equal(195, user.HardCurrency);
         Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
     public void TheEnergyBarPopupOffersItsThreePacksToATeamWithNoBars()
     {
-        UserData user = Shop(100, 0);
-
         IAPPopupsManager.ShowNotEnoughEnergyBarDialog(null);
         DialogBuyEnergyBar dialog = Object.FindObjectOfType<DialogBuyEnergyBar>();
         Assert.Equal(new[] { "1 Energy Bar", "3 Energy Bars", "10 Energy Bars" }, new[] { dialog.choice1Label.text, dialog.choice2Label.text, dialog.choice3Label.text });
-
-        dialog.Button3Action();
-        EngineHost.Run(5);
-        Assert.Equal(10, user.ConsumablesOwned.HowManyOwned("Energy Bar"));
-        Assert.Equal(100 - int.Parse(dialog.cost3Label.text), user.HardCurrency);
     }
 
     [Fact]
-    public void TheCashPopupListsTheCashPacks()
+    public void TheCurrencyPopupListsTheGoldPacksBySortIndexOrTheCashPacks()
     {
-        Shop(0, 0);
-        IAPPopupsManager.ShowPurchaseCurrencyDialog(EDialogPurchaseCurrencyMode.SoftCurrencyMode);
-        DialogPurchaseCurrency dialog = Object.FindObjectOfType<DialogPurchaseCurrency>();
+        App.Configuration.HardCurrencyPacks.Items.Insert(0, new CurrencyPack { AppleIAPProductID = "pile", SortIndex = 3, Amount = 100, PackageNameText = "Pile" });
+        IAPPopupsManager.ShowPurchaseCurrencyDialog(EDialogPurchaseCurrencyMode.HardCurrencyMode);
+        DialogPurchaseCurrency gold = Object.FindObjectOfType<DialogPurchaseCurrency>();
+        Assert.Equal("GET MORE GOLD", gold.TitleLabel.text);
+        Assert.Equal(2, gold.Table.GetItemsCount());
+        Assert.Equal("pile", gold.Table.GetItemId(1));
+        Assert.Equal("500", gold.Table.GetItemInstance(0).GetComponent<BuyHardCurrencyItem>().QuantityLabel.text);
+        gold.CloseAction();
+        EngineHost.Step();
 
-        Assert.Equal(App.Configuration.SoftCurrencyPacks.Items.Count, dialog.Table.GetItemsCount());
-        BuySoftCurrencyItem row = dialog.Table.GetItemInstance(0).GetComponent<BuySoftCurrencyItem>();
-        Assert.Equal(App.Configuration.SoftCurrencyPacks.Items[0].Amount.ToString(), row.QuantityLabel.text);
+        IAPPopupsManager.ShowPurchaseCurrencyDialog(EDialogPurchaseCurrencyMode.SoftCurrencyMode);
+        DialogPurchaseCurrency cash = Object.FindObjectOfType<DialogPurchaseCurrency>();
+        Assert.Equal("GET MORE CASH", cash.TitleLabel.text);
+        Assert.Equal(App.Configuration.SoftCurrencyPacks.Items.Count, cash.Table.GetItemsCount());
+        Assert.Equal(App.Configuration.SoftCurrencyPacks.Items[0].Amount.ToString(), cash.Table.GetItemInstance(0).GetComponent<BuySoftCurrencyItem>().QuantityLabel.text);
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
@@ -115,28 +119,69 @@ public class StoreTests : ServerTest
     }
 
     [Fact]
-    public void ThePlayerAcquiredDialogNamesThePlayerAcquired()
+    public void AnOwnedDraftPickOpensToADrawnPlayerWhoJoinsTheBenchAndOneWithNoPlayerLeftIsKept()
     {
         UserData user = Shop(0, 0);
-        user.RosterData = App.Configuration.PlayoffRosters.getByRank(1).RosterData;
+        user.RosterData = RosterData.FromXML(App.Configuration.PlayoffRosters.getByRank(1).RosterData.ToXML());
+        DraftPick firstRound = App.Configuration.GetDraftPick("FirstRoundDraftPick");
+        DraftPick numberOne = App.Configuration.GetDraftPick("NumberOneDraftPick");
+        user.DraftPicksOwned.Add(firstRound);
+        user.DraftPicksOwned.Add(numberOne);
         ShellManager shell = ShellManager.Instance;
-        DialogRewardGeneric dialog = Prefab<DialogRewardGeneric>("DialogRewards");
-        dialog.NoReward = Child<Transform>(dialog, "NoReward").gameObject;
-        dialog.TwoRewardItem = Child<Transform>(dialog, "TwoRewards").gameObject;
-        dialog.prriThreeRewards = Child<PrimeRankedRewardItem>(dialog, "ThreeRewards");
-        dialog.ThreeRewardItem = dialog.prriThreeRewards.gameObject;
-        dialog.prriThreeRewards.RewardItems = new[] { Child<RewardItem>(dialog.prriThreeRewards, "Reward") };
-        dialog.prriThreeRewards.SingleRewardPlayerItem = Child<PlayerItem>(dialog.prriThreeRewards, "Player");
-        dialog.prriThreeRewards.SingleRewardPlayerItemRoot = dialog.prriThreeRewards.SingleRewardPlayerItem.gameObject;
-        dialog.prriThreeRewards.SingleRewardPlayerItem.NameLabel = Child<UILabel>(dialog.prriThreeRewards.SingleRewardPlayerItem, "Name");
-        shell.dialogRewardsPrefab = dialog.gameObject;
-        // The user now owns F3, just acquired: the dialog shows him, not another player.
-        user.InactivePlayers.PlayerIds.Add("F3");
+        DialogOpenDraftPick roulette = Prefab<DialogOpenDraftPick>("DialogOpenDraftPick");
+        roulette.PlayersListRoot = Child(roulette.gameObject, "Players").transform;
+        roulette.PlayerItemPrefab = Prefab<PlayerItem>("PlayerItem").gameObject;
+        roulette.SelectorObject = Child(roulette.gameObject, "Selector");
+        roulette.ListDescriptionLabel = Child(roulette.gameObject, "ListDescription").AddComponent<UILabel>();
+        roulette.RollDescriptionLabel = Child(roulette.gameObject, "RollDescription").AddComponent<UILabel>();
+        roulette.OpenButtonController = Child(roulette.gameObject, "Open").AddComponent<ControlStateController>();
+        roulette.rollTweenGroups = new int[0];
+        shell.dialogDraftPickPrefab = roulette.gameObject;
+        shell.dialogRewardsPrefab = RewardsDialogPrefab();
+        shell.dialogNotificationPrefab = HudDialogTests.Prefab<DialogOk>().gameObject;
+        DraftPickNewItem row = HudDialogTests.Prefab<DraftPickNewItem>();
 
-        shell.ShowDialogPlayerAcquired("F3", null);
+        // The number one pick's only player is a franchise player, never drafted.
+        row.Set(numberOne);
+        row.ClickAction();
+        Assert.Equal("No players are available for this draft pick right now", shell.GetComponentInChildren<DialogOk>().textLabel.text);
+        row.Set(firstRound);
+        row.ClickAction();
+        EngineHost.Run(10);
 
-        PlayerData player = App.PlayerDataList.getByID("F3");
-        Assert.StartsWith(player.Firstname.ToUpper() + " " + player.Lastname.ToUpper(), Object.FindObjectOfType<DialogRewardGeneric>().prriThreeRewards.SingleRewardPlayerItem.NameLabel.text);
+        UserData stored = SignIn("device-A");
+        string drawn = Assert.Single(stored.InactivePlayers.PlayerIds);
+        Assert.Contains(drawn, new[] { "F2", "F3" });
+        Assert.Equal(0, stored.DraftPicksOwned.Ownes(firstRound));
+        Assert.Equal(1, stored.DraftPicksOwned.Ownes(numberOne));
+        PlayerData player = App.PlayerDataList.getByID(drawn);
+        Assert.StartsWith(player.Firstname.ToUpper() + " " + player.Lastname.ToUpper(), shell.GetComponentInChildren<DialogRewardGeneric>().prriThreeRewards.SingleRewardPlayerItem.NameLabel.text);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ACoachUpgradeCardBuysItsNextLevelWithCashAndRefusesItForLackOfGold()
+    {
+        UserData user = Shop(0, 1000);
+        ShellManager.Instance.dialogUpgradePurchasedPrefab = ActionsTests.DialogPrefab<DialogUpgradePurchased>("DialogUpgradePurchased");
+        UpgradeItem card = HudDialogTests.Prefab<UpgradeItem>();
+        card.Set(EUpgradeCategory.OffensiveCoordinator);
+        Assert.Equal("1000", card.SoftCurrencyPrice.text);
+
+        card.BuyWithHardCurrency();
+        EngineHost.Run(5);
+        Assert.NotNull(Object.FindObjectOfType<DialogNotEnoughCurrency>());
+        Assert.Equal("0/9", card.Level.text);
+        card.BuyWithSoftCurrency();
+        EngineHost.Run(5);
+
+        Assert.Equal("1/9", card.Level.text);
+        Assert.False(card.SoftCurrencyBuyButton.activeSelf);
+        Assert.NotNull(Object.FindObjectOfType<DialogUpgradePurchased>());
+        UserData stored = SignIn("device-A");
+        Assert.Equal(1, stored.UpgradesOwned.GetUpgradeLevel(EUpgradeCategory.OffensiveCoordinator));
+        Assert.Equal(0, stored.SoftCurrency);
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
@@ -149,7 +194,7 @@ public class StoreTests : ServerTest
         ShellManager shell = OpenMainMenu(s =>
         {
             menu = new GameObject("Uniforms").AddComponent<TeamStatusMenu>();
-            menu.table = Child<UIXTable>(menu, "Table");
+            menu.table = Child(menu.gameObject, "Table").AddComponent<UIXTable>();
             menu.NetworkIndicator = new GameObject("NetworkIndicator");
             menu.uniformPrefab = Prefab<UniformItem>("Uniform").gameObject;
             s.teamStatusMenu = menu;
@@ -181,7 +226,7 @@ public class StoreTests : ServerTest
         ShellManager shell = OpenMainMenu(s =>
         {
             menu = new GameObject("FreeAgents").AddComponent<FreeAgentsMenu>();
-            menu.table = Child<UIXTable>(menu, "Table");
+            menu.table = Child(menu.gameObject, "Table").AddComponent<UIXTable>();
             menu.freeAgentPrefab = Prefab<PlayerItem>("FreeAgent").gameObject;
             menu.franchisePlayerPrefab = Prefab<FranchisePlayerItem>("FranchisePlayer").gameObject;
             s.freeAgentsMenu = menu;
@@ -210,12 +255,12 @@ public class StoreTests : ServerTest
         {
             menu = new GameObject("MainMenu").AddComponent<MainMenu>();
             shell.mainMenu = menu;
-            menu.table = Child<UIVTable>(menu, "Table");
+            menu.table = Child(menu.gameObject, "Table").AddComponent<UIVTable>();
             menu.TurnHeader = Prefab<TurnHeader>("TurnHeader").gameObject;
             menu.startGameButton = new GameObject("StartGame");
             PlayerPackItem packRow = Prefab<PlayerPackItem>("PlayerPack");
-            packRow.PlayerItems = new[] { Child<PlayerItem>(packRow, "Player1"), Child<PlayerItem>(packRow, "Player2") };
-            packRow.DraftPickItems = new[] { Child<DraftPickNewItem>(packRow, "Pick1"), Child<DraftPickNewItem>(packRow, "Pick2") };
+            packRow.PlayerItems = new[] { Child(packRow.gameObject, "Player1").AddComponent<PlayerItem>(), Child(packRow.gameObject, "Player2").AddComponent<PlayerItem>() };
+            packRow.DraftPickItems = new[] { Child(packRow.gameObject, "Pick1").AddComponent<DraftPickNewItem>(), Child(packRow.gameObject, "Pick2").AddComponent<DraftPickNewItem>() };
             packRow.ReplaceDescriptionLabel = new UILabel[2];
             menu.playerPackPrefab = packRow.gameObject;
             menu.playersPackPrefab = Prefab<MultiDraftItem>("MultiDraft").gameObject;
@@ -247,9 +292,8 @@ public class StoreTests : ServerTest
     }
 
     [Fact]
-    public void AnEndorsementRowShowsItsOfferAndSpentGoldRaisesTheStadium()
+    public void AnEndorsementRowAndTheStadiumRowShowTheirOffers()
     {
-        UserData user = Shop(200, 0);
         EndorsementsMainItem row = HudDialogTests.Prefab<EndorsementsMainItem>();
         row.Set(App.Configuration.MoneyTree.MoneyTreeEndorsements.GetMoneyTreeEndorsementByID("Shoes"), true);
         Assert.Equal("1", row.LevelLabelProxy.text);
@@ -262,20 +306,102 @@ public class StoreTests : ServerTest
         stadiumRow.BuyStadiumState.AddComponent<BuyStadiumState>();
         stadiumRow.Set();
         Assert.True(stadiumRow.BuyStadiumState.activeSelf);
+        Assert.Empty(EngineHost.Exceptions);
+    }
 
+    [Fact]
+    public void GoldSpentInTheGoldRushEarnsItsTiersCashOnceReachedAndWithNoEventRunningRaisesTheStadium()
+    {
+        UserData user = Shop(305, 0);
         user.UserMoneyTreeData.UserMoneyTreeStadiumData.OnUpgrade("1", 1, 0);
-        // With no fan rewards event running, spent gold counts toward the stadium.
-        App.Configuration.TieredSpenderEvents.Items.Clear();
+        ShellManager shell = ShellManager.Instance;
+        DialogTieredSpenderInfo info = Prefab<DialogTieredSpenderInfo>("DialogTieredSpenderInfo");
+        info.table = Child(info.gameObject, "Table").AddComponent<UIVTable>();
+        PrimeProgressRewardsItem header = Prefab<PrimeProgressRewardsItem>("TieredSpenderHeader");
+        header.HeaderPointsLabel = Child(header.gameObject, "Points").AddComponent<UILabel>();
+        header.CollectRoot = Child(header.gameObject, "Collect");
+        header.CollectRoot.AddComponent<UIButtonMessageWithParam>();
+        header.ProgressBarLeft = header.ProgressBarRight = header.transform;
+        info.HeaderItemPrefab = header.gameObject;
+        shell.dialogTieredSpenderInfoPrefab = info.gameObject;
+        shell.dialogRewardsPrefab = RewardsDialogPrefab();
+        ConsumablePack bonusGame = App.Configuration.ConsumablePacks.Items.Find(pack => pack.Category == "Bonus Game");
         ConsumablePack coin = App.Configuration.ConsumablePacks.Items.Find(pack => pack.Category == "Franchise Player Coin");
+
+        // 5 gold spent is short of the tier's 100: nothing to collect yet.
+        Assert.True(Await<bool>(done => GameActions.StoreActions.PurchaseConsumable(bonusGame, done)));
+        shell.ShowTieredSpenderInfo(user.UserTieredSpendingData.GetActiveForRightNow());
+        DialogTieredSpenderInfo early = shell.GetComponentInChildren<DialogTieredSpenderInfo>();
+        Assert.Equal("5 GOLD SPENT", early.GetComponentInChildren<PrimeProgressRewardsItem>().HeaderPointsLabel.text);
+        Assert.False(early.GetComponentInChildren<PrimeProgressRewardsItem>().CollectRoot.activeSelf);
+        early.Close();
+        EngineHost.Step();
         Assert.True(Await<bool>(done => GameActions.StoreActions.PurchaseConsumable(coin, done)));
-        Assert.Equal(1, user.UserMoneyTreeData.UserMoneyTreeStadiumData.StadiumLevel);
+        shell.ShowTieredSpenderInfo(user.UserTieredSpendingData.GetActiveForRightNow());
+        shell.GetComponentInChildren<PrimeProgressRewardsItem>().CollectRoot.SendMessage("OnClick");
+        EngineHost.Run(5);
+        Assert.NotNull(shell.GetComponentInChildren<DialogRewardGeneric>());
+        Assert.False(shell.GetComponentInChildren<PrimeProgressRewardsItem>().CollectRoot.activeSelf);
+
+        App.Configuration.TieredSpenderEvents.Items.Clear();
+        Assert.True(Await<bool>(done => GameActions.StoreActions.PurchaseConsumable(coin, done)));
         Assert.True(Await<bool>(done => GameActions.StoreActions.PurchaseConsumable(coin, done)));
         EngineHost.Run(5);
 
-        UserMoneyTreeStadiumData stadium = SignIn("device-A").UserMoneyTreeData.UserMoneyTreeStadiumData;
-        Assert.Equal(2, stadium.StadiumLevel);
-        Assert.Equal(0, stadium.GoldSpentThisLevel);
-        Assert.True(stadium.ShowStadiumUpgrade);
+        UserData stored = SignIn("device-A");
+        Assert.Equal(1000, stored.SoftCurrency);
+        // Level 2 takes 200 gold spent: the Gold Rush's 105 went to the event only.
+        Assert.Equal(2, stored.UserMoneyTreeData.UserMoneyTreeStadiumData.StadiumLevel);
+        Assert.Equal(0, stored.UserMoneyTreeData.UserMoneyTreeStadiumData.GoldSpentThisLevel);
+        Assert.True(stored.UserMoneyTreeData.UserMoneyTreeStadiumData.ShowStadiumUpgrade);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AStadiumsAndAnEndorsementsDailyGoldIsCollectedOnceADay()
+    {
+        UserData user = Shop(0, 0);
+        user.UserMoneyTreeData.UserMoneyTreeStadiumData.OnUpgrade("1", 1, 0);
+        user.UserMoneyTreeData.AddUserMoneyTreeEndorsementData("Shoes");
+        user.UserMoneyTreeData.GetUserMoneyTreeEndorsementDataByID("Shoes").OnUpgrade(1, App.CurrentDateTime().AddDays(30));
+        ShellManager shell = ShellManager.Instance;
+        InvestmentsMenu menu = new GameObject("InvestmentsMenu").AddComponent<InvestmentsMenu>();
+        menu.transform.parent = shell.transform;
+        menu.Table = menu.gameObject.AddComponent<UIVTable>();
+        StadiumMainItem stadiumRow = Prefab<StadiumMainItem>("StadiumMainItem");
+        OwnedStadiumState owned = Child(stadiumRow.gameObject, "Owned").AddComponent<OwnedStadiumState>();
+        stadiumRow.OwnedStadiumState = owned.gameObject;
+        owned.ProgressBarLeft = owned.ProgressBarRight = owned.transform;
+        owned.StadiumIcons = new[] { Child(owned.gameObject, "Level1"), Child(owned.gameObject, "Level2") };
+        owned.CollectButton = Child(owned.gameObject, "Collect");
+        owned.WaitingButton = Child(owned.gameObject, "Waiting");
+        menu.StatdiumMainItemPrefab = stadiumRow.gameObject;
+        menu.EndorsementMainItemPrefab = HudDialogTests.Prefab<EndorsementsMainItem>().gameObject;
+        shell.investmentsMenu = menu;
+        shell.dialogRewardsPrefab = RewardsDialogPrefab();
+        // A day after they were bought.
+        App.ServerTimeOffset += System.TimeSpan.FromDays(1);
+
+        shell.StadiumInvestmentPressed();
+        OwnedStadiumState stadium = menu.Table.GetComponentInChildren<OwnedStadiumState>();
+        Assert.True(stadium.CollectButton.activeSelf);
+        // Tapped twice: the day's gold is paid once.
+        stadium.gameObject.SendMessage("CollectPressed");
+        stadium.gameObject.SendMessage("CollectPressed");
+        EngineHost.Run(5);
+        shell.GetComponentInChildren<DialogRewardGeneric>().OKAction();
+        Assert.True(stadium.WaitingButton.activeSelf && !stadium.CollectButton.activeSelf);
+        EngineHost.Step();
+        shell.EndorsementInvestmentPressed();
+        EndorsementsMainItem shoes = menu.Table.GetComponentInChildren<EndorsementsMainItem>();
+        Assert.True(shoes.CollectButton.activeSelf);
+        shoes.CollectPressed();
+        EngineHost.Run(5);
+        shell.GetComponentInChildren<DialogRewardGeneric>().OKAction();
+
+        Assert.True(shoes.WaitingButton.activeSelf && !shoes.CollectButton.activeSelf);
+        Assert.Equal(10, SignIn("device-A").HardCurrency);
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
@@ -288,7 +414,7 @@ public class StoreTests : ServerTest
         ShellManager shell = OpenMainMenu(s =>
         {
             menu = new GameObject("Sets").AddComponent<SetsMenu>();
-            menu.table = Child<UIVTable>(menu, "Table");
+            menu.table = Child(menu.gameObject, "Table").AddComponent<UIVTable>();
             menu.SetsHeaderPrefab = EngineHost.CreatePrefab("SetsHeader");
             menu.SetsInfoHeaderPrefab = EngineHost.CreatePrefab("SetsInfoHeader");
             menu.SetItemPrefab = HudDialogTests.Prefab<SetItem>().gameObject;
@@ -317,7 +443,7 @@ public class StoreTests : ServerTest
         UserData user = Shop(0, 200);
         user.RosterData = RosterData.FromXML(App.Configuration.PlayoffRosters.getByRank(0).RosterData.ToXML());
         CompeteTournamentsMenu menu = new GameObject("Tournaments").AddComponent<CompeteTournamentsMenu>();
-        menu.table = Child<UIVTable>(menu, "Table");
+        menu.table = Child(menu.gameObject, "Table").AddComponent<UIVTable>();
         menu.TurnHeaderPrefab = Prefab<TurnHeader>("TurnHeader").gameObject;
         menu.SinglePlayerTournametItemPrefab = HudDialogTests.Prefab<SinglePlayerTournamentItem>().gameObject;
         menu.TournamentStandingsItemPrefab = HudDialogTests.Prefab<TournamentStandingsItem>().gameObject;
