@@ -15,8 +15,7 @@ public class AchievementsTests : ServerTest
         ShellManager shell = OpenMainMenu(s =>
         {
             menu = new GameObject("Achievements").AddComponent<StatsAchievementsMenu>();
-            menu.table = new GameObject("Table").AddComponent<UIVTable>();
-            menu.table.transform.parent = menu.transform;
+            menu.table = Child(menu.gameObject, "Table").AddComponent<UIVTable>();
             menu.achievementItemPrefab = HudDialogTests.Prefab<AchievementItem>().gameObject;
             AchievementCollectAllItem collectAll = HudDialogTests.Prefab<AchievementCollectAllItem>();
             collectAll.HelpCollectLocation = collectAll.transform;
@@ -24,21 +23,10 @@ public class AchievementsTests : ServerTest
             menu.draftPicksHeaderPrefab = HudDialogTests.Prefab<DraftPicksHeader>().gameObject;
             s.statsAchievementsMenu = menu;
             s.helpItemPrefab = EngineHost.CreatePrefab("Help");
-            s.dialogRewardsPrefab = RewardsDialog();
+            s.dialogRewardsPrefab = StoreTests.RewardsDialogPrefab();
         });
         shell.StatsAchievementsPressed();
         return menu;
-    }
-
-    /// <summary>The shell's rewards dialog, its one reward slot naming the reward.</summary>
-    internal static GameObject RewardsDialog()
-    {
-        DialogRewardGeneric dialog = HudDialogTests.Prefab<DialogRewardGeneric>();
-        dialog.prriThreeRewards = dialog.ThreeRewardItem.AddComponent<PrimeRankedRewardItem>();
-        RewardItem slot = HudDialogTests.Prefab<RewardItem>();
-        slot.transform.parent = dialog.ThreeRewardItem.transform;
-        dialog.prriThreeRewards.RewardItems = new[] { slot };
-        return dialog.gameObject;
     }
 
     /// <summary>What the rewards dialog shown last names.</summary>

@@ -24,7 +24,7 @@ public class StoreTests : ServerTest
     }
 
     /// <summary>The shell's rewards dialog: one reward, or one player with his name.</summary>
-    static GameObject RewardsDialogPrefab()
+    internal static GameObject RewardsDialogPrefab()
     {
         DialogRewardGeneric dialog = Prefab<DialogRewardGeneric>("DialogRewards");
         dialog.NoReward = Child(dialog.gameObject, "NoReward");
@@ -32,6 +32,7 @@ public class StoreTests : ServerTest
         dialog.prriThreeRewards = Child(dialog.gameObject, "ThreeRewards").AddComponent<PrimeRankedRewardItem>();
         dialog.ThreeRewardItem = dialog.prriThreeRewards.gameObject;
         dialog.prriThreeRewards.RewardItems = new[] { Child(dialog.prriThreeRewards.gameObject, "Reward").AddComponent<RewardItem>() };
+        dialog.prriThreeRewards.RewardItems[0].RewardLabel = Child(dialog.prriThreeRewards.RewardItems[0].gameObject, "Label").AddComponent<UILabel>();
         dialog.prriThreeRewards.SingleRewardPlayerItem = Child(dialog.prriThreeRewards.gameObject, "Player").AddComponent<PlayerItem>();
         dialog.prriThreeRewards.SingleRewardPlayerItemRoot = dialog.prriThreeRewards.SingleRewardPlayerItem.gameObject;
         dialog.prriThreeRewards.SingleRewardPlayerItem.NameLabel = Child(dialog.prriThreeRewards.SingleRewardPlayerItem.gameObject, "Name").AddComponent<UILabel>();
