@@ -229,6 +229,8 @@ public static class Scenes
         gameplay.decorationManager = decorations;
         gameplay.crowdAI = Child(manager, "Crowd").AddComponent<CrowdAI>();
         gameplay.AudioBackgroundCrowd = manager.AddComponent<AudioSource>();
+        // The crowd's big cheer, which the tutorial's last step plays with no check.
+        gameplay.AudioCrowdBigCheer = Child(manager, "CrowdBigCheer").AddComponent<AudioSource>();
 
         GameObject hudObject = new GameObject("HUD");
         Child(hudObject, "UIRoot");
