@@ -130,8 +130,8 @@ public class GameEndAndStadiumTests : ServerTest
     [Fact]
     public void ADrivePlayedByHandSoundsItsSnapsPassesAndTacklesAndTheCrowdCheersItsTouchdown()
     {
-        // The game's sounds are missing art: the test gives each it listens to a minute's clip,
-        // still heard when the drive ends. The user has the sound on.
+        // The game's sounds are missing art: before the program boots again, the test gives each
+        // it listens to a minute's clip, still heard when the drive ends. The user has the sound on.
         NewProgram();
         foreach (string sound in new[] { "hike_01", "hike_02", "BallPassed", "StandardTackle", "BigTackle", "Cheer" })
         {
