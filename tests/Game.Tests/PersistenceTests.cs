@@ -131,13 +131,14 @@ public class PersistenceTests : ServerTest
     }
 
     [Fact]
-    public void ANicknameWithABadWordIsRefusedAndTheTeamsEmailAccountSignsItInOnAnotherDevice()
+    public void ANicknameWithABadWordIsRefusedAndTheTeamsEmailAccountSignsItInOnAnotherDeviceWithAResetPassword()
     {
         ShellManager shell = ShellManager.Instance;
         shell.dialogChangeNicknamePrefab = HudDialogTests.Prefab<DialogChangeNickname>().gameObject;
         shell.dialogEmailRegistrationPrefab = HudDialogTests.Prefab<DialogCreateEmailAccount>().gameObject;
         shell.dialogEmailLoginPrefab = HudDialogTests.Prefab<DialogEmailLogin>().gameObject;
         shell.dialogNotificationPrefab = HudDialogTests.Prefab<DialogOk>().gameObject;
+        shell.dialogForgotEmailPasswordPrefab = HudDialogTests.Prefab<DialogChangeEmailPassword>().gameObject;
         UserData team = App.UserData;
 
         shell.ShowChangeNicknameDialog(false);
@@ -158,13 +159,27 @@ public class PersistenceTests : ServerTest
         EngineHost.Run(5);
         Assert.Equal("Successfully created account", shell.GetComponentInChildren<DialogOk>().textLabel.text);
 
-        // Another device, with a user of its own, logs in to the account.
+        // Another device, with a user of its own, resets the forgotten password with the mailed
+        // code (a wrong one refused) and logs in to the account.
         SignIn("device-B");
+        shell.ShowEmailRegistrationDialog();
+        shell.GetComponentInChildren<DialogCreateEmailAccount>().ShowEmailLoginDialog();
+        shell.GetComponentInChildren<DialogEmailLogin>().ForgotPasswordAction();
+        DialogChangeEmailPassword reset = shell.GetComponentInChildren<DialogChangeEmailPassword>();
+        reset.password.text = reset.passwordConfirmation.text = "secret2";
+        reset.temporaryPassword.text = "wrong";
+        reset.UpdateEmailPasswordAction();
+        EngineHost.Run(5);
+        Assert.Equal("Cannot change password, your temporary password is invalid!", reset.message.text);
+        reset.temporaryPassword.text = GameServerManager.Instance.IssuePasswordResetCode("a@example.org");
+        reset.UpdateEmailPasswordAction();
+        EngineHost.Run(5);
+        Assert.Contains("Password has been reset", Array.ConvertAll(shell.GetComponentsInChildren<DialogOk>(), d => d.textLabel.text));
         shell.ShowEmailRegistrationDialog();
         shell.GetComponentInChildren<DialogCreateEmailAccount>().ShowEmailLoginDialog();
         DialogEmailLogin login = shell.GetComponentInChildren<DialogEmailLogin>();
         login.email.text = "a@example.org";
-        login.password.text = "secret";
+        login.password.text = "secret2";
         login.EmailLogin();
         EngineHost.Run(600, done: () => Application.loadedLevelName == "Boot");
         EngineHost.Run(600, done: () => Application.loadedLevelName == "MainMenu" && !Loading.isLoading);
