@@ -26,7 +26,7 @@ public class GameplayJobsTests : ProgramTest
     }
 
     [Fact]
-    public void TwoBlitzEntrantsShareOneGameAndTheSecondsTurnIsAccepted()
+    public void TwoBlitzEntrantsShareOneGameTheSecondsTurnIsAcceptedAndTheFirstsRunOutTurnEndsItAsHisResignation()
     {
         UnityEngine.Random.seed = 8;
         BootToMainMenu();
@@ -54,6 +54,16 @@ public class GameplayJobsTests : ProgramTest
         Assert.Equal(first, game.NextTurnUserID());
         Assert.True(game.Scoreboard.bHomeTeamTurnCompleteInCollegeOT);
         Assert.True(game.LiveGameExpireTime > AppManager.Instance.CurrentDateTime(), "the first entrant's turn has not expired");
+
+        // The first entrant lets his turn run out: the game ends as his resignation, which the
+        // second saves though the turn is not his.
+        GameServerManager.Instance.ClockOffset = System.TimeSpan.FromDays(2);
+        UnityEngine.Object.FindObjectOfType<DialogEndOfTurn>().OKAction();
+        RunUntil(EGameState.ShowEndOfGame, 3000);
+        EngineHost.Run(10);
+        game = Await<GameData>(done => Persistence.Game.GetGameAndAttributes(new GameData(gameId), GameData.AllSavableGameAttributes, (stored, status) => done(stored)));
+        Assert.True(game.Complete);
+        Assert.Equal(first, game.ResignedBy);
         Assert.Empty(EngineHost.Exceptions);
     }
 
