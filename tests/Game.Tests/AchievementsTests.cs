@@ -40,9 +40,7 @@ public class AchievementsTests : ServerTest
     public void AnAchievementAGameUnlockedIsCollectedFromItsRowAndPaysOnce()
     {
         UnityEngine.Random.seed = 5;
-        ShellManager.Instance.StartFullSimGame();
-        EngineHost.Run(600, done: () => GameplayManager.Instance != null);
-        AutoplayWholeGame(GameplayManager.Instance);
+        AutoplayWholeGame(StartFullSimGame(ShellManager.Instance));
         Object.FindObjectOfType<DialogEndOfGame>().OKAction();
         EngineHost.Run(300, done: () => Object.FindObjectOfType<DialogPostGamePrize>() != null);
         UserData user = AppManager.Instance.UserData;

@@ -14,9 +14,7 @@ public class AfterGameMenusTests : ServerTest
     static GameData FinishGame(Action<ShellManager> menus)
     {
         UnityEngine.Random.seed = 6;
-        ShellManager.Instance.StartFullSimGame();
-        EngineHost.Run(600, done: () => GameplayManager.Instance != null);
-        GameplayManager gameplay = GameplayManager.Instance;
+        GameplayManager gameplay = StartFullSimGame(ShellManager.Instance);
         AutoplayWholeGame(gameplay);
         UnityEngine.Object.FindObjectOfType<DialogEndOfGame>().OKAction();
         EngineHost.Run(300, done: () => gameplay.GetGameState() == EGameState.ShowRewardsAndProgressionStatus);

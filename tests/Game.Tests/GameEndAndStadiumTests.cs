@@ -117,9 +117,9 @@ public class GameEndAndStadiumTests : ServerTest
         EngineHost.RegisterResource("StadiumTurf/Grass_Fresh", grass);
         EngineHost.RegisterResource("StadiumTurf/Grass_FreshTint", tint);
 
-        ShellManager.Instance.StartFullSimGame();
-        EngineHost.Run(600, done: () => GameplayManager.Instance != null && GameplayManager.Instance.GetGameState() == EGameState.PreGameMatchup);
-        DecorationsManager stadium = GameplayManager.Instance.decorationManager;
+        GameplayManager gameplay = StartFullSimGame(ShellManager.Instance);
+        EngineHost.Run(600, done: () => gameplay.GetGameState() == EGameState.PreGameMatchup);
+        DecorationsManager stadium = gameplay.decorationManager;
         Assert.Same(grass, stadium.rendererGrassBaseNormalA.sharedMaterial);
         Assert.Same(grass, stadium.rendererGrassNormalD.sharedMaterial);
         Assert.Same(tint, stadium.rendererGrassTintB.sharedMaterial);

@@ -62,13 +62,21 @@ public abstract class ProgramTest : EngineTest
     }
 
     /// <summary>
-    /// Boots to the main menu and starts a full simulated game there (ShellManager.StartFullSimGame),
-    /// then runs frames until the Gameplay scene's game loop is there, before its first state;
-    /// AppManager.Instance.ActiveGame is the game.
+    /// Boots to the main menu and starts a full simulated game there; see the overload.
     /// </summary>
     protected static GameplayManager StartFullSimGame()
     {
-        BootToMainMenu().StartFullSimGame();
+        return StartFullSimGame(BootToMainMenu());
+    }
+
+    /// <summary>
+    /// Starts a full simulated game from the main menu's shell (ShellManager.StartFullSimGame),
+    /// then runs frames until the Gameplay scene's game loop is there, before its first state;
+    /// AppManager.Instance.ActiveGame is the game.
+    /// </summary>
+    protected static GameplayManager StartFullSimGame(ShellManager shell)
+    {
+        shell.StartFullSimGame();
         EngineHost.Run(600, done: () => GameplayManager.Instance != null);
         Assert.Equal("Gameplay", Application.loadedLevelName);
         return GameplayManager.Instance;
