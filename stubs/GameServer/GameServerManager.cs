@@ -200,9 +200,9 @@ namespace GameServer
 
         /// <summary>
         /// Saves a turn: only the user holding the turn may save while the game is on; while the
-        /// computer (no user the server knows) holds it, any player of the game may. Once the
-        /// turn's expiry has passed it is the other way round: the holder who let it run out is
-        /// refused and the other player may save (to close the game).
+        /// computer (a holder who is not one of the game's players) holds it, any player of the
+        /// game may. Once the turn's expiry has passed it is the other way round: the holder who
+        /// let it run out is refused and the other player may save (to close the game).
         /// </summary>
         public void SetGameAttributes(string sessionId, string gameId, string metaData, string userNextTurnId, bool isGameOver, Dictionary<string, string> gameAttributes,
             Action<GameResponse> callback, long expireTimeForKnockoutGameTurn = -1)
@@ -215,7 +215,7 @@ namespace GameServer
                 if (status != ResponseStatus.NO_ERROR)
                     return Fail<GameResponse>(status, "Cannot save game " + gameId);
                 bool holdsTurn = stored.IsGameOver || string.IsNullOrEmpty(stored.UserNextTurnId) || stored.UserNextTurnId == "-" || stored.UserNextTurnId == userId
-                    || !users.ContainsKey(stored.UserNextTurnId);
+                    || !stored.UserIds.Contains(stored.UserNextTurnId);
                 bool expired = !stored.IsGameOver && stored.Game.LiveGameExpireTime > 0 && Now() > stored.Game.LiveGameExpireTime;
                 if (expired && holdsTurn)
                     return Fail<GameResponse>(ResponseStatus.GAME_EXPIRED, "The turn has expired");

@@ -408,8 +408,11 @@ public class CompetitionTests : ServerTest
     public void ATournamentRoundIsPlayedAgainstTheTeamOfTheUserItDrew()
     {
         UserData rival = SignIn("device-B");
+        rival.RosterData = App.Configuration.PlayoffRosters.getByRank(0).RosterData;
+        Await<ResponseStatus>(done => Persistence.User.SetAttributes(rival, new List<string> { "RosterData" }, done));
         Await<ResponseStatus>(done => Persistence.MatchMaking.UpdateBonusGameScore(0, done));
-        UserData user = SignIn("device-A");
+        // The user who booted, with his team.
+        UserData user = SignIn(SystemInfo.deviceUniqueIdentifier);
         Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, ECurrencyType.SOFT, 200, done));
         Assert.True(Await<bool>(done => GameActions.BracketTournamentActions.StartSinglePlayerTournament(App.Configuration.BracketTournaments.GetByID("Rookie"), done)));
 
@@ -420,6 +423,12 @@ public class CompetitionTests : ServerTest
         Assert.Equal(rival.ID, opponent.UserID);
         Assert.Equal(rival.RosterData.ToXML(), opponent.RosterData.ToXML());
         Assert.NotEqual(App.Configuration.PlayoffRosters.getByRank(1).RosterData.ToXML(), opponent.RosterData.ToXML());
+
+        // The computer plays the drawn user's turns: the finished round is over on the server too.
+        AutoplayWholeGame(GameplayManager.Instance);
+        Object.FindObjectOfType<DialogEndOfGame>().OKAction();
+        EngineHost.Run(300);
+        Assert.True(Await<GameData>(done => Persistence.Game.GetGameAndAttributes(new GameData(App.ActiveGame.ID), GameData.AllSavableGameAttributes, (stored, status) => done(stored))).Complete);
         Assert.Empty(EngineHost.Exceptions);
     }
 }
