@@ -1907,7 +1907,7 @@ public partial class GameplayManager : MonoBehaviour
 
 	/// <summary>
 	/// The pre-play text (down and distance, the play and its runner or target) and the field
-	/// overlay at the ball. The user may call an Audible on his own drive if he has one.
+	/// overlay at the ball. The user may call an Audible on his own drive.
 	/// </summary>
 	private void SetUpAndEnablePrePlayDisplay()
 	{
@@ -1917,8 +1917,7 @@ public partial class GameplayManager : MonoBehaviour
 			keyPlayer = fieldingManager.GetOffensivePlayerForOnFieldPosition(EOnFieldOffensivePosition.QB);
 		}
 		bool bAudibleAllowed = gameState == EGameState.PrePlay && activeGame.OffenseTeam() == activeGame.UserTeam() &&
-			!activeGame.Scoreboard.bThisIsATwoPointConversionAttempt &&
-			AppManager.Instance.UserData.ConsumablesOwned.HowManyOwned("Audible") > 0;
+			!activeGame.Scoreboard.bThisIsATwoPointConversionAttempt;
 		HUDController.Instance.EnablePrePlayText(activeGame, offensivePlay.offensivePlayType, keyPlayer != null ? keyPlayer.Data : null, bAudibleAllowed,
 			delegate() { SetGameState(EGameState.ShowAudibleScreen); });
 		HUDController.Instance.SetupOnScreenOverlay(fieldingManager.Ball.CurrentPosition());
@@ -4341,7 +4340,7 @@ public partial class GameplayManager : MonoBehaviour
 		activeGame.HomeTeamUserDataPostGameUpdate = false;
 		activeGame.VisitingTeamUserDataPostGameUpdate = false;
 		activeGame.Scoreboard = new ScoreboardData();
-		activeGame.Scoreboard.iQuarter = 1;
+		activeGame.Scoreboard.ResetForBeginningOfQuarter(1, false, false);
 		activeGame.LastTurnLog = null;
 		activeGame.CurrentTurnLog = null;
 		foreach (TeamData team in new TeamData[] { activeGame.HomeTeam, activeGame.VisitingTeam })

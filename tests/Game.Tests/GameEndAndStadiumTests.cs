@@ -47,8 +47,9 @@ public class GameEndAndStadiumTests : ServerTest
         restart.RestartGameAction();
         EngineHost.Run(600, done: () => Object.FindObjectOfType<DialogStartOfTurn>() != null);
 
-        ScoreboardData score = App.ActiveGame.Scoreboard;
-        Assert.Equal(new[] { 1, 0, 0 }, new[] { score.iQuarter, score.VisitingTeamScore, score.HomeTeamScore });
+        // The server's copy starts again at the kickoff.
+        ScoreboardData score = Await<GameData>(done => Persistence.Game.GetGameAndAttributes(new GameData(App.ActiveGame.ID), GameData.AllSavableGameAttributes, (stored, status) => done(stored))).Scoreboard;
+        Assert.Equal(new[] { 1, 15, 0, 0 }, new[] { score.iQuarter, score.iMinutesLeft, score.VisitingTeamScore, score.HomeTeamScore });
         Assert.Equal(EBracketTournamentStatus.GameInProgress, BracketTournamentStatus.GetBracketTournamentStatus());
         Assert.Equal(0, SignIn(SystemInfo.deviceUniqueIdentifier).SoftCurrency);
         Assert.Empty(EngineHost.Exceptions);

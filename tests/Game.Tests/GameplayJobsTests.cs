@@ -202,7 +202,7 @@ public class GameplayJobsTests : ProgramTest
     }
 
     [Fact]
-    public void AnAudibleChangesTheCalledPassToTheRunThatIsRunAndWithNoneLeftTheNewCallOffersNoAudible()
+    public void AnAudibleChangesTheCalledPassToTheRunAndWithNoneLeftItsPlayOpensTheStoreAndTheCalledRunIsRun()
     {
         UnityEngine.Random.seed = 3;
         GameplayManager gameplay = StartFullSimGame();
@@ -221,11 +221,17 @@ public class GameplayJobsTests : ProgramTest
         audible.Option1Pressed();
         EngineHost.Step();
 
-        // The audible is spent and the run called; with none left the call offers no audible.
+        // The audible is spent and the run called. With none left the call still offers one, whose
+        // play is not paid: the store's popup opens, and once it is closed the called run is run.
         prePlay = UnityEngine.Object.FindObjectOfType<DialogPrePlay>();
         Assert.Equal("Run by Barker", prePlay.PlayLabel.text);
-        Assert.False(prePlay.AudibleButton.activeSelf);
         Assert.Equal(0, owned.HowManyOwned("Audible"));
+        Assert.True(prePlay.AudibleButton.activeSelf);
+        prePlay.AudiblePressed();
+        audible = UnityEngine.Object.FindObjectOfType<DialogChooseAudible>();
+        Assert.Equal("You have 0 Audibles", audible.audibleCountLabel.text);
+        audible.Option2Pressed();
+        UnityEngine.Object.FindObjectOfType<DialogBuyEnergyBar>().CancelChoiceAction();
         RunUntil(EGameState.PostPlay, 900);
         Assert.Equal(1, AppManager.Instance.ActiveGame.UserTeam().TeamStats.Get(EStats.RushesAttempted));
         Assert.Empty(EngineHost.Exceptions);
