@@ -243,6 +243,14 @@ public static class Scenes
         hud.onFieldOverlay = Child(hudObject, "OnFieldOverlay");
         hud.onFieldDownText = Child(hud.onFieldOverlay, "Down").AddComponent<UILabel>();
         hud.onFieldTimerText = Child(hud.onFieldOverlay, "Timer").AddComponent<UILabel>();
+        // The scoreboard: the score, quarter, clock, down and spot.
+        ScoreBoard scoreboard = hud.Scoreboard = Child(hudObject, "Scoreboard").AddComponent<ScoreBoard>();
+        scoreboard.VTeamScore = Child(scoreboard.gameObject, "VTeamScore").AddComponent<UILabel>();
+        scoreboard.HTeamScore = Child(scoreboard.gameObject, "HTeamScore").AddComponent<UILabel>();
+        scoreboard.QtrLabel = Child(scoreboard.gameObject, "QtrLabel").AddComponent<UILabel>();
+        scoreboard.ClockLabel = Child(scoreboard.gameObject, "ClockLabel").AddComponent<UILabel>();
+        scoreboard.DownLabel = Child(scoreboard.gameObject, "DownLabel").AddComponent<UILabel>();
+        scoreboard.BallOnLabel = Child(scoreboard.gameObject, "BallOnLabel").AddComponent<UILabel>();
         hud.PlayerNameIndicatorPrefab = Prefab("PlayerName", typeof(PlayerNameIndicator));
         hud.PlayerStaminaIndicatorPrefab = Prefab("PlayerStamina", typeof(PlayerStaminaIndicator));
         hud.PlayerHighlightPrefab = Prefab("PlayerHighlight");

@@ -54,6 +54,10 @@ public class GameplaySceneTests : ProgramTest
         Assert.Equal(Math.Min(10, 100 - game.Scoreboard.iStatisticalSpotLineOfScrimmage), game.Scoreboard.iToGo);
         Assert.Equal(drive.OffenseOutgoingScore, game.Scoreboard.HomeTeamScore);
         Assert.Equal(drive.DefenseOutgoingScore, game.Scoreboard.VisitingTeamScore);
+        // The HUD's scoreboard shows the score, the user's first, and the down.
+        ScoreBoard board = HUDController.Instance.Scoreboard;
+        Assert.Equal(new[] { drive.DefenseOutgoingScore.ToString(), drive.OffenseOutgoingScore.ToString() }, new[] { board.VTeamScore.text, board.HTeamScore.text });
+        Assert.Equal(Helpers.StringUtils.GetDownAndDistanceString(game.Scoreboard), board.DownLabel.text);
         // The user's own players take the field again for his turn.
         Assert.Equal(game.VisitingTeam.RosterData.GetID(RosterData.OffenseFirstPosition), AppManager.Instance.OutfitManager.OffensivePlayers[0].Data.ID);
     }
