@@ -1487,14 +1487,14 @@ public partial class GameplayManager : MonoBehaviour
                         // A CollegeOT reward is treated as either hard or soft currency, and only
                         // the first matching kind is counted. A reward that is neither leaves both
                         // Blitz totals unchanged but is still saved and reported below.
-                        if (reward.IsHardCurrency())
+                        if (reward != null && reward.IsHardCurrency())
                         {
                             // Hard-currency Blitz winnings go into both a lifetime total and a
                             // delta counter, so both grow by the same reward amount.
                             AppManager.Instance.UserData.MiscUserData.TotalBlitzWinnings += reward.HardCurrency;
                             AppManager.Instance.UserData.MiscUserData.DeltaBlitzWinnings += reward.HardCurrency;
                         }
-                        else if (reward.IsSoftCurrency())
+                        else if (reward != null && reward.IsSoftCurrency())
                         {
                             // Soft-currency Blitz winnings go only into a running total. There is
                             // no delta counterpart here, unlike the hard-currency branch above.

@@ -25,10 +25,13 @@ public class GameplayJobsTests : ProgramTest
         ShellManager.Instance.JoinBlitz(blitz);
     }
 
-    [Fact]
-    public void TwoBlitzEntrantsShareOneGameTheSecondsTurnIsAcceptedAndTheFirstsRunOutTurnEndsItAsHisResignation()
+    /// <summary>
+    /// The booted user joins the contest and waits in its new game; a second entrant, on another
+    /// device, joins the same game and autoplays his turn, which gives the turn to the first.
+    /// Returns the game's ID.
+    /// </summary>
+    static string TwoBlitzEntrantsAndTheSecondsTurnPlayed()
     {
-        UnityEngine.Random.seed = 8;
         BootToMainMenu();
         Blitz blitz = AppManager.Instance.Configuration.BlitzList.Items[0];
         string first = AppManager.Instance.UserData.ID;
@@ -50,6 +53,15 @@ public class GameplayJobsTests : ProgramTest
 
         UnityEngine.Object.FindObjectOfType<DialogStartOfTurn>().AutoplayPressed();
         RunUntil(EGameState.NotYourTurn, 5000);
+        return gameId;
+    }
+
+    [Fact]
+    public void TwoBlitzEntrantsShareOneGameTheSecondsTurnIsAcceptedAndTheFirstsRunOutTurnEndsItAsHisResignation()
+    {
+        UnityEngine.Random.seed = 8;
+        string gameId = TwoBlitzEntrantsAndTheSecondsTurnPlayed();
+        string first = AppManager.Instance.ActiveGame.OpponentTeam().UserID;
         GameData game = Await<GameData>(done => Persistence.Game.GetGameAndAttributes(new GameData(gameId), GameData.AllSavableGameAttributes, (stored, status) => done(stored)));
         Assert.Equal(first, game.NextTurnUserID());
         Assert.True(game.Scoreboard.bHomeTeamTurnCompleteInCollegeOT);
@@ -64,6 +76,35 @@ public class GameplayJobsTests : ProgramTest
         game = Await<GameData>(done => Persistence.Game.GetGameAndAttributes(new GameData(gameId), GameData.AllSavableGameAttributes, (stored, status) => done(stored)));
         Assert.True(game.Complete);
         Assert.Equal(first, game.ResignedBy);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheFirstBlitzEntrantComesBackToHisTurnAndLosesItWithNothingWonAndTheGameIsOver()
+    {
+        // The second entrant kicks a field goal, and the first will score nothing.
+        UnityEngine.Random.seed = 9;
+        string gameId = TwoBlitzEntrantsAndTheSecondsTurnPlayed();
+        GameplayManager.Instance.ExitToMainMenu();
+        EngineHost.Run(300, done: () => Application.loadedLevelName == "MainMenu" && !Loading.isLoading);
+
+        // The first entrant, back on his device, opens the game and plays his turn, behind.
+        UserData first = new UserData();
+        Assert.Equal(ResponseStatus.NO_ERROR, Await<ResponseStatus>(done => Persistence.User.DeviceLogin(SystemInfo.deviceUniqueIdentifier, first, UserData.DefaultUserAttributes, done)));
+        AppManager.Instance.UserData = first;
+        GameData game = Await<GameData>(done => Persistence.Game.GetGameAndAttributes(new GameData(gameId), GameData.AllSavableGameAttributes, (stored, status) => done(stored)));
+        ShellManager.Instance.LoadGameForGameplay(game.ToMetaData());
+        RunUntil(EGameState.PreGameMatchup, 600);
+        UnityEngine.Object.FindObjectOfType<DialogBlitzMatchup>().OKAction();
+        UnityEngine.Object.FindObjectOfType<DialogStartOfTurn>().AutoplayPressed();
+        RunUntil(EGameState.ShowEndOfGame, 5000);
+        // The loss's reward is drawn: nothing, which adds to no blitz total.
+        UnityEngine.Random.seed = 1;
+        UnityEngine.Object.FindObjectOfType<DialogEndOfGame>().OKAction();
+        EngineHost.Run(300);
+        Assert.Equal(0, first.MiscUserData.TotalBlitzSoftWinnings);
+        game = Await<GameData>(done => Persistence.Game.GetGameAndAttributes(new GameData(gameId), GameData.AllSavableGameAttributes, (stored, status) => done(stored)));
+        Assert.True(game.Complete);
         Assert.Empty(EngineHost.Exceptions);
     }
 
