@@ -8,14 +8,6 @@ using Xunit;
 /// </summary>
 public class ActionsTests : ServerTest
 {
-    /// <summary>A dialog prefab with its component.</summary>
-    internal static GameObject DialogPrefab<T>(string name) where T : UIDialog
-    {
-        GameObject prefab = EngineHost.CreatePrefab(name);
-        prefab.AddComponent<T>();
-        return prefab;
-    }
-
     /// <summary>The dialog of that prefab now open under the network popups manager.</summary>
     static DialogOk Open(string prefab)
     {

@@ -6,20 +6,12 @@ using Xunit;
 /// <summary>Matchmaking, leagues, bracket tournaments and the post-game updates of GameManager.</summary>
 public class CompetitionTests : ServerTest
 {
-    /// <summary>A prefab of a dialog (or row) that is only its component.</summary>
-    static GameObject Prefab<T>() where T : Component
-    {
-        GameObject prefab = EngineHost.CreatePrefab(typeof(T).Name);
-        prefab.AddComponent<T>();
-        return prefab;
-    }
-
     [Fact]
     public void AUserPastTheTutorialEntersTheCurrentPrimeEventAtTheMainMenuAndPlaysItsGame()
     {
         UserData user = SignIn("device-A");
         user.MiscUserData.HasTriedTutorial = true;
-        ShellManager shell = OpenMainMenu(s => s.dialogPrimeEventIntroPrefab = Prefab<DialogPrimeEventIntro>());
+        ShellManager shell = OpenMainMenu(s => s.dialogPrimeEventIntroPrefab = Prefab<DialogPrimeEventIntro>("DialogPrimeEventIntro").gameObject);
 
         Assert.Equal("Prime1", user.PrimeEventData.PrimeEventID);
         Assert.Equal(PrimeEventState.Started, user.PrimeEventData.State);
@@ -144,11 +136,11 @@ public class CompetitionTests : ServerTest
     /// </summary>
     static GameObject LeagueInfoDialogPrefab()
     {
-        GameObject dialog = Prefab<LeagueInfoDialog>();
+        GameObject dialog = Prefab<LeagueInfoDialog>("LeagueInfoDialog").gameObject;
         LeagueInfoDialog info = dialog.GetComponent<LeagueInfoDialog>();
         info.table = dialog.AddComponent<UIVTable>();
         info.standingsHeaderItem = EngineHost.CreatePrefab("Header");
-        info.standingItem = Prefab<LeagueStandingItem>();
+        info.standingItem = Prefab<LeagueStandingItem>("LeagueStandingItem").gameObject;
         info.standingItem.GetComponent<LeagueStandingItem>().TeamNameLabel = info.standingItem.AddComponent<UILabel>();
         GameObject card = Child(dialog, "LeagueCard");
         info.leagueInfo = card.AddComponent<LeagueItem>();
@@ -225,7 +217,7 @@ public class CompetitionTests : ServerTest
         UserData user = SignIn("device-A");
         user.RosterData = App.Configuration.PlayoffRosters.getByRank(1).RosterData;
         user.UserProgressionData = new UserProgressionData { CurrentlyInPlayoffs = true, PlayoffWins = 2, JustWonPlayoffsAndGotPromoted = true };
-        ShellManager shell = OpenMainMenu(s => s.dialogDivisionBumpPrefab = Prefab<DialogDivisionBump>());
+        ShellManager shell = OpenMainMenu(s => s.dialogDivisionBumpPrefab = Prefab<DialogDivisionBump>("DialogDivisionBump").gameObject);
 
         shell.GetComponentInChildren<DialogDivisionBump>().CollectAction();
         EngineHost.Run(10, done: () => shell.GetComponentInChildren<DialogDivisionBump>() == null);
@@ -244,8 +236,8 @@ public class CompetitionTests : ServerTest
         user.MiscUserData.LoginBonusStartTime = App.CurrentDateTime().AddDays(-2.5);
         System.Action<ShellManager> prefabs = s =>
         {
-            s.dialogLoginStreakPrefab = Prefab<DialogLoginStreak>();
-            s.dialogLoginStreakEndedPrefab = Prefab<DialogLoginStreakEnded>();
+            s.dialogLoginStreakPrefab = Prefab<DialogLoginStreak>("DialogLoginStreak").gameObject;
+            s.dialogLoginStreakEndedPrefab = Prefab<DialogLoginStreakEnded>("DialogLoginStreakEnded").gameObject;
         };
         ShellManager shell = OpenMainMenu(prefabs);
 

@@ -18,11 +18,6 @@ public class StoreTests : ServerTest
         return user;
     }
 
-    static T Prefab<T>(string name) where T : Component
-    {
-        return EngineHost.CreatePrefab(name).AddComponent<T>();
-    }
-
     /// <summary>The shell's rewards dialog: one reward, or one player with his name.</summary>
     internal static GameObject RewardsDialogPrefab()
     {
@@ -164,7 +159,7 @@ public class StoreTests : ServerTest
     public void ACoachUpgradeCardBuysItsNextLevelWithCashAndRefusesItForLackOfGold()
     {
         UserData user = Shop(0, 1000);
-        ShellManager.Instance.dialogUpgradePurchasedPrefab = ActionsTests.DialogPrefab<DialogUpgradePurchased>("DialogUpgradePurchased");
+        ShellManager.Instance.dialogUpgradePurchasedPrefab = Prefab<DialogUpgradePurchased>("DialogUpgradePurchased").gameObject;
         UpgradeItem card = HudDialogTests.Prefab<UpgradeItem>();
         card.Set(EUpgradeCategory.OffensiveCoordinator);
         Assert.Equal("1000", card.SoftCurrencyPrice.text);
@@ -199,7 +194,7 @@ public class StoreTests : ServerTest
             menu.NetworkIndicator = new GameObject("NetworkIndicator");
             menu.uniformPrefab = Prefab<UniformItem>("Uniform").gameObject;
             s.teamStatusMenu = menu;
-            s.dialogUniformPurchasedPrefab = ActionsTests.DialogPrefab<DialogUniformPurchased>("DialogUniformPurchased");
+            s.dialogUniformPurchasedPrefab = Prefab<DialogUniformPurchased>("DialogUniformPurchased").gameObject;
         });
 
         shell.StoreUniformsPressed(0);

@@ -36,6 +36,12 @@ public abstract class EngineTest : IDisposable
         return child;
     }
 
+    /// <summary>A prefab of that name that is only its component (a dialog or a row), whose component is returned.</summary>
+    protected static T Prefab<T>(string name) where T : Component
+    {
+        return EngineHost.CreatePrefab(name).AddComponent<T>();
+    }
+
     /// <summary>A data class read from the shipped resource of that name.</summary>
     protected static T Load<T>(string resource) where T : Serializable<T>
     {
