@@ -49,9 +49,6 @@ public class DataModelTests : ProgramTest
         GameData game = new GameData("g1") { Matchup = MatchType.Friend, UserIDCurrentTurn = "CPU1", GameStateToResumeTo = EGameState.PrePlay };
         game.HomeTeam = new TeamData { UserID = "CPU0", Name = "Rookies", RosterData = config.PlayoffRosters.getByRank(0).RosterData, Uniform = kit };
         game.VisitingTeam = new TeamData { UserID = "CPU1", Name = "Veterans", RosterData = config.PlayoffRosters.getByRank(1).RosterData, Uniform = kit };
-        game.VisitingTeam.PlayerStats = new DictionaryOfStats();
-        game.VisitingTeam.PlayerStats.Items["A1"] = new Stats();
-        game.VisitingTeam.PlayerStats.Items["A1"].Items[EStats.PassingTDs] = 3;
         game.Scoreboard = new ScoreboardData { HomeTeamScore = 14, VisitingTeamScore = 21, iQuarter = 3, iMinutesLeft = 8 };
         return game;
     }
