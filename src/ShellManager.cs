@@ -96,6 +96,7 @@ public class ShellManager : MonoBehaviour
     public GameObject dialogLoginStreakPrefab;
     public GameObject dialogLoginStreakEndedPrefab;
     public GameObject dialogTieredSpenderInfoPrefab;
+    public GameObject dialogTieredSpenderIntroductionPrefab;
     public GameObject dialogUpgradePurchasedPrefab;
     public GameObject dialogConsumablePurchasedPrefab;
     public GameObject dialogScrollableTextPrefab;
@@ -204,6 +205,7 @@ public class ShellManager : MonoBehaviour
         EnterCurrentPrimeEvent();
         ShowDivisionBumpIfPromoted();
         CountLoginStreak();
+        ShowTieredSpenderIntroductionIfDue();
         yield return null;
         _isLoading = false;
     }
@@ -1142,6 +1144,42 @@ public class ShellManager : MonoBehaviour
                 dialog.Show();
             }
         });
+    }
+
+    /// <summary>
+    /// The user's fan rewards events are brought up to date, then one event's intro is shown: an
+    /// ended event not yet closed for the user, else the running one just begun or on its last
+    /// day, else the soonest event still to begin.
+    /// </summary>
+    private void ShowTieredSpenderIntroductionIfDue()
+    {
+        UserTieredSpendingData spending = AppManager.Instance.UserData.UserTieredSpendingData;
+        spending.UpdateActiveEvents();
+        string eventID;
+        if (!spending.ShouldShowTieredSpendingEventPopupForUserActiveEventThatCompleted(out eventID) &&
+            !spending.ShouldShowTieredSpenderPopupNowForActiveEvent(out eventID))
+        {
+            TieredSpenderEvent upcoming = null;
+            foreach (TieredSpenderEvent tse in AppManager.Instance.Configuration.TieredSpenderEvents.Items)
+            {
+                if (tse.EventStartDate > AppManager.Instance.CurrentDateTime() && (upcoming == null || tse.EventStartDate < upcoming.EventStartDate))
+                {
+                    upcoming = tse;
+                }
+            }
+            if (upcoming == null || !spending.ShouldShowTieredSpenderPopupNowForUpcomingEvent(upcoming))
+            {
+                return;
+            }
+            eventID = upcoming.ID;
+        }
+        DialogTieredSpenderIntroduction dialog = CreateDialog<DialogTieredSpenderIntroduction>(dialogTieredSpenderIntroductionPrefab);
+        if (dialog != null)
+        {
+            dialog.Set(eventID, () => IAPPopupsManager.ShowPurchaseCurrencyDialog(EDialogPurchaseCurrencyMode.HardCurrencyMode),
+                (string id) => ShowTieredSpenderInfo(spending.GetByID(id)), null);
+            dialog.Show();
+        }
     }
 
     /// <summary>

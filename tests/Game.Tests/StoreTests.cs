@@ -306,11 +306,11 @@ public class StoreTests : ServerTest
     }
 
     [Fact]
-    public void GoldSpentInTheGoldRushEarnsItsTiersCashOnceReachedAndWithNoEventRunningRaisesTheStadium()
+    public void TheGoldRushIsAnnouncedAtTheMainMenuItsGoldSpentEarnsItsTiersCashOnceReachedAndWithNoEventRunningRaisesTheStadium()
     {
         UserData user = Shop(305, 0);
+        user.MiscUserData.HasTriedTutorial = true;
         user.UserMoneyTreeData.UserMoneyTreeStadiumData.OnUpgrade("1", 1, 0);
-        ShellManager shell = ShellManager.Instance;
         DialogTieredSpenderInfo info = Prefab<DialogTieredSpenderInfo>("DialogTieredSpenderInfo");
         info.table = Child(info.gameObject, "Table").AddComponent<UIVTable>();
         PrimeProgressRewardsItem header = Prefab<PrimeProgressRewardsItem>("TieredSpenderHeader");
@@ -319,14 +319,43 @@ public class StoreTests : ServerTest
         header.CollectRoot.AddComponent<UIButtonMessageWithParam>();
         header.ProgressBarLeft = header.ProgressBarRight = header.transform;
         info.HeaderItemPrefab = header.gameObject;
-        shell.dialogTieredSpenderInfoPrefab = info.gameObject;
-        shell.dialogRewardsPrefab = RewardsDialogPrefab();
+        DialogTieredSpenderIntroduction intro = Prefab<DialogTieredSpenderIntroduction>("DialogTieredSpenderIntroduction");
+        intro.OverallTitleLabel = Child(intro.gameObject, "Title").AddComponent<UILabel>();
+        intro.TimeRemainingArea = Child(intro.gameObject, "TimeRemaining");
+        // The Gold Rush's one tier shows in the top slot.
+        intro.Tier3ThreeRewardRoot = Child(intro.gameObject, "TopTier");
+        intro.ShowDetailsInformation = Child(intro.gameObject, "Details");
+        intro.BuyGoldNowButton = Child(intro.gameObject, "GetGold");
+        intro.SeeEventStatusButton = Child(intro.gameObject, "SeeEvent");
+        UIButtonMessage seeEvent = intro.SeeEventStatusButton.AddComponent<UIButtonMessage>();
+        seeEvent.target = intro.gameObject;
+        seeEvent.functionName = "SeeEventPressed";
+        GameObject rewards = RewardsDialogPrefab();
+        System.Action<ShellManager> fanRewardsDialogs = menu =>
+        {
+            menu.dialogTieredSpenderInfoPrefab = info.gameObject;
+            menu.dialogTieredSpenderIntroductionPrefab = intro.gameObject;
+            menu.dialogRewardsPrefab = rewards;
+        };
         ConsumablePack bonusGame = App.Configuration.ConsumablePacks.Items.Find(pack => pack.Category == "Bonus Game");
         ConsumablePack coin = App.Configuration.ConsumablePacks.Items.Find(pack => pack.Category == "Franchise Player Coin");
 
-        // 5 gold spent is short of the tier's 100: nothing to collect yet.
+        // The first entry to the main menu while the Gold Rush runs announces it; the next does not.
+        ShellManager shell = OpenMainMenu(fanRewardsDialogs);
+        DialogTieredSpenderIntroduction started = shell.GetComponentInChildren<DialogTieredSpenderIntroduction>();
+        Assert.Equal("Gold Rush HAS STARTED!", started.OverallTitleLabel.text);
+        Assert.True(started.BuyGoldNowButton.activeSelf);
+        shell = OpenMainMenu(fanRewardsDialogs);
+        Assert.Null(shell.GetComponentInChildren<DialogTieredSpenderIntroduction>());
+
+        // 5 gold spent is short of the tier's 100: nothing to collect yet. On the event's last day
+        // the main menu announces it again, and its See Event shows that.
         Assert.True(Await<bool>(done => GameActions.StoreActions.PurchaseConsumable(bonusGame, done)));
-        shell.ShowTieredSpenderInfo(user.UserTieredSpendingData.GetActiveForRightNow());
+        App.Configuration.TieredSpenderEvents.GetByID("Spend1").EventEndDateProxy = App.CurrentDateTime().AddHours(12).ToString("o");
+        shell = OpenMainMenu(fanRewardsDialogs);
+        GameObject seeEventButton = shell.GetComponentInChildren<DialogTieredSpenderIntroduction>().SeeEventStatusButton;
+        Assert.True(seeEventButton.activeSelf);
+        seeEventButton.SendMessage("OnClick");
         DialogTieredSpenderInfo early = shell.GetComponentInChildren<DialogTieredSpenderInfo>();
         Assert.Equal("5 GOLD SPENT", early.GetComponentInChildren<PrimeProgressRewardsItem>().HeaderPointsLabel.text);
         Assert.False(early.GetComponentInChildren<PrimeProgressRewardsItem>().CollectRoot.activeSelf);
