@@ -1148,8 +1148,8 @@ public class ShellManager : MonoBehaviour
 
     /// <summary>
     /// The user's fan rewards events are brought up to date, then one event's intro is shown: an
-    /// ended event not yet closed for the user, else the running one just begun or on its last
-    /// day, else the soonest event still to begin.
+    /// ended event whose end was not shown or whose rewards are left, else the running one just
+    /// begun or on its last day, else the soonest event still to begin.
     /// </summary>
     private void ShowTieredSpenderIntroductionIfDue()
     {
