@@ -67,7 +67,7 @@ namespace UnityEngine
             Resources.registered[path] = asset;
         }
 
-        /// <summary>Destroys every object and forgets scenes, time, preferences and loaded resources.</summary>
+        /// <summary>Destroys every object and forgets scenes, time, preferences and loaded resources; the device is average again.</summary>
         public static void Reset()
         {
             Engine.Reset();
@@ -78,6 +78,7 @@ namespace UnityEngine
             Exceptions.Clear();
             ResourceFolders.Clear();
             ResourceFolders.Add(DefaultResourceFolder());
+            AndroidQualitySettings.Quality = new AndroidQuality(3);
         }
     }
 }

@@ -102,6 +102,8 @@ namespace UnityEngine
 
         public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
 
+        public Vector2 GetTextureOffset(string propertyName) { Vector2 o; return offsets.TryGetValue(propertyName, out o) ? o : Vector2.zero; }
+
         public void SetTextureScale(string propertyName, Vector2 scale) { scales[propertyName] = scale; }
 
         internal override Object CloneObject()

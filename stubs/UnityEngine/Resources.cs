@@ -100,12 +100,16 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The assets of type T in the folder at path: its data files loaded as T (see Load), in name
-        /// order; missing art has no files, so there is none of it.
+        /// The assets of type T in the folder at path: its data files and the assets the host
+        /// registered in it, loaded as T (see Load), in name order; missing art has no files, so
+        /// there is none of it.
         /// </summary>
         public static T[] LoadAll<T>(string path) where T : Object
         {
             SortedSet<string> names = new SortedSet<string>();
+            foreach (string key in registered.Keys)
+                if (key.StartsWith(path + "/") && key.IndexOf('/', path.Length + 1) < 0)
+                    names.Add(key.Substring(path.Length + 1));
             foreach (string root in EngineHost.ResourceFolders)
             {
                 string folder = Path.Combine(root, path);

@@ -139,15 +139,34 @@ public class GameEndAndStadiumTests : ServerTest
             EngineHost.RegisterResource("Sounds/" + sound, new TextAsset(sound, Encoding.UTF8.GetBytes("{ m_Length: 60 }")));
         }
         PlayerPrefs.SetInt("sound", 1);
+        // A high-end device shows the animated crowd, whose five fans (missing art) are given: each
+        // plays its IDLE or CHEER row of its sheet, so its texture offset is 0 or 0.5 high.
+        AndroidQualitySettings.Quality = new AndroidQuality(5);
+        List<Material> fans = new List<Material>();
+        for (int i = 0; i < 5; i++)
+        {
+            CrowdMember fan = Prefab<CrowdMember>("Fan" + i);
+            fan.animator = fan.gameObject.AddComponent<TextureGridAnimator>();
+            fan.animator.materialToAnimate = fan.crowdMemberMaterial = new Material();
+            fan.animator.animations = new List<TextureGridAnimator.TextureGridAnimation> {
+                new TextureGridAnimator.TextureGridAnimation("IDLE", new[] { new TextureGridAnimator.TextureGridAnimationData(1, 1, 2, -1, false, 10) }),
+                new TextureGridAnimator.TextureGridAnimation("CHEER", new[] { new TextureGridAnimator.TextureGridAnimationData(2, 1, 2, -1, false, 10) }) };
+            EngineHost.RegisterResource("Crowd/AnimatedMembers/Fan" + i, fan.gameObject);
+            fans.Add(fan.crowdMemberMaterial);
+        }
         UnityEngine.Random.seed = 2;
         GameplayManager gameplay = StartFullSimGame();
         StartFirstTurn(gameplay).PlayPressed();
         gameplay.AudioCrowdBigCheer.clip = Resources.Load<AudioClip>("Sounds/Cheer");
 
-        // A pass is called and thrown on each down until the touchdown.
+        // A pass is called and thrown on each down until the touchdown, whose post-play the
+        // offense's fans cheer (4 of the 5 fans are home fans) until the play ends.
+        System.Func<int> cheering = () => fans.FindAll(fan => fan.GetTextureOffset("_MainTex").y == 0.5f).Count;
+        int cheers = 0;
         while (gameplay.GetGameState() != EGameState.SelectingConversion && Time.frameCount < 3000)
         {
             EngineHost.Run(20);
+            cheers = Mathf.Max(cheers, cheering());
             DialogKickoffResults kickoff = Object.FindObjectOfType<DialogKickoffResults>();
             DialogChooseOffensiveStrategy strategy = Object.FindObjectOfType<DialogChooseOffensiveStrategy>();
             if (kickoff != null)
@@ -168,6 +187,8 @@ public class GameEndAndStadiumTests : ServerTest
         Assert.True(heard("BallPassed"));
         Assert.True(heard("StandardTackle") || heard("BigTackle"));
         Assert.True(gameplay.AudioCrowdBigCheer.isPlaying);
+        Assert.Equal(App.ActiveGame.OffenseTeam() == App.ActiveGame.HomeTeam ? 4 : 1, cheers);
+        Assert.Equal(0, cheering());
         Assert.Empty(EngineHost.Exceptions);
     }
 }
