@@ -114,9 +114,8 @@ public class CameraShake : CameraEffect
                 float bellShake = 0.5f + Mathf.Sin((2 * linearTime / ShakeTime + 1) * Mathf.PI + (Mathf.PI / 2.0f))/2;
 				float rotationShakeMagnitude = ShakeAmpl * bellShake * Mathf.Sin(theta);
 				mShakeRotation = Quaternion.AngleAxis(rotationShakeMagnitude, mShakeRotationAxis);
-				// World euler angles are set from the local start rotation, so a parented camera
-				// may not return to the same pose until Stop.
-				m_cachedTransform.eulerAngles = (m_originalLocalRot.eulerAngles + mShakeRotation.eulerAngles);
+				// The shake rotation is composed onto the local start rotation in the camera's own frame.
+				m_cachedTransform.localRotation = m_originalLocalRot * mShakeRotation;
             }
             else
             {
