@@ -46,9 +46,9 @@ public class CommonHeader : ShellMenu
 
 	private void Update()
 	{
-		// The pulse runs only on quality tier 3 or lower. It uses videoButton without a null
-		// check, unlike Refresh.
-		if(AndroidQualitySettings.Quality.Tier <= 3){
+		// The pulse runs only on quality tier 3 or lower, and only when videoButton is assigned,
+		// as in Refresh.
+		if(AndroidQualitySettings.Quality.Tier <= 3 && null != videoButton){
 			
 			if(scalingDown){
 				videoButton.transform.localScale = Vector3.Slerp(videoButton.transform.localScale,minScale,scaleSpeed);

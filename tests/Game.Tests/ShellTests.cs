@@ -146,6 +146,22 @@ public class ShellTests : ServerTest
     }
 
     [Fact]
+    public void AHeaderWithoutAVideoButtonStillShowsTheUsersGold()
+    {
+        UserData user = SignIn("device-A");
+        Await<ResponseStatus>(done => Persistence.Currency.UpdateUserCurrency(user, ECurrencyType.HARD, 25, done));
+        CommonHeader header = null;
+        OpenMainMenu(s =>
+        {
+            s.commonHeader = header = HudDialogTests.Prefab<CommonHeader>();
+            header.videoButton = null;
+        });
+
+        Assert.Equal("25", header.HardCurrency.text);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void WithNoVideoToWatchTheHeadersFreeGoldOfferOpensItsDialogAndGivesNoGold()
     {
         UserData user = SignIn("device-A");
