@@ -324,7 +324,7 @@ public class CompetePrimeMenu : ShellMenu
 
 				// Shifts the around-me positions to match the player's true rank. For example, if
 				// Me is 120 and the around-me entry says 5, the offset is 115. The offset is
-				// passed to AddLeaderboardItem, but it does not change the rank shown.
+				// passed to AddLeaderboardItem, which adds it to the rank shown.
 				long offset = myRecord.Position - myAroundMePosition;
 								
 				foreach(LeaderboardEntry aroundMeEntry in aroundMeEntries)
@@ -389,7 +389,7 @@ public class CompetePrimeMenu : ShellMenu
 			
 			LeadersItemMinimum item = newItem.GetComponent<LeadersItemMinimum>();
 
-			long rank = entry.Position;
+			long rank = entry.Position + rankOffset;
 
 			item.Set(
 				"#" + rank,

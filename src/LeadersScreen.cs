@@ -322,7 +322,7 @@ public class LeadersScreen : ShellMenu
 
                 foreach (var aroundEntry in AroundMe)
                 {
-                    // AddLeaderboardItem takes the offset but displays entry.Position unchanged.
+                    // AddLeaderboardItem adds the offset to the rank shown.
                     AddLeaderboardItem(aroundEntry, offset);
                 }
             }
@@ -394,7 +394,7 @@ public class LeadersScreen : ShellMenu
 
 			LeadersItemMinimum item = instance.GetComponent<LeadersItemMinimum>();
 			// The final flag highlights the row when it belongs to the local player.
-			item.Set("#"+entry.Position, entry.Nickname, entry.Points+" "+Zenmetor.Localization.Strings.GetString(leaderboardType),
+			item.Set("#"+(entry.Position + rankOffset), entry.Nickname, entry.Points+" "+Zenmetor.Localization.Strings.GetString(leaderboardType),
 				(entry.UserId==AppManager.Instance.UserData.ID) );
 					
             // In order to have items scrollable they can't eat up all the drag event.
