@@ -93,7 +93,7 @@ public class DecorationsManager : MonoBehaviour {
 			
 			// Only the first slot is checked; if element 0 is set, every other element must be set
 			// too or the loop throws partway, leaving some walls uncoloured.
-			if ( walls[ 0 ] != null ) {
+			if ( walls.Length > 0 && walls[ 0 ] != null ) {
 				for ( int i = 0, icount = walls.Length; i < icount; i++ ) {
 					walls[ i ].materials[ 0 ].SetColor( "_Color", colorPrimaryDark );
 				}
