@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -72,9 +73,9 @@ public class DelayConditionData : HdEventConditionData
 	{
 		XmlNode node = EmitXmlCommon(xmlDoc);
 		
-		// ToString uses the current culture, so a decimal separator that is a comma would add
-		// extra commas to this "min,max" text.
-		HdXmlUtils.AddItem(node, xmlDoc, "time", m_MinDelay.ToString() + "," + m_MaxDelay.ToString());
+		// ToString uses the invariant culture, so the decimal separator never adds extra commas
+		// to this "min,max" text.
+		HdXmlUtils.AddItem(node, xmlDoc, "time", m_MinDelay.ToString(CultureInfo.InvariantCulture) + "," + m_MaxDelay.ToString(CultureInfo.InvariantCulture));
 
 		return node;
 	}
