@@ -25,8 +25,8 @@ public class DialogChangePitcher : UIDialog {
 
   public void Setup(PlayerData playerDataPitcher, TeamData teamData, string text, string textForEnergyBarChoice,
     System.Action _action1, System.Action _action2, System.Action _action3) {
-    if (playerNameLabel != null) {
-      playerNameLabel.text = text;
+    if (textLabel != null) {
+      textLabel.text = text;
     }
     
     if (playerArmLabel != null) 
