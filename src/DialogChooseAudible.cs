@@ -116,6 +116,7 @@ public class DialogChooseAudible : UIDialog
 				option1Label.text = Strings.GetString("Run");
 				option2Type	= EOffensivePlayType.QuickPass;
 				option2Label.text = Strings.GetString("Quick Pass");
+				option3Label.transform.parent.gameObject.SetActive(true);
 				option3Type	= EOffensivePlayType.MediumPass;
 				option3Label.text = Strings.GetString("Medium Pass");
 				playLabel.text = string.Format(Strings.GetString("Deep Pass to {0}"), offensivePositionOnBase.Data.Lastname);
