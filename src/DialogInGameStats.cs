@@ -201,12 +201,16 @@ public class DialogInGameStats : UIDialog
 			RightTable.Clear();
 			
 			List<string> abbreviations = new List<string>();
+			List<EStats> shownStats = new List<EStats>();
 			for(i = 0; i < length; ++i)
 			{
 				// Per-game stats are dropped from the columns, so a column index counts only the
 				// stats that are kept.
 				if(!FootballStatFormat.GetStatAbbreviation(aStats[i]).EndsWith("/G"))
+				{
 					abbreviations.Add(FootballStatFormat.GetStatAbbreviation(aStats[i]));
+					shownStats.Add(aStats[i]);
+				}
 			}
 
 			for(i = 0; i < (abbreviations.Count); ++i)
@@ -214,7 +218,7 @@ public class DialogInGameStats : UIDialog
 			
 			// The chosen sort column may be past the end after switching to a stat group with
 			// fewer stats, so it resets to the first column.
-			if(_sortColumn >= aStats.Length)
+			if(_sortColumn >= abbreviations.Count)
 			{
 				_sortColumn = 0;
 				selectedColumn = 0;
@@ -222,12 +226,11 @@ public class DialogInGameStats : UIDialog
 			if(selectedColumn != -1 && selection != -1)
 				RightTable.SetSelection(selectedColumn, selection );
 			
-			// The sort index goes straight into aStats, which also holds the "/G" stats that were
-			// dropped from the header. When any are skipped, the highlighted header and the stat
-			// used for sorting can point at different stats.
+			// The sort index is read from the shown stats, which leave out the same "/G" stats
+			// as the header, so the highlighted header and the sorted stat match.
 			EStats sortStat = EStats.GamesPlayed;
 			if(_sortColumn != -1)
-				sortStat = aStats[_sortColumn];
+				sortStat = shownStats[_sortColumn];
 			
 			AddLeftHeaderItem(Zenmetor.Localization.Strings.GetString(GetHeaderName()));
 			AddRightHeaderItems( abbreviations );
