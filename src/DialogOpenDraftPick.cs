@@ -51,6 +51,7 @@ public class DialogOpenDraftPick : UIDialog
     public bool started = false;
 
     private int currentTweenGroup = 0;
+    private bool noPlayersAvailable = false;
     private DraftPick draftPick;
     private PlayerData playerToBuy = null;
     private ERosterPositionType rosterPos;
@@ -81,6 +82,11 @@ public class DialogOpenDraftPick : UIDialog
         }
 
         InitFirstPlayers();
+
+        if (noPlayersAvailable)
+        {
+            return;
+        }
 
         if (openRightAway == true)
         {
@@ -243,6 +249,7 @@ public class DialogOpenDraftPick : UIDialog
     private void InitFirstPlayers()
     {
         PlayersListRoot.transform.localPosition = Vector3.zero;
+        noPlayersAvailable = false;
 
         PlayerData playerData = AppManager.Instance.StoreManager.GetPlayerFromDraftPick(draftPick, playerExclusionList, true);
 
@@ -250,6 +257,7 @@ public class DialogOpenDraftPick : UIDialog
         if(playerData == null)
         {
             ShellManager.Instance.ShowNoPlayersAvailablePopup(false);
+            noPlayersAvailable = true;
             Close();
             return;
         }
@@ -523,9 +531,8 @@ public class DialogOpenDraftPick : UIDialog
         //stop all spin animations
         if (started == true)
         {
-            // The loop is bounded by rollTweenGroups.Length but indexes rollTweens, so it only
-            // covers that many leading tweens.
-            for (int i = 0; i < rollTweenGroups.Length; i++)
+            // The loop covers every tween and stops those in the current group.
+            for (int i = 0; i < rollTweens.Length; i++)
             {
                 if (rollTweens[i].tweenGroup == currentTweenGroup)
                 {
@@ -577,7 +584,7 @@ public class DialogOpenDraftPick : UIDialog
         {
             bool held = true;
 
-            for (int i = 0; i < rollTweenGroups.Length; i++)
+            for (int i = 0; i < rollTweens.Length; i++)
             {
                 if (rollTweens[i].tweenGroup == currentTweenGroup && rollTweens[i].enabled == true)
                 {
@@ -697,7 +704,7 @@ public class DialogOpenDraftPick : UIDialog
 
     public void StopSpin()
     {
-        for (int i = 0; i < rollTweenGroups.Length; i++)
+        for (int i = 0; i < rollTweens.Length; i++)
         {
             rollTweens[i].enabled = false;
         }
