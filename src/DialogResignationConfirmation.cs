@@ -97,9 +97,9 @@ public class DialogResignationConfirmation : UIDialog
     }
     else
     {
-      // A failed delete is fed back in as a successful resign. While GameShouldBeDeleted holds,
-      // deletion is retried, and the exit to menu only follows a successful delete.
-      ResignCallback(GameServer.ResponseStatus.NO_ERROR);
+      // A failed delete offers a retry, which feeds a successful resign back in, so the deletion
+      // is sent again; the exit to menu only follows a successful delete.
+      NetworkPopupsManager.Instance.ShowNetworkRetry(() => ResignCallback(GameServer.ResponseStatus.NO_ERROR));
     }
   }
   
