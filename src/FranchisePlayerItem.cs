@@ -19,8 +19,7 @@ public class FranchisePlayerItem : MonoBehaviour
     private FranchisePlayer outsidePlayer;
     public UnityEngine.Transform HelpItemLocation;
     /// <summary>
-    /// This flag is only ever set to true, never reset. A reused item keeps coin mode after a later
-    /// Set where the user can no longer afford coins.
+    /// This flag is recomputed on every Set from whether the user can currently afford the coin price.
     /// </summary>
     bool coinsMode = false;
 
@@ -33,10 +32,7 @@ public class FranchisePlayerItem : MonoBehaviour
         int priceCoins = outsidePlayer.PriceCoins;
         // Coin mode needs owned coins of at least PriceCoins. For example, a price of 3 with 3
         // coins owned uses coins.
-        if (priceCoins <= consumableData.HowManyOwned("Franchise Player Coin"))
-        {
-            coinsMode = true;
-        }
+        coinsMode = priceCoins <= consumableData.HowManyOwned("Franchise Player Coin");
 
         if (FreeAgentItem != null)
         {
@@ -107,10 +103,7 @@ public class FranchisePlayerItem : MonoBehaviour
         ConsumablesOwned consumableData = AppManager.Instance.UserData.ConsumablesOwned;
 
         int priceCoins = outsidePlayer.PriceCoins;
-        if (priceCoins <= consumableData.HowManyOwned("Franchise Player Coin"))
-        {
-            coinsMode = true;
-        }
+        coinsMode = priceCoins <= consumableData.HowManyOwned("Franchise Player Coin");
 
         if (FreeAgentItem != null)
         {
