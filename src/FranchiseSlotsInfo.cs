@@ -51,8 +51,11 @@ public class FranchiseSlotsInfo : MonoBehaviour
             }
         }
 
-        // FRD and FPL are used from here on even though the null check above only guarded the slot
-        // loops.
+        // FRD and FPL are used from here on, so stop when either is missing.
+        if ((FRD == null) || (FPL == null))
+        {
+            return;
+        }
         if (FRD.UnlockedSlots > FRD.Players.Count)
         {
             if (GetPlayersRoot != null)
