@@ -13,6 +13,7 @@ public class GameLoaderUtility : MonoBehaviour
         
         // Obtain Game to load
         AppManager.Instance.ActiveGame = new GameData(AppManager.NotifiedGameID);
+        _currentMetaData = null;
         // Cleared once consumed, so the same notification is not loaded twice.
         AppManager.NotifiedGameID = null;
         // A null callback keeps the previous loadCallback rather than clearing it.
@@ -46,7 +47,15 @@ public class GameLoaderUtility : MonoBehaviour
     {
         // Retries reuse the stored metadata; the callback is left unchanged because null is
         // passed.
-        LoadGameForGameplay(_currentMetaData);
+        if (_currentMetaData != null)
+        {
+            LoadGameForGameplay(_currentMetaData);
+        }
+        else
+        {
+            NetworkPopupsManager.Instance.ShowNetworkProgress();
+            Persistence.Game.GetGameAndAttributes(AppManager.Instance.ActiveGame, GameData.AllSavableGameAttributes, OnLoadGameplay);
+        }
     }
 
     void OnResyncComplete(GameServer.ResponseStatus status)
@@ -57,9 +66,12 @@ public class GameLoaderUtility : MonoBehaviour
         }
         else
         {
-            // A failed resync save is retried at once with the same data, repeatedly, with no
-            // limit or retry popup.
-            Persistence.Game.SaveGameAttributes(_currentGameData, GameData.AllSavableGameAttributes, OnResyncComplete, -1L);
+            // A failed resync save shows a retry popup that resends the same data.
+            NetworkPopupsManager.Instance.ShowNetworkRetry(() =>
+            {
+                NetworkPopupsManager.Instance.ShowNetworkProgress();
+                Persistence.Game.SaveGameAttributes(_currentGameData, GameData.AllSavableGameAttributes, OnResyncComplete, -1L);
+            });
         }
     }
     
