@@ -161,6 +161,11 @@ public class LeagueItem : MonoBehaviour
 				CollectRoot.SetActive(false);
 			}
 
+			if(WithdrawRoot != null)
+			{
+				WithdrawRoot.SetActive(false);
+			}
+
 			// A type the user already queued for shows the waiting panel instead of Join.
 			if (leagueList.IsWaitingForLeagueWithTypeToStart(leagueTypeId))
 			{
@@ -217,6 +222,11 @@ public class LeagueItem : MonoBehaviour
 					JoinRoot.SetActive(false);
 				}
 				
+				if(WithdrawRoot != null)
+				{
+					WithdrawRoot.SetActive(false);
+				}
+
 				// Each status sets every panel it touches explicitly, because a reused card may
 				// still show another status's panels.
 				switch(leagueData.GetStatus())
