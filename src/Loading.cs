@@ -55,10 +55,10 @@ public class Loading : MonoBehaviour
 
         Time.timeScale = 1;
 
+		// Has to be read before loadingToGameplay and sceneToLoad are overwritten below, since the
+		// previous target is the only record that the game is coming back from a match.
+		loadingFromGameplay = loadingToGameplay && !string.IsNullOrEmpty(sceneToLoad) && !sceneToLoad.Equals("Boot") && !sceneToLoad.Equals("GameServerTest");
 		loadingToGameplay = false;
-		// Has to be read before sceneToLoad is overwritten below, since the previous target is the
-		// only record that the game is coming back from a match.
-		loadingFromGameplay = !string.IsNullOrEmpty(sceneToLoad) && sceneToLoad.Equals("Gameplay");
 		sceneToLoad = "MainMenu";
 
 		RefreshGameList();
