@@ -115,8 +115,8 @@ public class LocalNotificationScheduler : Serializable<LocalNotificationSchedule
 			} else {
 				//If newly prospected local notification is scheduled within an hour where hourly cap has NOT yet been reached, then we can "overwrite" it even though daily cap has already been reached. Apply daily cap, this is the second constraint.
 				if (!ReachedMaxLocalNotificationsPerHour(localNotificationToSchedule.fireDate)) {
-					// Only day-wide cancellation happens here; the new notification is not
-					// scheduled in this call even if a slot is freed.
+					// Only day-wide cancellation happens here; the new notification is scheduled
+					// only if a slot is freed.
 					PriorityBasedCancellationStrategy(CancellationType.Daily, localNotificationToSchedule);
 				} else {
 					//This is the case where hourly cap has been reached and daily cap has also been reached for the hour that the newly prospected local notification wants to be scheduled for. Check if we can apply some priority based magic to cancel some hourly scheduled local notifications to make room for newly scheduled local notification.
@@ -156,7 +156,7 @@ public class LocalNotificationScheduler : Serializable<LocalNotificationSchedule
 	/// <summary>
 	/// Cancels the lowest-priority notification in the hour or day of the new fire date, but only
 	/// when the new one strictly outranks it; equal priority keeps the existing one. The new
-	/// notification itself is not scheduled here.
+	/// notification is scheduled in the freed slot.
 	/// </summary>
 	private void PriorityBasedCancellationStrategy(CancellationType cancellationType, PushNotifications.ILocalNotification localNotificationToSchedule) {
 		PushNotifications.ILocalNotification lowestPriorityScheduledLocalNotification = null;
@@ -178,6 +178,7 @@ public class LocalNotificationScheduler : Serializable<LocalNotificationSchedule
 			// first to be displaced.
 			if (priorityOfLocalNotificationToSchedule > priorityOfLowestPriorityScheduledLocalNotification) {
 				CancelLocalNotification(lowestPriorityScheduledLocalNotification);
+				ScheduleLocalNotification(localNotificationToSchedule);
 			} else {
 				string cancellationTypeStr = string.Empty;
 				switch (cancellationType) {

@@ -66,7 +66,7 @@ public class LocalNotificationTests : ProgramTest
         Assert.Single(Scheduled);
 
         scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(10.75));
-        Assert.Empty(Scheduled);
+        Assert.Equal(10.75, Assert.Single(Scheduled).fireDate.TimeOfDay.TotalHours, 0.001);
 
         scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(10.25));
         scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(10.5));
@@ -74,7 +74,7 @@ public class LocalNotificationTests : ProgramTest
     }
 
     [Fact]
-    public void AFullDayCancelsItsLowestPriorityNotificationInsteadOfSchedulingAThird()
+    public void AFullDayCancelsItsLowestPriorityNotificationToScheduleAHigherOne()
     {
         scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(10.5));
         scheduler.ScheduleLocalNotification(NotificationType.NewUserEngagement, tomorrow.AddHours(12.5));
@@ -83,7 +83,8 @@ public class LocalNotificationTests : ProgramTest
 
         scheduler.ScheduleLocalNotification(NotificationType.FirstDayReward, tomorrow.AddHours(14.5));
 
-        Assert.Equal(kept, Scheduled);
+        Assert.Equal(kept, Scheduled[..2]);
+        Assert.Equal(14, Scheduled[2].fireDate.Hour);
     }
 
     [Fact]
