@@ -2028,34 +2028,28 @@ public class MainMenu : ShellMenu
 
                 List<GameMetaData> yourTurnGames = gameList.FindAll(x => x.YourTurnGame());
                 // Puts complete games first, then games in later quarters, then less time
-                // remaining. The comparer returns 1 when nothing differs and never returns 0, so
-                // the order of tied games is not stable.
+                // remaining. The comparer returns 0 when nothing differs, and the order of tied
+                // games is not stable.
                 yourTurnGames.Sort(delegate(GameMetaData game1, GameMetaData game2)
                 {
-                    int result = 1;
+                    int result = 0;
 
                     //complete to the top
-                    if (game1.Complete && !game2.Complete)
+                    if (game1.Complete != game2.Complete)
                     {
-                        result = -1;
+                        result = game1.Complete ? -1 : 1;
                     }
-                    else if (game1.iQuarter > game2.iQuarter)
+                    else if (game1.iQuarter != game2.iQuarter)
                     {
-                        result = -1;
+                        result = game2.iQuarter.CompareTo(game1.iQuarter);
                     }
-                    else if (game1.iQuarter == game2.iQuarter)
+                    else if (game1.iMinutesLeft != game2.iMinutesLeft)
                     {
-                        if (game1.iMinutesLeft < game2.iMinutesLeft)
-                        {
-                            result = -1;
-                        }
-                        else if (game1.iMinutesLeft == game2.iMinutesLeft)
-                        {
-                            if (game1.iSecondsLeft < game2.iSecondsLeft)
-                            {
-                                result = -1;
-                            }
-                        }
+                        result = game1.iMinutesLeft.CompareTo(game2.iMinutesLeft);
+                    }
+                    else
+                    {
+                        result = game1.iSecondsLeft.CompareTo(game2.iSecondsLeft);
                     }
                     return result;
                 });
@@ -2493,8 +2487,8 @@ public class MainMenu : ShellMenu
     }
 
     /// <summary>
-    /// On success, the progress popup is not hidden here. It is hidden only after a delete, so an
-    /// expired game that does not need deleting leaves the popup showing.
+    /// On success, the progress popup is hidden here when no delete is needed; otherwise it is
+    /// hidden after the delete.
     /// </summary>
     private void OnGetGameAndAttributesForExpiration(GameData gameData, GameServer.ResponseStatus responseStatus)
     {
@@ -2505,6 +2499,10 @@ public class MainMenu : ShellMenu
             if (gameData.GameShouldBeDeleted)
             {
                 Persistence.Game.DeleteGame(gameData.ID, this.OnDeleteGameForExpiration);
+            }
+            else
+            {
+                NetworkPopupsManager.Instance.HideNetworkProgress();
             }
         }
         else
