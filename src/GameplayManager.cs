@@ -516,7 +516,8 @@ public partial class GameplayManager : MonoBehaviour
 	
 	public void OnDestroy()
 	{
-		Instance = null;
+		if (Instance == this)
+			Instance = null;
 	}
 	#endregion
 

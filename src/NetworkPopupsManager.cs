@@ -27,8 +27,10 @@ public class NetworkPopupsManager : MonoBehaviour {
     /// </summary>
     void OnDestroy() {
         ADebug.Log("NetworkPopupsManager OnDestroy");
-        Loading.isNetworkPopupInProgress = false;
-        Instance = null;
+        if(Instance == this) {
+            Loading.isNetworkPopupInProgress = false;
+            Instance = null;
+        }
     }
 
     /// <summary>
