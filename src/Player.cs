@@ -639,9 +639,9 @@ public class Player : MonoBehaviour {
                     trajectory[trajectory.Count - 1] = playerMovement;
                 }
             }
-            // goalMovement is assigned this instance, not a copy, so it becomes the same object as
+            // goalMovement takes a copy of this point's values, so it stays a separate object from
             // the replaced last point.
-            goalMovement = playerMovement;
+            goalMovement.Set (playerMovement);
             return;
         }
         // Seeds the path with its start point so UpdateRunning has a first point to interpolate
