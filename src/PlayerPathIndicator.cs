@@ -3,6 +3,7 @@ public class PlayerPathIndicator : UnityEngine.MonoBehaviour
 	public UnityEngine.MeshRenderer MeshRenderer; 
 	public UnityEngine.MeshFilter MeshFilter;
 	public float width = 0.5f;
+	private UnityEngine.Mesh builtMesh;
 
 	/// <summary>
 	/// Builds one quad per path segment on a fresh mesh. With fewer than 2 points it returns early
@@ -54,7 +55,12 @@ public class PlayerPathIndicator : UnityEngine.MonoBehaviour
 			triangles[triIdx + 5] = vertexBaseIndex + 3;
 		}
 		
+		if (this.builtMesh != null)
+		{
+			UnityEngine.Object.Destroy(this.builtMesh);
+		}
 		UnityEngine.Mesh mesh = new UnityEngine.Mesh();
+		this.builtMesh = mesh;
 		mesh.vertices = vertices;
 		mesh.uv = uvs;
 		mesh.triangles = triangles;
