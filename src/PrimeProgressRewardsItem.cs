@@ -401,8 +401,13 @@ public class PrimeProgressRewardsItem : MonoBehaviour
 		//	just cap if off at the last threshold, so that the progress bar is always at max
 		int playerEndScore = utseData.CurrencySpent;
 
-		// Tiered spender twin of the prime version, with gold spent in place of score; utseConfig
-		// is not null-checked here.
+		if (utseConfig == null)
+		{
+			Debug.LogError("PrimeProgressRewardsItem::BuildAllTiersProgressBarTieredSpender - Tiered Spender event Could not be found by ID");
+			return;
+		}
+
+		// Tiered spender twin of the prime version, with gold spent in place of score.
 		int thresholdCount = utseConfig.GetTotalTiers();
 		if (thresholdCount <= 0)
 		{
@@ -492,7 +497,7 @@ public class PrimeProgressRewardsItem : MonoBehaviour
 			PrimeEventThreshold thresholdPoints = primeEventConfig.PointThresholdsAndRewards.GetThresholdForIndex(i);
 			// Notch i sits at the right edge of its slice, so the last notch lands on the right
 			// end; e.g. 4 notches go at 1/4, 2/4, 3/4 and 4/4 of the width.
-			Vector3 position = ProgressBarLeft.position + (Vector3.right * ProgressBarWidth) * (i + 1) / notchCount;
+			Vector3 position = Vector3.Lerp(ProgressBarLeft.position, ProgressBarRight.position, (i + 1) / (float)notchCount);
 
 			// Labels are 1-based tier numbers, with the threshold points beneath.
 			AddNotch(position, (i + 1).ToString(), thresholdPoints.Points.ToString());
@@ -508,7 +513,7 @@ public class PrimeProgressRewardsItem : MonoBehaviour
 		for (int i = 0; i < notchCount; i++)
 		{
 			TieredSpenderTier thresholdPoints = utseConfig.GetTierByIndex(i);
-			Vector3 position = ProgressBarLeft.position + (Vector3.right * ProgressBarWidth) * (i + 1) / notchCount;
+			Vector3 position = Vector3.Lerp(ProgressBarLeft.position, ProgressBarRight.position, (i + 1) / (float)notchCount);
 
 			AddNotch(position, (i + 1).ToString(), thresholdPoints.GoldNeededForReward.ToString());
 		}
