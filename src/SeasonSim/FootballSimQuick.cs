@@ -93,10 +93,10 @@ namespace SeasonSim
 			if(homeTeamScore == awayTeamScore)
 			{
 				// The tiebreaker only says whether the team holding the ball scored; a positive
-				// result then adds 3 or 6 to the home side, whichever team had the ball.
+				// result then adds 3 or 6 to that team, otherwise to the other side.
 				int addedPointsFromTieBreaker = SimulateTieBreaker(OffenseTeamRosterData,DefenseTeamRosterData,(!HomeHasBall)?awayTeamScore:homeTeamScore,(!HomeHasBall)?homeTeamScore:awayTeamScore,offenseMorale);
 				
-				if(addedPointsFromTieBreaker > 0)
+				if((addedPointsFromTieBreaker > 0) == HomeHasBall)
 				{
 					homeTeamScore+= (RandomWithin(0f,1f)<0.75f)?3:6;
 				}
