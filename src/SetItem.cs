@@ -119,12 +119,13 @@ public class SetItem : MonoBehaviour {
                     // The progress popup is not hidden here on success; the refresh callback chain
                     // is expected to hide it.
                     NetworkPopupsManager.Instance.ShowNetworkProgress();
+                    System.Action<UserSet> onRefreshed = refreshSetCallback;
 
                     Persistence.Currency.SpendCurrency(AppManager.Instance.UserData, ECurrencyType.HARD, userSet.RefreshCost,
                         attributesToUpdate,
                         delegate(GameServer.ResponseStatus status) {
                             if (status == GameServer.ResponseStatus.NO_ERROR) {
-                                refreshSetCallback(userSet);
+                                onRefreshed(userSet);
                             } else {
                                 NetworkPopupsManager.ShowNetworkRestart();
                                 NetworkPopupsManager.Instance.HideNetworkProgress();
