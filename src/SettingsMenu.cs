@@ -117,8 +117,6 @@ public class SettingsMenu : ShellMenu {
                 soundButtonLabel.text = Zenmetor.Localization.Strings.GetString("Turn On Sounds");
                 SoundButtonGreen.SetActive(true);
                 SoundButtonRed.SetActive(false);
-                // This runs every frame while sound is off.
-                AppManager.Instance.GameSoundManager.PlayUIClick();
             }
         }
 
