@@ -95,9 +95,13 @@ public class StatsPitchersMenu : ShellMenu
 			{
 				aIDs.Add(ID);
 				
-				// Parsed without the "-" check the offense screen uses, so a non-numeric formatted
-				// value throws here.
-				float aStatsValueFloat = float.Parse( FootballStatFormat.GetFormattedPlayerStat(ID, sortStat, playerData) );
+				// Parsed in the culture the stat was formatted in; a non-numeric formatted value
+				// sorts as 0.
+				float aStatsValueFloat;
+				if ( !float.TryParse( FootballStatFormat.GetFormattedPlayerStat(ID, sortStat, playerData), out aStatsValueFloat ) )
+				{
+					aStatsValueFloat = 0f;
+				}
 				aStatsValueFloats.Add(aStatsValueFloat);
 			}
 		}
