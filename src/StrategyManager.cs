@@ -1671,15 +1671,15 @@ public class StrategyManager : MonoBehaviour {
 				EFrequency blitzFrequency = gameplan.BlitzFrequncy;
 				if (blitzFrequency == EFrequency.Lots) {
 					fPlayTypeStopMediumPassBlitzPercent = fPlayTypeStopMediumPassBlitzPercent + (fPlayTypeStopMediumPassPercent * 0.4f);
-					fPlayTypeStopMediumPassPercent = fPlayTypeStopMediumPassPercent * 0.4f;
+					fPlayTypeStopMediumPassPercent = fPlayTypeStopMediumPassPercent * 0.6f;
 					fPlayTypeStopDeepPassBlitzPercent = fPlayTypeStopDeepPassBlitzPercent + (fPlayTypeStopDeepPassPercent * 0.4f);
-					fPlayTypeStopDeepPassPercent = fPlayTypeStopDeepPassPercent * 0.4f;
+					fPlayTypeStopDeepPassPercent = fPlayTypeStopDeepPassPercent * 0.6f;
 				}
 				else if (blitzFrequency == EFrequency.Extreme) {
 					fPlayTypeStopMediumPassBlitzPercent = fPlayTypeStopMediumPassBlitzPercent + (fPlayTypeStopMediumPassPercent * 0.75f);
-					fPlayTypeStopMediumPassPercent = fPlayTypeStopMediumPassPercent * 0.75f;
+					fPlayTypeStopMediumPassPercent = fPlayTypeStopMediumPassPercent * 0.25f;
 					fPlayTypeStopDeepPassBlitzPercent = fPlayTypeStopDeepPassBlitzPercent + (fPlayTypeStopDeepPassPercent * 0.75f);
-					fPlayTypeStopDeepPassPercent = fPlayTypeStopDeepPassPercent * 0.75f;
+					fPlayTypeStopDeepPassPercent = fPlayTypeStopDeepPassPercent * 0.25f;
 				}
 				else if (blitzFrequency == EFrequency.None) {
 					fPlayTypeStopMediumPassPercent = fPlayTypeStopMediumPassPercent + (fPlayTypeStopMediumPassBlitzPercent * 0.5f);
