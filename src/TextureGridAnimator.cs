@@ -27,6 +27,7 @@ public class TextureGridAnimator : MonoBehaviour
 	public bool _newMaterialInstance = false;
 	private Material _materialInstance = null;
 	private bool _hasMaterialInstance = false;
+	private bool _animationsInitialized = false;
 	
 	public List<TextureGridAnimation> animations = null;
 	
@@ -42,6 +43,8 @@ public class TextureGridAnimator : MonoBehaviour
 	
 	private void InitAnimations()
 	{
+		if(_animationsInitialized)
+			return;
 		// animations must not be null here, unlike in GetAnimation.
 		for(int i = 0; i < animations.Count; ++i)
 		{
@@ -53,6 +56,7 @@ public class TextureGridAnimator : MonoBehaviour
 				ta.Initialize(ta.name, ta.animationElements);
 			}
 		}
+		_animationsInitialized = true;
 	}
 
 	#region Event Handling
@@ -208,7 +212,7 @@ public class TextureGridAnimator : MonoBehaviour
 			{
 				// The previous instance is destroyed only if this animator created it, so a shared
 				// material is never destroyed here.
-				Destroy(renderer.sharedMaterial);
+				Destroy(_materialInstance);
 			}
 
 			_materialInstance = new Material(newMaterial);
@@ -217,10 +221,16 @@ public class TextureGridAnimator : MonoBehaviour
 		}
 		else
 		{
+			if(_hasMaterialInstance)
+			{
+				Destroy(_materialInstance);
+				_hasMaterialInstance = false;
+			}
 			renderer.sharedMaterial = newMaterial;
 		}
 
-		// This writes to materialToAnimate, not to the renderer's new material.
+		// This writes to materialToAnimate, which now is the renderer's new material.
+		materialToAnimate = renderer.sharedMaterial;
 		CalcAndSetTextureScale();
 	}
 	#endregion
@@ -236,6 +246,7 @@ public class TextureGridAnimator : MonoBehaviour
 		{
 			_voidEventCallbackList = new List<TextureGridAnimator.VoidEvent>();
 		}
+		InitAnimations();
 	}
 	private void HandleCallbacks(List<VoidEvent> cbList)
 	{
@@ -245,8 +256,8 @@ public class TextureGridAnimator : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// OnEnable runs before Start, so a play-on-enable clip uses data that InitAnimations has not
-	/// yet normalised.
+	/// OnEnable runs before Start, so InitAnimations is run in Awake to normalise the data before
+	/// a play-on-enable clip starts.
 	/// </summary>
 	private void OnEnable()
 	{
@@ -577,7 +588,7 @@ public class TextureGridAnimator : MonoBehaviour
 		{
 			// Rows and frames are 1-based here, while texture frames are 0-based. Row 2, frame 3
 			// with 4 columns gives 6.
-			return ((this.textureRow - 1) * columns) + (this.startingFrame - 1);
+			return ((this.textureRow - 1) * columns) + (this.pingPongStartingFrame - 1);
 		}
 		
 		public int GetEndTextureFrame(int columns)
