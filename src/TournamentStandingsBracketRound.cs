@@ -39,12 +39,12 @@ public class TournamentStandingsBracketRound : MonoBehaviour
 		//	Indicators if the user/opponent wins or loses
 		if (UserAdvanceToNextRoundLine != null)
 		{
-			// btrd is dereferenced here without the null check used for the opponent logo above.
-			UserAdvanceToNextRoundLine.SetActive(btrd.Wins > 0);
+			// btrd is null-checked here as for the opponent logo above.
+			UserAdvanceToNextRoundLine.SetActive(btrd != null && btrd.Wins > 0);
 		}
 		if (OpponentAdvanceToNextRoundLine != null)
 		{
-			OpponentAdvanceToNextRoundLine.SetActive(btrd.Losses > 0);
+			OpponentAdvanceToNextRoundLine.SetActive(btrd != null && btrd.Losses > 0);
 		}
 
 		//	Final Scores
@@ -52,7 +52,7 @@ public class TournamentStandingsBracketRound : MonoBehaviour
 		{
 			// 0 - 0 is taken as no game played yet, so the label is cleared rather than showing
 			// that score.
-			if (btrd.FinalScoreUserMostRecentGame != 0 || btrd.FinalScoreOpponentMostRecentGame != 0)
+			if (btrd != null && (btrd.FinalScoreUserMostRecentGame != 0 || btrd.FinalScoreOpponentMostRecentGame != 0))
 			{
 				RoundScoreLabel.text = string.Format(Strings.GetString("{0} - {1}"), btrd.FinalScoreUserMostRecentGame, btrd.FinalScoreOpponentMostRecentGame);
 			}
