@@ -64,6 +64,7 @@ public class TournamentStandingsItem : MonoBehaviour
 	private PlayerData _playerData;
 	private string loadedImageName = string.Empty;
 	private string _strCollectedPlayerId;
+	private Texture2D _loadedTexture;
 
 	/// <summary>
 	/// Which areas are shown depends on the global tournament status, not on the data passed in.
@@ -744,7 +745,7 @@ public class TournamentStandingsItem : MonoBehaviour
 		// If this lookup returns null, the player item and the name label are left as they were,
 		// and no image load starts.
 		PlayerData playerData = AppManager.Instance.PlayerDataList.getByID(rewardPlayerId);
-		if (playerData != null)
+		if (playerData != null && PlayerItem != null)
 		{
 			PlayerItem.Set(playerData.ID, EPlayerPosition.None);
 		}
@@ -759,12 +760,12 @@ public class TournamentStandingsItem : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The texture is destroyed only if this component loaded it, which is when loadedImageName is
-	/// set. A texture assigned in the scene is left alone.
+	/// The texture is destroyed only if this component loaded it, which is when it is the texture
+	/// received by the load callback. A texture assigned in the scene is left alone.
 	/// </summary>
 	private void OnDestroy()
 	{
-		if (PlayerPhotoTexture != null && PlayerPhotoTexture.mainTexture && !string.IsNullOrEmpty(loadedImageName))
+		if (PlayerPhotoTexture != null && PlayerPhotoTexture.mainTexture && PlayerPhotoTexture.mainTexture == _loadedTexture)
 		{
 			DestroyImmediate(PlayerPhotoTexture.mainTexture, true);
 		}
@@ -783,7 +784,7 @@ public class TournamentStandingsItem : MonoBehaviour
 				// The photo is hidden until the new texture arrives, so the previous player's
 				// photo is never shown beside the new name.
 				PlayerPhotoTexture.gameObject.SetActive(false);
-				if (PlayerPhotoTexture != null && PlayerPhotoTexture.mainTexture && !string.IsNullOrEmpty(loadedImageName))
+				if (PlayerPhotoTexture != null && PlayerPhotoTexture.mainTexture && PlayerPhotoTexture.mainTexture == _loadedTexture)
 				{
 					Object.Destroy(PlayerPhotoTexture.mainTexture);
 				}
@@ -805,6 +806,7 @@ public class TournamentStandingsItem : MonoBehaviour
 		if (PlayerPhotoTexture != null && imageName.Equals(_playerData.ImageName()))
 		{
 			PlayerPhotoTexture.mainTexture = texture;
+			_loadedTexture = texture;
 			PlayerPhotoTexture.gameObject.SetActive(true);
 		}
 	}
