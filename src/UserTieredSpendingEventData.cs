@@ -88,9 +88,9 @@ public class UserTieredSpendingEventData : Serializable<UserTieredSpendingEventD
                     UserRewardHistory = new SerializableDictionary<int, RewardData[]>();
                 }
                 
-                // The tier is written to history before the award completes. Add requires that
-                // this tier index is not already a key.
-                UserRewardHistory.Add(iHighestThresholdCollected + 1, _tieredSpenderRewardsToDisplay);
+                // The tier is written to history before the award completes. An existing entry for
+                // this tier index is overwritten.
+                UserRewardHistory[iHighestThresholdCollected + 1] = _tieredSpenderRewardsToDisplay;
                 
                 if (_tieredSpenderRewardsToDisplay != null)
                 {
