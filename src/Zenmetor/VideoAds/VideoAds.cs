@@ -140,7 +140,7 @@ namespace Zenmetor.VideoAds
         }
         private class ActiveProviderState : IVideoAdsState
         {
-            private static IProviderImpl _provider;
+            private IProviderImpl _provider;
             /// <summary>
             /// A playing video keeps this state available, so it isn't swapped out mid-play when
             /// the provider reports no more fills.
