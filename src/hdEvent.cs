@@ -42,6 +42,8 @@ public partial class HdEvent : BasicTree<HdEvent>
         // action is allowed and is skipped at run time.
         mState = State.Idle;
         mEventData = data;
+        mCondition = null;
+        mAction = null;
         if ( data.GameConditonData != null )
         {
             mCondition = data.GameConditonData.CreateRunTimeEntity();
