@@ -76,7 +76,7 @@ public class RosterFatigueItem : MonoBehaviour
 		case EStaminaStatusType.Tiring:
 			{
 				extraValue = 1;
-				color = new Color( 255.0f/(float)255.0f, 237.0f/(float)255.0f, 0.0f, 1.0f );
+				color = new Color( 255.0f/255.0f, 237.0f/255.0f, 0.0f, 1.0f );
 				// Band in absolute fatigue units: Tiring 0 to 10, Gassed 10 to 20, Exhausted 20 to
 				// 21.
 				minFatigue = 0;
@@ -88,7 +88,7 @@ public class RosterFatigueItem : MonoBehaviour
 		case EStaminaStatusType.Gassed:
 			{
 				extraValue = 2;
-				color = new Color( 249.0f/(float)255.0f, 181.0f/(float)255.0f, 18.0f/(float)255.0f, 1.0f );
+				color = new Color( 249.0f/255.0f, 181.0f/255.0f, 18.0f/255.0f, 1.0f );
 				minFatigue = Convert.ToSingle( Mathf.Abs( -10 ) );
 				maxFatigue = Convert.ToSingle(Mathf.Abs( -20 ));
 				EnergyBarStart = GassedBarStart;
@@ -98,7 +98,7 @@ public class RosterFatigueItem : MonoBehaviour
 		case EStaminaStatusType.Exhausted:
 			{
 				extraValue = 4;
-				color = new Color( 237.0f/(float)255.0f, 28.0f/(float)255.0f, 36.0f/(float)255.0f, 1.0f );
+				color = new Color( 237.0f/255.0f, 28.0f/255.0f, 36.0f/255.0f, 1.0f );
 				minFatigue = Convert.ToSingle(Mathf.Abs( -20 ));
 				maxFatigue = minFatigue + 1;
 				EnergyBarStart = ExhaustedBarStart;
