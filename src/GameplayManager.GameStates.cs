@@ -62,14 +62,14 @@ public partial class GameplayManager : MonoBehaviour
                 if (activeGame.Matchup == MatchType.CollegeOT)
                 {
                     //Setup ball info
-                    activeGame.Scoreboard.fXLineOfScrimmage = 26.666666f;
+                    activeGame.Scoreboard.fXLineOfScrimmage = fFieldCenterX;
                     // The field Z coordinate and the statistical spot are set to matching fixed
                     // values. Other code compares fZLineOfScrimmage against field-goal and crowd
                     // thresholds, so both must describe the same spot.
                     activeGame.Scoreboard.fZLineOfScrimmage = 75.0f;
                     activeGame.Scoreboard.iStatisticalSpotLineOfScrimmage = 75;
                     activeGame.Scoreboard.iStatisticalSpotEndOfPlay = 75;
-                    fieldingManager.Ball.InitPosition(new Vector3(26.666666f, 0.0f, 75.0f));
+                    fieldingManager.Ball.InitPosition(new Vector3(fFieldCenterX, 0.0f, 75.0f));
                     // The end-of-play spot is set equal to the line of scrimmage, so later code
                     // that copies the end of play into the next line of scrimmage does not move
                     // the ball.

@@ -392,7 +392,7 @@ public partial class GameplayManager : MonoBehaviour
 			activeGame.Scoreboard.ResetForBeginningOfQuarter(1, false, false);
 			// The tutorial always starts from a fixed ball spot. Line of scrimmage and end of play
 			// are both set to it, so the first play measures from the same point.
-			fieldingManager.Ball.InitPosition(new Vector3(26.666666f, 0, 20f));
+			fieldingManager.Ball.InitPosition(new Vector3(fFieldCenterX, 0, 20f));
 			activeGame.Scoreboard.fXLineOfScrimmage = fieldingManager.Ball.CurrentPosition().x;
 			activeGame.Scoreboard.fZLineOfScrimmage = fieldingManager.Ball.CurrentPosition().z;
 			activeGame.Scoreboard.fXEndOfPlay = activeGame.Scoreboard.fXLineOfScrimmage;
@@ -1001,7 +1001,7 @@ public partial class GameplayManager : MonoBehaviour
 	/// <summary>
 	/// The tutorial's plays all start here.
 	/// </summary>
-	private static readonly Vector3 v3TutorialBallSpot = new Vector3(26.666666f, 0f, 20f);
+	private static readonly Vector3 v3TutorialBallSpot = new Vector3(fFieldCenterX, 0f, 20f);
 
 	/// <summary>
 	/// The players of the current play as the results are counted: who threw, who caught, who
