@@ -62,8 +62,8 @@ public partial class FieldingManager : MonoBehaviour
 
         float fDistance = (qbPosition - centerPosition).magnitude;
         // time in seconds
-        float fTime = fDistance / 19.555555f;
-        this.Ball.Launch(this.Ball.CurrentPosition(), new Vector3(qbPosition.x, 1f, qbPosition.z), fTime, 0f);
+        float fTime = fDistance / fShotgunSnapToTargetVelocity;
+        this.Ball.Launch(this.Ball.CurrentPosition(), new Vector3(qbPosition.x, fYShotgunSnapCatchHeightInYards, qbPosition.z), fTime, 0f);
         qb.ExpectBallIn(fTime);
     }
 
