@@ -780,7 +780,7 @@ public partial class GameplayManager : MonoBehaviour
                             switch (timing)
                             {
                                 case EPostPlayTiming.Quick:
-                                    fTimer = 2.0f;
+                                    fTimer = fPostPlayQuickTime;
                                     fWhenPostPlayCutSceneShouldStart = 0.0f;
                                     break;
                                 case EPostPlayTiming.Linger:
@@ -789,20 +789,20 @@ public partial class GameplayManager : MonoBehaviour
                                     fTimer = fPostPlayLingerTime;        
                                     // The camera cut is skipped on linger in the tutorial, but
                                     // allowed on touchdowns in the tutorial. It starts one second
-                                    // before the timer ends.
+                                    // after the post play starts.
                                     if (activePlayMiscData.bShouldDoPostPlayCameraCutIfLingerOrTD == true && activeGame.Matchup != MatchType.Tutorial)
                                     {
-                                        fWhenPostPlayCutSceneShouldStart = fTimer - 1.0f;
+                                        fWhenPostPlayCutSceneShouldStart = fTimer - fHowLongAfterPostPlayStartsBeforeCutSceneStarts;
                                     }
                                     break;
                                 case EPostPlayTiming.Touchdown:
                                 case EPostPlayTiming.DefensiveTouchdown :
                                     // Touchdowns hold for 5 seconds, with an optional cut at 4
                                     // seconds remaining.
-                                    fTimer = 5.0f;
+                                    fTimer = fPostPlayTouchdownTime;
                                     if (activePlayMiscData.bShouldDoPostPlayCameraCutIfLingerOrTD == true || activeGame.Matchup == MatchType.Tutorial)
                                     {
-                                        fWhenPostPlayCutSceneShouldStart = fTimer - 1.0f;
+                                        fWhenPostPlayCutSceneShouldStart = fTimer - fHowLongAfterPostPlayStartsBeforeCutSceneStarts;
                                     }
                                     break;
                             }

@@ -392,7 +392,7 @@ public partial class GameplayManager : MonoBehaviour
 			activeGame.Scoreboard.ResetForBeginningOfQuarter(1, false, false);
 			// The tutorial always starts from a fixed ball spot. Line of scrimmage and end of play
 			// are both set to it, so the first play measures from the same point.
-			fieldingManager.Ball.InitPosition(new Vector3(fFieldCenterX, 0, 20f));
+			fieldingManager.Ball.InitPosition(v3TutorialBallSpot);
 			activeGame.Scoreboard.fXLineOfScrimmage = fieldingManager.Ball.CurrentPosition().x;
 			activeGame.Scoreboard.fZLineOfScrimmage = fieldingManager.Ball.CurrentPosition().z;
 			activeGame.Scoreboard.fXEndOfPlay = activeGame.Scoreboard.fXLineOfScrimmage;
