@@ -917,9 +917,9 @@ public class GameSoundManager{
 		{
 			fVolume = 1f;
 		}
-		else if (fVolume < CROWD_MISC_SHORT_DELAY)
+		else if (fVolume < 0.1f)
 		{
-			fVolume = CROWD_MISC_SHORT_DELAY;
+			fVolume = 0.1f;
 		}
 		
 		source.volume = fVolume;
@@ -1092,7 +1092,7 @@ public class GameSoundManager{
 				
 				// The delay is picked from 0.25 to 0.5 s and counted down in Update with
 				// Time.deltaTime.
-				float fDelay = UnityEngine.Random.Range(GameSoundManager.MIN_STINGER_DELAY, 0.5f);
+				float fDelay = UnityEngine.Random.Range(GameSoundManager.MIN_STINGER_DELAY, GameSoundManager.MAX_STINGER_DELAY);
 				
 				PlayDelayedSoundEffect(isound, Vector3.zero, fDelay);
 			}
@@ -1152,7 +1152,7 @@ public class GameSoundManager{
 					isound = stingerLong4;	
 				}
 				
-				float fDelay = UnityEngine.Random.Range(GameSoundManager.MIN_STINGER_DELAY, 0.5f);
+				float fDelay = UnityEngine.Random.Range(GameSoundManager.MIN_STINGER_DELAY, GameSoundManager.MAX_STINGER_DELAY);
 				
 				PlayDelayedSoundEffect(isound, Vector3.zero, fDelay);
 			}
@@ -1205,7 +1205,7 @@ public class GameSoundManager{
 		// The roll is split into four bands of 0.25, one for each grunt. A roll of exactly 1 falls
 		// to the last grunt.
 		float rnd = UnityEngine.Random.Range(0f,1f);
-		if (rnd < MIN_STINGER_DELAY)
+		if (rnd < 0.25f)
 		{
 			blockingGrunt1.Play(Vector3.zero);
 		}
