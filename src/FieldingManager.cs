@@ -623,14 +623,14 @@ public partial class FieldingManager : MonoBehaviour
             // The depth limit is checked after the sideways shift, so the limit holds for every
             // defender. Example: with the line at z 100 and an offset of 10, the defender would
             // stand at 110 and is set back to 108.
-            Vector3 loce = defensivePlayers[i].GetWorldLocation();
-            if (loce.z > 108.0f)
+            Vector3 worldLocation = defensivePlayers[i].GetWorldLocation();
+            if (worldLocation.z > 108.0f)
             {
-                Vector3 oldwpos = new Vector3();
-                oldwpos.x = defensivePlayers[i].GetWorldLocation().x;
-                oldwpos.z = 108.0f;
-                oldwpos.y = 0.0f;
-                defensivePlayers[i].InitPosition(oldwpos);
+                Vector3 clampedPosition = new Vector3();
+                clampedPosition.x = defensivePlayers[i].GetWorldLocation().x;
+                clampedPosition.z = 108.0f;
+                clampedPosition.y = 0.0f;
+                defensivePlayers[i].InitPosition(clampedPosition);
             }
         }
     }
