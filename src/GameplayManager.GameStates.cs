@@ -1224,9 +1224,9 @@ public partial class GameplayManager : MonoBehaviour
                 {
                     string text1 = Strings.GetString("Start a Rematch ?");
                     string affirmativeText = Strings.GetString("Yes!");
-                    string duomaTextText = Strings.GetString("Not Now");
+                    string negativeText = Strings.GetString("Not Now");
 
-                    HUDController.Instance.ShowRematchInGamePopup(text1, affirmativeText, duomaTextText, CreateARematch, TransitionToEndOfTurn);
+                    HUDController.Instance.ShowRematchInGamePopup(text1, affirmativeText, negativeText, CreateARematch, TransitionToEndOfTurn);
                     break;
                 }
             //--------------------------------------------------------------------------------------------------------------  ShowDoYouWantToBuyAnotherChanceInTournamentGame
