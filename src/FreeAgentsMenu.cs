@@ -76,8 +76,8 @@ public class FreeAgentsMenu : ShellMenu
     {
         Debug.Log("Buying Free Agent");
         _playerDataToBuy = player;
-        List<PlayerData> votnid = new List<PlayerData>();
-        votnid.Add(_playerDataToBuy);
+        List<PlayerData> playersToBuy = new List<PlayerData>();
+        playersToBuy.Add(_playerDataToBuy);
     }
 
     /// <summary>
