@@ -87,9 +87,9 @@ public class GameLoaderUtility : MonoBehaviour
             {
                bool isGameStateSync = gameData.Complete == _currentMetaData.Complete;
                bool isNextTurnSync = string.Equals(gameData.NextTurnUserID(), _currentMetaData.UserNextTurnID);
-               bool status2 = isGameStateSync && isNextTurnSync;
+               bool isInSync = isGameStateSync && isNextTurnSync;
                 
-               if(!status2)
+               if(!isInSync)
                  {
                      // The metadata is replaced before saving, so the reload after a resync
                      // compares against the server's values and does not loop.
