@@ -137,10 +137,10 @@ namespace GameActions {
 						userMoneyTreeEndorsementData = userData.UserMoneyTreeData.GetUserMoneyTreeEndorsementDataByID (reward.MoneyTreeEndorsementID);
 					}
 					MoneyTree moneyTreeData = AppManager.Instance.Configuration.MoneyTree;
-					MoneyTreeEndorsement moneyTreeEnforcement = moneyTreeData == null ? null : moneyTreeData.MoneyTreeEndorsements.GetMoneyTreeEndorsementByID (reward.MoneyTreeEndorsementID);
+					MoneyTreeEndorsement moneyTreeEndorsement = moneyTreeData == null ? null : moneyTreeData.MoneyTreeEndorsements.GetMoneyTreeEndorsementByID (reward.MoneyTreeEndorsementID);
 					// The level looked up is one above the user's current level, so each
 					// endorsement reward raises it by exactly one.
-					MoneyTreeEndorsementLevel endorsementLevel = moneyTreeEnforcement == null ? null : moneyTreeEnforcement.GetEndorsementLevel (userMoneyTreeEndorsementData.EndorsementLevel + 1);
+					MoneyTreeEndorsementLevel endorsementLevel = moneyTreeEndorsement == null ? null : moneyTreeEndorsement.GetEndorsementLevel (userMoneyTreeEndorsementData.EndorsementLevel + 1);
 					if (endorsementLevel == null) {
 						if (Debug.isDebugBuild)
 							Debug.LogError ("[ProvisionRewards] Unable to acquire MoneyTreeEndorsementLevel");
@@ -148,8 +148,8 @@ namespace GameActions {
 					} else {
 						// Expiry counts from midnight of the current day: with DaysBeforeExpire of
 						// 7, a reward taken at any hour expires at 00:00 seven days on.
-						userMoneyTreeEndorsementData.OnUpgrade (endorsementLevel.Level, AppManager.Instance.CurrentDateTime().Date.AddDays (moneyTreeEnforcement.DaysBeforeExpire));
-						GameAnalytics.ReportMoneyTreeCollect (false, moneyTreeEnforcement.ID, endorsementLevel.GoldOnPurchase, endorsementLevel.Level);
+						userMoneyTreeEndorsementData.OnUpgrade (endorsementLevel.Level, AppManager.Instance.CurrentDateTime().Date.AddDays (moneyTreeEndorsement.DaysBeforeExpire));
+						GameAnalytics.ReportMoneyTreeCollect (false, moneyTreeEndorsement.ID, endorsementLevel.GoldOnPurchase, endorsementLevel.Level);
 						userData.HardCurrency += endorsementLevel.GoldOnPurchase;
 						if (currencies.ContainsKey (ECurrencyType.HARD))
 							currencies [ECurrencyType.HARD] = userData.HardCurrency;
@@ -157,7 +157,7 @@ namespace GameActions {
 							currencies.Add (ECurrencyType.HARD, userData.HardCurrency);
 						if (!attributes.Contains ("UserMoneyTreeData"))
 							attributes.Add ("UserMoneyTreeData");
-						ShellManager.Instance.ShowMoneyTreeEndorsementAcquiredDialog (moneyTreeEnforcement);
+						ShellManager.Instance.ShowMoneyTreeEndorsementAcquiredDialog (moneyTreeEndorsement);
 					}
 				}
 			}
