@@ -279,7 +279,7 @@ public class GameSoundManager{
 	bool bBackgroundCrowdPlaying = false;
 	bool bGradualChangeToBackgroundCrowdVolume = false;
 	float fDesiredBackgroundCrowdVolume = 0f;
-	bool fFastRampUpBackgroundCrowdVolume = false;	
+	bool bFastRampUpBackgroundCrowdVolume = false;	
 	float fVolumeBeforePause = 0.2f;
 	public float fWhistleDelay = 0.2f;
 	public float fPostWhistleCommentDelay = 0.6f;
@@ -750,7 +750,7 @@ public class GameSoundManager{
 				fTimeElapsedSinceLastFrame = Time.deltaTime;
 				
 				float volumeChangeAmountThisFrame;
-				if ( fFastRampUpBackgroundCrowdVolume )
+				if ( bFastRampUpBackgroundCrowdVolume )
 				{
 					volumeChangeAmountThisFrame = fTimeElapsedSinceLastFrame * FAST_CROWD_RAMP_UP_SPEED_PER_SECOND;	
 				}
@@ -944,7 +944,7 @@ public class GameSoundManager{
 		{
 			bGradualChangeToBackgroundCrowdVolume = true;
 			fDesiredBackgroundCrowdVolume = fVolume;
-			fFastRampUpBackgroundCrowdVolume = bFastRampUp;
+			bFastRampUpBackgroundCrowdVolume = bFastRampUp;
 		}
 		else
 		{
