@@ -1364,29 +1364,29 @@ public partial class GameplayManager : MonoBehaviour
 	        //--------------------------------------------------------------------------------------------------------------  UpdateUserRewards
 			case EGameState.UpdateUserRewards:
                 {
-                    bool fWonGame = false;
+                    bool bWonGame = false;
                     // Win is decided from the user's seat: visitor when the IDs match, otherwise
                     // home. A tie counts as a loss.
                     if (AppManager.Instance.UserData.ID == activeGame.VisitingTeam.UserID)
                     {
                         if (activeGame.Scoreboard.VisitingTeamScore > activeGame.Scoreboard.HomeTeamScore)
                         {
-                            fWonGame = true;
+                            bWonGame = true;
                         }
                         else
                         {
-                            fWonGame = false;
+                            bWonGame = false;
                         }
                     }
                     else
                     {
                         if (activeGame.Scoreboard.HomeTeamScore > activeGame.Scoreboard.VisitingTeamScore)
                         {
-                            fWonGame = true;
+                            bWonGame = true;
                         }
                         else
                         {
-                            fWonGame = false;
+                            bWonGame = false;
                         }
                     }
 
@@ -1401,7 +1401,7 @@ public partial class GameplayManager : MonoBehaviour
                             if (lc != null)
                             {
                                 reward = AppManager.Instance.RewardsManager.GetRewardForEndOfLeagueTourneyOrPrimeEventGame(
-                                        fWonGame, lc.EndOfGameRewardPayoffMappingWin, lc.EndOfGameRewardPayoffMappingLoss
+                                        bWonGame, lc.EndOfGameRewardPayoffMappingWin, lc.EndOfGameRewardPayoffMappingLoss
                                     );
                             }
                         }
@@ -1414,7 +1414,7 @@ public partial class GameplayManager : MonoBehaviour
                         if (pec != null)
                         {
                             reward = AppManager.Instance.RewardsManager.GetRewardForEndOfLeagueTourneyOrPrimeEventGame(
-                                    fWonGame, pec.EndOfGameRewardPayoffMappingWin, pec.EndOfGameRewardPayoffMappingLoss
+                                    bWonGame, pec.EndOfGameRewardPayoffMappingWin, pec.EndOfGameRewardPayoffMappingLoss
                                 );
                         }
 
@@ -1422,7 +1422,7 @@ public partial class GameplayManager : MonoBehaviour
                         // config gives none or is not found.
                         if (reward == null)
                         {
-                            reward = AppManager.Instance.RewardsManager.GetRewardForEndOfGame(fWonGame, activeGame.Matchup,
+                            reward = AppManager.Instance.RewardsManager.GetRewardForEndOfGame(bWonGame, activeGame.Matchup,
                                                                     activeGame.VisitingTeam.DivisionRank, activeGame.HomeTeam.DivisionRank);
                         }
                     }
@@ -1475,14 +1475,14 @@ public partial class GameplayManager : MonoBehaviour
                                 }
 
                                 reward = AppManager.Instance.RewardsManager.GetRewardForEndOfLeagueTourneyOrPrimeEventGame(
-                                        fWonGame, payoffIndexWin, payoffIndexLoss
+                                        bWonGame, payoffIndexWin, payoffIndexLoss
                                     );
                             }
                         }
                     }
                     else if (activeGame.Matchup == MatchType.CollegeOT)
                     {
-                        reward = AppManager.Instance.RewardsManager.GetRewardForEndOfCollegeOTGame(fWonGame, activeGame.CompetitionID);
+                        reward = AppManager.Instance.RewardsManager.GetRewardForEndOfCollegeOTGame(bWonGame, activeGame.CompetitionID);
 
                         // A CollegeOT reward is treated as either hard or soft currency, and only
                         // the first matching kind is counted. A reward that is neither leaves both
@@ -1513,7 +1513,7 @@ public partial class GameplayManager : MonoBehaviour
                     }
                     else
                     {
-                        reward = AppManager.Instance.RewardsManager.GetRewardForEndOfGame(fWonGame, activeGame.Matchup,
+                        reward = AppManager.Instance.RewardsManager.GetRewardForEndOfGame(bWonGame, activeGame.Matchup,
                                                                 activeGame.VisitingTeam.DivisionRank, activeGame.HomeTeam.DivisionRank);
                     }
                     // Analytics are reported for every matchup type, even when no branch above
