@@ -582,17 +582,17 @@ public class DialogOpenDraftPick : UIDialog
     {
         if (started == true)
         {
-            bool held = true;
+            bool allTweensFinished = true;
 
             for (int i = 0; i < rollTweens.Length; i++)
             {
                 if (rollTweens[i].tweenGroup == currentTweenGroup && rollTweens[i].enabled == true)
                 {
-                    held = false;
+                    allTweensFinished = false;
                 }
             }
 
-            if (held == true)
+            if (allTweensFinished == true)
             {
                 started = false;
                 ShellManager.Instance.ShowDialogPlayerAcquired(playerToBuy.ID, OnNotificationClose);
