@@ -458,8 +458,8 @@ public void Init(FieldingManager fieldingManager)
                             v3ZoomAmount = v3Zoom;
                         }
                     }
-                    Vector3 new_mhm = GetPlayerWithBallNewPosition(cachedTransform.localPosition, v3Center + v3CurrentOffset, v3ZoomAmount, state == State.InterceptorWithBall);
-                    cachedTransform.localPosition = new_mhm;
+                    Vector3 v3PlayerWithBallPosition = GetPlayerWithBallNewPosition(cachedTransform.localPosition, v3Center + v3CurrentOffset, v3ZoomAmount, state == State.InterceptorWithBall);
+                    cachedTransform.localPosition = v3PlayerWithBallPosition;
 					v3CurrentOffset += v3ZoomAmount;
 				}
 				break;
