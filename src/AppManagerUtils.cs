@@ -12,17 +12,17 @@ public static class AppManagerUtils
     /// </summary>
     public static bool IsTodayTheLastDay(DateTime startDate, DateTime endDate)
     {
-        bool setAsDone = false;
+        bool isLastDay = false;
         DateTime currentTime = AppManager.Instance.CurrentDateTime();
         if ((currentTime >= startDate) && (currentTime < endDate))
         {
             if (currentTime.AddDays(1) >= endDate)
             {
-                setAsDone = true;
+                isLastDay = true;
             }
         }
         
-        return setAsDone;
+        return isLastDay;
     }
 
     /// <summary>
@@ -94,14 +94,14 @@ public static class AppManagerUtils
     /// </summary>
     public static bool HasDateStarted(DateTime startDate)
     {
-        bool setAsDone = false;
+        bool hasStarted = false;
         DateTime currentTime = AppManager.Instance.CurrentDateTime();
         if (currentTime >= startDate)
         {
-            setAsDone = true;
+            hasStarted = true;
         }
 
-        return setAsDone;
+        return hasStarted;
     }
 
     /// <summary>
@@ -110,13 +110,13 @@ public static class AppManagerUtils
     /// </summary>
     public static bool HasDateFinished(DateTime endDate)
     {
-        bool setAsDone = false;
+        bool hasFinished = false;
         DateTime currentTime = AppManager.Instance.CurrentDateTime();
         if (currentTime >= endDate)
         {
-            setAsDone = true;
+            hasFinished = true;
         }
         
-        return setAsDone;
+        return hasFinished;
     }
 }
