@@ -66,26 +66,26 @@ public class CrowdManager : MonoBehaviour
 
 		if( CreateCrowd() == true )
 		{
-			CrowdMember iteration = null;
+			CrowdMember member = null;
 			for (var i = 0; i < crowdMembers.Length; ++i)
 			{
-				iteration = crowdMembers[i];
-				if( iteration != null)
+				member = crowdMembers[i];
+				if( member != null)
 				{
 					if( UseHighResRenderTextures == true )
 					{
-						iteration.UseHighResRenderTextures = true;
+						member.UseHighResRenderTextures = true;
 					}
 					
-					iteration.CreateRenderTexture();
+					member.CreateRenderTexture();
 					// Each setup step yields a frame to spread render-texture creation over time
 					// instead of stalling one frame.
 					yield return null;
 	                
-					iteration.CreateTextureRenderManager();
+					member.CreateTextureRenderManager();
 					yield return null;
 	                
-					iteration.SetActiveTextureRenderManager(false);
+					member.SetActiveTextureRenderManager(false);
 					yield return null;
 				}
 			}
