@@ -276,7 +276,7 @@ public class DecorationsManager : MonoBehaviour {
 		// Setup Cameraman Default
 		for ( i = 0; i < m; i++ ) {
 			if ( CameramanDefault[ i ] != null ) {
-				GameObject cameramanObject = (GameObject) Instantiate( cameramanPrefab ) as GameObject;
+				GameObject cameramanObject = (GameObject) Instantiate( cameramanPrefab );
 				CameramanController controller = cameramanObject.GetComponent< CameramanController >();
 
 				if ( cameramanObject != null ) {
@@ -296,7 +296,7 @@ public class DecorationsManager : MonoBehaviour {
 		m = SittingCameraman.Length;
 		for ( i = 0; i < m; i++ ) {
 			if ( SittingCameraman[ i ] != null ) {
-				GameObject cameramanSittingObject = (GameObject) Instantiate( cameramanPrefab ) as GameObject;
+				GameObject cameramanSittingObject = (GameObject) Instantiate( cameramanPrefab );
 				CameramanController controller = cameramanSittingObject.GetComponent< CameramanController >();
 
 				if ( cameramanSittingObject != null ) {
@@ -314,7 +314,7 @@ public class DecorationsManager : MonoBehaviour {
 		m = CasualCameraman.Length;
 		for ( i = 0; i < m; i++ ) {
 			if ( CasualCameraman[ i ] != null ) {
-				GameObject cameramanObject = (GameObject) Instantiate( cameramanPrefab ) as GameObject;
+				GameObject cameramanObject = (GameObject) Instantiate( cameramanPrefab );
 				CameramanController controller = cameramanObject.GetComponent< CameramanController >();
 
 				if ( cameramanObject != null ) {
@@ -337,7 +337,7 @@ public class DecorationsManager : MonoBehaviour {
 		m = CartCapCameraman.Length;
 		for ( i = 0; i < m; i++ ) {
 			if ( CartCapCameraman[ i ] != null ) {
-				GameObject cameramanObject = (GameObject) Instantiate( cameramanPrefab ) as GameObject;
+				GameObject cameramanObject = (GameObject) Instantiate( cameramanPrefab );
 				CameramanController controller = cameramanObject.GetComponent< CameramanController >();
 
 				if ( cameramanObject != null ) {
@@ -360,7 +360,7 @@ public class DecorationsManager : MonoBehaviour {
 		m = CasualCapCameraman.Length;
 		for ( i = 0; i < m; i++ ) {
 			if ( CasualCapCameraman[ i ] != null ) {
-				GameObject cameramanObject = (GameObject) Instantiate( cameramanPrefab ) as GameObject;
+				GameObject cameramanObject = (GameObject) Instantiate( cameramanPrefab );
 				CameramanController controller = cameramanObject.GetComponent< CameramanController >();
 
 				if ( cameramanObject != null ) {
@@ -382,7 +382,7 @@ public class DecorationsManager : MonoBehaviour {
 		m = CapCameraman.Length;
 		for ( i = 0; i < m; i++ ) {
 			if ( CapCameraman[ i ] != null ) {
-				GameObject cameramanObject = (GameObject) Instantiate( cameramanPrefab ) as GameObject;
+				GameObject cameramanObject = (GameObject) Instantiate( cameramanPrefab );
 				CameramanController controller = cameramanObject.GetComponent< CameramanController >();
 
 				if ( cameramanObject != null ) {
@@ -490,7 +490,7 @@ public class DecorationsManager : MonoBehaviour {
 
 		if ( crowdGameObject != null ) {
 
-			GameObject crowdInstance = (GameObject) Instantiate( crowdGameObject ) as GameObject;
+			GameObject crowdInstance = (GameObject) Instantiate( crowdGameObject );
 			// Parented to this stadium so the crowd goes away along with it.
 			crowdInstance.transform.parent = gameObject.transform;
 			// Runs after instantiation so the crowd prefab stays in use, while assets loaded and
