@@ -36,12 +36,11 @@ public class BloomWithLensGlarePostEffectSettings : BloomPostEffectSettings
     {
         base.Blend(fromSettings, toSettings, lerpTime);
 
-        BloomWithLensGlarePostEffectSettings currentSetting = this;
         BloomWithLensGlarePostEffectSettings from = (BloomWithLensGlarePostEffectSettings)fromSettings;
         BloomWithLensGlarePostEffectSettings to = (BloomWithLensGlarePostEffectSettings)toSettings;
 
         // Mathf.Lerp clamps lerpTime to 0..1, so blending intensity 0.5 to 1.5 at 0.25 gives 0.75.
         // The texture is not blended and keeps this object's current value.
-        currentSetting.dirtyIntensity = Mathf.Lerp(from.dirtyIntensity, to.dirtyIntensity, lerpTime);        
+        dirtyIntensity = Mathf.Lerp(from.dirtyIntensity, to.dirtyIntensity, lerpTime);        
     }
 }

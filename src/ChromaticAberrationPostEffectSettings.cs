@@ -36,12 +36,11 @@ public class ChromaticAberrationPostEffectSettings : PostEffectSettings
     {
         base.Blend(fromSettings, toSettings, lerpTime);
 
-        ChromaticAberrationPostEffectSettings currentSetting = this;
         ChromaticAberrationPostEffectSettings from = (ChromaticAberrationPostEffectSettings)fromSettings;
         ChromaticAberrationPostEffectSettings to = (ChromaticAberrationPostEffectSettings)toSettings;
 
         // Lerp clamps lerpTime to 0..1, so 0 to 4 at 0.5 gives 2, and any time past 1 stays at the
         // target.
-        currentSetting.aberration = Mathf.Lerp(from.aberration, to.aberration, lerpTime);          
+        aberration = Mathf.Lerp(from.aberration, to.aberration, lerpTime);          
     }
 }

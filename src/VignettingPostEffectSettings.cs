@@ -35,9 +35,8 @@ public class VignettingPostEffectSettings : PostEffectSettings
     public override void Blend(PostEffectSettings fromSettings, PostEffectSettings toSettings, float lerpTime)
     {
         base.Blend(fromSettings, toSettings, lerpTime);
-        VignettingPostEffectSettings s = this;
         VignettingPostEffectSettings from = (VignettingPostEffectSettings)fromSettings;
         VignettingPostEffectSettings to = (VignettingPostEffectSettings)toSettings;
-        s.vignetteColor = Color.Lerp(from.vignetteColor, to.vignetteColor, lerpTime);
+        vignetteColor = Color.Lerp(from.vignetteColor, to.vignetteColor, lerpTime);
     }
 }
