@@ -381,7 +381,7 @@ public class UserTieredSpendingData : Serializable<UserTieredSpendingData>
 	{
 		bool bRet = false;
 
-		bool bHasUpcomingEventBeenDisplayedAlreadyOrAlreadyExists = true;
+		bool bCanShowUpcomingEvent = true;
 		if (Items != null)
 		{
 			foreach (UserTieredSpendingEventData o in Items)
@@ -389,18 +389,18 @@ public class UserTieredSpendingData : Serializable<UserTieredSpendingData>
 				// Either match ends the scan with "don't show".
 				if (o.EventID == tse.ID)
 				{
-					bHasUpcomingEventBeenDisplayedAlreadyOrAlreadyExists = false;
+					bCanShowUpcomingEvent = false;
 					break;
 				}
 				if (o.Active)
 				{
-					bHasUpcomingEventBeenDisplayedAlreadyOrAlreadyExists = false;
+					bCanShowUpcomingEvent = false;
 					break;
 				}
 			}
 		}
 
-		if (bHasUpcomingEventBeenDisplayedAlreadyOrAlreadyExists)
+		if (bCanShowUpcomingEvent)
 		{
 			if ((AppManager.Instance.UserData.IsQualifiedForStandardTieredSpenderEvents() && !tse.PersonalEvent) 
 			    || (AppManager.Instance.UserData.IsQualifiedForPersonalTieredSpenderEvents() && tse.PersonalEvent))
