@@ -155,12 +155,12 @@ public class UserSetsData : Serializable<UserSetsData>
 							// Each flag is true when the player is not found among franchise
 							// players. A set is offered only if none of its four players is a
 							// franchise player.
-							bool isDesiredPlayerAFranchisePlayer = AppManager.Instance.Configuration.FranchisePlayers.GetByID(playerSets[i].SetDetail.DesiredPlayerID) == null;
-							bool isRequiredPlayer1AFranchisePlayer = AppManager.Instance.Configuration.FranchisePlayers.GetByID(playerSets[i].SetDetail.RequiredPlayer1ID) == null;
-							bool isRequiredPlayer2AFranchisePlayer = AppManager.Instance.Configuration.FranchisePlayers.GetByID(playerSets[i].SetDetail.RequiredPlayer2ID) == null;
-							bool isRequiredPlayer3AFranchisePlayer = AppManager.Instance.Configuration.FranchisePlayers.GetByID(playerSets[i].SetDetail.RequiredPlayer3ID) == null;
+							bool isDesiredPlayerNotAFranchisePlayer = AppManager.Instance.Configuration.FranchisePlayers.GetByID(playerSets[i].SetDetail.DesiredPlayerID) == null;
+							bool isRequiredPlayer1NotAFranchisePlayer = AppManager.Instance.Configuration.FranchisePlayers.GetByID(playerSets[i].SetDetail.RequiredPlayer1ID) == null;
+							bool isRequiredPlayer2NotAFranchisePlayer = AppManager.Instance.Configuration.FranchisePlayers.GetByID(playerSets[i].SetDetail.RequiredPlayer2ID) == null;
+							bool isRequiredPlayer3NotAFranchisePlayer = AppManager.Instance.Configuration.FranchisePlayers.GetByID(playerSets[i].SetDetail.RequiredPlayer3ID) == null;
 							
-							bool userCanParticipateInThisSet = isDesiredPlayerAFranchisePlayer && isRequiredPlayer1AFranchisePlayer && isRequiredPlayer2AFranchisePlayer && isRequiredPlayer3AFranchisePlayer;
+							bool userCanParticipateInThisSet = isDesiredPlayerNotAFranchisePlayer && isRequiredPlayer1NotAFranchisePlayer && isRequiredPlayer2NotAFranchisePlayer && isRequiredPlayer3NotAFranchisePlayer;
 							
 							// Ensures inactive players can still complete the set
 							if (!IsDesiredPlayerInActiveUserSets(playerSets[i].SetDetail.DesiredPlayerID) &&
@@ -524,18 +524,18 @@ public class UserSetsData : Serializable<UserSetsData>
 
 	private bool IsDesiredPlayerInActiveUserSets(string playerId)
 	{
-		bool isDesirable = false;
+		bool isInActiveSet = false;
 
 		foreach (UserSet set in UserSets)
 		{
 			if (playerId == set.DesiredPlayerID)
 			{
-				isDesirable = true;
+				isInActiveSet = true;
 				break;
 			}
 		}
 
-		return isDesirable;
+		return isInActiveSet;
 	}
 
 	private int ActiveDynamicRandomUserSets
