@@ -160,9 +160,9 @@ public class UserSet : Serializable<UserSet>
 	{
 		// Still running at the exact end instant; it expires only strictly after StartTime plus
 		// DurationInDays. Fractional days count, e.g. 1.5 days is 36 hours.
-		int startTimeCompareDuration = AppManager.Instance.CurrentDateTime().CompareTo(StartTime.AddDays(DurationInDays));
-		bool isStartTimeBeforeDurationEnds = startTimeCompareDuration <= 0;
-		return isStartTimeBeforeDurationEnds;
+		int nowComparedToEnd = AppManager.Instance.CurrentDateTime().CompareTo(StartTime.AddDays(DurationInDays));
+		bool isNowBeforeEnd = nowComparedToEnd <= 0;
+		return isNowBeforeEnd;
 	}
 	
 	private bool IsValidSet()
