@@ -69,8 +69,8 @@ public class TeamSwapDialog : UIDialog
 		GameObject go = (GameObject)GameObject.Instantiate(rosterItemPrefab);
 		if( go != null )
 		{
-			TeamRosterItem survey = go.GetComponent<TeamRosterItem>();
-			survey.Set( playerId, Swap, null, Refresh );
+			TeamRosterItem rosterItem = go.GetComponent<TeamRosterItem>();
+			rosterItem.Set( playerId, Swap, null, Refresh );
 			
 			table.AddItem(go, playerId );
 			
@@ -83,10 +83,10 @@ public class TeamSwapDialog : UIDialog
 		GameObject go = (GameObject)GameObject.Instantiate(rosterItemPrefab);
 		if( go != null )
 		{
-			TeamRosterItem survey = go.GetComponent<TeamRosterItem>();
+			TeamRosterItem rosterItem = go.GetComponent<TeamRosterItem>();
 			// Must be set before Set so the row is built with return-man stats.
-			survey.playerItem.bForceReturnManStatsForSwap = true;
-			survey.Set( playerId, Swap, null, Refresh );
+			rosterItem.playerItem.bForceReturnManStatsForSwap = true;
+			rosterItem.Set( playerId, Swap, null, Refresh );
 			
 			table.AddItem(go, playerId );
 			
@@ -98,8 +98,8 @@ public class TeamSwapDialog : UIDialog
 	{
 		if( rosterItemForSwap != null )
 		{
-			TeamRosterItem survey = rosterItemForSwap.GetComponent<TeamRosterItem>();
-			survey.Set( playerId, Swap, null, Refresh );
+			TeamRosterItem rosterItem = rosterItemForSwap.GetComponent<TeamRosterItem>();
+			rosterItem.Set( playerId, Swap, null, Refresh );
 		}
 	}
 	
