@@ -145,10 +145,10 @@ public class HdEventPropertyManager
     public HdEventProperty GetProperty( string name )
     {
         // All property names are saved in lowercase. Strings are not saved this way.
-        string name0 = name.ToLower();
+        string lowerName = name.ToLower();
 
         HdEventProperty prop;
-        if ( !m_dict.TryGetValue( name0, out prop ) )
+        if ( !m_dict.TryGetValue( lowerName, out prop ) )
         {
             return null;
         }
