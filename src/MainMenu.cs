@@ -1582,9 +1582,9 @@ public class MainMenu : ShellMenu
         // The comparison is against VisitingTeamUserID, so when the user is visiting, the variable
         // is true and the home team's rank is read. The rank shown is therefore always the
         // opponent's.
-        bool homeTeamIsUser = game.VisitingTeamUserID == userID;
+        bool userIsVisitingTeam = game.VisitingTeamUserID == userID;
         int divisionRank;
-        if (homeTeamIsUser)
+        if (userIsVisitingTeam)
         {
             divisionRank = game.HomeTeamDivisionRank;
         }
@@ -1606,7 +1606,7 @@ public class MainMenu : ShellMenu
                 {
                     if (game.IsRematchAllowed() && !bProhibitRematchButton)
                     {
-                        item.Set(homeTeamIsUser,
+                        item.Set(userIsVisitingTeam,
                             Strings.GetString("You Won!"),
                             Strings.GetString("Rematch"),
                             GameInProgressItem.EActionButtonType.Green,
@@ -1618,7 +1618,7 @@ public class MainMenu : ShellMenu
                     }
                     else
                     {
-                        item.Set(homeTeamIsUser,
+                        item.Set(userIsVisitingTeam,
                             Strings.GetString("You Won!"),
                             Strings.GetString("Info"),
                             GameInProgressItem.EActionButtonType.Grey,
@@ -1631,7 +1631,7 @@ public class MainMenu : ShellMenu
                 }
                 else if (game.IsRematchAllowed() && !bProhibitRematchButton)
                 {
-                    item.Set(homeTeamIsUser,
+                    item.Set(userIsVisitingTeam,
                         Strings.GetString("You Lost"),
                         Strings.GetString("Rematch"),
                         GameInProgressItem.EActionButtonType.Green,
@@ -1643,7 +1643,7 @@ public class MainMenu : ShellMenu
                 }
                 else
                 {
-                    item.Set(homeTeamIsUser,
+                    item.Set(userIsVisitingTeam,
                         Strings.GetString("You Lost"),
                         Strings.GetString("Info"),
                         GameInProgressItem.EActionButtonType.Grey,
@@ -1656,7 +1656,7 @@ public class MainMenu : ShellMenu
             }
             else
             {
-                item.Set(homeTeamIsUser,
+                item.Set(userIsVisitingTeam,
                     divisionName, Strings.GetString("Play"),
                     GameInProgressItem.EActionButtonType.Blue,
                     game,
@@ -1665,7 +1665,7 @@ public class MainMenu : ShellMenu
         }
         else if (game.UserNextTurnID.Equals(userID) || game.YourTurnGame())
         {
-            item.Set(homeTeamIsUser,
+            item.Set(userIsVisitingTeam,
                 divisionName, Strings.GetString("Play"),
                 GameInProgressItem.EActionButtonType.Blue,
                 game,
@@ -1673,7 +1673,7 @@ public class MainMenu : ShellMenu
         }
         else if (game.Matchup == MatchType.CollegeOT)
         {
-            item.Set(homeTeamIsUser,
+            item.Set(userIsVisitingTeam,
                 divisionName, Strings.GetString("Play"),
                 GameInProgressItem.EActionButtonType.Blue,
                 game,
@@ -1685,7 +1685,7 @@ public class MainMenu : ShellMenu
             //< 1hr since last move
             if ( dkUpdatedAt.AddHours( 1 ) > AppManager.Instance.CurrentDateTime() )
             {
-				item.Set(homeTeamIsUser,
+				item.Set(userIsVisitingTeam,
                     divisionName, Strings.GetString("Info"),
                     GameInProgressItem.EActionButtonType.Grey,
                     game,
@@ -1694,7 +1694,7 @@ public class MainMenu : ShellMenu
             //> 1hr since last nudge
             else if (game.OpponentNudgeTime.AddHours(1) < AppManager.Instance.CurrentDateTime())
 			{
-                item.Set(homeTeamIsUser,
+                item.Set(userIsVisitingTeam,
                     divisionName, Strings.GetString("Nudge"),
                     GameInProgressItem.EActionButtonType.Navy,
                     game,
@@ -1702,7 +1702,7 @@ public class MainMenu : ShellMenu
             }
             else
             {
-                item.Set(homeTeamIsUser,
+                item.Set(userIsVisitingTeam,
                     divisionName, Strings.GetString("Info"),
                     GameInProgressItem.EActionButtonType.Grey,
                     game,
@@ -2058,9 +2058,9 @@ public class MainMenu : ShellMenu
 
                 List<GameMetaData> randomMatchGames = gamesTheirTurn.FindAll(x => x.IsRandomGame());
 
-                // Despite the name, this records that any prime event, tournament or league entry
-                // was shown. That suppresses the compete button added later.
-                bool hasMatchedPlayoffGame = false;
+                // Records that any prime event, tournament or league entry was shown. That
+                // suppresses the compete button added later.
+                bool eventEntryShown = false;
                 //add prime event item
                 if (userData.ShouldUserHaveOptionToJoinPrimeEventFromMainMenu())
                 {
@@ -2069,7 +2069,7 @@ public class MainMenu : ShellMenu
                     {
                         AddPrimeEventItem(primeEventData, currentListPosition);
                         currentListPosition++;
-                        hasMatchedPlayoffGame = true;
+                        eventEntryShown = true;
                     }
                     else
                     {
@@ -2100,7 +2100,7 @@ public class MainMenu : ShellMenu
                     AddBracketTournamentButton(currentListPosition);
                     RemoveSettingUpTournamentGame();
                     currentListPosition++;
-                    hasMatchedPlayoffGame = true;
+                    eventEntryShown = true;
                 }
                 else
                 {
@@ -2149,7 +2149,7 @@ public class MainMenu : ShellMenu
                         {
                             AddViewLeaguesButton(currentListPosition);
                             currentListPosition++;
-                            hasMatchedPlayoffGame = true;
+                            eventEntryShown = true;
                         }
                         else
                         {
@@ -2163,7 +2163,7 @@ public class MainMenu : ShellMenu
                                     {
                                         AddLeagueButtonForGame(league, currentListPosition);
                                         currentListPosition++;
-                                        hasMatchedPlayoffGame = true;
+                                        eventEntryShown = true;
                                     }
                                 }                                
                             }
@@ -2171,7 +2171,7 @@ public class MainMenu : ShellMenu
                     }      
                 }
 
-                bool possiblyAddQuickBonusGame = true;
+                bool matchMeAllowed = true;
                 //add start bonus game and start 
                 ABTest abtest = AppManager.Instance.ABTestManager.CheckUserForActiveTestUsingName("RookieUseQuickBonusGame");
                 if (abtest != null)
@@ -2182,10 +2182,10 @@ public class MainMenu : ShellMenu
                     // The flag is set to false to mean "show the quick button".
                     if (yourTurnGames.Count == 0 && !hasActiveMenuItem && !allowedToStartPlayoffGame && AppManager.Instance.UserData.UserProgressionData.DivisionRank == 0 && userData.AllowedToStartSimGame() && userData.ConsumablesOwned.HowManyOwned("Bonus Game") > 0)
                     {
-                        possiblyAddQuickBonusGame = false;
+                        matchMeAllowed = false;
                     }
 
-                    if (possiblyAddQuickBonusGame == false)
+                    if (matchMeAllowed == false)
                     {
                         if (this.helpItem != null && this.helpItem.activeInHierarchy == false && AppManager.Instance.UserData.DoesUserNeedQuickBonusGameHelp())
                         {
@@ -2209,7 +2209,7 @@ public class MainMenu : ShellMenu
                 }
                 // Match-me appears only when there is nothing to act on, fewer than 20 random
                 // games are waiting, and fewer than 4 games are on the opponent's turn.
-                if (yourTurnGames.Count == 0 && randomMatchGames.Count < 20 && !hasActiveMenuItem && !allowedToStartPlayoffGame && possiblyAddQuickBonusGame != false)
+                if (yourTurnGames.Count == 0 && randomMatchGames.Count < 20 && !hasActiveMenuItem && !allowedToStartPlayoffGame && matchMeAllowed != false)
                 {
                     if (gamesTheirTurn.Count < 4)
                     {
@@ -2246,7 +2246,7 @@ public class MainMenu : ShellMenu
                     RemoveBigStartBonusGameItem();
                 }
                 
-                if (!hasMatchedPlayoffGame && userData.ShouldUserHaveOptionToCompeteFromMainMenu() && yourTurnGames.Count < 3)
+                if (!eventEntryShown && userData.ShouldUserHaveOptionToCompeteFromMainMenu() && yourTurnGames.Count < 3)
                 {
                     AddBracketTournamentButton(currentListPosition);
                     currentListPosition++;
@@ -2340,10 +2340,10 @@ public class MainMenu : ShellMenu
                             if (currentGame.Matchup != MatchType.TournamentSimulation &&
                                 currentGame.Matchup != MatchType.LeagueSimulation)
                             {
-                                string divisionID = currentGame.VisitingTeamUserID;
+                                string opponentID = currentGame.VisitingTeamUserID;
                                 if (currentGame.VisitingTeamUserID == userData.ID)
                                 {
-                                    divisionID = currentGame.HomeTeamUserID;
+                                    opponentID = currentGame.HomeTeamUserID;
                                 }
 
                                 int currentTablePosition = 0;
@@ -2366,7 +2366,7 @@ public class MainMenu : ShellMenu
 
                                 currentListPosition++;
                                 this.currentGameItemIDs.Add(currentGame.ID);
-                                randomGameOpponentIDs.Add(divisionID);
+                                randomGameOpponentIDs.Add(opponentID);
 
                                 if (currentGame.OpponentHasntPlayedForAtLeastADay())
                                 {
@@ -2405,14 +2405,14 @@ public class MainMenu : ShellMenu
                 {
                     bool isContinuousRematch = false;
 
-                    string divisionID;
+                    string opponentID;
                     if (game.VisitingTeamUserID == userData.ID)
                     {
-                        divisionID = game.HomeTeamUserID;
+                        opponentID = game.HomeTeamUserID;
                     }
                     else
                     {
-                        divisionID = game.VisitingTeamUserID;
+                        opponentID = game.VisitingTeamUserID;
                     }
 
                     // Rematch is disabled for a history game when its opponent already has a
@@ -2420,7 +2420,7 @@ public class MainMenu : ShellMenu
                     // pending.
                     for ( int i = 0; i < randomGameOppCount; i++ )
                     {
-                        if ( divisionID == randomGameOpponentIDs[i] )
+                        if ( opponentID == randomGameOpponentIDs[i] )
                         {
                             isContinuousRematch = true;
                             break;
