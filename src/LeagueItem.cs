@@ -593,7 +593,7 @@ public class LeagueItem : MonoBehaviour
 	
 	private string SetWaitingForOthersText()
 	{
-		string className = "";
+		string waitTimeText = "";
 		
 		// Integer division truncates: 90000 s is 1 day, so "1 Day" is shown though it is 25 hours.
 		int oneDaySeconds = 1 * (24 * 60 * 60);
@@ -606,29 +606,29 @@ public class LeagueItem : MonoBehaviour
 		
 		if (DaysToWithdrawLeague > 1)
 		{
-			className = string.Format( Strings.GetString("{0} Days"), DaysToWithdrawLeague );
+			waitTimeText = string.Format( Strings.GetString("{0} Days"), DaysToWithdrawLeague );
 		}
 		else if (DaysToWithdrawLeague == 1)
 		{
-			className = Strings.GetString("1 Day");
+			waitTimeText = Strings.GetString("1 Day");
 		}
 		else if (HoursToWithdrawLeague > 1)
 		{
-			className = string.Format(Strings.GetString("{0} Hours"), HoursToWithdrawLeague );
+			waitTimeText = string.Format(Strings.GetString("{0} Hours"), HoursToWithdrawLeague );
 		}
 		else if (MinutesToWithdrawLeague == 60)
 		{
-			className = Strings.GetString("1 Hour");
+			waitTimeText = Strings.GetString("1 Hour");
 		}
 		else if (MinutesToWithdrawLeague > 1)
 		{
-			className = string.Format( Strings.GetString("{0} Minutes"), MinutesToWithdrawLeague );
+			waitTimeText = string.Format( Strings.GetString("{0} Minutes"), MinutesToWithdrawLeague );
 		}
 		else
 		{
-			className = Strings.GetString("1 Minute");
+			waitTimeText = Strings.GetString("1 Minute");
 		}
 		
-		return (string.Format(Strings.GetString("Waiting for opponents to join your league.  This could take up to {0}.  A push notification will be sent once the league is full and your first game is ready to play."), className));
+		return (string.Format(Strings.GetString("Waiting for opponents to join your league.  This could take up to {0}.  A push notification will be sent once the league is full and your first game is ready to play."), waitTimeText));
 	}
 }
