@@ -181,7 +181,7 @@ public class LeagueItem : MonoBehaviour
 				
 				if(WaitingLabel != null)
 				{
-					WaitingLabel.text = SetWaitingForOthersText();
+					WaitingLabel.text = GetWaitingForOthersText();
 				}
 			}
 			else
@@ -241,7 +241,7 @@ public class LeagueItem : MonoBehaviour
 					
 					if(WaitingLabel != null)
 					{
-						WaitingLabel.text = SetWaitingForOthersText();
+						WaitingLabel.text = GetWaitingForOthersText();
 					}
 					
 					if(NextGameRoot != null)
@@ -591,7 +591,7 @@ public class LeagueItem : MonoBehaviour
 		}
 	}
 	
-	private string SetWaitingForOthersText()
+	private string GetWaitingForOthersText()
 	{
 		string waitTimeText = "";
 		
