@@ -85,46 +85,46 @@ public class ScoreBoard : MonoBehaviour
 		}
 		if (this.VTeamName != null)
 		{
-			int glyphWidth = this.VTeamName.font.bmFont.GetGlyphWidth("WWWWWWWWW");
-			int glyphWidth2 = this.VTeamName.font.bmFont.GetGlyphWidth("WWWWWWWWWWWWWWWW");
-			float num = 25f;
-			float num2 = 16f;
+			int shortNameWidth = this.VTeamName.font.bmFont.GetGlyphWidth("WWWWWWWWW");
+			int longNameWidth = this.VTeamName.font.bmFont.GetGlyphWidth("WWWWWWWWWWWWWWWW");
+			float maxScale = 25f;
+			float minScale = 16f;
 			this.VTeamName.text = activeGame.UserTeam().Name;
-			int width = this.VTeamName.font.bmFont.GetGlyphWidth(this.VTeamName.text);
-			if (this.VTeamNameLong != null && width > glyphWidth)
+			int nameWidth = this.VTeamName.font.bmFont.GetGlyphWidth(this.VTeamName.text);
+			if (this.VTeamNameLong != null && nameWidth > shortNameWidth)
 			{
 				this.VTeamName.gameObject.SetActive(false);
 				this.VTeamNameLong.gameObject.SetActive(true);
-				if (glyphWidth > 0f && glyphWidth2 > 0f)
+				if (shortNameWidth > 0f && longNameWidth > 0f)
 				{
-					float num3 = glyphWidth2 - glyphWidth;
-					float num4 = width - glyphWidth;
-					float num5 = num4 / num3;
-					float num6 = Mathf.Lerp(num, num2, num5);
-					this.VTeamNameLong.cachedTransform.localScale = new Vector3(num6, num6);
+					float longWidthRange = longNameWidth - shortNameWidth;
+					float overflowWidth = nameWidth - shortNameWidth;
+					float overflowFraction = overflowWidth / longWidthRange;
+					float scale = Mathf.Lerp(maxScale, minScale, overflowFraction);
+					this.VTeamNameLong.cachedTransform.localScale = new Vector3(scale, scale);
 				}
 				this.VTeamNameLong.text = this.VTeamName.text;
 			}
 		}
 		if (this.HTeamName != null)
 		{
-			int glyphWidth3 = this.HTeamName.font.bmFont.GetGlyphWidth("WWWWWWWWW");
-			int glyphWidth4 = this.HTeamName.font.bmFont.GetGlyphWidth("WWWWWWWWWWWWWWWW");
-			float num7 = 25f;
-			float num8 = 16f;
+			int shortNameWidth = this.HTeamName.font.bmFont.GetGlyphWidth("WWWWWWWWW");
+			int longNameWidth = this.HTeamName.font.bmFont.GetGlyphWidth("WWWWWWWWWWWWWWWW");
+			float maxScale = 25f;
+			float minScale = 16f;
 			this.HTeamName.text = activeGame.OpponentTeam().Name;
-			int width2 = this.HTeamName.font.bmFont.GetGlyphWidth(this.HTeamName.text);
-			if (this.HTeamNameLong != null && width2 > glyphWidth3)
+			int nameWidth = this.HTeamName.font.bmFont.GetGlyphWidth(this.HTeamName.text);
+			if (this.HTeamNameLong != null && nameWidth > shortNameWidth)
 			{
 				this.HTeamName.gameObject.SetActive(false);
 				this.HTeamNameLong.gameObject.SetActive(true);
-				if (glyphWidth3 > 0f && glyphWidth4 > 0f)
+				if (shortNameWidth > 0f && longNameWidth > 0f)
 				{
-					float num9 = glyphWidth4 - glyphWidth3;
-					float num10 = width2 - glyphWidth3;
-					float num11 = num10 / num9;
-					float num12 = Mathf.Lerp(num7, num8, num11);
-					this.HTeamNameLong.cachedTransform.localScale = new Vector3(num12, num12);
+					float longWidthRange = longNameWidth - shortNameWidth;
+					float overflowWidth = nameWidth - shortNameWidth;
+					float overflowFraction = overflowWidth / longWidthRange;
+					float scale = Mathf.Lerp(maxScale, minScale, overflowFraction);
+					this.HTeamNameLong.cachedTransform.localScale = new Vector3(scale, scale);
 				}
 				this.HTeamNameLong.text = this.HTeamName.text;
 			}
@@ -211,12 +211,12 @@ public class ScoreBoard : MonoBehaviour
 				}
 				else
 				{
-					int num = 2;
+					int playerNumber = 2;
 					if ((this.game.IsYourTurn() && this.game.IsCurrentUserVisitingTeam()) || (!this.game.IsYourTurn() && !this.game.IsCurrentUserVisitingTeam()))
 					{
-						num = 1;
+						playerNumber = 1;
 					}
-					this.QtrLabel.text = string.Format(Strings.GetString("Player") + " {0}/2", num);
+					this.QtrLabel.text = string.Format(Strings.GetString("Player") + " {0}/2", playerNumber);
 				}
 			}
 			if (this.ClockLabel != null)
