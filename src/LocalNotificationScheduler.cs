@@ -313,9 +313,7 @@ public class LocalNotificationScheduler : Serializable<LocalNotificationSchedule
 		// Notifications created elsewhere lack the key and resolve to None, which excludes them
 		// from equality and gives them the lowest priority.
 		if (localNotification.userInfo.Contains(USER_INFO_TYPE_KEY)) {
-			long tempStorage = Convert.ToInt64(localNotification.userInfo[USER_INFO_TYPE_KEY]);
-			int tempStorageInt = (int)tempStorage;
-			localNotificationType = (LocalNotificationCreationData.LocalNotificationType)tempStorageInt;
+			localNotificationType = (LocalNotificationCreationData.LocalNotificationType)(int)Convert.ToInt64(localNotification.userInfo[USER_INFO_TYPE_KEY]);
 		} else {
 			Debug.LogWarning("GetLocalNotificationType | Local Notification userInfo dictionary was not created by this scheduler! Perhaps it was created by another 3rd party API.");
 		}
