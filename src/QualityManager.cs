@@ -251,9 +251,7 @@ public class QualityManager
 	/// </summary>
 	public static string DebugString()
 	{
-		string output = "";
-		
-		return 		"\nQualityManager: " + output +
+		return 		"\nQualityManager: " +
                     " quality category: " + QualityCategoryForCurrentDevice +
 					"\nQualitySettings.masterTextureLimit: " + QualitySettings.masterTextureLimit +
 					"\nQualitySettings.blendWeights: " +		QualitySettings.blendWeights +
