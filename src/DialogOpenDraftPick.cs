@@ -51,7 +51,6 @@ public class DialogOpenDraftPick : UIDialog
     public bool started = false;
 
     private int currentTweenGroup = 0;
-    private bool noPlayersAvailable = false;
     private DraftPick draftPick;
     private PlayerData playerToBuy = null;
     private ERosterPositionType rosterPos;
@@ -81,9 +80,7 @@ public class DialogOpenDraftPick : UIDialog
             HeaderLabel.text = Strings.GetString(dp.Name).ToUpper();
         }
 
-        InitFirstPlayers();
-
-        if (noPlayersAvailable)
+        if (!InitFirstPlayers())
         {
             return;
         }
@@ -244,12 +241,11 @@ public class DialogOpenDraftPick : UIDialog
 
     /// <summary>
     /// Fills slots 0 to 2 and resets the strip to the top. Each chosen player is excluded from
-    /// later picks so the first three differ.
+    /// later picks so the first three differ. False when no player is available.
     /// </summary>
-    private void InitFirstPlayers()
+    private bool InitFirstPlayers()
     {
         PlayersListRoot.transform.localPosition = Vector3.zero;
-        noPlayersAvailable = false;
 
         PlayerData playerData = AppManager.Instance.StoreManager.GetPlayerFromDraftPick(draftPick, playerExclusionList, true);
 
@@ -257,9 +253,8 @@ public class DialogOpenDraftPick : UIDialog
         if(playerData == null)
         {
             ShellManager.Instance.ShowNoPlayersAvailablePopup(false);
-            noPlayersAvailable = true;
             Close();
-            return;
+            return false;
         }
 
         AddToExclusionList(playerData.ID);
@@ -280,6 +275,7 @@ public class DialogOpenDraftPick : UIDialog
             AddPlayerEntry(playerDataProbeArray[listIndex], i, i * DefaultItemSpacing);
             playerDataProbeArray.RemoveAt(listIndex);
         }
+        return true;
     }
 
     /// <summary>
