@@ -27,7 +27,6 @@ public class TextureGridAnimator : MonoBehaviour
 	public bool _newMaterialInstance = false;
 	private Material _materialInstance = null;
 	private bool _hasMaterialInstance = false;
-	private bool _animationsInitialized = false;
 	
 	public List<TextureGridAnimation> animations = null;
 	
@@ -35,16 +34,8 @@ public class TextureGridAnimator : MonoBehaviour
 	
 	private bool _isPlaying = false;
 	
-	private void Start()
-	{
-		//Animations are initialized when the script is loaded
-		InitAnimations();
-	}
-	
 	private void InitAnimations()
 	{
-		if(_animationsInitialized)
-			return;
 		// animations must not be null here, unlike in GetAnimation.
 		for(int i = 0; i < animations.Count; ++i)
 		{
@@ -56,7 +47,6 @@ public class TextureGridAnimator : MonoBehaviour
 				ta.Initialize(ta.name, ta.animationElements);
 			}
 		}
-		_animationsInitialized = true;
 	}
 
 	#region Event Handling
@@ -246,6 +236,7 @@ public class TextureGridAnimator : MonoBehaviour
 		{
 			_voidEventCallbackList = new List<TextureGridAnimator.VoidEvent>();
 		}
+		//Animations are initialized when the script is loaded
 		InitAnimations();
 	}
 	private void HandleCallbacks(List<VoidEvent> cbList)
