@@ -5,7 +5,7 @@ public class Achievements
 	/// <summary>
 	/// Each entry's ID keys the saved unlocked and collected levels. Several entries share a stat
 	/// type with higher thresholds, so one counter feeds Beginner, Advanced, Expert and Insane
-	/// tiers. IDs 39 and 40 appear twice; both entries read and write the same saved level.
+	/// tiers.
 	/// </summary>
 	public static List<Achievement> Items = new List<Achievement>()
 	{
@@ -53,8 +53,8 @@ public class Achievements
 		new Achievement(47, "Rush Yards", EAchievements.TotalRushingYards, 250000, 500000, 1000000, false, EAchSortCategory.Insane, 41),
 		new Achievement(48, "Passing Yards", EAchievements.TotalPassingYards, 250000, 500000, 1000000, false, EAchSortCategory.Insane, 42),
 		new Achievement(49, "Field Goals", EAchievements.TotalTeamFieldGoals, 2500, 5000, 10000, false, EAchSortCategory.Insane, 43),
-		new Achievement(39, "Rushing TDs", EAchievements.TotalRushingTDsTeam, 5000, 10000, 25000, true, EAchSortCategory.Beginner, 44),
-		new Achievement(40, "Passing TDs", EAchievements.TotalPassingTDsTeam, 5000, 10000, 25000, true, EAchSortCategory.Beginner, 45),
+		new Achievement(50, "Rushing TDs", EAchievements.TotalRushingTDsTeam, 5000, 10000, 25000, true, EAchSortCategory.Insane, 44),
+		new Achievement(51, "Passing TDs", EAchievements.TotalPassingTDsTeam, 5000, 10000, 25000, true, EAchSortCategory.Insane, 45),
 	};
 
 	/// <summary>

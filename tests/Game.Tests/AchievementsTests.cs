@@ -70,16 +70,20 @@ public class AchievementsTests : ServerTest
     public void CollectAllPaysEveryUncollectedLevelOfEachGroupOnce()
     {
         UserData user = SignIn("device-A");
-        // Wins (Beginner) unlocked up to Gold, Sacks (Advanced) to Bronze.
+        // Wins and Rushing TDs (Beginner) unlocked up to Gold, Sacks (Advanced) to Bronze; the
+        // Insane Rushing TDs, on the same stat, has nothing.
         user.UserAchievementData.SetLevelUnlocked(0, EUserAchievementLevel.Gold);
+        user.UserAchievementData.SetLevelUnlocked(39, EUserAchievementLevel.Gold);
         user.UserAchievementData.SetLevelUnlocked(12, EUserAchievementLevel.Bronze);
 
         StatsAchievementsMenu menu = OpenAchievements();
-        menu.table.GetComponentInChildren<AchievementCollectAllItem>().CollectAction();
+        AchievementCollectAllItem collectAll = menu.table.GetComponentInChildren<AchievementCollectAllItem>();
+        Assert.StartsWith("You have earned 3 ", collectAll.textLabel.text);
+        collectAll.CollectAction();
         EngineHost.Run(30);
 
-        Assert.StartsWith("4500", RewardShown());
-        Assert.Equal(500 + 1000 + 2000 + 1000, SignIn("device-A").SoftCurrency);
+        Assert.StartsWith("8000", RewardShown());
+        Assert.Equal(2 * (500 + 1000 + 2000) + 1000, SignIn("device-A").SoftCurrency);
         Assert.Equal(EUserAchievementLevel.Gold, user.UserAchievementData.GetLevelCollected(0));
         Assert.Equal(EUserAchievementLevel.Bronze, user.UserAchievementData.GetLevelCollected(12));
         Assert.Null(menu.table.GetComponentInChildren<AchievementCollectAllItem>());
