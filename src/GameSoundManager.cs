@@ -1244,11 +1244,11 @@ public class GameSoundManager{
 	{
 		if (bBigTackle)
 		{
-			standardTackle.Play(Vector3.zero);
+			bigTackle.Play(Vector3.zero);
 		}
 		else
 		{
-			bigTackle.Play(Vector3.zero);
+			standardTackle.Play(Vector3.zero);
 		}
 	}
 	

@@ -191,4 +191,21 @@ public class GameEndAndStadiumTests : ServerTest
         Assert.Equal(0, cheering());
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void AFastCarriersTackleSoundsTheBigTackle()
+    {
+        NewProgram();
+        foreach (string sound in new[] { "StandardTackle", "BigTackle" })
+        {
+            EngineHost.RegisterResource("Sounds/" + sound, new TextAsset(sound, Encoding.UTF8.GetBytes("{ m_Length: 60 }")));
+        }
+        PlayerPrefs.SetInt("sound", 1);
+        BootToMainMenu();
+
+        App.GameSoundManager.PlayTackle(true);
+
+        Assert.True(GameObject.Find("BigTackle").GetComponentInChildren<AudioSource>().isPlaying);
+        Assert.False(GameObject.Find("StandardTackle").GetComponentInChildren<AudioSource>().isPlaying);
+    }
 }
