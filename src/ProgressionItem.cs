@@ -125,8 +125,6 @@ public class ProgressionItem : MonoBehaviour {
 
         if (starRating != null) {
             starRating.Set(AppManager.Instance.UserData.RosterData.GetAverageStarRatingForStartingLineup());
-        } else {
-            starRating.gameObject.SetActive(false);
         }
     }
     

@@ -245,6 +245,7 @@ public class StoreTests : ServerTest
         user.RosterData = RosterData.FromXML(App.Configuration.PlayoffRosters.getByRank(1).RosterData.ToXML());
         user.MiscUserData.HasTriedTutorial = true;
         user.UserStatData.OverallLosses = 3;
+        user.UserProgressionData.DivisionWins = 1;
         App.ABTestManager.Init();
         MainMenu menu = null;
         OpenMainMenu(shell =>
@@ -261,6 +262,8 @@ public class StoreTests : ServerTest
             menu.playerPackPrefab = packRow.gameObject;
             menu.playersPackPrefab = Prefab<MultiDraftItem>("MultiDraft").gameObject;
             menu.playersPackPrefab.GetComponent<MultiDraftItem>().draftIcons = new GameObject[0];
+            // A progression row without a star rating.
+            menu.progressionNewPrefab = HudDialogTests.Prefab<ProgressionItem>().gameObject;
             // The games list's other rows, blank.
             foreach (System.Reflection.FieldInfo field in typeof(MainMenu).GetFields())
             {
@@ -271,6 +274,7 @@ public class StoreTests : ServerTest
             }
         });
 
+        Assert.Equal("WINS: 1 of 3", menu.table.GetComponentInChildren<ProgressionItem>().WinsTextLabel.text);
         menu.table.GetComponentInChildren<PlayerPackItem>().ClickAction();
         EngineHost.Run(5);
         // F2 is to be had; A1 and his replacement are on the team, so a second round pick comes instead.
