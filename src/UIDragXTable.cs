@@ -7,15 +7,15 @@ public class UIDragXTable : MonoBehaviour {
     ForwardDragEvents forward;
 
     /// <summary>
-    /// Only looks up the table when none is assigned; forward is found only in that case.
+    /// Only looks up the table when none is assigned; forward is then found on the table either way.
     /// </summary>
     void Start() {
         // Searches parent objects, so this object may sit anywhere beneath the table.
         if (draggableTable == null) {
             draggableTable = NGUITools.FindInParents<UIXTable>(this.gameObject);
-            if (draggableTable != null) {
-                forward = draggableTable.GetComponent<ForwardDragEvents>();
-            }
+        }
+        if (draggableTable != null) {
+            forward = draggableTable.GetComponent<ForwardDragEvents>();
         }
     }
 

@@ -79,6 +79,19 @@ public class ComponentTests : EngineTest
 
         Assert.True(receiver.pressed);
         Assert.Equal(new Vector2(0, 15), receiver.dragged);
+
+        // A cell whose table is assigned, not found among its parents, still reaches the table's relay.
+        GameObject xTable = new GameObject("XTable");
+        DragReceiver relayed = new GameObject("Relayed").AddComponent<DragReceiver>();
+        xTable.AddComponent<ForwardDragEvents>().to = relayed.gameObject;
+        UIDragXTable cell = new GameObject("Cell").AddComponent<UIDragXTable>();
+        cell.draggableTable = xTable.AddComponent<UIXTable>();
+        EngineHost.Step();
+        cell.gameObject.SendMessage("OnPress", true);
+        cell.gameObject.SendMessage("OnDrag", new Vector2(0, 7));
+
+        Assert.True(relayed.pressed);
+        Assert.Equal(new Vector2(0, 7), relayed.dragged);
     }
 
     [Fact]
