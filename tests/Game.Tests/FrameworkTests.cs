@@ -98,6 +98,13 @@ public class FrameworkTests : EngineTest
         EngineHost.Run(120);
         plain.Play();
         Assert.True(source.isPlaying);
+
+        // A delayed effect's one-shot play sounds once its delay has passed.
+        Effect("late", "timingSettings: { delayBeforePlay: 0.5 }");
+        SoundManager.Instance.GetEffect("late").Play();
+        Assert.False(Sources("late").Single().isPlaying);
+        EngineHost.Run(20);
+        Assert.True(Sources("late").Single().isPlaying);
     }
 
     [Fact]

@@ -21,10 +21,17 @@ static class TestHost
     }
 }
 
-/// <summary>Each test starts on an empty engine.</summary>
+/// <summary>
+/// Each test starts on an empty engine, where the sound manager's update pump, a static that
+/// outlives the engine's reset, is made again as in a new run of the program.
+/// </summary>
 public abstract class EngineTest : IDisposable
 {
-    protected EngineTest() { EngineHost.Reset(); }
+    protected EngineTest()
+    {
+        EngineHost.Reset();
+        typeof(Zenmetor.SoundManager.Internals.UpdatePump).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+    }
 
     public void Dispose() { EngineHost.Reset(); }
 

@@ -12,16 +12,20 @@ public class SampleEffectTimed : SampleEffect
 	}
 	
 	/// <summary>
-	/// Each play gets its own instance, disposed straight away. Disposing keeps the reference count
-	/// balanced while the instance's own schedule still runs.
+	/// Each play gets its own instance, which holds its reference while it waits out the delay and
+	/// is disposed once it has played, keeping the reference count balanced.
 	/// </summary>
 	public override void Play(Vector3 position)
 	{
-		using(ISoundEffectInstance instance = new SampleEffectInstanceTimed(_configuration))
+		ISoundEffectInstance instance = new SampleEffectInstance(_configuration);
+		instance.position = position;
+		new ScheduledAction().Schedule(_configuration.timingSettings.delayBeforePlay, delegate(object[] args)
 		{
-			instance.position = position;
-			instance.Play();
-		}
+			using(instance)
+			{
+				instance.Play();
+			}
+		}, null);
 	}
 	
 	public override ISoundEffectInstance SpawnInstance()
