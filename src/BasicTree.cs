@@ -35,6 +35,15 @@ public class BasicTree<T> where T : BasicTree<T>
         mLastChild = child;
     }
 
+    /// <summary>
+    /// Drops all the children, so the node can be given new ones.
+    /// </summary>
+    public void RemoveChildren()
+    {
+        mFirstChild = null;
+        mLastChild = null;
+    }
+
     // Data
     private T mFirstChild;
     private T mLastChild;

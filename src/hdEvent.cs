@@ -38,12 +38,13 @@ public partial class HdEvent : BasicTree<HdEvent>
     // Methods for setting and getting hierarchical properties
     public void CreateHierarchy( HdEventData data )
     {
-        // Reset to Idle so a rebuilt hierarchy starts from the beginning. A null condition or
-        // action is allowed and is skipped at run time.
+        // Reset to Idle so a rebuilt hierarchy starts from the beginning, with its children made
+        // again. A null condition or action is allowed and is skipped at run time.
         mState = State.Idle;
         mEventData = data;
         mCondition = null;
         mAction = null;
+        RemoveChildren();
         if ( data.GameConditonData != null )
         {
             mCondition = data.GameConditonData.CreateRunTimeEntity();

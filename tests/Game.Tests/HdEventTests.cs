@@ -50,6 +50,12 @@ public class HdEventTests : EngineTest
         Assert.True(waiting.IsFinished());
         Assert.False(counting.IsFinished());
         Assert.Equal("DebugPropertyMessage \"counter reached {0}\" counter", waiting.GameEventData.DebugDescription);
+
+        // Rebuilt, the event has its two children once each, back at their start.
+        HdEvent parent = manager.RootEvent.FirstChild;
+        parent.CreateHierarchy(parent.GameEventData);
+        Assert.Null(parent.FirstChild.NextSibling.NextSibling);
+        Assert.False(parent.FirstChild.NextSibling.IsFinished());
     }
 
     [Fact]
