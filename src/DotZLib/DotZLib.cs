@@ -86,25 +86,27 @@ namespace DotZLib
   }
 
   /// <summary>
-  /// This layout must match the native z_stream field for field, and each IntPtr is pointer-sized,
-  /// so private members stay in place even if unused here and no field may be moved.
+  /// This layout must match the native z_stream field for field, with its natural alignment: each
+  /// pointer is an IntPtr, each uInt or int 32 bits and each uLong a CULong (C's unsigned long, whose
+  /// size is the platform's), so private members stay in place even if unused here and no field may
+  /// be moved.
   /// </summary>
-  [StructLayout(LayoutKind.Sequential, Pack = 4)]
+  [StructLayout(LayoutKind.Sequential)]
   public struct ZStream
   {
     public IntPtr next_in;
-    public IntPtr avail_in;
-    public IntPtr total_in;
+    public uint avail_in;
+    public CULong total_in;
     public IntPtr next_out;
-    public IntPtr avail_out;
-    public IntPtr total_out;
+    public uint avail_out;
+    public CULong total_out;
     private IntPtr msg;
     private IntPtr state;
     private IntPtr zalloc;
     private IntPtr zfree;
     private IntPtr opaque;
-    private IntPtr data_type;
-    public IntPtr adler;
-    private IntPtr reserved;
+    private int data_type;
+    public CULong adler;
+    private CULong reserved;
   }
 }
