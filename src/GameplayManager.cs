@@ -894,15 +894,13 @@ public partial class GameplayManager : MonoBehaviour
 		}
 		else if (status == GameServer.ResponseStatus.NO_ERROR || status == GameServer.ResponseStatus.NOT_YOUR_TURN)
 		{
-			// Only these two statuses clear waitingForUpdate. After any other status, the poll in
-			// Update stays disarmed.
 			waitingForUpdate = false;
 			
 			if (activeGame.IsYourTurn() && !ignoreLiveUpdate)
 			{
 				// Set before the asynchronous fetch, so a later poll that also sees it is the
-				// user's turn only refreshes the dialog instead of starting a second fetch.
-				// Nothing in this class clears it again.
+				// user's turn only refreshes the dialog instead of starting a second fetch. A
+				// failed fetch clears it, so the next poll fetches again.
 				ignoreLiveUpdate = true;
 				
 				Persistence.Game.GetGameAndAttributes(activeGame, GameData.AllSavableGameAttributes, 
@@ -925,12 +923,21 @@ public partial class GameplayManager : MonoBehaviour
 							SetGameState(EGameState.StartOfUserTurn);
 						}
 					}
+					else
+					{
+						ignoreLiveUpdate = false;
+					}
 				});
 			}
 			else
 			{
 				HUDController.Instance.UpdateLiveGameOpponentTurnDialog(activeGame);	
 			}
+		}
+		else
+		{
+			// A failed poll (a network error) lets the next one go out.
+			waitingForUpdate = false;
 		}
 	}
 	#endregion

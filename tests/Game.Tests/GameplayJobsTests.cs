@@ -80,6 +80,34 @@ public class GameplayJobsTests : ProgramTest
     }
 
     [Fact]
+    public void TheSecondEntrantWaitingLiveComesToHisTurnPastAFailedPollAndAFailedFetchOfTheGame()
+    {
+        UnityEngine.Random.seed = 8;
+        string gameId = TwoBlitzEntrantsAndTheSecondsTurnPlayed();
+        string second = AppManager.Instance.UserData.ID;
+        GameplayManager gameplay = GameplayManager.Instance;
+        UnityEngine.Object.FindObjectOfType<DialogEndOfTurn>().OKAction();
+        RunUntil(EGameState.OpponentTurnDuringCollegeOTGame, 300);
+        EngineHost.Run(10);
+        // The next poll fails.
+        GameServerManager.Instance.FailNextRequests = 1;
+        EngineHost.Run(1200, done: () => GameServerManager.Instance.FailNextRequests == 0 && !gameplay.waitingForUpdate);
+
+        // The first entrant, on his device, plays his turn and gives the turn back.
+        LoginResponse first = Await<LoginResponse>(done => GameServerManager.Instance.DeviceLogin(SystemInfo.deviceUniqueIdentifier, new List<string>(), done));
+        GameAndAttributesResponse stored = Await<GameAndAttributesResponse>(done => GameServerManager.Instance.GetGameAndAttributes(first.SessionId, gameId, new List<string>(), done));
+        Assert.Equal(ResponseStatus.NO_ERROR, Await<GameResponse>(done => GameServerManager.Instance.SetGameAttributes(first.SessionId, gameId, stored.Game.MetaData, second, false,
+            new Dictionary<string, string> { { "UserIDCurrentTurn", second } }, done)).ResponseStatus);
+
+        // The fetch of the game that a poll finding the second's turn starts fails.
+        EngineHost.Run(1200, done: () => !gameplay.waitingForUpdate);
+        EngineHost.Run(1200, done: () => gameplay.waitingForUpdate);
+        GameServerManager.Instance.FailNextRequests = 1;
+        RunUntil(EGameState.StartOfUserTurn, 3000);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void TheFirstBlitzEntrantComesBackToHisTurnAndLosesItWithNothingWonAndTheGameIsOver()
     {
         // The second entrant kicks a field goal, and the first will score nothing.
