@@ -140,12 +140,15 @@ public class AchievementCollectAllItem : MonoBehaviour {
 				DisplayRewardsCollected();
 			}
 		} else {
-            // A failed update retries immediately with no limit, so the progress popup stays up
-            // until the server succeeds.
-            Persistence.Currency.UpdateUserCurrency(AppManager.Instance.UserData, ECurrencyType.HARD, _hardRewardCollectedAmount,
-                delegate(GameServer.ResponseStatus status) {
-                    OnApplyHardCurrencyDelta(status == GameServer.ResponseStatus.NO_ERROR);
-                });
+            // A failed update offers a retry, which sends it again.
+            NetworkPopupsManager.Instance.HideNetworkProgress();
+            NetworkPopupsManager.Instance.ShowNetworkRetry(delegate() {
+                NetworkPopupsManager.Instance.ShowNetworkProgress();
+                Persistence.Currency.UpdateUserCurrency(AppManager.Instance.UserData, ECurrencyType.HARD, _hardRewardCollectedAmount,
+                    delegate(GameServer.ResponseStatus status) {
+                        OnApplyHardCurrencyDelta(status == GameServer.ResponseStatus.NO_ERROR);
+                    });
+            });
 		}
 	}
 	
@@ -156,10 +159,14 @@ public class AchievementCollectAllItem : MonoBehaviour {
 			DisplayRewardsCollected();
 			
 		} else {
-            Persistence.Currency.UpdateUserCurrency(AppManager.Instance.UserData, ECurrencyType.SOFT, _softRewardCollectedAmount,
-                delegate(GameServer.ResponseStatus status) {
-                    OnApplySoftCurrencyDelta(status == GameServer.ResponseStatus.NO_ERROR);
-                });
+            NetworkPopupsManager.Instance.HideNetworkProgress();
+            NetworkPopupsManager.Instance.ShowNetworkRetry(delegate() {
+                NetworkPopupsManager.Instance.ShowNetworkProgress();
+                Persistence.Currency.UpdateUserCurrency(AppManager.Instance.UserData, ECurrencyType.SOFT, _softRewardCollectedAmount,
+                    delegate(GameServer.ResponseStatus status) {
+                        OnApplySoftCurrencyDelta(status == GameServer.ResponseStatus.NO_ERROR);
+                    });
+            });
 		}
 	}
 	

@@ -79,7 +79,12 @@ public class AchievementsTests : ServerTest
         StatsAchievementsMenu menu = OpenAchievements();
         AchievementCollectAllItem collectAll = menu.table.GetComponentInChildren<AchievementCollectAllItem>();
         Assert.StartsWith("You have earned 3 ", collectAll.textLabel.text);
+        // Offline, the save and the currency update fail: a retry is offered, which pays.
+        GameServer.GameServerManager.Instance.FailNextRequests = 2;
         collectAll.CollectAction();
+        EngineHost.Run(30);
+        Assert.False(Loading.isNetworkPopupInProgress);
+        NetworkPopupsManager.Instance.transform.Find("DialogNetworkRetry(Clone)").GetComponent<DialogOk>().OKAction();
         EngineHost.Run(30);
 
         Assert.StartsWith("8000", RewardShown());
