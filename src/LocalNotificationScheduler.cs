@@ -461,11 +461,14 @@ public class LocalNotificationScheduler : Serializable<LocalNotificationSchedule
 	}
 
 	/// <summary>
-	/// Moves the date to the window end on the same day; if the date is already past the end, the
-	/// difference is negative and the result goes back in time.
+	/// Moves the date to the window end on the same day; a date already past the end moves to the
+	/// window start on the next day.
 	/// </summary>
 	public DateTime GetNextAvailableSafeDate(DateTime date) {
 		TimeSpan difference = SchedulerEndTime.Subtract(date.TimeOfDay);
+		if (difference < TimeSpan.Zero) {
+			return date.Date.AddDays(1).Add(SchedulerStartTime);
+		}
 		return date.Add(difference);
 	}
 

@@ -56,6 +56,7 @@ public class LocalNotificationTests : ProgramTest
         Assert.True(night.IsDateInSafeScheduleTimeRange(tomorrow.AddHours(5)));
         Assert.False(night.IsDateInSafeScheduleTimeRange(tomorrow.AddHours(12)));
         Assert.Equal(tomorrow.AddHours(21), scheduler.GetNextAvailableSafeDate(tomorrow.AddHours(10.5)));
+        Assert.Equal(tomorrow.AddDays(1).AddHours(9), scheduler.GetNextAvailableSafeDate(tomorrow.AddHours(22)));
     }
 
     [Fact]
