@@ -42,9 +42,8 @@ namespace GameActions {
 			attributes = new List<string> ();
 			currencies = new Dictionary<ECurrencyType, long> ();
 			UserData userData = AppManager.Instance.UserData;
-			// A stadium or endorsement that can't be found returns at once: earlier rewards stay
-			// applied, later ones are skipped, and the caller still gets whatever was collected so
-			// far.
+			// A stadium or endorsement that can't be found is skipped, and the rewards after it are
+			// still given.
 			for (int i = 0; i < rewards.Count; i++) {
 				RewardData reward = rewards [i];
 
@@ -111,7 +110,7 @@ namespace GameActions {
 					if (moneyTreeStadium == null) {
 						if (Debug.isDebugBuild)
 							Debug.LogError ("[ProvisionRewards] Unable to acquire MoneyTreeStadium");
-						return;
+						continue;
 					} else {
 						// The stadium upgrade also resets when endorsements become available to
 						// the current time, and pays out its purchase gold as hard currency.
@@ -144,7 +143,7 @@ namespace GameActions {
 					if (endorsementLevel == null) {
 						if (Debug.isDebugBuild)
 							Debug.LogError ("[ProvisionRewards] Unable to acquire MoneyTreeEndorsementLevel");
-						return;
+						continue;
 					} else {
 						// Expiry counts from midnight of the current day: with DaysBeforeExpire of
 						// 7, a reward taken at any hour expires at 00:00 seven days on.

@@ -38,6 +38,19 @@ public class ActionsTests : ServerTest
     }
 
     [Fact]
+    public void ARewardOfAStadiumTheConfigurationLacksIsSkippedAndTheRewardsAfterItAreGiven()
+    {
+        SignIn("device-A");
+
+        bool saved = false;
+        AwardActions.AwardRewardsWithSave(new System.Collections.Generic.List<RewardData> { new RewardData { MoneyTreeStadiumID = "2" }, new RewardData { SoftCurrency = 100 } }, () => saved = true);
+        EngineHost.Run(10, done: () => saved);
+
+        Assert.Equal(100, SignIn("device-A").SoftCurrency);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void ANetworkErrorIsRetriedTillTheNetworkIsBackAndPastTheRetriesTheRestartPopupReboots()
     {
         UserData user = SignIn("device-A");
