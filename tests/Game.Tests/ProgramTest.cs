@@ -16,7 +16,7 @@ public abstract class ProgramTest : EngineTest
     /// <summary>An empty engine and server stand-in, with the example's scenes registered.</summary>
     protected static void NewProgram()
     {
-        EngineHost.Reset();
+        NewEngine();
         GameServerManager.Reset();
         Scenes.Register();
     }

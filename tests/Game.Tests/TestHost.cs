@@ -27,13 +27,16 @@ static class TestHost
 /// </summary>
 public abstract class EngineTest : IDisposable
 {
-    protected EngineTest()
+    protected EngineTest() { NewEngine(); }
+
+    public void Dispose() { NewEngine(); }
+
+    /// <summary>Resets the engine, and the sound manager's update pump with it.</summary>
+    protected static void NewEngine()
     {
         EngineHost.Reset();
         typeof(Zenmetor.SoundManager.Internals.UpdatePump).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
-
-    public void Dispose() { EngineHost.Reset(); }
 
     /// <summary>A new object of that name under the parent.</summary>
     protected static GameObject Child(GameObject parent, string name)
