@@ -142,9 +142,9 @@ namespace SeasonSim
 			
 			float percentSacks = RandomWithin(0f,1f);
 			
-			// When the defense has the better roster, the ratio above is replaced by fixed
-			// chances. Each later check overrides the one before, so a sack roll below 0.35 always
-			// wins.
+			// When the defense has the better roster, the ratio above is replaced by one minus the
+			// defense's fixed chance of stopping the drive, which grows with the gap. Each later
+			// check overrides the one before, so a sack roll below 0.35 always wins.
 			if(offenseRosterData.GetAverageRatingForRoster() < defenseRosterData.GetAverageRatingForRoster() )
 			{
 				float teamRatingDiff = defenseRosterData.GetAverageRatingForRoster() - offenseRosterData.GetAverageRatingForRoster();
@@ -154,12 +154,12 @@ namespace SeasonSim
 				{
 					if(OffenseMorale > 0.15f)
 					{
-						percentageOfTouchDown = 1;
+						percentageOfTouchDown = 1 - 1;
 					}
 					
 					if(percentSacks < 0.35f)
 					{
-						percentageOfTouchDown = 0.85f;
+						percentageOfTouchDown = 1 - 0.85f;
 						
 					}
 					
@@ -167,12 +167,12 @@ namespace SeasonSim
 				{
 					if(OffenseMorale > 0.15f)
 					{
-						percentageOfTouchDown = 0.65f;
+						percentageOfTouchDown = 1 - 0.65f;
 					}
 					
 					if(percentSacks < 0.35f)
 					{
-						percentageOfTouchDown = 0.5f;
+						percentageOfTouchDown = 1 - 0.5f;
 						
 					}
 					
@@ -181,12 +181,12 @@ namespace SeasonSim
 				{
 					if(OffenseMorale > 0.15f)
 					{
-						percentageOfTouchDown = 0.55f;
+						percentageOfTouchDown = 1 - 0.55f;
 					}
 					
 					if(percentSacks < 0.35f)
 					{
-						percentageOfTouchDown = 0.5f;
+						percentageOfTouchDown = 1 - 0.5f;
 						
 					}
 				}
