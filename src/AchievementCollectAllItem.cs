@@ -140,15 +140,7 @@ public class AchievementCollectAllItem : MonoBehaviour {
 				DisplayRewardsCollected();
 			}
 		} else {
-            // A failed update offers a retry, which sends it again.
-            NetworkPopupsManager.Instance.HideNetworkProgress();
-            NetworkPopupsManager.Instance.ShowNetworkRetry(delegate() {
-                NetworkPopupsManager.Instance.ShowNetworkProgress();
-                Persistence.Currency.UpdateUserCurrency(AppManager.Instance.UserData, ECurrencyType.HARD, _hardRewardCollectedAmount,
-                    delegate(GameServer.ResponseStatus status) {
-                        OnApplyHardCurrencyDelta(status == GameServer.ResponseStatus.NO_ERROR);
-                    });
-            });
+            ShowCurrencyRetry(ECurrencyType.HARD, _hardRewardCollectedAmount, OnApplyHardCurrencyDelta);
 		}
 	}
 	
@@ -159,15 +151,22 @@ public class AchievementCollectAllItem : MonoBehaviour {
 			DisplayRewardsCollected();
 			
 		} else {
-            NetworkPopupsManager.Instance.HideNetworkProgress();
-            NetworkPopupsManager.Instance.ShowNetworkRetry(delegate() {
-                NetworkPopupsManager.Instance.ShowNetworkProgress();
-                Persistence.Currency.UpdateUserCurrency(AppManager.Instance.UserData, ECurrencyType.SOFT, _softRewardCollectedAmount,
-                    delegate(GameServer.ResponseStatus status) {
-                        OnApplySoftCurrencyDelta(status == GameServer.ResponseStatus.NO_ERROR);
-                    });
-            });
+            ShowCurrencyRetry(ECurrencyType.SOFT, _softRewardCollectedAmount, OnApplySoftCurrencyDelta);
 		}
+	}
+	
+	/// <summary>
+	/// A failed currency update offers a retry, which sends it again.
+	/// </summary>
+	private void ShowCurrencyRetry(ECurrencyType currencyType, int amount, System.Action<bool> onApplied) {
+		NetworkPopupsManager.Instance.HideNetworkProgress();
+		NetworkPopupsManager.Instance.ShowNetworkRetry(delegate() {
+			NetworkPopupsManager.Instance.ShowNetworkProgress();
+			Persistence.Currency.UpdateUserCurrency(AppManager.Instance.UserData, currencyType, amount,
+				delegate(GameServer.ResponseStatus status) {
+					onApplied(status == GameServer.ResponseStatus.NO_ERROR);
+				});
+		});
 	}
 	
 	public void DisplayRewardsCollected() {
